@@ -1,0 +1,4 @@
+public class PELTAROAttribute : System.Attribute
+{
+    public string Message;
+}
