@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
-using HospitalMap;
 using UnityEngine;
 
 public class DoctorDetailMediator : BaseMediator

@@ -1,5 +1,3 @@
-using DataTools;
-using HospitalMap;
 using PureMVC.Interfaces;
 using System;
 using System.Collections.Generic;

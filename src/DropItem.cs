@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using MyAccessors;
 using UnityEngine.UI;
 
 public class DropItem : MonoBehaviour

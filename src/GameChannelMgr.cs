@@ -19,6 +19,7 @@ public class GameChannelMgr
         GameWorks,
         ChineseOfficial,
         NewChinaAndroid,
+        Amazon,
     }
 
     static GameChannelMgr m_instance;

@@ -11,6 +11,11 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 public class GameFacade:MonoBehaviour, IFacade
 {
+    /// <summary>SCREEN_ORIENTATION values (as GameUtils.GetScreenOrientation gives them).</summary>
+    public const int SCREEN_ORIENTATION_PORTRAIT = 0;
+    public const int SCREEN_ORIENTATION_LANDSCAPE = 1;
+    public const int SCREEN_ORIENTATION_LANDSCAPE_INVERTED = 2;
+
     protected static volatile IFacade m_instance;
     public static GameFacade Instance
     {

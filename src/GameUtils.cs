@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Runtime.InteropServices;
 using UnityEngine;
-using HospitalMap;
-using Antares.QRCode;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class GameUtils : MonoBehaviour

@@ -5,7 +5,6 @@ using PureMVC.Patterns;
 using System.IO;
 using System.Xml.Serialization;
 using CodeStage.AntiCheat.ObscuredTypes;
-using DataTable;
 using PELTARO;
 
 public class RemoteConfigProxy : Proxy {

@@ -8,6 +8,103 @@ using UnityEngine;
 [Serializable]
 public class RewardVO
 {
+	/// <summary>
+	/// Reward types (m_rewardType), matched to the icon table (RewardTextHelper), the name texts of
+	/// GetNameString and the types that take a target (TryParse).
+	/// </summary>
+	public const int TYPE_NA = 0;
+	public const int TYPE_COIN = 1;
+	public const int TYPE_BUTTER = 2;
+	public const int TYPE_GEM = 3;
+	public const int TYPE_SICKROOM = 5;
+	public const int TYPE_TRAINING = 6;
+	public const int TYPE_DOCTOR_ID = 7;
+	public const int TYPE_DOCTOR_SLOT = 8;
+	public const int TYPE_RECRUIT_TYPE = 9;
+	public const int TYPE_RECRUIT_TICKET = 10;
+	public const int TYPE_SHORT_SLEEP_TICKET = 11;
+	public const int TYPE_LONG_SLEEP_TICKET = 12;
+	public const int TYPE_SHORT_HARVEST_TICKET = 13;
+	public const int TYPE_LONG_HARVEST_TICKET = 14;
+	public const int TYPE_EXP_DOC_LIMIT_TICKET = 15;
+	public const int TYPE_BEGGAR_TICKET = 16;
+	public const int TYPE_NO_AD = 17;
+	public const int TYPE_SPECIAL_DOC = 19;
+	public const int TYPE_UPGRADE_SCANNER = 20;
+	public const int TYPE_UNLOCK_DEAL = 21;
+	public const int TYPE_UNLOCK_SPYDOG = 22;
+	public const int TYPE_UNLOCK_TIMELINE = 23;
+	public const int TYPE_UNLOCK_URGENCYMISSION = 24;
+	public const int TYPE_UPGRADE_AREA = 25;
+	public const int TYPE_DOCTOR_GEN_LEVEL_DOC = 26;
+	public const int TYPE_DOCTOR_RESEET = 27;
+	public const int TYPE_DOCTOR_REANME = 28;
+	public const int TYPE_IAP_PACK = 29;
+	public const int TYPE_UNLOCK_CLOTHING_GROUP = 30;
+	public const int TYPE_UNLOCK_FACE_CONFIG = 31;
+	public const int TYPE_UNLOCK_ITEM = 32;
+	public const int TYPE_POPULAR_DOCTOR_GIFT = 33;
+	public const int TYPE_TICKET_STUB = 34;
+	public const int TYPE_POPULAR_BOOK_S = 35;
+	public const int TYPE_POPULAR_BOOK_M = 36;
+	public const int TYPE_POPULAR_BOOK_L = 37;
+	public const int TYPE_INTELLECT_BOOK_S = 38;
+	public const int TYPE_INTELLECT_BOOK_M = 39;
+	public const int TYPE_INTELLECT_BOOK_L = 40;
+	public const int TYPE_STRENGTH_BOOK_S = 41;
+	public const int TYPE_STRENGTH_BOOK_M = 42;
+	public const int TYPE_STRENGTH_BOOK_L = 43;
+	public const int TYPE_POPULAR_FRUIT = 44;
+	public const int TYPE_INTELLECT_FRUIT = 45;
+	public const int TYPE_STRENGTH_FRUIT = 46;
+	public const int TYPE_CLOTHING_DOCTOR_TICKET = 47;
+	public const int TYPE_PATIENT_GIFT = 48;
+	public const int TYPE_UNLOCK_BEGGAR_PIECE = 49;
+	public const int TYPE_POPULAR_MOONCAKE = 50;
+	public const int TYPE_INTELLECT_MOONCAKE = 51;
+	public const int TYPE_STRENGTH_MOONCAKE = 52;
+	public const int TYPE_CITY_PUZZLE_PIECE = 53;
+	public const int TYPE_CITY_PUZZLE_PIECE_ALTER = 54;
+	public const int TYPE_CITY_UNLOCK = 55;
+	public const int TYPE_CITY_UNLOCK_DOCTOR = 56;
+	public const int TYPE_VOLUNTEER_TICKET_SMALL = 57;
+	public const int TYPE_VOLUNTEER_TICKET_MIDDLE = 58;
+	public const int TYPE_VOLUNTEER_TICKET_BIG = 59;
+	public const int TYPE_MATERIAL_NUM_BLUEPRINTPIECE1 = 60;
+	public const int TYPE_MATERIAL_NUM_BLUEPRINTPIECE2 = 61;
+	public const int TYPE_MATERIAL_NUM_BLUEPRINTPIECE3 = 62;
+	public const int TYPE_MATERIAL_NUM_BLUEPRINTPIECE4 = 63;
+	public const int TYPE_MATERIAL_NUM_BLUEPRINTPIECE5 = 64;
+	public const int TYPE_MATERIAL_NUM_BLUEPRINTPIECE6 = 65;
+	public const int TYPE_MATERIAL_NUM_ROCK = 66;
+	public const int TYPE_MATERIAL_NUM_WOOD = 67;
+	public const int TYPE_MATERIAL_NUM_METAL = 68;
+	public const int TYPE_MATERIAL_NUM_JADE = 69;
+	public const int TYPE_MATERIAL_NUM_NANMU = 70;
+	public const int TYPE_MATERIAL_NUM_JEWEL = 71;
+	public const int TYPE_MATERIAL_NUM_SUCKER = 72;
+	public const int TYPE_MATERIAL_NUM_HAIR = 73;
+	public const int TYPE_MATERIAL_NUM_FLUID = 74;
+	public const int TYPE_MATERIAL_NUM_COLORFULGLASS = 75;
+	public const int TYPE_MATERIAL_NUM_PAINTWHITE = 76;
+	public const int TYPE_MATERIAL_NUM_PAINTBLACK = 77;
+	public const int TYPE_MATERIAL_NUM_PAINTRED = 78;
+	public const int TYPE_MATERIAL_NUM_PAINTYELLOW = 79;
+	public const int TYPE_MATERIAL_NUM_PAINTBLUE = 80;
+	public const int TYPE_POPULAR_CHRISTMAS = 81;
+	public const int TYPE_INTELLECT_CHRISTMAS = 82;
+	public const int TYPE_STRENGTH_CHRISTMAS = 83;
+	public const int TYPE_CHRISTMAS_SOCK = 84;
+	public const int TYPE_POPULAR_CHOCOLATE = 86;
+
+	/// <summary>Reward types by their meaning: a text-only item (the target is its text), gems, coins.</summary>
+	public enum RewardType
+	{
+		CASH = TYPE_COIN,
+		GEM = TYPE_GEM,
+		ALIEN_ITEM = TYPE_DOCTOR_ID
+	}
+
 	public int m_rewardType;
 
 	public int m_count;

@@ -1,4 +1,3 @@
-using BranchModel;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Text;
 using System.Collections.Generic;
-using HospitalMap;
 using System;
 
 /// <summary>

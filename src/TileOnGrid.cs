@@ -5,6 +5,24 @@ using UnityEngine;
 /// </summary>
 public class TileOnGrid
 {
+    /// <summary>
+    /// Floor types (m_tileType, m_uponTileType), as the build screen changes them: 1 to 5 are base
+    /// tiles, 6 to 13 lie over them (IsUponType); 0 is a tile of no changeable type.
+    /// </summary>
+    public const int TYPE_CORRIDOR = 1;
+    public const int TYPE_ROAD_12 = 2;
+    public const int TYPE_ROAD_14 = 3;
+    public const int TYPE_GRASS_1 = 4;
+    public const int TYPE_GRASS_2 = 5;
+    public const int TYPE_UPON_GRASS_YELLOW = 6;
+    public const int TYPE_UPON_GRASS_ORANGE = 7;
+    public const int TYPE_UPON_GRASS_RED = 8;
+    public const int TYPE_UPON_GRASS_LIGHT_YELLOE = 9;
+    public const int TYPE_UPON_GRASS_LIGHT_BLUE = 10;
+    public const int TYPE_UPON_GRASS_DARK_BLUE = 11;
+    public const int TYPE_UPON_GRASS_PURPLE = 12;
+    public const int TYPE_UPON_GRASS_BROWN = 13;
+
     public TileVO m_tileVO;
 
     public Tile m_baseTile;

@@ -5,8 +5,6 @@ using PureMVC.Interfaces;
 using PureMVC.Core;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using I2.Loc;
-using Antares.UI;
 
 /// <summary>
 /// Keeps story letters and timeline rewards. Each id list is shared with AllSaveData and paired

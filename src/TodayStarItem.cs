@@ -1,4 +1,3 @@
-using DoctorModel;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using Newtonsoft.Json;
-using ES3Types;
 using LeanCloud;
 
 public class TwoDcodeProxy : Proxy

@@ -5,7 +5,6 @@ using UnityEngine;
 using PureMVC.Patterns;
 
 using Newtonsoft.Json;
-using RotaryHeart.Lib.SerializableDictionary;
 
 /// <summary>
 /// Holds the WeChat union id, the follow-reward flags and the last status read from the check

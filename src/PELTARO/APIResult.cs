@@ -143,6 +143,13 @@ public class APIResult
 
 public class APIError
 {
+    /// <summary>Codes an operation reports besides the APICommonError ones.</summary>
+    public static class Code
+    {
+        /// <summary>The player cancelled the operation (a share, a login ...).</summary>
+        public const long Canceled = -10015;
+    }
+
     public long code;
     public string message;
     public long rawcode;

@@ -112,7 +112,9 @@ namespace PELTARO
     public enum PELTARO_IOS_UIStatusBarStyle
     {
         UIStatusBarStyleDefault,
-        UIStatusBarStyleLightContent
+        UIStatusBarStyleLightContent,
+        Default = UIStatusBarStyleDefault,
+        LightContent = UIStatusBarStyleLightContent
     }
 
 
@@ -148,7 +150,8 @@ namespace PELTARO
         QQ = 24,
         Instagram = 30,
         CoconutForum = 1000,
-        WeChatGames = 1100
+        WeChatGames = 1100,
+        Unknown = 0
     }
 
     public enum PELTAROShareType{
@@ -187,6 +190,7 @@ namespace PELTARO
         PurchasePending = 9005, //购买中
         CreateOrderFailed = 9006, //创建订单失败
         RequirePermissionGP = 9007,//需要申请权限
+        CISIAP_OK = Success,
     }
 
     /// <summary>
@@ -232,6 +236,7 @@ namespace PELTARO
         ER_SMS_INVALID_PARAMS=8304, //无效的发送参数，上报 err code,err mesg
         ER_CODE_INVALID =8305, //验证码不正确
         ER_SMS_CANCEL=8306, //手机号码验证取消
+        OK = SUCCESS,
     }
 
     public enum PELTARONetworkStatus {
@@ -353,6 +358,7 @@ public enum LoginType
     Lenovo,
     YiJie,
     None,
+    Guest,
 }
 
 /// <summary>

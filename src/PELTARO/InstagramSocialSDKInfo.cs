@@ -1,4 +1,5 @@
 using System;
+using RuntimePlatform = PELTARO.SDKRuntimePlatform; // the SDK's platform bits, not UnityEngine's enum
 
 namespace PELTARO
 {

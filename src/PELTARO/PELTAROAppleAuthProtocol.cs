@@ -1,5 +1,4 @@
 using PELTARO.API;
-using PELTARO.API.NodeContainers;
 using Newtonsoft.Json;
 
 namespace PELTARO

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Networking;
 using System.Text;
-using JALRITONet.PELTARO;
 using System.Threading.Tasks;
 using System.Collections;
 

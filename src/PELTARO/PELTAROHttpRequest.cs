@@ -12,6 +12,9 @@ namespace PELTARO
     [MacroDependency("PELTARO_HTTPREQ_DEBUG")]
     public class PELTAROHttpRequest
     {
+        /// <summary>The HTTP method names that requests take.</summary>
+        public const string POST = "POST";
+
         /// <summary>
         /// Keeps the passed dictionary itself, not a copy, so Add also changes the caller's
         /// dictionary.

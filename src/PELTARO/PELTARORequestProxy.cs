@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.Networking;
-using JALRITONet.PELTARO;
 
 namespace PELTARO
 {

@@ -1,4 +1,3 @@
-using HospitalMap;
 using PELTARO.API;
 using System.Collections;
 using System.Runtime.CompilerServices;

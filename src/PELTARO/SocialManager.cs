@@ -2,10 +2,7 @@ using UnityEngine;
 using System.Collections;
 using PELTARO;
 using System;
-using iOSSDK.Social;
 using Beebyte.Obfuscator;
-using PELTAROUtils.Net;
-using PELTARO.Utils.UIFramework;
 
 namespace PELTARO
 {

@@ -2,7 +2,6 @@ using PELTARO.Core;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using SUIFW;
 
 namespace PELTARO.DevTool
 {

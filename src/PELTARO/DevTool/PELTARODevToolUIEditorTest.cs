@@ -1,6 +1,4 @@
 using PELTARO.Core;
-using Proyecto26;
-using SUIFW;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;

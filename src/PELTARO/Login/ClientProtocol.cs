@@ -2,15 +2,14 @@ using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using PELTARO.StatisticSDK.Data;
 
-namespace PELTARO.Login
+namespace PELTARO
 {
     /// <summary>
     /// Request client for the account endpoints. Every call passes this component to ClientAPI and
     /// reports back through a callback with the server code, where 0 is success.
     /// </summary>
-    public class ClientProtocol : MonoBehaviour
+    public partial class ClientProtocol : MonoBehaviour
     {
         private static ClientProtocol mInstance;
 
@@ -351,7 +350,7 @@ namespace PELTARO.Login
                        try
                        {
                            string tempret = Newtonsoft.Json.JsonConvert.SerializeObject(ret);
-                           respData = Newtonsoft.Json.JsonConvert.DeserializeObject<LoginData>(tempret);
+                           respData = Newtonsoft.Json.JsonConvert.DeserializeObject<PELTARO.Login.LoginData>(tempret);
                            respData.SaveAccount();
                        }
                        catch (Exception e)

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using PELTARO.API;
-using PELTARO.HotUpdate;
 #if UNITY_IOS
 using UnityEngine.iOS;
 #endif

@@ -2,7 +2,6 @@ using PELTARO.API;
 using System;
 using UnityEngine;
 using LitJson;
-using LanStatue;
 
 namespace PELTARO.SDK
 {

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Security.Cryptography;
 using UnityEngine;
 using PELTARO.API;
-using PELTARO.Game;
 
 
 namespace PELTARO.SDK

@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using PELTARO;
 using PELTARO.DevTool;
-using DbManager;
 using PELTARO.SDK;
 
 namespace PELTARO.Samples

@@ -1,7 +1,5 @@
 using PELTARO.DevTool;
-using HospitalMap;
 using Newtonsoft.Json;
-using SmartUnity.Framework;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using PELTARO;
 using PELTARO.DevTool;
 using PELTARO.SDK;
-using DbManager;
 using UnityEngine;
 
 namespace PELTARO.Samples

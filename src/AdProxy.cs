@@ -1,0 +1,53 @@
+using System;
+using PureMVC.Patterns;
+
+/// <summary>
+/// Video and full-screen ads. Video ad types: 0 East world, 1 sickroom speed-up, 2 training
+/// cooldown reset.
+/// </summary>
+public class AdProxy : Proxy
+{
+	public new const string NAME = "proxy_ad";
+	public const int AD_TYPE_VIDEO_REWARD_TRAIN = 2;
+
+	public AdProxy() : base(NAME)
+	{
+	}
+
+	public void LoadSaveData(AllSaveData saveData)
+	{
+		throw new NotImplementedException();
+	}
+
+	public void Refresh()
+	{
+		throw new NotImplementedException();
+	}
+
+	/// <summary>Whether a video ad of the type can be shown now; tag names the placement.</summary>
+	public bool CanWatchVideoAd(int adType, bool showHint, string tag)
+	{
+		throw new NotImplementedException();
+	}
+
+	/// <summary>Shows a video ad; onReward runs when it was watched to the end.</summary>
+	public void ShowVideoAd(Action onReward, Action onFail = null)
+	{
+		throw new NotImplementedException();
+	}
+
+	public void ShowFullScreenAd()
+	{
+		throw new NotImplementedException();
+	}
+}
+
+/// <summary>
+/// The names PillBoxMediator uses for the ad proxy; the proxy itself is AdProxy (kept in this file,
+/// as ADProxy.cs and AdProxy.cs are the same file on case-insensitive file systems).
+/// </summary>
+public static class ADProxy
+{
+	public const string NAME = AdProxy.NAME;
+	public const int AD_TYPE_VIDEO_REWARD_TRAIN = AdProxy.AD_TYPE_VIDEO_REWARD_TRAIN;
+}

@@ -1,0 +1,48 @@
+using System;
+using PureMVC.Patterns;
+
+/// <summary>
+/// The limited-time discount offer.
+/// </summary>
+public class DiscountProxy : Proxy
+{
+	public new const string NAME = "proxy_discount";
+
+	public DiscountProxy() : base(NAME)
+	{
+	}
+
+	/// <summary>Set when a new offer appears; the discount screen clears it once shown.</summary>
+	public bool IS_NEW_INFO { get; set; }
+
+	public DiscountVO CURRENT_DISCOUNT_ITEM
+	{
+		get { throw new NotImplementedException(); }
+	}
+
+	/// <summary>Profile time at which the current offer appeared.</summary>
+	public double DISCOUNT_APPEAR_TIME
+	{
+		get { throw new NotImplementedException(); }
+	}
+
+	public void LoadSaveData(AllSaveData saveData)
+	{
+		throw new NotImplementedException();
+	}
+
+	public void InitDiscountInfo()
+	{
+		throw new NotImplementedException();
+	}
+
+	public void RefreshDiscountInfo(float elapsed)
+	{
+		throw new NotImplementedException();
+	}
+
+	public bool HasDiscountItem()
+	{
+		throw new NotImplementedException();
+	}
+}

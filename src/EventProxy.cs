@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using PureMVC.Patterns;
+
+/// <summary>
+/// Game events triggered by name (EventsConstances) with a parameter.
+/// </summary>
+public class EventProxy : Proxy
+{
+	public new const string NAME = "proxy_event";
+
+	protected List<string> m_events = new List<string>();
+
+	public EventProxy() : base(NAME)
+	{
+	}
+
+	public void SetEvents(List<string> events)
+	{
+		m_events = events;
+	}
+
+	public void LoadSaveData(AllSaveData saveData)
+	{
+		throw new NotImplementedException();
+	}
+
+	public void TriggerEvent(string eventName, string param)
+	{
+		throw new NotImplementedException();
+	}
+}

@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using PureMVC.Patterns;
+
+/// <summary>
+/// The illness and satisfaction leaderboards (bands from the tables) and their rewards.
+/// </summary>
+public class LeaderboardProxy : Proxy
+{
+	public new const string NAME = "proxy_leaderboard";
+
+	protected List<SickLeaderboardVO> m_sickLeaderboard = new List<SickLeaderboardVO>();
+	protected List<SatisfactionLeaderboardVO> m_satisfactionLeaderboard = new List<SatisfactionLeaderboardVO>();
+
+	public LeaderboardProxy() : base(NAME)
+	{
+	}
+
+	public void SetSickLeaderboard(List<SickLeaderboardVO> sickLeaderboard, List<SatisfactionLeaderboardVO> satisfactionLeaderboard)
+	{
+		m_sickLeaderboard = sickLeaderboard;
+		m_satisfactionLeaderboard = satisfactionLeaderboard;
+	}
+
+	public void LoadSaveData(AllSaveData saveData)
+	{
+		throw new NotImplementedException();
+	}
+
+	public int SICK_RANK_VAL_FOR_VIRTUAL { get { throw new NotImplementedException(); } }
+
+	public int SATISFACTION_RANK_VAL { get { throw new NotImplementedException(); } }
+
+	public SickLeaderboardVO GetSickLeaderboardBySickCount(int sickCount)
+	{
+		throw new NotImplementedException();
+	}
+
+	public SatisfactionLeaderboardVO GetSatisfactionLeaderboard()
+	{
+		throw new NotImplementedException();
+	}
+
+	public int GetSickRank(int sickCount)
+	{
+		throw new NotImplementedException();
+	}
+
+	public int GetDisplaySatisfactionRank()
+	{
+		throw new NotImplementedException();
+	}
+
+	public List<string> GetTop9InSickRank(int sickCount)
+	{
+		throw new NotImplementedException();
+	}
+
+	public List<string> GetTop9InSatisfactionRank(int satisfaction)
+	{
+		throw new NotImplementedException();
+	}
+
+	public bool HasSickRankReward(int sickCount)
+	{
+		throw new NotImplementedException();
+	}
+
+	public bool HasSatisfactionReward()
+	{
+		throw new NotImplementedException();
+	}
+
+	public int NextAwardInSickRank()
+	{
+		throw new NotImplementedException();
+	}
+
+	public int NextSatisfactionRank()
+	{
+		throw new NotImplementedException();
+	}
+
+	public void FetchSickReward(int sickCount)
+	{
+		throw new NotImplementedException();
+	}
+
+	public void FetchSatisfactionReward()
+	{
+		throw new NotImplementedException();
+	}
+
+	public bool UpdateSatisfaction(int satisfaction)
+	{
+		throw new NotImplementedException();
+	}
+
+	public void ReportSickRankToGC()
+	{
+		throw new NotImplementedException();
+	}
+
+	public void ReprotSatisfactionRankToGC()
+	{
+		throw new NotImplementedException();
+	}
+
+	public void DisplayLeaderBoardInGCById(string leaderboardId)
+	{
+		throw new NotImplementedException();
+	}
+}

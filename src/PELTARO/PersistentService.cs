@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+
+namespace PELTARO
+{
+    /// <summary>
+    /// Cloud save on the maker's game-save server (main save and patch, by data type). The server's
+    /// request paths are not in the source; only the DevTool pages and samples use this service.
+    /// </summary>
+    public static class PersistentService
+    {
+        public class DownloadDataInfo
+        {
+            public Dictionary<string, object> meta;
+            public byte[] mainData;
+            public byte[] patchData;
+        }
+
+        public class DownloadedData
+        {
+            public byte[] mainData;
+            public byte[] patchData;
+            public bool forceUpdate;
+        }
+
+        /// <summary>The game-save server; null picks the one for the region the DNS check found.</summary>
+        public static string ServerURL { get; private set; }
+
+        public static void Init(string serverURL = null)
+        {
+            ServerURL = serverURL ?? (SingletonMonoBehaviourClass<NetworkManager>.instance.LastDNSLocation == DnsLocationDetector.ResultEnum.China
+                ? PELTAROServerConfig.currentConfig.GAMESAVE_SERVER_CHINA : PELTAROServerConfig.currentConfig.GAMESAVE_SERVER_GLOBAL);
+        }
+
+        public static void UploadData(byte[] data, bool isMain, int dataType, Action<bool> callback)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static void DownloadData(int dataType, Action<bool, byte[], byte[]> callback)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static void UploadDataV2(string userId, byte[] data, bool isMain, int dataType, Action<APIResult<string>> callback,
+            Func<string, string> signMethod = null)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static void DownloadDataV2(int dataType, Action<APIResult<DownloadedData>> callback)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static void DownloadFriendDataV2(int dataType, string friendId, Action<APIResult<DownloadedData>> callback)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>
+    /// Values that outlive a reinstall (on iOS the shared keychain), by identifier. Here they are kept
+    /// in the preferences, one JSON map per identifier.
+    /// </summary>
+    public static class ReinstallPersistent
+    {
+        const string KEY_PREFIX = "PELTARO_KEYCHAIN_";
+
+        static Dictionary<string, string> Read(string identifier)
+        {
+            string json = PrefHelper.GetString(KEY_PREFIX + identifier);
+            return string.IsNullOrEmpty(json) ? new Dictionary<string, string>() : JsonHelper.jsonDecode<Dictionary<string, string>>(json);
+        }
+
+        public static void SharedKeychainPut(string key, string value, string identifier)
+        {
+            var values = Read(identifier);
+            values[key] = value;
+            PrefHelper.SetString(KEY_PREFIX + identifier, JsonHelper.jsonEncode(values));
+        }
+
+        /// <summary>The stored value, or "" when there is none.</summary>
+        public static string SharedKeychainGet(string key, string identifier)
+        {
+            string value;
+            return Read(identifier).TryGetValue(key, out value) && value != null ? value : string.Empty;
+        }
+
+        public static void SharedKeychainRemove(string key, string identifier)
+        {
+            var values = Read(identifier);
+            if (values.Remove(key))
+                PrefHelper.SetString(KEY_PREFIX + identifier, JsonHelper.jsonEncode(values));
+        }
+
+        public static void SharedKeychainClear(string identifier)
+        {
+            PrefHelper.SetString(KEY_PREFIX + identifier, null);
+        }
+    }
+}
