@@ -161,7 +161,7 @@ public class BaseMediator : Mediator
 	/// Needs m_viewObject set first. With show false the panel is not disabled, only marked as not
 	/// shown. Hide and freeze flags are always reset here.
 	/// </summary>
-	protected void initUI(bool show, bool countUI = true)
+	protected void initUI(bool show = false, bool countUI = true)
 	{
 		m_ui = m_viewObject.GetComponent<TabPanel>();
 		if (show)
@@ -378,7 +378,7 @@ public class BaseMediator : Mediator
 	/// <summary>
 	/// Repeating the current state is a no-op, which keeps m_openUiCount balanced.
 	/// </summary>
-	protected void showUI(bool show, bool isani = true)
+	protected void showUI(bool show = true, bool isani = true)
 	{
 		if (show == m_isShow)
 		{

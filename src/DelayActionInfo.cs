@@ -9,7 +9,7 @@ public class DelayActionInfo
     public Action _action;
     public float _dalayTime;
 
-    public DelayActionInfo( Action act, float delayTime )
+    public DelayActionInfo( Action act, float delayTime = 0f )
     {
         _action = act;
         _dalayTime = delayTime;

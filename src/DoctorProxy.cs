@@ -748,7 +748,7 @@ public class DoctorProxy : PureMVC.Patterns.Proxy {
         set { handbooknum = value; }
     }
     // -1 for use default.
-    public void SortDoctors(int sortType, string sickID, double needTime) {
+    public void SortDoctors(int sortType, string sickID, double needTime = -1) {
         if (this.m_sortedDoctor == null) {
             this.m_sortedDoctor = new List<string>();
         }

@@ -216,7 +216,7 @@ public class EastMissionStateMediator : BaseMediator
 
 	public override void OnRegister()
 	{
-		initUI(loadFromResource: false, solidAreaCheck: true);
+		initUI(false, true);
 		initProxy("proxy_profile", "proxy_eastworld_mission", "proxy_doctor", "proxy_sickroom", "proxy_patient_gift", "proxy_ad");
 	}
 

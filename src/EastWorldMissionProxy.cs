@@ -228,7 +228,7 @@ public class EastWorldMissionProxy : Proxy
 		throw new NotImplementedException();
 	}
 
-	public int GetRewardNum(EastWorldMissionStatusVO mission, int rewardType, bool success)
+	public int GetRewardNum(EastWorldMissionStatusVO mission, int rewardType, bool bSuccess)
 	{
 		throw new NotImplementedException();
 	}

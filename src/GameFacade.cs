@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using PureMVC.Interfaces;
+using PureMVC.Core;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>

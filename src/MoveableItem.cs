@@ -225,7 +225,7 @@ public class MoveableItem : MonoBehaviour {
         ObjectPool.SharedInstance.DestroyGO(gameObject, "");
     }
 
-    public void StopWalk(float delayTime) {
+    public void StopWalk(float delayTime = 2f) {
         m_stopWalk = true;
         m_stopWalkTime = delayTime;
     }

@@ -67,7 +67,7 @@ public class RemoteConfigProxy : Proxy {
         return defaultVal;
     }
 
-    public int GetNumParam1ToInt(string key, int defaultVal)
+    public int GetNumParam1ToInt(string key, int defaultVal = 0)
     {
         if (null == m_remoteParam1)
             return defaultVal;

@@ -3,7 +3,6 @@ using System.Reflection;
 using UnityEngine;
 
 using PELTARO;
-using ADISP;
 
 namespace PELTARO
 {

@@ -90,6 +90,12 @@ namespace PELTARO
             Init((Hashtable)null, (info, result, data) => m_initCallback?.Invoke(info, result, data));
         }
 
+        /// <summary>Whether a store shows its own exit dialog on leaving the game; none of the stores here does.</summary>
+        public bool IsUsingSDKExit()
+        {
+            return false;
+        }
+
         public void UnInit()
         {
             IsInited = false;
@@ -98,7 +104,7 @@ namespace PELTARO
 
         void Init_DummyIAPSDKInfo(Hashtable args, Action<IAPSDKInfo, ResultEnum, Hashtable> callback)
         {
-            callback?.Invoke(GetSDKInfo(IAPSDKEnum.DummyIAPSDKInfo), ResultEnum.Success, null);
+            callback?.Invoke(GetSDKInfo(IAPSDKEnum.DummyIAPSDKInfo), ResultEnum.Ok, null);
         }
 
         void Init_GoogleIAPSDKInfo(Hashtable args, Action<IAPSDKInfo, ResultEnum, Hashtable> callback)

@@ -33,7 +33,7 @@ namespace PELTARO
 
         void Init_DummyHotUpdateSDKInfo(Hashtable args, Action<HotUpdateSDKInfo, ResultEnum, Hashtable> callback)
         {
-            callback?.Invoke(GetSDKInfo(HotUpdateSDKEnum.DummyHotUpdateSDKInfo), ResultEnum.Success, null);
+            callback?.Invoke(GetSDKInfo(HotUpdateSDKEnum.DummyHotUpdateSDKInfo), ResultEnum.Ok, null);
         }
 
         public void QueryUpdate(Action<APIResult<QueryUpdateResult>> callback, string tag)
@@ -79,7 +79,7 @@ namespace PELTARO
 
         void Init_DummyGameCenterSDKInfo(Hashtable args, Action<GameCenterSDKInfo, ResultEnum, Hashtable> callback)
         {
-            callback?.Invoke(GetSDKInfo(GameCenterSDKEnum.DummyGameCenterSDKInfo), ResultEnum.Success, null);
+            callback?.Invoke(GetSDKInfo(GameCenterSDKEnum.DummyGameCenterSDKInfo), ResultEnum.Ok, null);
         }
 
         /// <summary>Signs the player in to the game service.</summary>
@@ -121,7 +121,7 @@ namespace PELTARO
 
         void Init_DummyCatHospitalSDKInfo(Hashtable args, Action<CatHospitalSDKInfo, ResultEnum, Hashtable> callback)
         {
-            callback?.Invoke(GetSDKInfo(CatHospitalSDKEnum.DummyCatHospitalSDKInfo), ResultEnum.Success, null);
+            callback?.Invoke(GetSDKInfo(CatHospitalSDKEnum.DummyCatHospitalSDKInfo), ResultEnum.Ok, null);
         }
     }
 

@@ -157,7 +157,7 @@ namespace PELTARO
                 bool support = false;
                 if (msg != null)
                 {
-                    PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_NativeIsSupport(msg, out support);
+                    PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_NativeIsSupport(msg, ref support);
                 }
                 NativeSupportedIOS = support;
             }
@@ -168,7 +168,7 @@ namespace PELTARO
                 bool support = false;
                 if (msg != null)
                 {
-                    PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_NativeIsSupport(msg, out support);
+                    PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_NativeIsSupport(msg, ref support);
                 }
                 NativeSupportedAndroid = support;
             }
@@ -180,12 +180,12 @@ namespace PELTARO
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 var msg = PELTARONativeIOSProtocol<PELTARONativeIOS>.Send_CanOpenURL("com.peltaro.native.ios", url);
-                PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_CanOpenURL(msg, out canOpen);
+                PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_CanOpenURL(msg, ref canOpen);
             }
             else if (Application.platform == RuntimePlatform.Android)
             {
                 var msg = PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_CanOpenURL("com.peltaro.native.android", url);
-                PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_CanOpenURL(msg, out canOpen);
+                PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_CanOpenURL(msg, ref canOpen);
             }
             return canOpen;
         }
@@ -229,14 +229,14 @@ namespace PELTARO
             {
                 var locale = PELTARONativeIOSProtocol<PELTARONativeIOS>.Send_GetLocaleInfo("com.peltaro.native.ios");
                 PELTARONativeLocaleInfo retObj = null;
-                PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetLocaleInfo(locale, out retObj);
+                PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetLocaleInfo(locale, ref retObj);
                 return retObj;
             }
             else if (Application.platform == RuntimePlatform.Android)
             {
                 var locale = PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetLocaleInfo("com.peltaro.native.android");
                 PELTARONativeLocaleInfo retObj = null;
-                PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetLocaleInfo(locale, out retObj);
+                PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetLocaleInfo(locale, ref retObj);
                 return retObj;
             }
             return null;
@@ -251,12 +251,12 @@ namespace PELTARO
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 var clientId = PELTARONativeIOSProtocol<PELTARONativeIOS>.Send_GetBuildUUID("com.peltaro.native.ios");
-                PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetBuildUUID(clientId, out retObj);
+                PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetBuildUUID(clientId, ref retObj);
             }
             else if (Application.platform == RuntimePlatform.Android)
             {
                 var clientId = PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetBuildUUID("com.peltaro.native.android");
-                PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetBuildUUID(clientId, out retObj);
+                PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetBuildUUID(clientId, ref retObj);
             }
             return retObj;
         }
@@ -335,7 +335,7 @@ namespace PELTARO
             }
             bool retValue = false;
             var msg = PELTARONativeIOSProtocol<PELTARONativeIOS>.Send_GetiOSCameraPermisionStatus("com.peltaro.native.ios");
-            PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetiOSCameraPermisionStatus(msg, out retValue);
+            PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetiOSCameraPermisionStatus(msg, ref retValue);
             return retValue;
         }
 
@@ -378,7 +378,7 @@ namespace PELTARO
                 float fright = 0;
                 float ftop = 0;
                 float fbottom = 0;
-                if (PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_WindowGetSafeAreaInsert(ret, out ftop, out fbottom, out fleft, out fright))
+                if (PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_WindowGetSafeAreaInsert(ret, ref ftop, ref fbottom, ref fleft, ref fright))
                 {
                     r.left = Mathf.FloorToInt(fleft);
                     r.right = Mathf.FloorToInt(fright);
@@ -398,7 +398,7 @@ namespace PELTARO
         {
             APIMessage ret = PELTARONativeIOSProtocol<PELTARONativeIOS>.Send_GetOperationSystemVersion("com.peltaro.native.ios");
             int[] version = null;
-            PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetOperationSystemVersion(ret, out version);
+            PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetOperationSystemVersion(ret, ref version);
             return version;
         }
 
@@ -411,7 +411,7 @@ namespace PELTARO
         {
             APIMessage ret = PELTARONativeIOSProtocol<PELTARONativeIOS>.Send_GetIsSandboxReceipt("com.peltaro.native.ios");
             bool b = false;
-            PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetIsSandboxReceipt(ret, out b);
+            PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetIsSandboxReceipt(ret, ref b);
             return b;
         }
 
@@ -585,7 +585,7 @@ namespace PELTARO
                 return APIResult<PreorderVerifyResponse>.Error(APICommonError.NetworkError, "Network error");
             }
             APIResult<PreorderVerifyResponse> parseRes = null;
-            bool parseOK = resp.ParseData<APIResult<PreorderVerifyResponse>>(out parseRes);
+            bool parseOK = resp.ParseData<APIResult<PreorderVerifyResponse>>(ref parseRes);
             if (!parseOK)
             {
                 Debug.Log($"[C#] Preorder ParseFaile");
@@ -610,56 +610,56 @@ namespace PELTARO
         public static int Android_GetAppTargetSDKVersion()
         {
             int r = 0;
-            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetAppTargetSDKVersion(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetAppTargetSDKVersion("com.peltaro.native.android"), out r);
+            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetAppTargetSDKVersion(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetAppTargetSDKVersion("com.peltaro.native.android"), ref r);
             return r;
         }
 
         public static string Android_GetOSVersionRelease()
         {
             string r = null;
-            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetOSVersionRelease(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetOSVersionRelease("com.peltaro.native.android"), out r);
+            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetOSVersionRelease(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetOSVersionRelease("com.peltaro.native.android"), ref r);
             return r;
         }
 
         public static bool Android_GetIsDeviceRooted()
         {
             bool r = false;
-            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetIsDeviceRooted(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetIsDeviceRooted("com.peltaro.native.android"), out r);
+            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetIsDeviceRooted(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetIsDeviceRooted("com.peltaro.native.android"), ref r);
             return r;
         }
 
         public static bool Android_GetAllowBackgroundIntent()
         {
             bool r = false;
-            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetAllowBackgroundIntent(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetAllowBackgroundIntent("com.peltaro.native.android"), out r);
+            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetAllowBackgroundIntent(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetAllowBackgroundIntent("com.peltaro.native.android"), ref r);
             return r;
         }
 
         public static int Android_GetOSVersionSDK()
         {
             int retObj = -1;
-            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetOSVersionSDK(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetOSVersionSDK("com.peltaro.native.android"), out retObj);
+            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetOSVersionSDK(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetOSVersionSDK("com.peltaro.native.android"), ref retObj);
             return retObj;
         }
 
         public static string Android_GetExternalStorageDirectory()
         {
             string retObj = null;
-            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetExternalStorageDirectory(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetExternalStorageDirectory("com.peltaro.native.android"), out retObj);
+            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetExternalStorageDirectory(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetExternalStorageDirectory("com.peltaro.native.android"), ref retObj);
             return retObj;
         }
 
         public static bool Android_IsPackageInstalled(string bundleId)
         {
             bool installed = false;
-            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetIsPackageInstalled(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetIsPackageInstalled("com.peltaro.native.android", bundleId), out installed);
+            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetIsPackageInstalled(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetIsPackageInstalled("com.peltaro.native.android", bundleId), ref installed);
             return installed;
         }
 
         public static bool Android_IsVPNConnected()
         {
             bool connected = false;
-            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetIsVPNConnected(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetIsVPNConnected("com.peltaro.native.android"), out connected);
+            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetIsVPNConnected(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetIsVPNConnected("com.peltaro.native.android"), ref connected);
             return connected;
         }
 
@@ -676,7 +676,7 @@ namespace PELTARO
         public static string Android_GetPrimaryStorageVolumePath()
         {
             string retObj = null;
-            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetPrimaryStorageVolumePath(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetPrimaryStorageVolumePath("com.peltaro.native.android"), out retObj);
+            PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetPrimaryStorageVolumePath(PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetPrimaryStorageVolumePath("com.peltaro.native.android"), ref retObj);
             // A null or empty native path falls back to a fixed primary storage path, so this
             // never returns null.
             if (string.IsNullOrEmpty(retObj))
@@ -700,7 +700,7 @@ namespace PELTARO
             int result = -1806;
             // The status is returned only when parsing succeeds. A parse failure becomes DevError,
             // whatever the initial value was.
-            if (PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_CheckPermission(check, out result))
+            if (PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_CheckPermission(check, ref result))
             {
                 return APIResult<AndroidPermissionStatus>.Success((AndroidPermissionStatus)result);
             }
@@ -769,7 +769,7 @@ namespace PELTARO
         {
             var call = PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetRotationLockStatus("com.peltaro.native.android");
             int result = -2;
-            if (PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetRotationLockStatus(call, out result))
+            if (PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetRotationLockStatus(call, ref result))
             {
                 if (result == -1)
                 {
@@ -789,7 +789,7 @@ namespace PELTARO
         {
             bool result = false;
             var msg = PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_IsSimulator("com.peltaro.native.android");
-            if (PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_IsSimulator(msg, out result))
+            if (PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_IsSimulator(msg, ref result))
             {
                 return result;
             }
@@ -925,14 +925,14 @@ namespace PELTARO
             {
                 var msg = PELTARONativeIOSProtocol<PELTARONativeIOS>.Send_GetPasteBoardString("com.peltaro.native.ios");
                 string str = null;
-                PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetPasteBoardString(msg, out str);
+                PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetPasteBoardString(msg, ref str);
                 return str;
             }
             else if (Application.platform == RuntimePlatform.Android)
             {
                 var msg = PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetPasteBoardString("com.peltaro.native.android");
                 string str = null;
-                PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetPasteBoardString(msg, out str);
+                PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetPasteBoardString(msg, ref str);
                 return str;
             }
             else
@@ -950,7 +950,7 @@ namespace PELTARO
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 var msg = PELTARONativeIOSProtocol<PELTARONativeIOS>.Send_GetDevToolStatus("com.peltaro.native.ios");
-                if (PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetDevToolStatus(msg, out devToolStatus))
+                if (PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetDevToolStatus(msg, ref devToolStatus))
                 {
                     return devToolStatus;
                 }
@@ -959,7 +959,7 @@ namespace PELTARO
             else if (Application.platform == RuntimePlatform.Android)
             {
                 var msg = PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetDevToolStatus("com.peltaro.native.android");
-                if (PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetDevToolStatus(msg, out devToolStatus))
+                if (PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetDevToolStatus(msg, ref devToolStatus))
                 {
                     return devToolStatus;
                 }
@@ -986,13 +986,13 @@ namespace PELTARO
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 var msg = PELTARONativeIOSProtocol<PELTARONativeIOS>.Send_GetVersionCode("com.peltaro.native.ios");
-                PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetVersionCode(msg, out retObj);
+                PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetVersionCode(msg, ref retObj);
                 return retObj;
             }
             else if (Application.platform == RuntimePlatform.Android)
             {
                 var msg = PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetVersionCode("com.peltaro.native.android");
-                PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetVersionCode(msg, out retObj);
+                PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetVersionCode(msg, ref retObj);
                 return retObj;
             }
             return retObj;
@@ -1024,13 +1024,13 @@ namespace PELTARO
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 var msg = PELTARONativeIOSProtocol<PELTARONativeIOS>.Send_SharedPrefGet("com.peltaro.native.ios", key);
-                PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_SharedPrefGet(msg, out retObj);
+                PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_SharedPrefGet(msg, ref retObj);
                 return retObj;
             }
             else if (Application.platform == RuntimePlatform.Android)
             {
                 var msg = PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_SharedPrefGet("com.peltaro.native.android", key);
-                PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_SharedPrefGet(msg, out retObj);
+                PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_SharedPrefGet(msg, ref retObj);
                 return retObj;
             }
             return retObj;
@@ -1046,7 +1046,7 @@ namespace PELTARO
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 var msg = PELTARONativeIOSProtocol<PELTARONativeIOS>.Send_GetNetworkStatus("com.peltaro.native.ios");
-                if (msg != null && !PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetNetworkStatus(msg, out status))
+                if (msg != null && !PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetNetworkStatus(msg, ref status))
                 {
                     Debug.LogError("GetNetworkStatus parse failed");
                 }
@@ -1055,7 +1055,7 @@ namespace PELTARO
             else if (Application.platform == RuntimePlatform.Android)
             {
                 var msg = PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetNetworkStatus("com.peltaro.native.android");
-                if (msg != null && !PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetNetworkStatus(msg, out status))
+                if (msg != null && !PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetNetworkStatus(msg, ref status))
                 {
                     Debug.LogError("GetNetworkStatus parse failed");
                 }
@@ -1074,7 +1074,7 @@ namespace PELTARO
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 var msg = PELTARONativeIOSProtocol<PELTARONativeIOS>.Send_GetSDKDebugValue("com.peltaro.native.ios");
-                if (PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetSDKDebugValue(msg, out isDebugged))
+                if (PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetSDKDebugValue(msg, ref isDebugged))
                 {
                     return isDebugged;
                 }
@@ -1083,7 +1083,7 @@ namespace PELTARO
             else if (Application.platform == RuntimePlatform.Android)
             {
                 var msg = PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetSDKDebugValue("com.peltaro.native.android");
-                if (PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetSDKDebugValue(msg, out isDebugged))
+                if (PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetSDKDebugValue(msg, ref isDebugged))
                 {
                     return isDebugged;
                 }
@@ -1122,12 +1122,12 @@ namespace PELTARO
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 var msg = PELTARONativeIOSProtocol<PELTARONativeIOS>.Send_GetURLQueryRecords("com.peltaro.native.ios");
-                PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetURLQueryRecords(msg, out retObj);
+                PELTARONativeIOSProtocol<PELTARONativeIOS>.Parse_GetURLQueryRecords(msg, ref retObj);
             }
             else if (Application.platform == RuntimePlatform.Android)
             {
                 var msg = PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Send_GetURLQueryRecords("com.peltaro.native.android");
-                PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetURLQueryRecords(msg, out retObj);
+                PELTARONativeAndroidProtocol<PELTARONativeAndroid>.Parse_GetURLQueryRecords(msg, ref retObj);
             }
             return retObj;
         }

@@ -125,7 +125,7 @@ namespace PELTARO
                 bool result = false;
                 // If parsing fails, result keeps its initial false, so failure reads as "not
                 // supported".
-                Parse_Rating_IsSupportInGameRating(message, out result);
+                Parse_Rating_IsSupportInGameRating(message, ref result);
                 return result;
             }
         }
@@ -195,7 +195,7 @@ namespace PELTARO
                 LocationQueryStatus retStatus = LocationQueryStatus.Failed;
                 // isoCountryCode is whatever the parser left on failure; callers should rely on
                 // the returned status, not the out value.
-                if (!Parse_Location_GetTelephonyCountryCode(message, out retStatus, out isoCountryCode))
+                if (!Parse_Location_GetTelephonyCountryCode(message, ref retStatus, ref isoCountryCode))
                 {
                     Log("PELTAROLocation GetTelephonyCountryCode message error");
                     return LocationQueryStatus.Failed;
@@ -442,7 +442,7 @@ namespace PELTARO
                     var message = Send_LocalNotification_HasLocalNotificationPermission(LOCALNOTIFICATION_PROTOCOL);
                     bool result = false;
                     // A failed parse leaves result false, so it reads as no permission.
-                    Parse_LocalNotification_HasLocalNotificationPermission(message, out result);
+                    Parse_LocalNotification_HasLocalNotificationPermission(message, ref result);
                     return result;
                 }
 
@@ -514,7 +514,8 @@ namespace PELTARO
                     return false;
                 }
                 
-                Parse_WebView_IsSupported(message, out bool result);
+                bool result = false;
+                Parse_WebView_IsSupported(message, ref result);
                 return result;
             }
             
@@ -564,7 +565,8 @@ namespace PELTARO
                 var message = Send_TapTapAntiAddiction_GetUserType(TAPTAPANTIADDICTION_PROTOCOL);
                 // The return value of the parse is ignored; on failure, type is whatever the
                 // parser set through the out parameter.
-                Parse_TapTapAntiAddiction_GetUserType(message, out int type);
+                int type = 0;
+                Parse_TapTapAntiAddiction_GetUserType(message, ref type);
                 return type;
             }
         }

@@ -197,6 +197,7 @@ namespace PELTARO
     public enum ResultEnum
     {
         Ok = 0,
+        Success = Ok,
         Failed = 1,
         Cancel = 2,
         OpSuccessful = 3,
@@ -328,21 +329,6 @@ namespace PELTARO
         AccountRefreshed,
     }
 
-    public enum CISMSDKWebViewState
-    {
-        Opened,
-        Closed,
-    }
-
-    public enum CISMSDKDiffAccountEvent
-    {
-        BackToLoginView,
-        ReturnLogin,
-        ShowAccountSelector,
-        SignInToGame,
-        SwitchAccountSuccess,
-        SwitchAccountFailed,
-    }
     #endregion
 
     #region mediation (old ad interfaces)
@@ -442,4 +428,24 @@ namespace PELTARO.DevTool
         Failed,
         Pending,
     }
+}
+
+namespace PELTARO.SDK
+{
+    public enum CISMSDKWebViewState
+    {
+        Opened,
+        Closed,
+    }
+
+    public enum CISMSDKDiffAccountEvent
+    {
+        BackToLoginView,
+        ReturnLogin,
+        ShowAccountSelector,
+        SignInToGame,
+        SwitchAccountSuccess,
+        SwitchAccountFailed,
+    }
+    public delegate void MSDKWebviewNotify(CISMSDKWebViewState state, string extra);
 }

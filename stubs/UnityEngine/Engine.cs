@@ -219,7 +219,7 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(All))
                 {
                     if (f.IsInitOnly || f.IsLiteral || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-                    if (!native && (f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))) continue;
+                    if (!native && (f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))) continue;
                     if (CopyValue(f.GetValue(from), map, native, depth, out var v)) f.SetValue(to, v);
                 }
             }
@@ -244,7 +244,7 @@ namespace UnityEngine
                 result = n; return true;
             }
             if (t.Assembly == typeof(object).Assembly) return native;
-            if (!t.IsSerializable) return native;
+            if (!t.IsDefined(typeof(SerializableAttribute), false)) return native;
             var copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
             CopyFields(value, copy, t, map, depth + 1);
             result = copy; return true;
@@ -269,13 +269,9 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get; private set; }
         public static float timeSinceLevelLoad { get { return time; } }
         public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float fixedTime { get { return time; } }
-        public static float fixedUnscaledTime { get { return unscaledTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
-        public static int captureFramerate { get; set; }
         internal static void Advance(float dt)
         {
             unscaledDeltaTime = dt; deltaTime = dt * timeScale;
@@ -313,18 +309,6 @@ namespace UnityEngine
         public WaitForSecondsRealtime(float time) { waitTime = time; }
         public override bool keepWaiting { get { if (until < 0) until = Time.realtimeSinceStartup + waitTime; if (Time.realtimeSinceStartup < until) return true; until = -1; return false; } }
     }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
 
     public class AsyncOperation : YieldInstruction
     {
@@ -338,5 +322,4 @@ namespace UnityEngine
         public event Action<AsyncOperation> completed { add { onCompleted += value; if (completedRaised) value(this); } remove { onCompleted -= value; } }
         internal void RaiseCompleted() { done = true; completedRaised = true; onCompleted?.Invoke(this); }
     }
-    public class ResourceRequest : AsyncOperation { public Object asset { get; internal set; } }
 }

@@ -20,7 +20,7 @@ namespace PELTARO.SDK
         {
             APIMessage msg = Send_IsVideoAdReady(PROTOCOL, placement);
             bool ready = false;
-            if (Parse_IsVideoAdReady(msg, out ready))
+            if (Parse_IsVideoAdReady(msg, ref ready))
                 return ready;
             return false;
         }

@@ -113,7 +113,7 @@ namespace PELTARO.SDK
             string messageId = Send_GetCurrentAccount(PROTOCOL);
             // A failed query is only logged. An empty userJson then falls through to the success
             // false result below.
-            if (!Parse_GetCurrentAccount(messageId, out userJson))
+            if (!Parse_GetCurrentAccount(messageId, ref userJson))
             {
                 Debug.LogError("GetCurrentAccount failed");
             }

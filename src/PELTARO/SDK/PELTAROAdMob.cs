@@ -18,7 +18,7 @@ namespace PELTARO.SDK
         {
             bool ready = false;
             var message = Send_IsVideoAdReady(PROTOCOL, placement);
-            if (Parse_IsVideoAdReady(message, out ready) == false)
+            if (Parse_IsVideoAdReady(message, ref ready) == false)
                 return false;
             return ready;
         }

@@ -179,7 +179,7 @@ namespace PELTARO.SDK
                 return;
             }            
             GoogleIABVerifyResponse vresp = null;
-            if (!resp.ParseData(out vresp))
+            if (!resp.ParseData(ref vresp))
             {
                 callback?.Invoke(
                     APIResult<IAPDeal>.Error(APICommonError.DevError,
@@ -287,7 +287,7 @@ namespace PELTARO.SDK
             }
 
             GoogleIABVerifyResponse vresp = null;
-            if (!resp.ParseData(out vresp))
+            if (!resp.ParseData(ref vresp))
             {
                 return;
             }
@@ -360,7 +360,7 @@ namespace PELTARO.SDK
             }
 
             GoogleIABVerifyResponse vresp = null;    
-            if (!resp.ParseData(out vresp))
+            if (!resp.ParseData(ref vresp))
             {
                 return;
             }

@@ -276,7 +276,7 @@ namespace PELTARO.SDK
                 return false;
             }
             APIResult result = null; ;
-            var ret = webResponse.ParseData(out result);
+            var ret = webResponse.ParseData(ref result);
             if (ret && result.success)
             {
                 return true;

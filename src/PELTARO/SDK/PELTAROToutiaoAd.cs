@@ -17,7 +17,7 @@ namespace PELTARO.SDK
         {
             APIMessage msgName = Send_IsVideoAdReady(PROTOCOL, placement);
             bool ready = false;
-            if (Parse_IsVideoAdReady(msgName, out ready))
+            if (Parse_IsVideoAdReady(msgName, ref ready))
                 return ready;
             return false;
         }

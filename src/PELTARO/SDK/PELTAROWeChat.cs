@@ -67,7 +67,7 @@ namespace PELTARO.SDK
 
             object rep = Send_IsWXAppInstalled(PROTOCOL);
             // A reply that cannot be parsed is treated as not installed.
-            if (!Parse_IsWXAppInstalled(rep, out isInstall))
+            if (!Parse_IsWXAppInstalled(rep, ref isInstall))
             {
                 UnityEngine.Debug.LogWarning("IsWeChatInstalled() rep == null!");
                 return false;
@@ -81,7 +81,7 @@ namespace PELTARO.SDK
             bool success = false;
             var rep = Send_JumpToWeChat(PROTOCOL);
             // A reply that cannot be parsed counts as a failed jump.
-            if (!Parse_JumpToWeChat(rep, out success))
+            if (!Parse_JumpToWeChat(rep, ref success))
             {
                 LoginManager.Log("[JumpToWeChatApp] No message");
                 return false;
