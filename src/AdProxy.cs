@@ -41,13 +41,3 @@ public class AdProxy : Proxy
 		throw new NotImplementedException();
 	}
 }
-
-/// <summary>
-/// The names PillBoxMediator uses for the ad proxy; the proxy itself is AdProxy (kept in this file,
-/// as ADProxy.cs and AdProxy.cs are the same file on case-insensitive file systems).
-/// </summary>
-public static class ADProxy
-{
-	public const string NAME = AdProxy.NAME;
-	public const int AD_TYPE_VIDEO_REWARD_TRAIN = AdProxy.AD_TYPE_VIDEO_REWARD_TRAIN;
-}

@@ -18,6 +18,12 @@ public class BaseMediator : Mediator
 	/// </summary>
 	public static int m_openUiCount;
 
+	/// <summary>Close request for the open screen: the back key ("01-08" from GameFacade) or a tap on its blank area.</summary>
+	protected const string NOTE_UI_BLANK_HIDE = "01-08";
+
+	/// <summary>A touch outside the open screen (no sender yet).</summary>
+	protected const string NOTE_UI_TOUCH_OUTSIDE = "01-26";
+
 	protected GameObject m_viewObject;
 
 	protected TabPanel m_ui;

@@ -29,7 +29,7 @@ public class EventsInfo
     /// An action missing from the table gets category "Other". A null action throws from the
     /// dictionary lookup.
     /// </summary>
-    public EventsInfo(string action, string label)
+    public EventsInfo(string action, string label = "")
     {
         m_action = action;
         m_category = GetCategoryByName(action);

@@ -28,6 +28,23 @@ public class PillBoxMediator : BaseMediator
     protected const string TAB_PILL_RESULT = "PillResult";
     protected const string TAB_PILL_PATIENT = "PillPatient";
 
+    // Notification names: "05-06" from DragShop, "05-08"/"05-10"/"05-15" the pill commands in GameFacade, "05-14" (cured) from
+    // PillProxy, "32-15" the drop-group gifts; "05-09", "05-12", "05-16" and "05-17" are free ids of the pill series (no sender yet).
+    protected const string NOTE_SHOW_PILL_BOX_LIST = "05-06";
+    protected const string NOTE_SHOW_PILL_RESEARCH = "05-08";
+    protected const string NOTE_SHOW_PILL_MAKE_RESULT = "05-09";
+    protected const string NOTE_SHOW_PILL_MAKE = "05-10";
+    protected const string NOTE_SHOW_PATIENT_INFO = "05-12";
+    protected const string NOTE_SHOW_PILL_SHOW_GIFT = "05-14";
+    protected const string NOTE_SHOW_PILL_SPEED_UP = "05-15";
+    protected const string NOTE_SHOW_PILL_XX = "05-16";
+    protected const string NOTE_SHOW_PILL_XY = "05-17";
+    protected const string NOTE_DROP_DOWN = "32-15";
+
+    protected const string WIDGET_SCROLL_VIEW = "ScrollView";
+    protected const string WIDGET_SCROLL_VIEW1 = "ScrollView1";
+    protected const string WIDGET_BTN_OK = "btnOk";
+
     // 药物配方材料
     protected List<CollectibleGiftVO> m_giftList = new List<CollectibleGiftVO>();
     protected CollectibleGiftVO[] m_curSelectGift = new CollectibleGiftVO[4];
@@ -186,9 +203,9 @@ public class PillBoxMediator : BaseMediator
         initProxy(
             ProfileProxy.NAME,
             PillProxy.NAME,
-            patientGiftProxy.NAME,
+            PatientGiftProxy.NAME,
             RemoteConfigProxy.NAME,
-            ADProxy.NAME
+            AdProxy.NAME
         );
 	}
 
@@ -322,7 +339,7 @@ public class PillBoxMediator : BaseMediator
             string strNeedTime = GameUtils.GetTimeString(0, s, m, 0);
 
             // The free speed-up marker is shown only when a rewarded video can be watched.
-            bool bCanAd = m_pxAd.CanWatchVideoAd(ADProxy.AD_TYPE_VIDEO_REWARD_TRAIN, true, "ResetTraining");
+            bool bCanAd = m_pxAd.CanWatchVideoAd(AdProxy.AD_TYPE_VIDEO_REWARD_TRAIN, true, "ResetTraining");
 
             m_ui.GetWidget("txtFreeSpeedUpFlag").SetEnable(bCanAd);
 

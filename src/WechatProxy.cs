@@ -195,7 +195,7 @@ public class WechatProxy : Proxy
         string className = "WeChatReward";
         string queryFieldName = "union_id";
         string queryFieldValue = m_wechatAwardVO.m_unionId;
-        Dictionary<string, string> queryResult = await LeanCloudHelper.Find (
+        var queryResult = await LeanCloudHelper.Find (
             className, queryFieldName, queryFieldValue);
         if (queryResult != null) //账号已领取微信奖励
         {

@@ -18,8 +18,8 @@ public class XiaoMiSDKMgr : XiaoMiSDKMgrBase<XiaoMiSDKMgr>
 		Debug.Log("sku: " + sku + ", Price:" + _price);
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		m_XiaoMiActivity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
-        PELTARO.ServiceHeader header = PELTARO.ServiceHelper.GetHeaderInfo();
-        int uin = header.userid;
+        PELTARO.ServiceHelper.Header header = PELTARO.ServiceHelper.GetHeaderInfo();
+        int uin; int.TryParse(header.userid, out uin);
         // The store pay call is posted to the Android UI thread rather than made from the Unity
         // thread.
         m_XiaoMiActivity.Call("runOnUiThread", new AndroidJavaRunnable(() =>

@@ -178,7 +178,7 @@ msg.property("extra", extra);
 
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
-        public static long Send_SDKInitResult(long __msgId, string _protocol, string sdkId, bool success, System.Collections.Hashtable extra)
+        public static long Send_SDKInitResult(long __msgId, string _protocol, string sdkId, bool success, System.Collections.Hashtable extra = null)
         {
             APIMessage msg = APIMessage.Create(_protocol, "SDKInitResult");
             msg.property("sdkId", sdkId);			

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using PELTARO.API;
 using UnityEngine;
 
 namespace PELTARO
@@ -99,6 +100,44 @@ namespace PELTARO
             if (instance.GetSDKInfo(sdkenum) == null)
                 return null;
             return sdkenum;
+        }
+
+        /// <summary>The protocol of each SDK that answered ProtocolSDKInit.</summary>
+        public Dictionary<TSDKEnum, string> SDKProtocolMap { get; } = new Dictionary<TSDKEnum, string>();
+
+        public string GetSDKProtocol(TSDKEnum sdkenum)
+        {
+            string protocol;
+            return SDKProtocolMap.TryGetValue(sdkenum, out protocol) ? protocol : null;
+        }
+
+        /// <summary>
+        /// Asks every protocol registered under the manager's category for its SDK id; each one that names an
+        /// active SDK info of this manager is kept in SDKProtocolMap and sent that info's fields to init with.
+        /// The SDKs answer with their init result on the manager's protocol.
+        /// </summary>
+        public void ProtocolSDKInit(IProtocolManager manager, string protocol)
+        {
+            var category = manager.Protocol_Category;
+            foreach (var sdkProtocol in APIDispatcher.instance.queryRemoteProtocols(category.ToString()) ?? new List<string>())
+            {
+                var query = APIMessage.Create(sdkProtocol, manager.Protocol_Method_GetSDKId);
+                query.property("category", category);
+                var reply = APIDispatcher.instance.call(query);
+                string sdkId = reply == null ? null : reply.getProperty<string>("id");
+                TSDKEnum sdkenum;
+                if (string.IsNullOrEmpty(sdkId) || !Enum.TryParse(sdkId, out sdkenum))
+                    continue;
+                var info = GetSDKInfo(sdkenum);
+                if (info == null || !info.IsActive)
+                    continue;
+                SDKProtocolMap[sdkenum] = sdkProtocol;
+                BaseManagerLogger<TManager>.Log("sdk init " + sdkId + " on " + sdkProtocol + " for " + protocol);
+                var init = APIMessage.Create(sdkProtocol, manager.Protocol_Method_SDKInit);
+                init.property("data", GetSDKInfoFields(info));
+                init.property("category", category);
+                APIDispatcher.instance.send(init);
+            }
         }
 
         /// <summary>The native side's init answer for one SDK: a failed SDK is no longer active.</summary>

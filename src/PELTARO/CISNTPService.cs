@@ -92,7 +92,7 @@ namespace PELTARO
                 return;
 
             // Thirty is passed as the request timeout.
-            PELTAROWebRequest.Create("GET", GetTsServiceURL, null, null, 30).send((PELTAROWebResponse resp) =>
+            PELTAROWebRequest.Create("GET", GetTsServiceURL, (byte[])null, null, 30).send((PELTAROWebResponse resp) =>
             {
                 if (resp.responseCode == 200)
                 {

@@ -58,8 +58,8 @@ namespace PELTARO
             // Fatal exceptions map to Critical severity, all others to Error; type and stack trace
             // are not sent.
             PELTAROGameAnalyticsEventLogger.instance.LogError(isFatal ? 
-                PELTAROGameAnalyticsEventLogger.GameAnalyticsErrorSeverity.Critical : 
-                PELTAROGameAnalyticsEventLogger.GameAnalyticsErrorSeverity.Error, desc);
+                PELTAROGameAnalyticsEventLogger.GameAnalyticsErrorSeverity.critical : 
+                PELTAROGameAnalyticsEventLogger.GameAnalyticsErrorSeverity.error, desc);
         }
 
         public void LogSpecialEvent(AnalyticsSpecialEvent eventType, Hashtable data)

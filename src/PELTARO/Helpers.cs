@@ -292,3 +292,22 @@ namespace PELTARO
     public delegate void KeychainMessageHandler(string key, string value);
     public delegate void KeychainIdentifierChangeHandler(string identifier, Dictionary<string, string> message);
 }
+
+namespace PELTARO.Log
+{
+    /// <summary>
+    /// Log switches of the framework's classes. Editor output is on for every class (no switch is turned off);
+    /// the native copy goes to the phone's own log, which off the phones does not exist, so it is dropped.
+    /// </summary>
+    public static class PELTAROFrameworkLogHub
+    {
+        public static bool IsEditorLogEnable<T>()
+        {
+            return true;
+        }
+
+        public static void LogToNative<T>(string content)
+        {
+        }
+    }
+}

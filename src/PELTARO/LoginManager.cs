@@ -38,6 +38,11 @@ namespace PELTARO
             get { return GetCurrentSDKInfos().Where(t => t.IsActive).Select(t => t.SdkEnum).ToList(); }
         }
 
+        public static void Log(object info)
+        {
+            BaseManagerLogger<LoginManager>.Log(info);
+        }
+
         public void SetLoginAPI(LoginImplV1 api)
         {
             APIV1 = api;
@@ -66,7 +71,7 @@ namespace PELTARO
             throw new NotImplementedException();
         }
 
-        public void InitWithSDK(Hashtable data = null)
+        public void InitWithSDK(Hashtable data = null, Action<LoginSDKInfo, ResultEnum, Hashtable> callback = null)
         {
             throw new NotImplementedException();
         }
@@ -84,6 +89,50 @@ namespace PELTARO
         public void Logout()
         {
             APIV1?.Logout(true);
+        }
+
+        /// <summary>Logs the account out, and the given SDK's login too when one is named.</summary>
+        public void Logout(LoginSDKEnum? sdk, Hashtable data)
+        {
+            if (sdk.HasValue) Logout(sdk.Value);
+            Logout();
+        }
+
+        /// <summary>Creates a link code on the account server (another device applies it to get a transfer token).</summary>
+        public void LinkCreate(Action<int, string, string> callback, Hashtable data)
+        {
+            ClientProtocol.Instance.API_Link(callback);
+        }
+
+        /// <summary>Exchanges a link code for a transfer token.</summary>
+        public void LinkApply(string linkcode, Action<int, string, string> callback, Hashtable data)
+        {
+            ClientProtocol.Instance.API_LinkApply(linkcode, callback);
+        }
+
+        public void CheckSession(Action<string, string> callback)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void checkAgeBlockInfo(LoginSDKEnum sdk, Action<Hashtable> callback)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>Real-name verification of the signed-in account (name and ID card number).</summary>
+        public void VerifyUserIdentity(string name, string id, Action<APIResult<int>> callback)
+        {
+            ClientProtocol.Instance.API_IdCard(name, id, callback);
+        }
+
+        /// <summary>Creates a username/password account; the reply's session data on success.</summary>
+        public void Signup(string username, string password, Action<APIResult<Hashtable>> callback)
+        {
+            ClientProtocol.Instance.API_SignUp(DeviceId, username, password, (code, dict) =>
+            {
+                callback?.Invoke(code == 0 ? APIResult<Hashtable>.Success(new Hashtable(dict)) : APIResult<Hashtable>.Error((long)code));
+            });
         }
 
         public void SignIn(LoginSDKEnum sdk, Hashtable data)

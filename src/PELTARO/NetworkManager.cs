@@ -48,8 +48,8 @@ namespace PELTARO
         {
             switch (Application.internetReachability)
             {
-                case NetworkReachability.ReachableViaLocalAreaNetwork: return PELTARONetworkStatus.ReachableViaWiFi;
-                case NetworkReachability.ReachableViaCarrierDataNetwork: return PELTARONetworkStatus.ReachableViaWWAN;
+                case NetworkReachability.ReachableViaLocalAreaNetwork: return PELTARONetworkStatus.LocalAreaNetwork;
+                case NetworkReachability.ReachableViaCarrierDataNetwork: return PELTARONetworkStatus.CarrierNetwork;
                 default: return PELTARONetworkStatus.NotReachable;
             }
         }

@@ -272,7 +272,7 @@ namespace PELTARO
         }
 
         public static void LogEvent(string category, string action, string label,
-            Hashtable data, List<string> specifiedSDKs = null)
+            Hashtable data = null, List<string> specifiedSDKs = null)
         {
             // fix for server side requirement
             var evtName = AnalyticsManager.FmtEventName(category, action);
@@ -368,7 +368,7 @@ namespace PELTARO
             ForAllProvider((p) => { p.RegistSuperProperty(data); });
         }
 
-        public static void UnregisterSuperProperty(string[] keys)
+        public static void UnregisterSuperProperty(params string[] keys)
         {
             ForAllProvider((p) => { p.UnregisterSuperProperty(keys); });
         }

@@ -17,7 +17,7 @@ namespace PELTARO
         #region post/call messages
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
-        public static long Send_SDKInit(string _protocol, Hashtable data, ProtocolCategory category = ProtocolCategory.GA)
+        public static long Send_SDKInit(string _protocol, Hashtable data = null, ProtocolCategory category = ProtocolCategory.GA)
         {
             var msg = APIMessage.Create(_protocol, "SDKInit");
             msg.property("data", data);

@@ -540,7 +540,7 @@ namespace PELTARO
                 // A result marked success but carrying null data is turned into a failure before
                 // it is forwarded. This ensures callers never see success with no receipt.
                 receipt.success = false;
-                PandingOnPreorderResultCallback?.Invoke(receipt.ContinueWith<PreorderVerifyResponse>(null));
+                PandingOnPreorderResultCallback?.Invoke(receipt.ContinueWith<PreorderVerifyResponse>((PreorderVerifyResponse)null));
                 PandingOnPreorderResultCallback = null;
                 return;
             }

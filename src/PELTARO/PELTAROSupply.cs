@@ -262,7 +262,7 @@ namespace PELTARO
                     else
                     {
                         // Forwards the pick failure as a Texture2D result with no data.
-                        callback.Invoke(result.ContinueWith<Texture2D>(null));
+                        callback.Invoke(result.ContinueWith<Texture2D>((Texture2D)null));
                     }
                 });
             }

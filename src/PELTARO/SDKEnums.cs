@@ -312,14 +312,6 @@ namespace PELTARO
 
     #region MSDK
 
-    public enum CISMSDKPlatform
-    {
-        None,
-        Guest,
-        WeiXin,
-        QQ,
-    }
-
     public enum CISMSDKWakeStatus
     {
         Success,
@@ -398,7 +390,7 @@ namespace PELTARO.DevTool
         Text,
     }
 
-    /// <summary>Bootstrap class suffixes (btn-primary, alert-danger ...).</summary>
+    /// <summary>Bootstrap class suffixes (btn-primary, alert-danger ...); Red and Default are the names the SMS sample uses.</summary>
     public enum UIButtonTheme
     {
         primary,
@@ -407,6 +399,8 @@ namespace PELTARO.DevTool
         warning,
         danger,
         light,
+        Red,
+        Default,
     }
 
     public enum UIInputType
@@ -432,6 +426,14 @@ namespace PELTARO.DevTool
 
 namespace PELTARO.SDK
 {
+    public enum CISMSDKPlatform
+    {
+        None,
+        Guest,
+        WeiXin,
+        QQ,
+    }
+
     public enum CISMSDKWebViewState
     {
         Opened,
@@ -446,6 +448,7 @@ namespace PELTARO.SDK
         SignInToGame,
         SwitchAccountSuccess,
         SwitchAccountFailed,
+        ReturnToLoginPage,
     }
     public delegate void MSDKWebviewNotify(CISMSDKWebViewState state, string extra);
 }

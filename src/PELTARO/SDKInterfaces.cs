@@ -82,7 +82,7 @@ namespace PELTARO
     /// </summary>
     public interface IAdProviderVideo
     {
-        bool IsVideoReady(string placement);
+        bool IsVideoReady(string placement = null);
         AdSDKEnum ShowVideo(string placement);
     }
 
@@ -116,6 +116,7 @@ namespace PELTARO
         List<AuthData> auths { get; }
         LoginSessionData session { get; set; }
         string trackingId { get; }
+        LoginFCMData fcm { get; set; }
         void SaveAccount();
     }
 

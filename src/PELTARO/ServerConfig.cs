@@ -172,6 +172,11 @@ namespace PELTARO
                 object value;
                 return TryGetValue(key, out value) ? value : null;
             }
+
+            public bool Contains(string key)
+            {
+                return ContainsKey(key);
+            }
         }
 
         /// <summary>The account session token from the last sign-in.</summary>

@@ -110,7 +110,7 @@ namespace PELTARO.SDK
         public static M4399Msg GetCurrentAccount()
         {
             string userJson = null;
-            string messageId = Send_GetCurrentAccount(PROTOCOL);
+            var messageId = Send_GetCurrentAccount(PROTOCOL);
             // A failed query is only logged. An empty userJson then falls through to the success
             // false result below.
             if (!Parse_GetCurrentAccount(messageId, ref userJson))

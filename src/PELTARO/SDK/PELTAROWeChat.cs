@@ -65,7 +65,7 @@ namespace PELTARO.SDK
         {
             bool isInstall = false;
 
-            object rep = Send_IsWXAppInstalled(PROTOCOL);
+            var rep = Send_IsWXAppInstalled(PROTOCOL);
             // A reply that cannot be parsed is treated as not installed.
             if (!Parse_IsWXAppInstalled(rep, ref isInstall))
             {

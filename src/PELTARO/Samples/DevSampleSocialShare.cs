@@ -168,7 +168,7 @@ namespace PELTARO.Samples
             }
             foreach (var item in resultBox)
             {
-                DrawUIResult<string>(item.Value, item.Key, item.Value?.data);
+                DrawUIResult(item.Value, item.Key, item.Value?.data);
             }
             
             Text("分享结果: \n" + m_shareResult);
@@ -186,14 +186,14 @@ namespace PELTARO.Samples
             try
             {
                 string url = $"https://bing.biturl.top/?resolution=1920&format=json&index=0&mkt=zh-CN";
-                PELTAROWebResponse response = await PELTAROWebRequest.Create("GET", url, null, null, 30).sendAsync();
+                PELTAROWebResponse response = await PELTAROWebRequest.Create("GET", url, (byte[])null, null, 30).sendAsync();
                 if (response.responseCode == 200)
                 {
                     string downloadUrl = JsonHelper.jsonDecode<Dictionary<string, string>>(response.Text)["url"];
                     // Asks for the 240x240 version by rewriting the size part of the URL; a URL
                     // without "1920x1080" is fetched unchanged.
                     downloadUrl = downloadUrl.Replace("1920x1080", "240x240");
-                    PELTAROWebResponse resp = await PELTAROWebRequest.Create("GET", downloadUrl, null, null, 30).sendAsync();
+                    PELTAROWebResponse resp = await PELTAROWebRequest.Create("GET", downloadUrl, (byte[])null, null, 30).sendAsync();
                     // The status of this second request is not checked, so an error body can be
                     // returned as image data.
                     return resp.Data;

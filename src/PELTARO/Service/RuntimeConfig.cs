@@ -535,7 +535,7 @@ namespace PELTARO.Service
 
         public static object queryValue(this ConfigItem item, RuntimeConfigParams envparam, object defVal, ConfigExprEvaluator customFieldEvaluator = null) => item.queryValue(getExpreEvaluator(envparam, customFieldEvaluator), defVal);
 
-        public static string queryValueString(this ConfigItem item, RuntimeConfigParams envparam, string defVal, ConfigExprEvaluator customFieldEvaluator = null) => item.queryValueString(getExpreEvaluator(envparam, customFieldEvaluator), defVal);
+        public static string queryValueString(this ConfigItem item, RuntimeConfigParams envparam, string defVal = null, ConfigExprEvaluator customFieldEvaluator = null) => item.queryValueString(getExpreEvaluator(envparam, customFieldEvaluator), defVal);
 
         public static bool queryValueBool(this ConfigItem item, RuntimeConfigParams envparam, bool defVal, ConfigExprEvaluator customFieldEvaluator = null) => item.queryValueBool(getExpreEvaluator(envparam, customFieldEvaluator), defVal);
 

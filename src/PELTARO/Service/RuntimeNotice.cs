@@ -92,7 +92,7 @@ namespace PELTARO.Service
         {
             return s_noticeItems;
         }
-        public static APIResult<List<RuntimeNoticeData>> QueryAllNotices(RuntimeConfigParams envparam,RuntimeConfig.ConfigExprEvaluator customFieldEvaluator = null)
+        public static APIResult<List<RuntimeNoticeData>> QueryAllNotices(RuntimeConfigParams envparam = null,RuntimeConfig.ConfigExprEvaluator customFieldEvaluator = null)
         {
             // With no items loaded the result is an empty success, even when envparam is missing.
             if (s_noticeItems == null)

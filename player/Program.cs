@@ -1,0 +1,159 @@
+// The start: plays the engine's part. Builds what the game scene holds, runs frames (30 a game second) and
+// reads player commands (tap, type, wait, screen, quit), one a line, from standard input or a file.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Player
+{
+    public const float Frame = 1f / 30f;
+
+    public static int Main(string[] args)
+    {
+        if (args.Length > 0 && !File.Exists(args[0]))
+            StartTestScene(args[0]);
+        else
+            BuildGameScene();
+        TextReader input = args.Length > 0 && File.Exists(args[0]) ? new StreamReader(args[0]) : Console.In;
+        Run(1);
+        string line;
+        while ((line = input.ReadLine()) != null && !EngineLoop.QuitRequested)
+        {
+            if (!Command(line.Trim(), Console.Out)) break;
+        }
+        return 0;
+    }
+
+    /// <summary>The game scene: GameFacade with its cameras and hospital scene, and the scene-level behaviours.</summary>
+    public static GameFacade BuildGameScene()
+    {
+        GameObject ui = new GameObject("UI Root");
+        Camera uiCamera = new GameObject("Camera").AddComponent<Camera>();
+        uiCamera.transform.SetParent(ui.transform);
+        uiCamera.gameObject.AddComponent<UICamera>();
+        Camera hospitalCamera = new GameObject("HospitalCamera").AddComponent<Camera>();
+        Camera eastCamera = new GameObject("EastWorldCamera").AddComponent<Camera>();
+        GameObject hospital = new GameObject("HospitalScene");
+
+        GameObject gestures = new GameObject("GestureMgr");
+        GestureMgr gestureMgr = gestures.AddComponent<GestureMgr>();
+        gestureMgr.m_tapReco = gestures.AddComponent<TapRecognizer>();
+        gestureMgr.m_tapReco.EventMessageName = "OnDoubleTap";
+        gestureMgr.m_dragReco = gestures.AddComponent<DragRecognizer>();
+        gestureMgr.m_pinchReco = gestures.AddComponent<PinchRecognizer>();
+        gestureMgr.m_swipeReco = gestures.AddComponent<SwipeRecognizer>();
+
+        GameObject root = new GameObject("GameFacade");
+        GameFacade facade = root.AddComponent<GameFacade>();
+        facade.m_uiCamera = uiCamera;
+        facade.m_hospitalCamera = hospitalCamera;
+        facade.m_eastworldCamera = eastCamera;
+        facade.m_hospitalScene = hospital;
+        facade.m_uiObjects = new GameObject[0];
+        return facade;
+    }
+
+    /// <summary>One of the SDK's test scenes: its MonoBehaviour on an empty scene.</summary>
+    public static void StartTestScene(string name)
+    {
+        Type type = typeof(GameFacade).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(MonoBehaviour).IsAssignableFrom(t));
+        if (type == null) throw new ArgumentException("no scene " + name);
+        new GameObject(name).AddComponent(type);
+    }
+
+    public static void Run(float seconds)
+    {
+        for (int i = 0, n = Math.Max(1, (int)Math.Round(seconds / Frame)); i < n && !EngineLoop.QuitRequested; i++)
+            EngineLoop.Step(Frame);
+    }
+
+    /// <summary>Runs one player command; false on quit.</summary>
+    public static bool Command(string line, TextWriter output)
+    {
+        if (line.Length == 0 || line.StartsWith("#")) return true;
+        string[] parts = line.Split(new[] { ' ' }, 3);
+        switch (parts[0])
+        {
+            case "quit":
+                return false;
+            case "wait":
+                Run(float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture));
+                break;
+            case "tap":
+                Tap(line.Substring(4).Trim(), output);
+                Run(Frame);
+                break;
+            case "type":
+                Type(parts[1], parts.Length > 2 ? parts[2] : "", output);
+                Run(Frame);
+                break;
+            case "screen":
+                Screen(parts.Length > 1 ? line.Substring(7).Trim() : null, output);
+                break;
+            default:
+                output.WriteLine("unknown command: " + line);
+                break;
+        }
+        return true;
+    }
+
+    public static GameObject Find(string path)
+    {
+        string[] names = path.Split('/');
+        foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
+        {
+            if (root.name != names[0]) continue;
+            Transform t = root.transform;
+            for (int i = 1; i < names.Length && t != null; i++)
+                t = t.Cast<Transform>().FirstOrDefault(c => c.name == names[i]);
+            if (t != null) return t.gameObject;
+        }
+        return null;
+    }
+
+    static void Tap(string path, TextWriter output)
+    {
+        if (GUI.Drawn.Any(d => d == "[button] " + path || d.EndsWith("] " + path) && d.StartsWith("[toggle]")))
+        {
+            GUI.Tap(path);
+            return;
+        }
+        GameObject go = Find(path);
+        if (go == null) { output.WriteLine("no object " + path); return; }
+        if (go.GetComponentInParent<UICamera>() != null || go.GetComponent<Collider2D>() == null)
+            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        else
+            GestureMgr.Instance.m_tapReco.RaiseTap(go.transform.position, go);
+    }
+
+    static void Type(string path, string text, TextWriter output)
+    {
+        GameObject go = Find(path);
+        UIInput input = go == null ? null : go.GetComponent<UIInput>();
+        if (input == null) { output.WriteLine("no input " + path); return; }
+        input.value = text;
+        input.Submit();
+    }
+
+    /// <summary>Prints the active objects under the UI camera (or PATH) with their label texts and sprites.</summary>
+    static void Screen(string path, TextWriter output)
+    {
+        GameObject top = path == null ? GameFacade.Instance?.m_uiCamera?.gameObject : Find(path);
+        if (top != null) Print(top.transform, "", output);
+        foreach (string drawn in GUI.Drawn) output.WriteLine(drawn);
+    }
+
+    static void Print(Transform t, string indent, TextWriter output)
+    {
+        if (!t.gameObject.activeSelf) return;
+        string text = t.name;
+        UILabel label = t.GetComponent<UILabel>();
+        if (label != null && label.text.Length > 0) text += " \"" + label.text + "\"";
+        UISprite sprite = t.GetComponent<UISprite>();
+        if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) text += " [" + sprite.spriteName + "]";
+        output.WriteLine(indent + text);
+        foreach (Transform child in t) Print(child, indent + "  ", output);
+    }
+}
