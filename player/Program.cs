@@ -36,6 +36,10 @@ public static class Player
         Camera hospitalCamera = new GameObject("HospitalCamera").AddComponent<Camera>();
         Camera eastCamera = new GameObject("EastWorldCamera").AddComponent<Camera>();
         GameObject hospital = new GameObject("HospitalScene");
+        HospitalScene hospitalScene = hospital.AddComponent<HospitalScene>();
+        hospitalScene.m_camera = hospitalCamera;
+        hospitalScene.m_map = new GameObject("TileMap").AddComponent<TileMap>();
+        hospitalScene.m_map.transform.SetParent(hospital.transform);
 
         GameObject gestures = new GameObject("GestureMgr");
         GestureMgr gestureMgr = gestures.AddComponent<GestureMgr>();
@@ -44,6 +48,14 @@ public static class Player
         gestureMgr.m_dragReco = gestures.AddComponent<DragRecognizer>();
         gestureMgr.m_pinchReco = gestures.AddComponent<PinchRecognizer>();
         gestureMgr.m_swipeReco = gestures.AddComponent<SwipeRecognizer>();
+
+        // The language manager of the scene: a font per language.
+        GameObject localize = new GameObject("LocalizeMgr");
+        localize.SetActive(false);
+        LocalizeMgr localizeMgr = localize.AddComponent<LocalizeMgr>();
+        localizeMgr.m_langNameList = new System.Collections.Generic.List<string> { "English", "PRC", "ROC", "JP", "KR" };
+        localizeMgr.m_nguiFontList = localizeMgr.m_langNameList.Select(l => "Fonts/Font_" + l).ToList();
+        localize.SetActive(true);
 
         GameObject root = new GameObject("GameFacade");
         GameFacade facade = root.AddComponent<GameFacade>();

@@ -14,9 +14,12 @@ public class AdProxy : Proxy
 	{
 	}
 
+	/// <summary>The save this proxy restores from and writes into.</summary>
+	protected AllSaveData m_allSaveData;
+
 	public void LoadSaveData(AllSaveData saveData)
 	{
-		throw new NotImplementedException();
+		m_allSaveData = saveData;
 	}
 
 	public void Refresh()

@@ -12,6 +12,7 @@ public class AllSaveData
 	public string m_gameVersion;
 	public string m_deviceId;
 	public ProfileVO m_profileVO;
+	public int m_curMaxRegion;
 	public AntiAddictionVO m_antiAddictionVO = new AntiAddictionVO();
 	public List<DoctorVO> m_doctors;
 	public List<string> m_storedDoctors;

@@ -14,9 +14,12 @@ public class BillboardProxy : Proxy
 
 	public AfficheVO CUR_ANNOUNCEMENT { get; protected set; }
 
+	/// <summary>The save this proxy restores from and writes into.</summary>
+	protected AllSaveData m_allSaveData;
+
 	public void LoadSaveData(AllSaveData saveData)
 	{
-		throw new NotImplementedException();
+		m_allSaveData = saveData;
 	}
 
 	public void UpdateAnnounce(RemoteConfig rc)

@@ -20,8 +20,11 @@ public class ChangEProxy : Proxy
 		m_redPackets = redPackets;
 	}
 
+	/// <summary>The save this proxy restores from and writes into.</summary>
+	protected AllSaveData m_allSaveData;
+
 	public void LoadSaveData(AllSaveData saveData)
 	{
-		throw new NotImplementedException();
+		m_allSaveData = saveData;
 	}
 }

@@ -12,8 +12,11 @@ public class ChristmasSockProxy : Proxy
 	{
 	}
 
+	/// <summary>The save this proxy restores from and writes into.</summary>
+	protected AllSaveData m_allSaveData;
+
 	public void LoadSaveData(AllSaveData saveData)
 	{
-		throw new NotImplementedException();
+		m_allSaveData = saveData;
 	}
 }

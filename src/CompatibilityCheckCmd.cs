@@ -1,5 +1,6 @@
 using System;
 using PureMVC.Interfaces;
+using UnityEngine;
 using PureMVC.Patterns;
 
 /// <summary>
@@ -9,6 +10,8 @@ public class CompatibilityCheckCmd : SimpleCommand
 {
     public override void Execute(INotification notification)
     {
-        throw new NotImplementedException();
+        // The save now belongs to this version.
+        ProfileVO profile = (Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO;
+        profile.m_lastVersion = Application.version;
     }
 }

@@ -73,9 +73,12 @@ public class EastWorldMissionProxy : Proxy
 		return m_aiPaths.Find(x => x.m_Name == name);
 	}
 
+	/// <summary>The save this proxy restores from and writes into.</summary>
+	protected AllSaveData m_allSaveData;
+
 	public void LoadSaveData(AllSaveData saveData)
 	{
-		throw new NotImplementedException();
+		m_allSaveData = saveData;
 	}
 
 	public int CurEastRank

@@ -20,9 +20,12 @@ public class EventProxy : Proxy
 		m_events = events;
 	}
 
+	/// <summary>The save this proxy restores from and writes into.</summary>
+	protected AllSaveData m_allSaveData;
+
 	public void LoadSaveData(AllSaveData saveData)
 	{
-		throw new NotImplementedException();
+		m_allSaveData = saveData;
 	}
 
 	public void TriggerEvent(string eventName, string param)

@@ -1,10 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
 using PureMVC.Patterns;
+using UnityEngine;
 
 /// <summary>
 /// The game's tables, read from src/Resources and handed to the other proxies by
 /// InitGameDataCmd. Read loads the raw files, Load turns them into the lists below.
+/// Each table is Resources/Settings/&lt;name&gt;.xml, an XmlSerializer List&lt;VO&gt; (ArrayOfXxxVO, one
+/// element per public field; LabelString and GameEnums as the element's text), as the save is.
 /// </summary>
 public class GameDataProxy : Proxy
 {
@@ -14,20 +19,116 @@ public class GameDataProxy : Proxy
 	{
 	}
 
+	protected static readonly string[] TABLES = {
+		"Sickrooms", "Sicks", "SickClassify", "Flowers", "Leafs", "Patients", "TimeCosts", "Events",
+		"Corridors", "Roads", "Lawns", "Gates", "MapItems", "HospitalMap",
+		"Constellations", "Tendencies", "Trainings", "CatPatterns", "ColorGroups", "ClothingGroups", "FaceAvatars",
+		"Designers", "HireTypes", "DoctorLocked", "FirstNames", "LastNames", "ForbidNames",
+		"StoryNodes", "StoryTimeLines", "SickLeaderboard", "SatisfactionLeaderboard", "Beggar", "Giftpacks",
+		"MainlineMissions", "UrgencyMissions", "Achievements", "RedPackets", "SickJokes", "PatientComplains",
+		"CollectibleGifts", "DroppedGroups", "DroppedItems", "WatchSicks", "Pills", "PillPatients", "PillDiseases",
+		"AdRewards", "Puzzles", "EastWorldMissions", "CityInfos", "NpcHospitalNames", "EastLeaderboard", "CarInfos",
+		"CureItems", "EastMissionResults", "AiPaths", "EastShop", "Statues", "Pedestals", "Plants" };
+
+	protected Dictionary<string, string> m_texts = new Dictionary<string, string>();
+
+	/// <summary>Reads the text of every table file; a missing file throws.</summary>
 	public void Read()
 	{
-		throw new NotImplementedException();
+		m_texts.Clear();
+		foreach (string table in TABLES)
+		{
+			TextAsset ta = Resources.Load<TextAsset>("Settings/" + table);
+			if (ta == null)
+			{
+				throw new FileNotFoundException("missing table Settings/" + table);
+			}
+			m_texts[table] = ta.text;
+		}
 	}
 
 	public void Load()
 	{
-		throw new NotImplementedException();
+		SICKROOMS_DATA = table<SickroomVO>("Sickrooms");
+		SICKS_DATA = table<SickVO>("Sicks");
+		SICK_CLASSIFY_DATA = table<ClassificationVO>("SickClassify");
+		FLOWERS_DATA = table<FlowerVO>("Flowers");
+		LEAFS_DATA = table<LeafVO>("Leafs");
+		PATIENT_DATA = table<PatientVO>("Patients");
+		TIME_COST_DATA = table<TimeCostVO>("TimeCosts");
+		EVENT_DATA = table<string>("Events");
+		REPLACE_CORRIDOR = table<ReplaceableGarnishVO>("Corridors");
+		REPLACE_ROAD = table<ReplaceableGarnishVO>("Roads");
+		REPLACE_LAWN = table<ReplaceableGarnishVO>("Lawns");
+		ITEM_GATE = table<ItemGarnishVO>("Gates");
+		ITEM_ITEM = table<ItemGarnishVO>("MapItems");
+		HOSPITAL_MAP = deserialize(m_texts["HospitalMap"], typeof(TileMapVO)) as TileMapVO;
+		CONSTELLATIONS = table<ConstellationVO>("Constellations");
+		TENDENCIVES = table<TendencyVO>("Tendencies");
+		TRAININGS = table<TrainingVO>("Trainings");
+		CAT_PATTERN_DATA = table<CatPatternVO>("CatPatterns");
+		COLOR_GROUP_DATA = table<ColorGroupVO>("ColorGroups");
+		CLOTHING_GROUP_DATA = table<ClothingGroupVO>("ClothingGroups");
+		FACE_AVATAR_DATA = table<FaceAvatarVO>("FaceAvatars");
+		DESIGNER_DATA = table<DesignerVO>("Designers");
+		HIRE_TYPE_DATA = table<HireTypeVO>("HireTypes");
+		DOCTOR_LOCKED_DATA = table<string>("DoctorLocked");
+		FIRST_NAME_DATA = table<string>("FirstNames");
+		LAST_NAME_DATA = table<string>("LastNames");
+		FORBID_NAME_DATA = table<string>("ForbidNames");
+		STORY_NODE_DATA = table<StoryNodeVO>("StoryNodes");
+		STORY_TIME_LINE_DATA = table<StoryTimeLineVO>("StoryTimeLines");
+		SICK_LEADERBOARD_DATA = table<SickLeaderboardVO>("SickLeaderboard");
+		SATISFACTION_LEADERBOARD_DATA = table<SatisfactionLeaderboardVO>("SatisfactionLeaderboard");
+		BEGGAR_DATA = table<string>("Beggar");
+		GIFT_PACK_DATA = table<GiftpackVO>("Giftpacks");
+		MAINLINE_MISSION_DATA = table<MissionBoardVO>("MainlineMissions");
+		URGENCY_MISSION_DATA = table<MissionBoardVO>("UrgencyMissions");
+		ACHIEVEMENT_DATA = table<AchievementSettingVO>("Achievements");
+		REDPACK_DATA = table<RedPacketVO>("RedPackets");
+		SICK_JOKE_DATA = table<SickJokeVO>("SickJokes");
+		PATIENT_COMPLAIN = table<string>("PatientComplains");
+		COLLECTIBLE_GIFT_DATA = table<CollectibleGiftVO>("CollectibleGifts");
+		DROPPED_GROUP_DATA = table<DroppedGroupVO>("DroppedGroups");
+		DROPPED_ITEM_DATA = table<DroppedItemVO>("DroppedItems");
+		WATCH_SICK_DATA = table<WatchSickVO>("WatchSicks");
+		PILL_DATA = table<PillVO>("Pills");
+		PILL_PATIENT_DATA = table<PillPatientVO>("PillPatients");
+		PILL_DISEASE_DATA = table<PillDiseaseVO>("PillDiseases");
+		AD_REWARD_DATA = table<ADRewardVO>("AdRewards");
+		PUZZLE_DATA = table<PuzzleVO>("Puzzles");
+		EASTWORLD_MISSION_DATA = table<EastWorldMissionVO>("EastWorldMissions");
+		CITY_INFO_DATA = table<CityInfoVO>("CityInfos");
+		NPC_HOSPITAL_NAME = table<string>("NpcHospitalNames");
+		EAST_LEADERBOARD_DATA = table<string>("EastLeaderboard");
+		CAR_INFO_DATA = table<string>("CarInfos");
+		CURE_ITEM_DATA = table<CureItemVO>("CureItems");
+		EAST_MISSION_RESULT_DATA = table<EastMissionResultVO>("EastMissionResults");
+		AI_PATH_DATA = table<AiPathVO>("AiPaths");
+		EAST_SHOP_DATA = table<EastShopItemVO>("EastShop");
+		STATUE_DATA = table<StatueItemVO>("Statues");
+		PEDESTAL_DATA = table<StatueItemVO>("Pedestals");
+		PLANTS_DATA = table<PlantsVO>("Plants");
 	}
 
-	/// <summary>Reads the Resources file at path as an object of the given type.</summary>
+	/// <summary>Reads the Resources file at path as an object of the given type (XmlSerializer); null when there is no such file.</summary>
 	public object LoadSettingFile(string path, Type type)
 	{
-		throw new NotImplementedException();
+		TextAsset ta = ResourceCache.Load<TextAsset>(path);
+		return ta == null ? null : deserialize(ta.text, type);
+	}
+
+	protected List<T> table<T>(string name)
+	{
+		return deserialize(m_texts[name], typeof(List<T>)) as List<T>;
+	}
+
+	protected static object deserialize(string text, Type type)
+	{
+		using (StringReader reader = new StringReader(text))
+		{
+			return new XmlSerializer(type).Deserialize(reader);
+		}
 	}
 
 	/// <summary>Reads the Resources JSON file at path.</summary>
@@ -50,6 +151,8 @@ public class GameDataProxy : Proxy
 	public List<ReplaceableGarnishVO> REPLACE_LAWN { get; protected set; }
 	public List<ItemGarnishVO> ITEM_GATE { get; protected set; }
 	public List<ItemGarnishVO> ITEM_ITEM { get; protected set; }
+	/// <summary>The hospital's tile map (tiles, walls, static items, regions).</summary>
+	public TileMapVO HOSPITAL_MAP { get; protected set; }
 	// doctors
 	public List<ConstellationVO> CONSTELLATIONS { get; protected set; }
 	public List<TendencyVO> TENDENCIVES { get; protected set; }

@@ -20,9 +20,12 @@ public class GiftPackProxy : Proxy
 		m_giftPacks = giftPacks;
 	}
 
+	/// <summary>The save this proxy restores from and writes into.</summary>
+	protected AllSaveData m_allSaveData;
+
 	public void LoadSaveData(AllSaveData saveData)
 	{
-		throw new NotImplementedException();
+		m_allSaveData = saveData;
 	}
 
 	public GiftpackVO GetGiftPackById(string id)

@@ -42,8 +42,37 @@ public class HospitalMediator : BaseMediator
         return new List<string> { "02-03", "02-04", "02-05", "02-10", "02-12", "02-13", "02-14" };
     }
 
+    public override void OnRegister()
+    {
+        initProxy("proxy_hospital", "proxy_map_region");
+        m_scene = m_viewObject.GetComponent<HospitalScene>();
+        m_pxHospital.MAP_CAMERA = m_scene.m_camera;
+    }
+
+    protected HospitalScene m_scene;
+
     public override void HandleNotification(INotification notification)
     {
-        throw new NotImplementedException();
+        switch (notification.Name)
+        {
+            case "02-05":
+                // The first "02-05" (from InitGameLogicCmd) builds the map from the table; the hospital is
+                // then ready ("04-01").
+                if (m_pxBridge.HOSPITAL_CREATE_DONE)
+                    break;
+                GameDataProxy gameData = Facade.RetrieveProxy("proxy_game_data") as GameDataProxy;
+                m_pxHospital.TILE_MAP = m_scene.LoadScene(gameData.HOSPITAL_MAP, m_pxMapRegion.CUR_MAX_REGION, new HashSet<int>());
+                m_pxBridge.HOSPITAL_CREATE_DONE = true;
+                SendNotification("04-01");
+                break;
+            case "02-10":
+                m_scene.MoveToGrid(notification.Body as WaittingArea, false);
+                break;
+            case "02-03":
+                m_scene.ScaleMap((float)notification.Body, bool.Parse(notification.Type));
+                break;
+            default:
+                throw new NotImplementedException();
+        }
     }
 }

@@ -25,9 +25,12 @@ public class IAPProxy : Proxy
 		get { throw new NotImplementedException(); }
 	}
 
+	/// <summary>The save this proxy restores from and writes into.</summary>
+	protected AllSaveData m_allSaveData;
+
 	public void LoadSaveData(AllSaveData saveData)
 	{
-		throw new NotImplementedException();
+		m_allSaveData = saveData;
 	}
 
 	public IapItemVO GetItemBySku(string sku)

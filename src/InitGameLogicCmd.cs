@@ -10,6 +10,14 @@ public class InitGameLogicCmd : SimpleCommand
 {
     public override void Execute(INotification notification)
     {
-        throw new NotImplementedException();
+        BridgeProxy bridgeProxy = Facade.RetrieveProxy("proxy_bridge") as BridgeProxy;
+        ProfileProxy profileProxy = Facade.RetrieveProxy("proxy_profile") as ProfileProxy;
+        bridgeProxy.IS_TODAY_FIRST_PLAY = profileProxy.RefreshLoginTime();
+        profileProxy.UpdateTime();
+
+        SendNotification("01-10");
+        // The hospital is built ("02-05", then "04-01" starts the tutorial) and the HUD opens.
+        SendNotification("02-05");
+        SendNotification("01-03");
     }
 }

@@ -22,9 +22,12 @@ public class LeaderboardProxy : Proxy
 		m_satisfactionLeaderboard = satisfactionLeaderboard;
 	}
 
+	/// <summary>The save this proxy restores from and writes into.</summary>
+	protected AllSaveData m_allSaveData;
+
 	public void LoadSaveData(AllSaveData saveData)
 	{
-		throw new NotImplementedException();
+		m_allSaveData = saveData;
 	}
 
 	public int SICK_RANK_VAL_FOR_VIRTUAL { get { throw new NotImplementedException(); } }

@@ -23,12 +23,16 @@ public class MapRegionProxy : Proxy
 		m_leafs = leafs;
 	}
 
+	/// <summary>The save this proxy restores from and writes into.</summary>
+	protected AllSaveData m_allSaveData;
+
 	public void LoadSaveData(AllSaveData saveData)
 	{
-		throw new NotImplementedException();
+		m_allSaveData = saveData;
 	}
 
-	public int CUR_MAX_REGION { get { throw new NotImplementedException(); } }
+	/// <summary>The highest map region opened (saved as AllSaveData.m_curMaxRegion).</summary>
+	public int CUR_MAX_REGION { get { return m_allSaveData.m_curMaxRegion; } }
 
 	public float RESEARCH_PROGRESS { get { throw new NotImplementedException(); } }
 

@@ -20,8 +20,14 @@ public class MaskMediator : BaseMediator
         return new List<string> { "11-44", "11-45" };
     }
 
+    public override void OnRegister()
+    {
+        initUI(false, false);
+        initProxy();
+    }
+
     public override void HandleNotification(INotification notification)
     {
-        throw new NotImplementedException();
+        showUI(notification.Name == "11-44", false);
     }
 }

@@ -26,9 +26,12 @@ public class MissionProxy : Proxy
 		m_urgencyMissions = urgencyMissions;
 	}
 
+	/// <summary>The save this proxy restores from and writes into.</summary>
+	protected AllSaveData m_allSaveData;
+
 	public void LoadSaveData(AllSaveData saveData)
 	{
-		throw new NotImplementedException();
+		m_allSaveData = saveData;
 	}
 
 	/// <summary>"" until CheckMissionCmd sets the mission id plus sub-mission index.</summary>

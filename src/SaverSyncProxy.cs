@@ -14,7 +14,7 @@ public class SaverSyncProxy : Proxy
 	}
 
 	/// <summary>Set while another device holds the save; the game does not save then.</summary>
-	public bool IS_FREEZE { get { throw new NotImplementedException(); } }
+	public bool IS_FREEZE { get; protected set; }
 
 	/// <summary>When the save was last uploaded, as shown in the settings; empty when never.</summary>
 	public string LAST_UPLOADING_TIME { get { throw new NotImplementedException(); } }

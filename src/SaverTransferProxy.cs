@@ -16,8 +16,11 @@ public class SaverTransferProxy : Proxy
 
 	public bool IS_GAME_LOCKED { get { throw new NotImplementedException(); } }
 
+	/// <summary>The save this proxy restores from and writes into.</summary>
+	protected AllSaveData m_allSaveData;
+
 	public void LoadSaveData(AllSaveData saveData)
 	{
-		throw new NotImplementedException();
+		m_allSaveData = saveData;
 	}
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// The root of a screen. Its tabs are sub-panels by name; ShowTab shows one and hides the other
 /// known tabs. Tabs are numbered in the order of m_tabs (filled from the first ShowTab of each).
 /// </summary>
-public class TabPanel : BaseContainer
+public class TabPanel : BaseAutoPanel
 {
 	public List<string> m_tabs = new List<string>();
 

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Collections;
 using PureMVC.Interfaces;
+using UnityEngine;
 
 /// <summary>
 /// Time services: "01-07" runs a DelayActionInfo after its delay; "01-22" asks for the network
-/// time, answered with "01-23".
+/// time, answered with "01-23". On the per-frame "01-04" it counts game time and, once a second,
+/// checks the clock (ProfileProxy.UpdateTime) and sends the one-second tick "01-05".
 /// </summary>
 public class TimeManagerMediator : BaseMediator
 {
@@ -16,11 +19,34 @@ public class TimeManagerMediator : BaseMediator
 
     public override IList<string> ListNotificationInterests()
     {
-        return new List<string> { "01-07", "01-22" };
+        return new List<string> { "01-04", "01-07", "01-22" };
     }
+
+    protected float m_tickTime;
 
     public override void HandleNotification(INotification notification)
     {
-        throw new NotImplementedException();
+        switch (notification.Name)
+        {
+            case "01-04":
+                m_tickTime += Time.deltaTime;
+                if (m_tickTime < 1f || !(Facade.RetrieveProxy("proxy_bridge") as BridgeProxy).HOSPITAL_CREATE_DONE)
+                    break;
+                m_tickTime -= 1f;
+                (Facade.RetrieveProxy("proxy_profile") as ProfileProxy).UpdateTime();
+                SendNotification("01-05");
+                break;
+            case "01-07":
+                GameFacade.Instance.StartCoroutine(delay(notification.Body as DelayActionInfo));
+                break;
+            default:
+                throw new NotImplementedException();
+        }
+    }
+
+    protected IEnumerator delay(DelayActionInfo info)
+    {
+        yield return new WaitForSeconds(info._dalayTime);
+        info._action();
     }
 }

@@ -292,9 +292,10 @@ namespace PELTARO
             return SingletonClass<PELTAROMidas>.instance.InitWithUser();
         }
 
+        /// <summary>Buys count game coins through Midas; the native payment answers callback.</summary>
         public void Midas_PurchaseCoin(int price, bool isCanChangeCount, string goodName, int count, string sku, int originalPrice, MidasPurchaseResult callback)
         {
-            throw new NotImplementedException();
+            SingletonClass<PELTAROMidas>.instance.PurchaseCoinRequest(sku, count, price, isCanChangeCount, callback);
         }
 
         public void Midas_PurchaseGoodsCustom(string accountId, string meta, string sku, int price, string goodName, string goodDesc, Action<APIResult<string>> callback)

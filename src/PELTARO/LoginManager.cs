@@ -30,6 +30,8 @@ namespace PELTARO
 
         string m_deviceId;
         PELTARO.Login.LoginData m_loginData;
+        LoginSDKOrientation? m_orientation;
+        KeyValuePair<LoginSDKEnum, Hashtable>? m_thirdPartyToBind;
 
         public string AccountID { get { return APIV1 == null ? null : APIV1.AccountID; } }
 
@@ -71,14 +73,41 @@ namespace PELTARO
             throw new NotImplementedException();
         }
 
+        /// <summary>Sets up the login API and inits every active login SDK (with the orientation set before, if any).</summary>
         public void InitWithSDK(Hashtable data = null, Action<LoginSDKInfo, ResultEnum, Hashtable> callback = null)
         {
-            throw new NotImplementedException();
+            InitManager();
+            if (APIV1 == null) APIV1 = new LoginImplV1();
+            if (m_orientation.HasValue)
+            {
+                data = data == null ? new Hashtable() : new Hashtable(data);
+                data["orientation"] = m_orientation.Value.ToString();
+            }
+            foreach (var info in GetCurrentSDKInfos().Where(t => t.IsActive).ToList())
+                info.Init(data, callback);
         }
 
+        /// <summary>The SDK's own login; OnLogin gets its tokens (code 0, "token" among them), kept as the third party to bind.</summary>
         public void Login(LoginSDKEnum sdk, Hashtable data = null)
         {
-            throw new NotImplementedException();
+            var info = GetSDKInfo(sdk);
+            if (info == null)
+            {
+                OnLogin?.Invoke((int)ResultEnum.Failed, sdk + " not available");
+                return;
+            }
+            info.Login(data, (sdkinfo, result, ret) =>
+            {
+                if (result != ResultEnum.Ok)
+                {
+                    OnLogin?.Invoke((int)result, result.ToString(), ret);
+                    return;
+                }
+                var tokens = ret == null ? new Hashtable() : new Hashtable(ret);
+                if (!tokens.ContainsKey("token")) tokens["token"] = sdkinfo.GetToken(ret);
+                m_thirdPartyToBind = new KeyValuePair<LoginSDKEnum, Hashtable>(sdk, tokens);
+                OnLogin?.Invoke(0, "success", tokens);
+            });
         }
 
         public void Logout(LoginSDKEnum sdk)
@@ -110,14 +139,21 @@ namespace PELTARO
             ClientProtocol.Instance.API_LinkApply(linkcode, callback);
         }
 
+        /// <summary>Asks the account server about the session: callback("valid" or "invalid:code", session); an invalid one raises OnSessionInvalid.</summary>
         public void CheckSession(Action<string, string> callback)
         {
-            throw new NotImplementedException();
+            ClientProtocol.Instance.API_GetAccounts((code, info, data) =>
+            {
+                callback?.Invoke(code == 0 ? "valid" : "invalid:" + code, ClientAPI.SESSION);
+                if (code != 0) OnSessionInvalid?.Invoke(code, info);
+            });
         }
 
+        /// <summary>The account's anti-addiction (FCM) state from the last sign-in, or null when there is none.</summary>
         public void checkAgeBlockInfo(LoginSDKEnum sdk, Action<Hashtable> callback)
         {
-            throw new NotImplementedException();
+            var fcm = GetLoginData().fcm;
+            callback?.Invoke(fcm == null ? null : JsonHelper.jsonDecode<Hashtable>(JsonHelper.jsonEncode(fcm)));
         }
 
         /// <summary>Real-name verification of the signed-in account (name and ID card number).</summary>
@@ -135,39 +171,98 @@ namespace PELTARO
             });
         }
 
+        /// <summary>Signs in on the account server with the SDK's tokens (device login: this device); OnSignin gets the result.</summary>
         public void SignIn(LoginSDKEnum sdk, Hashtable data)
         {
-            throw new NotImplementedException();
+            SignIn(sdk, data, (code, info, ret) => OnSignin?.Invoke(code, info, ret));
         }
 
+        void SignIn(LoginSDKEnum sdk, Hashtable data, LoginEventDelegate done)
+        {
+            var auth = GetAuth(sdk, data);
+            ClientProtocol.Instance.API_Signin(auth.type, DeviceId, auth.id, auth.token, (code, dict) =>
+            {
+                if (code == 0) SetSignedIn(dict);
+                done(code, code == 0 ? "success" : "failed", dict == null ? null : new Hashtable(dict));
+            }, provider: auth.provider);
+        }
+
+        AuthData GetAuth(LoginSDKEnum sdk, Hashtable data)
+        {
+            var info = GetSDKInfo(sdk);
+            var auth = new AuthData
+            {
+                type = info != null ? LoginImplV1.ConvertPTYPE(info, data) : sdk.ToString().Replace("LoginSDKInfo", "").ToLower(),
+                id = data == null ? null : data["id"] as string,
+                token = data == null ? null : (data["token"] as string) ?? info?.GetToken(data),
+                provider = data == null ? null : data["provider"] as string,
+            };
+            if (sdk == LoginSDKEnum.DeviceLoginSDKInfo && string.IsNullOrEmpty(auth.id)) auth.id = DeviceId;
+            return auth;
+        }
+
+        void SetSignedIn(Dictionary<string, string> dict)
+        {
+            if (APIV1 == null) APIV1 = new LoginImplV1();
+            APIV1.SetSignedIn(dict);
+        }
+
+        /// <summary>Signs in with a transfer token (from a bind or a link code); OnSignin gets the result.</summary>
         public void SignIn(string transtoken, Hashtable data)
         {
-            throw new NotImplementedException();
+            ClientProtocol.Instance.API_SigninTranscode(DeviceId, transtoken, (code, dict) =>
+            {
+                if (code == 0) SetSignedIn(dict);
+                OnSignin?.Invoke(code, code == 0 ? "success" : "failed", dict == null ? null : new Hashtable(dict));
+            });
         }
 
+        /// <summary>
+        /// Binds the SDK's login to the signed-in account (without tokens: the third party of the last Login);
+        /// force also asks for a transfer token. OnBind gets the reply ("transtoken" when issued).
+        /// </summary>
         public void Bind(LoginSDKEnum sdk, Hashtable tokens, bool force)
         {
-            throw new NotImplementedException();
+            if (tokens == null && m_thirdPartyToBind.HasValue && m_thirdPartyToBind.Value.Key.Equals(sdk)) tokens = m_thirdPartyToBind.Value.Value;
+            ClientProtocol.Instance.API_Bindings(GetAuth(sdk, tokens), null, force, (code, dict) =>
+            {
+                if (code == 0) m_thirdPartyToBind = null;
+                OnBind?.Invoke(code, code == 0 ? "success" : "failed", dict == null ? null : new Hashtable(dict));
+            });
         }
 
+        /// <summary>Removes the SDK's login (data "id", else the account's binding of that type) from the account; OnUnBind gets the code.</summary>
         public void UnBind(LoginSDKEnum sdk, Hashtable data)
         {
-            throw new NotImplementedException();
+            var auth = BoundAuth(sdk, data);
+            ClientProtocol.Instance.API_Unbind(auth.type, auth.id, (code, d, s) => OnUnBind?.Invoke(code, code == 0 ? "success" : "failed"));
         }
 
+        AuthData BoundAuth(LoginSDKEnum sdk, Hashtable data)
+        {
+            var auth = GetAuth(sdk, data);
+            var auths = GetLoginData().auths;
+            var bound = auths == null ? null : auths.FirstOrDefault(a => a.type == auth.type);
+            if (data == null || !data.ContainsKey("id")) auth.id = bound != null ? bound.id : auth.id;
+            return auth;
+        }
+
+        /// <summary>Unbinds the SDK's login here and moves it to the account of the transfer token; OnTransfer gets the code.</summary>
         public void Transfer(LoginSDKEnum sdk, string transtoken, Hashtable data)
         {
-            throw new NotImplementedException();
+            var auth = BoundAuth(sdk, data);
+            ClientProtocol.Instance.API_Unbind(auth.type, auth.id, (code, d, s) => OnTransfer?.Invoke(code, code == 0 ? "success" : "failed"), transtoken);
         }
 
+        /// <summary>While signed in, signs in with another SDK login (another account); OnSwitch gets the result.</summary>
         public void Switch(LoginSDKEnum sdk, Hashtable tokens)
         {
-            throw new NotImplementedException();
+            SignIn(sdk, tokens, (code, info, ret) => OnSwitch?.Invoke(code, info, ret));
         }
 
         public void ClearThirdPartyToBind()
         {
-            throw new NotImplementedException();
+            m_thirdPartyToBind = null;
         }
 
         public void SDKClearSession(LoginSDKEnum sdk)
@@ -175,9 +270,10 @@ namespace PELTARO
             GetSDKInfo(sdk)?.ClearSession();
         }
 
+        /// <summary>The orientation the login SDKs show their screens in; set before InitWithSDK, which hands it on.</summary>
         public void SDKSetOrientation(LoginSDKOrientation orientation)
         {
-            throw new NotImplementedException();
+            m_orientation = orientation;
         }
 
         public Hashtable SDKgetExtraData(LoginSDKEnum sdk, Hashtable data = null)
@@ -185,14 +281,15 @@ namespace PELTARO
             throw new NotImplementedException();
         }
 
+        /// <summary>Hands the player's role (id, name, level, zone) to the SDK; the SDKs here keep none.</summary>
         public void ReportUserInfo(LoginSDKEnum sdk, Hashtable data)
         {
-            throw new NotImplementedException();
+            Log("role info for " + sdk + ": " + JsonHelper.jsonEncode(data));
         }
 
     /// <summary>
     /// The login API the game uses: SDK login, then sign-in on the account server with the SDK's
-    /// token; the result goes to EvtOnLogin as "success" or "failed".
+    /// token; the result goes to EvtOnLogin as "success", "err_cancel" or "failed".
     /// </summary>
     public class LoginImplV1
     {
@@ -293,7 +390,7 @@ namespace PELTARO
             {
                 if (result != ResultEnum.Ok && result != ResultEnum.Success)
                 {
-                    EvtOnLogin?.Invoke(result == ResultEnum.Cancel ? "cancel" : "failed", ret);
+                    EvtOnLogin?.Invoke(result == ResultEnum.Cancel ? "err_cancel" : "failed", ret);
                     return;
                 }
                 SignIn(sdkinfo, ret);
@@ -316,16 +413,22 @@ namespace PELTARO
                     EvtOnLogin?.Invoke("failed", new Hashtable { { "code", code } });
                     return;
                 }
-                string session;
-                dict.TryGetValue("sessionKey", out session);
-                ClientAPI.SESSION = session;
-                string accountId;
-                if (!dict.TryGetValue("accountId", out accountId)) dict.TryGetValue("userId", out accountId);
-                AccountID = accountId;
-                PELTAROApp.PELTAROAccountSignin(accountId);
+                SetSignedIn(dict);
                 sdkinfo.LoginVerifyFinish(true);
                 EvtOnLogin?.Invoke("success", new Hashtable(dict));
             });
+        }
+
+        /// <summary>Keeps the session and account id of a sign-in reply.</summary>
+        internal void SetSignedIn(Dictionary<string, string> dict)
+        {
+            string session;
+            dict.TryGetValue("sessionKey", out session);
+            ClientAPI.SESSION = session;
+            string accountId;
+            if (!dict.TryGetValue("accountId", out accountId)) dict.TryGetValue("userId", out accountId);
+            AccountID = accountId;
+            PELTAROApp.PELTAROAccountSignin(accountId);
         }
 
         public void Logout(bool clearSDK)

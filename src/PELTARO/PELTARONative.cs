@@ -942,7 +942,7 @@ namespace PELTARO
         }
 
         /// <summary>
-        /// A failed parse, or any platform other than iOS or Android, reports false.
+        /// A failed parse reports false; on any platform other than iOS or Android the stand-in's setting answers.
         /// </summary>
         public static bool GetDevToolStatus()
         {
@@ -965,7 +965,8 @@ namespace PELTARO
                 }
                 return false;
             }
-            return false;
+            // Off the phones the native side is a stand-in: its dev-tool switch is the setting PELTARO_DEVTOOL=1 (off by default).
+            return System.Environment.GetEnvironmentVariable("PELTARO_DEVTOOL") == "1";
         }
 
         public static void StartToCrash()

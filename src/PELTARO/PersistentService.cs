@@ -32,14 +32,16 @@ namespace PELTARO
                 ? PELTAROServerConfig.currentConfig.GAMESAVE_SERVER_CHINA : PELTAROServerConfig.currentConfig.GAMESAVE_SERVER_GLOBAL);
         }
 
+        /// <summary>The first form of UploadDataV2, for the signed-in account: callback(success).</summary>
         public static void UploadData(byte[] data, bool isMain, int dataType, Action<bool> callback)
         {
-            throw new NotImplementedException();
+            UploadDataV2(SingletonMonoBehaviourClass<LoginManager>.instance.AccountID, data, isMain, dataType, result => callback?.Invoke(result.success));
         }
 
+        /// <summary>The first form of DownloadDataV2: callback(success, main save, patch).</summary>
         public static void DownloadData(int dataType, Action<bool, byte[], byte[]> callback)
         {
-            throw new NotImplementedException();
+            DownloadDataV2(dataType, result => callback?.Invoke(result.success, result.success ? result.data.mainData : null, result.success ? result.data.patchData : null));
         }
 
         public static void UploadDataV2(string userId, byte[] data, bool isMain, int dataType, Action<APIResult<string>> callback,

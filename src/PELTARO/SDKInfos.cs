@@ -79,6 +79,26 @@ namespace PELTARO
         }
     }
 
+    /// <summary>Anonymous sign-in where no login SDK runs: Login answers at once with this device as id and token.</summary>
+    [Serializable]
+    public class DummyLoginSDKInfo : LoginSDKInfo
+    {
+        public DummyLoginSDKInfo() : base(LoginSDKEnum.DummyLoginSDKInfo, false)
+        {
+        }
+
+        public override void Login(Hashtable data, Action<LoginSDKInfo, ResultEnum, Hashtable> cb)
+        {
+            string id = LoginManager.instance.DeviceId;
+            if (cb != null) cb(this, ResultEnum.Ok, new Hashtable { { "id", id }, { "token", id } });
+        }
+
+        public override string GetToken(Hashtable data = null)
+        {
+            return data == null ? null : data["token"] as string;
+        }
+    }
+
     /// <summary>Tencent MSDK (QQ and WeChat) sign-in; the app ids go to CISMSDK.</summary>
     [Serializable]
     public class MsdkLoginSDKInfo : LoginSDKInfo

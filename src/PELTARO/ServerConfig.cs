@@ -215,7 +215,7 @@ namespace PELTARO
                 }
                 if (result == null)
                 {
-                    callback?.Invoke(resp.responseCode == 0 ? -1 : (int)resp.responseCode, "no reply", null);
+                    callback?.Invoke(resp.responseCode == 0 ? -1 : (int)resp.responseCode, "no reply", new Result());
                     return;
                 }
                 int code = result.ContainsKey("code") ? Convert.ToInt32(result["code"]) : (resp.responseCode == 200 ? 0 : (int)resp.responseCode);

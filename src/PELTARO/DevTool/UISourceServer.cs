@@ -24,7 +24,12 @@ namespace PELTARO.DevTool
         public UISourceServer()
         {
             IPAddress ip;
-            if (NetworkInterface.GetIsNetworkAvailable())
+            // Off the phones (this build's player) the panel listens on this machine only.
+            if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer)
+            {
+                ip = IPAddress.Loopback;
+            }
+            else if (NetworkInterface.GetIsNetworkAvailable())
             {
                 var result = Dns.GetHostEntry(Dns.GetHostName()).AddressList.Where(a => a.AddressFamily == AddressFamily.InterNetwork);
                 // Prefers an IPv4 address in the 192.168 range and otherwise takes the first IPv4

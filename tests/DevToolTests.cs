@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+using PELTARO;
+using PELTARO.DevTool;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The remote dev-tool panel (D01) and its pages (D02-D18): the panel starts as the player starts it (the native
+/// stand-in's switch PELTARO_DEVTOOL=1, then the [RuntimeInitializeOnLoadMethod] entry), a websocket client on
+/// loopback sends the panel's own event messages and reads the frames it answers.
+/// </summary>
+[Collection("DevTool")]
+public class DevToolTests
+{
+    static WebSocketSharp.WebSocket s_client;
+    static readonly ConcurrentQueue<JObject> s_inbox = new ConcurrentQueue<JObject>();
+    static JObject s_frame;
+
+    public DevToolTests()
+    {
+        if (s_client != null) return;
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "devtooltests-" + Guid.NewGuid().ToString("N")));
+        Environment.SetEnvironmentVariable("PELTARO_DEVTOOL", "1");
+        EngineLoop.Reset();
+        typeof(DevToolService).GetMethod("InitService", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+        s_client = new WebSocketSharp.WebSocket("ws://127.0.0.1:" + Port() + "/");
+        s_client.OnMessage += (sender, e) => s_inbox.Enqueue(JObject.Parse(e.Data));
+        s_client.Connect();
+        // The panel sends its last frame on open; the library (on .NET) cannot take a message that arrives while it opens.
+        Wait(IsFrame);
+        Thread.Sleep(200);
+        Send("{\"type\":\"init\"}");
+        Wait(f => f["type"].Value<int>() == (int)UIMessageType.frame && f["data"].HasValues);
+    }
+
+    /// <summary>The port the panel listens on (5566, or the next free one).</summary>
+    static int Port()
+    {
+        var server = typeof(DevToolService).GetField("s_server", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        var socket = typeof(UISourceServer).GetField("m_socket", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(server);
+        return (int)socket.GetType().GetField("m_port", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(socket);
+    }
+
+    static void Send(string json)
+    {
+        s_client.Send(json);
+    }
+
+    /// <summary>Runs frames until a message matching the test arrives (frames update the current one).</summary>
+    static JObject Wait(Func<JObject, bool> match, float seconds = 5)
+    {
+        var end = DateTime.Now.AddSeconds(seconds);
+        while (DateTime.Now < end)
+        {
+            EngineLoop.Step(1f / 30f);
+            while (s_inbox.TryDequeue(out var msg))
+            {
+                if (msg["type"].Value<int>() == (int)UIMessageType.frame && msg["data"].HasValues) s_frame = msg;
+                if (match(msg)) return msg;
+            }
+            Thread.Sleep(5);
+        }
+        throw new TimeoutException("no answer from the panel; last frame: " + Texts());
+    }
+
+    /// <summary>Runs frames for that long, keeping the frames that arrive.</summary>
+    static void Idle(float seconds)
+    {
+        try { Wait(m => false, seconds); } catch (TimeoutException) { }
+    }
+
+    /// <summary>Sends the panel's event message and returns the next frame it answers.</summary>
+    static string Event(string id, string evt, object data = null)
+    {
+        Send(new JObject { ["type"] = "evt", ["data"] = new JObject { ["id"] = id, ["evt"] = evt, ["data"] = data == null ? null : JToken.FromObject(data) } }.ToString());
+        Wait(IsFrame);
+        return Texts();
+    }
+
+    static bool IsFrame(JObject msg) { return msg["type"].Value<int>() == (int)UIMessageType.frame && msg["data"].HasValues; }
+
+    static IEnumerable<JObject> Commands(UIDrawCmdType type)
+    {
+        return s_frame["data"]["draw_commands"].Cast<JObject>().Where(c => c["cmd"].Value<int>() == (int)type);
+    }
+
+    /// <summary>Every text, label, title and html of the current frame, one a line.</summary>
+    static string Texts()
+    {
+        if (s_frame == null) return "";
+        return string.Join("\n", s_frame["data"]["draw_commands"].Cast<JObject>().SelectMany(c => c["parameters"].Children<JProperty>())
+            .Where(p => p.Name == "text" || p.Name == "html" || p.Name == "title" || p.Name == "label").Select(p => p.Value.ToString()));
+    }
+
+    static string Open(string pageId) { return Event("main", "click", pageId); }
+
+    static string Click(string text)
+    {
+        var button = Commands(UIDrawCmdType.Button).First(c => c["parameters"]["text"].ToString() == text);
+        return Event(button["parameters"]["id"].ToString(), "click");
+    }
+
+    static string Fill(string label, string value)
+    {
+        var input = Commands(UIDrawCmdType.Input).Concat(Commands(UIDrawCmdType.FormInput)).First(c => c["parameters"]["label"].ToString() == label);
+        return Event(input["parameters"]["id"].ToString(), "finish", value);
+    }
+
+    /// <summary>Runs frames until the page redraws with the text (an answer that comes later, from a server or a callback).</summary>
+    static string Until(string text, float seconds = 10)
+    {
+        if (Texts().Contains(text)) return Texts();
+        Wait(m => IsFrame(m) && Texts().Contains(text), seconds);
+        return Texts();
+    }
+
+    [Fact]
+    public void D01_PanelListsEveryPageAndOpensTheOneClicked()
+    {
+        string[] ids = Commands(UIDrawCmdType.SidebarItem).Select(c => c["parameters"]["key"].ToString()).ToArray();
+        Assert.Equal(17, ids.Length);
+        Assert.Contains("unittest", ids);
+        Assert.Contains("hotupdate", ids);
+        Assert.Contains("超脱力医院", Texts());
+        Assert.Contains("Result: ", Open("ch"));
+        Assert.DoesNotContain("Result: ", Open("no-such-page"));
+    }
+
+    [Fact]
+    public void Explore()
+    {
+        var log = new StringBuilder();
+        foreach (var page in new[] { "unittest", "ch", "ad", "analytics", "iap", "login", "msdk", "nativeapi", "networkmgr", "persistant_service", "redeem", "runtimecfg", "notice", "SMS", "socialShare", "supplementary", "hotupdate" })
+        {
+            try
+            {
+                log.AppendLine("=== " + page + "\n" + Open(page));
+                var first = Commands(UIDrawCmdType.Button).FirstOrDefault();
+                if (first != null) { log.AppendLine("--- press " + first["parameters"]["text"]); log.AppendLine(Click(first["parameters"]["text"].ToString())); Idle(1.5f); }
+            }
+            catch (Exception e) { log.AppendLine("!!! " + e.Message); Idle(0.5f); }
+            log.AppendLine("--- after\n" + Texts());
+        }
+        File.WriteAllText("/tmp/devtool-explore.txt", log.ToString());
+    }
+}

@@ -1,0 +1,326 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using PELTARO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The SDK's test scenes D19–D28, started as the player starts them (`dotnet run --project player -- SCENE`).</summary>
+[Collection("Scenes")]
+public class SceneTests : IDisposable
+{
+    readonly string m_oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+    readonly string m_oldServer = Environment.GetEnvironmentVariable("PELTARO_SERVER");
+    readonly List<string> m_log = new List<string>();
+
+    public SceneTests()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "scenetests-" + Guid.NewGuid().ToString("N")));
+        // No server listens here: the requests fail as they do before the stand-in server runs.
+        Environment.SetEnvironmentVariable("PELTARO_SERVER", "http://127.0.0.1:9");
+        EngineLoop.Reset();
+        SceneManager.LoadScene("Main");
+        typeof(SingletonClass<DummyIAPProvider>).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Application.logMessageReceived += OnLog;
+    }
+
+    public void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        IAPManager.instance.UnInit();
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_oldDataDir);
+        Environment.SetEnvironmentVariable("PELTARO_SERVER", m_oldServer);
+        EngineLoop.Reset();
+    }
+
+    void OnLog(string text, string stack, LogType type) { m_log.Add(type == LogType.Exception ? "[Exception] " + text : text); }
+
+    static void Start(string scene)
+    {
+        Player.StartTestScene(scene);
+        Player.Run(Player.Frame);
+    }
+
+    /// <summary>Presses the IMGUI button the last frame drew with this text, as `tap LABEL` does.</summary>
+    static void Press(string label)
+    {
+        Assert.Contains("[button] " + label, GUI.Drawn);
+        var output = new StringWriter();
+        Player.Command("tap " + label, output);
+        Assert.Equal("", output.ToString());
+        // The press is handled while that frame draws: the next frame shows its result.
+        Player.Run(Player.Frame);
+    }
+
+    /// <summary>Runs frames until the condition holds (network replies come back on later frames).</summary>
+    static void RunUntil(Func<bool> condition, int seconds = 15)
+    {
+        var watch = Stopwatch.StartNew();
+        while (!condition() && watch.Elapsed.TotalSeconds < seconds)
+            Player.Run(Player.Frame);
+        Assert.True(condition());
+    }
+
+    static string TextArea() { return GUI.Drawn.FirstOrDefault(d => d.StartsWith("[textarea]")) ?? ""; }
+
+    void NoExceptions() { Assert.DoesNotContain(m_log, l => l.StartsWith("[Exception]")); }
+
+    // D19 -----------------------------------------------------------------------------------------
+
+    [Fact]
+    public void LoginSampleV2_DummyLoginShowsItsTokenAndSignInShowsTheServersAnswer()
+    {
+        Start("LoginSampleV2");
+        Press("Init LoginManager");
+        Press("拉起第三方登录 DummyLoginSDKInfo");
+        Assert.Contains("SDKToken:  " + LoginManager.instance.DeviceId, TextArea());
+
+        Press("使用第三方登录DummyLoginSDKInfo");
+        // No account server here: the sign-in's failure is what the scene shows.
+        RunUntil(() => TextArea().Contains("-1 failed - {}"));
+        Assert.Null(LoginManager.instance.AccountID);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void LoginSampleV2_OffersTheDummyAndDeviceLoginAndCyclesThroughThem()
+    {
+        Start("LoginSampleV2");
+        Press("Init LoginManager");
+        Assert.Equal(new List<LoginSDKEnum> { LoginSDKEnum.DummyLoginSDKInfo }, LoginManager.instance.AllSDKEnum);
+        Press("切换SDK:DummyLoginSDKInfo");
+        Assert.Contains("[button] Device登录", GUI.Drawn);
+        Press("切换SDK:DeviceLoginSDKInfo");
+        Assert.Contains("[button] 切换SDK:DummyLoginSDKInfo", GUI.Drawn);
+    }
+
+    [Fact]
+    public void LoginSampleV2_AccountButtonsReachTheServerAndReportItsFailure()
+    {
+        Start("LoginSampleV2");
+        Press("Init LoginManager");
+        Press("切换SDK:DummyLoginSDKInfo");
+        Press("Device登录");
+        Press("验证当前Session");
+        Press("【仅限开发阶段】解绑");
+        Press("生成关联码");
+        Press("使用第三方账号绑定DeviceLoginSDKInfo");
+        RunUntil(() => m_log.Contains("[Session Status]  info:invalid:-1  session:") && m_log.Contains("[Unbind]-1 failed ")
+            && m_log.Any(l => l.StartsWith("-1  - null")) && m_log.Any(l => l.StartsWith("-1 failed - {")));
+        // The invalid session also reaches the scene's automatic handler.
+        Assert.Contains("[Auto SessionStatus]-1 failed ", m_log);
+        Assert.Contains("-1 failed - {}", TextArea());
+        NoExceptions();
+    }
+
+    [Fact]
+    public void LoginManager_LoginWithAnSDKThatIsNotHereFailsAndFCMStateIsEmptyBeforeSignIn()
+    {
+        LoginManager.instance.InitWithSDK(null, null);
+        int code = -99;
+        LoginEventDelegate onLogin = (c, info, data) => code = c;
+        LoginManager.instance.OnLogin += onLogin;
+        LoginManager.instance.Login(LoginSDKEnum.FacebookLoginSDKInfo, null);
+        LoginManager.instance.OnLogin -= onLogin;
+        Assert.Equal((int)ResultEnum.Failed, code);
+
+        Hashtable fcm = new Hashtable();
+        LoginManager.instance.checkAgeBlockInfo(LoginSDKEnum.DummyLoginSDKInfo, r => fcm = r);
+        Assert.Null(fcm);
+    }
+
+    [Fact]
+    public void LoginSampleV2_QuitAsksTheSDKAndLoadsTheConcurrencyScene()
+    {
+        Start("LoginSampleV2");
+        Press("Init LoginManager");
+        Press("退出");
+        Assert.Contains("SDK confirm quit", TextArea());
+        Press("并发测试");
+        Assert.Equal("LoginSampleConcurrent", SceneManager.GetActiveScene().name);
+    }
+
+    // D20 -----------------------------------------------------------------------------------------
+
+    [Fact]
+    public void LoginSampleConcurrent_ContinueLoadsLoginSampleV2()
+    {
+        Start("LoginSampleConcurrent");
+        Press("Continue");
+        Assert.Equal("LoginSampleV2", SceneManager.GetActiveScene().name);
+    }
+
+    // D21 -----------------------------------------------------------------------------------------
+
+    [Fact]
+    public void PELTARONativeSample_ShowsVPNStatusAndDeviceEigenValue()
+    {
+        Start("PELTARONativeSample");
+        Press("VPN Status:False");
+        Press("Device Eigen Value:");
+        Assert.Contains("[button] Device Eigen Value:-1,0", GUI.Drawn);
+        Assert.Contains("[button] VPN Status:False", GUI.Drawn);
+    }
+
+    // D22 -----------------------------------------------------------------------------------------
+
+    [Fact]
+    public void Sample_iOSStatusBar_ReportsSupportAndSafeArea()
+    {
+        Start("Sample_iOSStatusBar");
+        Press("NativeIOS is supported");
+        Press("Statusbar Enable");
+        Press("Statusbar Style");
+        Press("Get Window SafeArea");
+        Assert.Contains("NativeIos Supported:False", m_log);
+        Assert.Contains(m_log, l => l.StartsWith("WindowSafeArea: {"));
+        NoExceptions();
+    }
+
+    // D23 -----------------------------------------------------------------------------------------
+
+    [Fact]
+    public void QrLaunchTest_ShowsTheLaunchStringTheNativeSideDelivers()
+    {
+        Start("qrlaunchTest");
+        Assert.Contains("[label] null", GUI.Drawn);
+        // The native side calls UrlHandler by name with the launch string.
+        SingletonMonoBehaviourClass<CISQRcodeHandler>.instance.gameObject.SendMessage("UrlHandler", "peltaro://qr?code=42");
+        Player.Run(Player.Frame);
+        Assert.Contains("[label] peltaro://qr?code=42", GUI.Drawn);
+    }
+
+    // D24 -----------------------------------------------------------------------------------------
+
+    [Fact]
+    public void GATestSpecialEvent_InitThenEveryEventReachesTheProviders()
+    {
+        Start("GATestSpecialEvent");
+        Press("Init");
+        Assert.Contains(GASDKEnum.DummyGASDKInfo, PELTAROAnalytics.GetAllIntegratedSDKs());
+        foreach (var label in new[] { "AchieveLevel", "Ad Click", "Ad Impression", "Complete Tutorial", "Unlock Achievement",
+            "RegisterSuperProperty", "LogTestEvent", "UnRegisterSuperProperty" })
+            Press(label);
+        NoExceptions();
+    }
+
+    // D25 -----------------------------------------------------------------------------------------
+
+    [Fact]
+    public void TestProtocol_SendsAndCallsOnItsProtocol()
+    {
+        Start("TestProtocol");
+        // No native side answers the call here.
+        Assert.Contains("API ProtocolTest - callresp:  no resp", m_log);
+        NoExceptions();
+    }
+
+    // D26 -----------------------------------------------------------------------------------------
+
+    /// <summary>
+    /// What the engine scene holds for IAPTest: its Texts and Buttons, the buttons' clicks wired to the
+    /// scene's methods. (The player adds only the MonoBehaviour.)
+    /// </summary>
+    static IAPTest StartIAPTest()
+    {
+        var go = new GameObject("IAPTest");
+        go.SetActive(false);
+        var scene = go.AddComponent<IAPTest>();
+        Func<string, Text> text = name => { var t = new GameObject(name).AddComponent<Text>(); t.transform.SetParent(go.transform); return t; };
+        Func<string, Button> button = name =>
+        {
+            var b = new GameObject(name).AddComponent<Button>();
+            b.transform.SetParent(go.transform);
+            text("Text").transform.SetParent(b.transform);
+            return b;
+        };
+        scene.messagetext = text("messagetext");
+        scene.m_info = text("m_info");
+        scene.buybutton1 = button("buybutton1");
+        scene.buybutton2 = button("buybutton2");
+        scene.btnSelSDK = button("btnSelSDK");
+        scene.btnRefreshProduct = button("btnRefreshProduct");
+        scene.buybutton2.onClick.AddListener(scene.BuyAnotherButtonClicked);
+        go.SetActive(true);
+        Player.Run(Player.Frame);
+        return scene;
+    }
+
+    [Fact]
+    public void IAPTest_BuyShowsTheUnpaidStoreAnswer()
+    {
+        var products = new List<IAPProductInfo> { new IAPProductInfo("gems.small", "Gems", "Gems", 1, "CNY", IAPProductType.Consumable) };
+        IAPManager.instance.SetIAPProducts(products, false);
+        var scene = StartIAPTest();
+        scene.btnRefreshProduct.onClick.Invoke();
+        Assert.Contains("[IAPTest]SDK:DummyIAPSDKInfo init is Ok", m_log);
+
+        scene.buybutton2.onClick.Invoke();
+        Assert.Contains("[transection] result:Failed", scene.m_info.text);
+        Assert.Contains("[result] result:Failed", scene.m_info.text);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void IAPTest_APaidPurchaseIsShownAndMarkedProcessed()
+    {
+        IAPManager.instance.SetIAPProducts(new List<IAPProductInfo> { new IAPProductInfo("gems.small", "Gems", "Gems", 1, "CNY", IAPProductType.Consumable) }, false);
+        var scene = StartIAPTest();
+        scene.btnRefreshProduct.onClick.Invoke();
+        scene.btnSelSDK.onClick.Invoke();
+        Assert.Equal("DummyIAPSDKInfo", scene.btnSelSDK.GetComponentInChildren<Text>().text);
+        SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
+
+        scene.buybutton2.onClick.Invoke();
+        Assert.Contains("[result] result:OK", scene.m_info.text);
+        Assert.Contains("PayItem:gems.small", scene.messagetext.text);
+        List<IAPDeal> unprocessed = null;
+        IAPManager.instance.QueryUnprocessedPurchase((r, u, list) => unprocessed = list);
+        RunUntil(() => unprocessed != null);
+        Assert.Empty(unprocessed);
+    }
+
+    // D27 -----------------------------------------------------------------------------------------
+
+    [Fact]
+    public void MidasIAPTest_InitsTheStoreAndSendsThePurchases()
+    {
+        Start("MidasIAPTest");
+        Press("InitIAP");
+        Assert.Contains("IAPManager Init result: PELTARO.DummyIAPSDKInfo Ok", m_log);
+        Press("Item :com.tencent.cig.chineseparents.tuition\n1880学费");
+        Assert.Contains("[button] BuyItem:100学费", GUI.Drawn);
+        Press("Purchase 1.0");
+        Press("Pay 1");
+        Assert.Contains(m_log, l => l.StartsWith("MidasPay FinalUrl:"));
+        NoExceptions();
+    }
+
+    // D28 -----------------------------------------------------------------------------------------
+
+    [Fact]
+    public void SupplementaryMSDKScene_OpensTheUrlAndDecodesOnlyAfterAnEncode()
+    {
+        var go = new GameObject("SupplementaryMSDKScene");
+        go.SetActive(false);
+        var scene = go.AddComponent<SupplementaryMSDKScene>();
+        scene.TextWebViewCallback = new GameObject("TextWebViewCallback").AddComponent<Text>();
+        scene.TextEncodeUrl = new GameObject("TextEncodeUrl").AddComponent<Text>();
+        scene.TextDecodeUrl = new GameObject("TextDecodeUrl").AddComponent<Text>();
+        scene.InputFieldUrl = new GameObject("InputFieldUrl").AddComponent<InputField>();
+        go.SetActive(true);
+        Player.Run(Player.Frame);
+
+        scene.InputFieldUrl.text = "https://example.invalid/page";
+        scene.OnBtnOpenUrl();
+        scene.OnBtnDecodeURL();
+        Assert.Equal("", scene.TextDecodeUrl.text);
+        NoExceptions();
+    }
+}
