@@ -1,6 +1,7 @@
 using System;
 using PureMVC.Patterns;
 using PELTARO;
+using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Cloud-save sync with the logged-in account, binding and unbinding login platforms.
@@ -19,9 +20,23 @@ public class SaverSyncProxy : Proxy
 	/// <summary>When the save was last uploaded, as shown in the settings; empty when never.</summary>
 	public string LAST_UPLOADING_TIME { get { throw new NotImplementedException(); } }
 
+	protected SaverSyncInfoVO m_syncInfo;
+
+	/// <summary>At the start of play: reads the sync state kept by the last session and follows the account's bindings.</summary>
 	public void InitLogin()
 	{
-		throw new NotImplementedException();
+		string json = ObscuredPrefs.GetString("sync_saver_key", "");
+		m_syncInfo = string.IsNullOrEmpty(json) ? new SaverSyncInfoVO() : JsonTool.Deserialize<SaverSyncInfoVO>(json);
+		LoginManager.instance.OnBind -= onBindingChanged;
+		LoginManager.instance.OnBind += onBindingChanged;
+		LoginManager.instance.OnUnBind -= onBindingChanged;
+		LoginManager.instance.OnUnBind += onBindingChanged;
+	}
+
+	/// <summary>A bind or unbind result refreshes the account rows of the settings.</summary>
+	protected void onBindingChanged(int code, string info, System.Collections.Hashtable data)
+	{
+		SendNotification("30-02");
 	}
 
 	public void SyncSaver(int delay)

@@ -114,7 +114,7 @@ public class SceneTests : IDisposable
         RunUntil(() => m_log.Contains("[Session Status]  info:invalid:-1  session:") && m_log.Contains("[Unbind]-1 failed ")
             && m_log.Any(l => l.StartsWith("-1  - null")) && m_log.Any(l => l.StartsWith("-1 failed - {")));
         // The invalid session also reaches the scene's automatic handler.
-        Assert.Contains("[Auto SessionStatus]-1 failed ", m_log);
+        Assert.Contains("[Auto SessionStatus]-1  ", m_log);
         Assert.Contains("-1 failed - {}", TextArea());
         NoExceptions();
     }

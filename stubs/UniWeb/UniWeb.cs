@@ -96,12 +96,14 @@ namespace HTTP
             }
             using (var cancel = request.timeout > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(request.timeout)) : new CancellationTokenSource())
             {
+                Interlocked.Increment(ref UnityEngine.Http.inFlight);
                 try
                 {
                     using (var answer = await client.SendAsync(message, cancel.Token).ConfigureAwait(false))
                         return new Response { status = (int)answer.StatusCode, Bytes = await answer.Content.ReadAsByteArrayAsync(cancel.Token).ConfigureAwait(false) };
                 }
                 catch (OperationCanceledException) when (cancel.IsCancellationRequested) { throw new TimeoutException("request timed out after " + request.timeout + " s"); }
+                finally { Interlocked.Decrement(ref UnityEngine.Http.inFlight); }
             }
         }
     }

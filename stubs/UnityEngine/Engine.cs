@@ -62,6 +62,7 @@ namespace UnityEngine
 
         internal static void Step(float deltaTime)
         {
+            Http.WaitForReplies();
             Time.Advance(deltaTime);
             Input.BeginFrame();
             while (mainThread.TryDequeue(out var action)) { try { action(); } catch (Exception e) { Debug.LogException(e); } }

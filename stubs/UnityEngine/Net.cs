@@ -35,9 +35,18 @@ namespace UnityEngine
             return url;
         }
 
+        /// <summary>Requests on their way; a frame waits for them (loopback answers at once), so a reply comes in the next frame.</summary>
+        internal static int inFlight;
+        internal static void WaitForReplies()
+        {
+            var until = DateTime.UtcNow.AddSeconds(10);
+            while (Volatile.Read(ref inFlight) > 0 && DateTime.UtcNow < until) Thread.Sleep(2);
+        }
+
         internal static async Task<Response> Send(string method, string url, byte[] body, string contentType, Dictionary<string, string> headers, int timeoutSeconds)
         {
             var r = new Response();
+            Interlocked.Increment(ref inFlight);
             try
             {
                 if (url.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
@@ -69,6 +78,7 @@ namespace UnityEngine
             }
             catch (OperationCanceledException) { r.networkError = true; r.error = "Request timeout"; }
             catch (Exception) { r.networkError = true; r.error = "Cannot connect to destination host"; }
+            finally { Interlocked.Decrement(ref inFlight); }
             return r;
         }
         internal static string Text(byte[] data)

@@ -76,6 +76,7 @@ namespace UnityEngine.UI
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        void OnClick() { if (interactable) onClick.Invoke(); }
     }
     public class Toggle : Selectable
     {
