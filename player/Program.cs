@@ -35,6 +35,8 @@ public static class Player
         uiCamera.gameObject.AddComponent<UICamera>();
         Camera hospitalCamera = new GameObject("HospitalCamera").AddComponent<Camera>();
         Camera eastCamera = new GameObject("EastWorldCamera").AddComponent<Camera>();
+        hospitalCamera.gameObject.AddComponent<UICamera>();
+        eastCamera.gameObject.AddComponent<UICamera>();
         GameObject hospital = new GameObject("HospitalScene");
         HospitalScene hospitalScene = hospital.AddComponent<HospitalScene>();
         hospitalScene.m_camera = hospitalCamera;
@@ -89,6 +91,8 @@ public static class Player
         switch (parts[0])
         {
             case "quit":
+                // Leaving the app: the device pauses it first (the game saves then).
+                GameFacade.Instance?.SendMessage("OnApplicationPause", true, SendMessageOptions.DontRequireReceiver);
                 return false;
             case "wait":
                 Run(float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture));

@@ -30,7 +30,7 @@ public class AdProxy : Proxy
 	/// <summary>Whether a video ad of the type can be shown now; tag names the placement.</summary>
 	public bool CanWatchVideoAd(int adType, bool showHint, string tag)
 	{
-		throw new NotImplementedException();
+		return AdMgr.SharedInstance != null && AdMgr.SharedInstance.HasVideoAd;
 	}
 
 	/// <summary>Shows a video ad; onReward runs when it was watched to the end.</summary>

@@ -40,7 +40,11 @@ public class AllSaveData
 	public EastStatuesBuildVO m_eastStatuesBuildVO;
 	public PillStatuesVO m_pillStatuesVO = new PillStatuesVO();
 	public List<string> m_tmpSavedData = new List<string>();
+	public string m_curMainlineMission = "";
+	public string m_curUrgencyMission = "";
 	public List<SickroomStatusVO> m_sickroomStatus;
 	public SettingsVO m_settingsVO;
 	public AdPlayerVO m_adPlayerVO;
+	/// <summary>Gift pack states, "id=status" (GiftPackProxy).</summary>
+	public List<string> m_giftPackStatus = new List<string>();
 }

@@ -33,7 +33,7 @@ public class BaseContainer : MonoBehaviour
 		{
 			// Not in the hierarchy: the lookup gives the object of that name (a placeholder where
 			// the scene would have held one), or a new child of that name.
-			result = transform.Find(name);
+			result = name.Length == 0 ? null : transform.Find(name);
 			if (result == null)
 			{
 				GameObject go = new GameObject(name);

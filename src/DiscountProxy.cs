@@ -15,10 +15,8 @@ public class DiscountProxy : Proxy
 	/// <summary>Set when a new offer appears; the discount screen clears it once shown.</summary>
 	public bool IS_NEW_INFO { get; set; }
 
-	public DiscountVO CURRENT_DISCOUNT_ITEM
-	{
-		get { throw new NotImplementedException(); }
-	}
+	/// <summary>The offer on now; null until InitDiscountInfo offers one.</summary>
+	public DiscountVO CURRENT_DISCOUNT_ITEM { get; protected set; }
 
 	/// <summary>Profile time at which the current offer appeared.</summary>
 	public double DISCOUNT_APPEAR_TIME
@@ -41,11 +39,13 @@ public class DiscountProxy : Proxy
 
 	public void RefreshDiscountInfo(float elapsed)
 	{
+		if (CURRENT_DISCOUNT_ITEM == null)
+			return;
 		throw new NotImplementedException();
 	}
 
 	public bool HasDiscountItem()
 	{
-		throw new NotImplementedException();
+		return CURRENT_DISCOUNT_ITEM != null;
 	}
 }

@@ -10,6 +10,7 @@ using UnityEngine.SceneManagement;
 /// selection screens. It syncs the player's avatar doctor with friends through notifications.
 /// </summary>
 public class DoctorProxy : PureMVC.Patterns.Proxy {
+    public new const string NAME = "proxy_doctor";
 
     #region Data Members
     /// <summary>

@@ -78,7 +78,8 @@ public class DoctorVO
 	/// <summary>Factor on the tendency's property values when the doctor is made.</summary>
 	public float PropertyMultiple
 	{
-		get { throw new NotImplementedException(); }
+		// The tendency table already holds the values per rarity: made doctors take them as they are.
+		get { return 1f; }
 	}
 
 	/// <summary>The cap a property reaches: its base cap plus the book bonus.</summary>
@@ -97,14 +98,25 @@ public class DoctorVO
 		return m_strengthSlationary + m_strengthAdd;
 	}
 
+	/// <summary>Keeps each property between 0 and its cap.</summary>
 	public void CheckDoctorProperty()
 	{
-		throw new NotImplementedException();
+		m_popular = Math.Max(0, Math.Min(m_popular, GetFinalPopular()));
+		m_intellect = Math.Max(0, Math.Min(m_intellect, GetFinalIntellect()));
+		m_strength = Math.Max(0, Math.Min(m_strength, GetFinalStrength()));
 	}
 
+	/// <summary>A doctor whose body, arms and feet are no known outfit gets a random outfit.</summary>
 	public void CheckDoctorClothing()
 	{
-		throw new NotImplementedException();
+		DoctorProxy doctorProxy = PureMVC.Patterns.Facade.Instance.RetrieveProxy("proxy_doctor") as DoctorProxy;
+		if (!doctorProxy.IsClothingGroupExist(m_avatarBody, m_avatarArm, m_avatarFoot))
+		{
+			ClothingGroupVO group = doctorProxy.GetRandomClothingGroup();
+			m_avatarBody = group.m_avatarBody;
+			m_avatarArm = group.m_avatarArm;
+			m_avatarFoot = group.m_avatarFoot;
+		}
 	}
 
 	public void RefreshWorkingInfos(double time)

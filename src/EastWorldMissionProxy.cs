@@ -91,9 +91,10 @@ public class EastWorldMissionProxy : Proxy
 		get { throw new NotImplementedException(); }
 	}
 
+	/// <summary>The East world is open once it has its save.</summary>
 	public bool isOpen()
 	{
-		throw new NotImplementedException();
+		return EASTWORLDSAVE != null;
 	}
 
 	public bool isNewDay()
@@ -106,9 +107,10 @@ public class EastWorldMissionProxy : Proxy
 		throw new NotImplementedException();
 	}
 
+	/// <summary>A city mission waits in its first state (the big-map button flashes).</summary>
 	public bool isNewMission()
 	{
-		throw new NotImplementedException();
+		return EASTWORLDSAVE != null && EASTWORLDSAVE.m_missionStauts.Exists(m => m.m_status == 0);
 	}
 
 	public bool IsShowCity(string buildName)
@@ -171,9 +173,11 @@ public class EastWorldMissionProxy : Proxy
 		throw new NotImplementedException();
 	}
 
+	/// <summary>Whether the doctor is among those sent on a running East mission.</summary>
 	public bool isOutWorkInEast(string doctorId)
 	{
-		throw new NotImplementedException();
+		return EASTWORLDSAVE != null && !string.IsNullOrEmpty(doctorId)
+			&& EASTWORLDSAVE.m_missionStauts.Exists(m => m.m_doctorInfoStr.Contains(doctorId));
 	}
 
 	public void ClearScanDoctor()
@@ -348,6 +352,9 @@ public class EastWorldMissionProxy : Proxy
 
 	public bool GetPuzzleHasGift(int puzzleIndex)
 	{
+		// No puzzle piece has been collected before the East world opens.
+		if (PuzzleGeted == null)
+			return false;
 		throw new NotImplementedException();
 	}
 

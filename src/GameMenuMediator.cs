@@ -20,8 +20,25 @@ public class GameMenuMediator : BaseMediator
         return new List<string> { "11-28" };
     }
 
+    public override void OnRegister()
+    {
+        initUI();
+        initProxy();
+    }
+
+    /// <summary>Opens on "11-28"; each entry closes the menu ("11-29") and opens its screen.</summary>
     public override void HandleNotification(INotification notification)
     {
-        throw new NotImplementedException();
+        showUI(true, true);
+        m_ui.GetWidget("btnBossRoom").SetButtonCallback(() => open("11-15"));
+        m_ui.GetWidget("btnSickroomList").SetButtonCallback(() => open("11-46"));
+        m_ui.GetWidget("btnSettings").SetButtonCallback(() => open("11-19"));
+        m_ui.GetWidget("btnClose").SetButtonCallback(() => returnUI("11-29"));
+    }
+
+    protected void open(string screen)
+    {
+        returnUI("11-29", false);
+        SendNotification(screen);
     }
 }

@@ -39,7 +39,7 @@ public class HospitalMediator : BaseMediator
 
     public override IList<string> ListNotificationInterests()
     {
-        return new List<string> { "02-03", "02-04", "02-05", "02-10", "02-12", "02-13", "02-14" };
+        return new List<string> { "21-01", "02-03", "02-04", "02-05", "02-10", "02-12", "02-13", "02-14" };
     }
 
     public override void OnRegister()
@@ -64,6 +64,24 @@ public class HospitalMediator : BaseMediator
                 m_pxHospital.TILE_MAP = m_scene.LoadScene(gameData.HOSPITAL_MAP, m_pxMapRegion.CUR_MAX_REGION, new HashSet<int>());
                 m_pxBridge.HOSPITAL_CREATE_DONE = true;
                 SendNotification("04-01");
+                break;
+            case "21-01":
+                // A tap on the map reaches the tapped patient or map item (fish tree, drug shop ...).
+                GameObject selection = (notification.Body as TapGesture).Selection;
+                Patient patient = selection == null ? null : selection.GetComponentInParent<Patient>();
+                StaticMapItem item = selection == null ? null : selection.GetComponentInParent<StaticMapItem>();
+                if (patient != null) patient.onClk();
+                else if (item != null) item.onClick();
+                break;
+            case "02-04":
+                // Into a sickroom: it becomes current, the map turns to room mode, the camera moves onto
+                // it and its panel opens.
+                m_pxHospital.CURRENT_SICKROOM = notification.Type;
+                m_pxHospital.MAP_MODE = GameConst.MapMode.handOff;
+                int roomX, roomY;
+                if (GameUtils.CalculateSickroomPositioin(notification.Type, out roomX, out roomY))
+                    m_scene.MoveToGrid(new WaittingArea(roomX, roomY, 0), false);
+                SendNotification("11-27");
                 break;
             case "02-10":
                 m_scene.MoveToGrid(notification.Body as WaittingArea, false);

@@ -3,12 +3,30 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 
 /// <summary>
-/// "09-16": ends the training cooldown at once.
+/// "09-16" (NotiConst.SHOW_QUICK_COOLDOWN_UI; type: doctor id), from DoctorDetailMediator: ends the
+/// training cooldown at once for the gems its rest time costs.
 /// </summary>
 public class InstantTrainingCmd : SimpleCommand
 {
     public override void Execute(INotification notification)
     {
-        throw new NotImplementedException();
+        DoctorProxy doctorProxy = Facade.RetrieveProxy("proxy_doctor") as DoctorProxy;
+        ProfileProxy profileProxy = Facade.RetrieveProxy("proxy_profile") as ProfileProxy;
+        DoctorVO doctor = doctorProxy.GetDoctorById(notification.Type);
+        float rest = doctorProxy.GetRestTrainingCooldownTime(doctor.m_id);
+        if (rest > 0)
+        {
+            Price price = new Price(profileProxy.GetTimeCost(rest), 1);
+            if (GameUtils.CheckIfMoneyInsufficient(profileProxy, price,
+                new MsgBoxInfo(Localization.Get("text_192"), Localization.Get("text_193"))))
+            {
+                return;
+            }
+            profileProxy.SpendMoney(price);
+            doctor.m_lastTrainingTime = profileProxy.PROFILE_VO.m_time - doctorProxy.GetTrainingCooldown(doctor.m_id);
+            (Facade.RetrieveProxy("proxy_save_data") as SaveDataProxy).Save();
+        }
+        // The doctor screen hid itself for this and comes back on the training return.
+        SendNotification(NotifyConst.NOTICE_UI_TRAINING_RETURN);
     }
 }

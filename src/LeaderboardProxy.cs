@@ -30,13 +30,18 @@ public class LeaderboardProxy : Proxy
 		m_allSaveData = saveData;
 	}
 
-	public int SICK_RANK_VAL_FOR_VIRTUAL { get { throw new NotImplementedException(); } }
+	/// <summary>The player's value on the illness board against the virtual rivals: the illnesses found (scan regions opened).</summary>
+	public int SICK_RANK_VAL_FOR_VIRTUAL { get { return m_allSaveData.m_curMaxRegion; } }
 
 	public int SATISFACTION_RANK_VAL { get { throw new NotImplementedException(); } }
 
+	/// <summary>The band of the highest sick count reached (the first band below it).</summary>
 	public SickLeaderboardVO GetSickLeaderboardBySickCount(int sickCount)
 	{
-		throw new NotImplementedException();
+		SickLeaderboardVO band = m_sickLeaderboard[0];
+		foreach (SickLeaderboardVO vo in m_sickLeaderboard)
+			if (vo.m_sickCount <= sickCount && vo.m_sickCount >= band.m_sickCount) band = vo;
+		return band;
 	}
 
 	public SatisfactionLeaderboardVO GetSatisfactionLeaderboard()
@@ -46,7 +51,7 @@ public class LeaderboardProxy : Proxy
 
 	public int GetSickRank(int sickCount)
 	{
-		throw new NotImplementedException();
+		return GetSickLeaderboardBySickCount(sickCount).m_player;
 	}
 
 	public int GetDisplaySatisfactionRank()

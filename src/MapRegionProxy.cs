@@ -34,15 +34,28 @@ public class MapRegionProxy : Proxy
 	/// <summary>The highest map region opened (saved as AllSaveData.m_curMaxRegion).</summary>
 	public int CUR_MAX_REGION { get { return m_allSaveData.m_curMaxRegion; } }
 
-	public float RESEARCH_PROGRESS { get { throw new NotImplementedException(); } }
-
-	public bool IsNextScannableSickOpen()
+	/// <summary>Research points gathered toward the next leaf's cost, 0..1; 1 when every leaf is open.</summary>
+	public float RESEARCH_PROGRESS
 	{
-		throw new NotImplementedException();
+		get
+		{
+			if (!IsNextScannableSickOpen() || m_leafs[CUR_MAX_REGION].m_rpCount <= 0)
+				return 1f;
+			float rp = (Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO.m_researchPoint;
+			return Math.Min(1f, rp / m_leafs[CUR_MAX_REGION].m_rpCount);
+		}
 	}
 
+	/// <summary>A leaf is left to scan.</summary>
+	public bool IsNextScannableSickOpen()
+	{
+		return CUR_MAX_REGION < m_leafs.Count;
+	}
+
+	/// <summary>Opens the map region (0-based) and those before it; region n follows the n-th leaf scanned.</summary>
 	public void UnlockArea(int region)
 	{
-		throw new NotImplementedException();
+		if (region > m_allSaveData.m_curMaxRegion)
+			m_allSaveData.m_curMaxRegion = region;
 	}
 }

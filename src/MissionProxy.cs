@@ -37,9 +37,10 @@ public class MissionProxy : Proxy
 	/// <summary>"" until CheckMissionCmd sets the mission id plus sub-mission index.</summary>
 	public string CUR_ONLY_MISSION { get; set; } = "";
 
-	public string CUR_MAINLINE_MISSION { get { throw new NotImplementedException(); } }
+	/// <summary>The mainline and urgency mission in progress, kept in the save; "" while none is given.</summary>
+	public string CUR_MAINLINE_MISSION { get { return m_allSaveData.m_curMainlineMission ?? ""; } }
 
-	public string CUR_URGENCY_MISSION { get { throw new NotImplementedException(); } }
+	public string CUR_URGENCY_MISSION { get { return m_allSaveData.m_curUrgencyMission ?? ""; } }
 
 	public string NEXT_URGENCY_MISSION { get { throw new NotImplementedException(); } }
 
@@ -55,9 +56,10 @@ public class MissionProxy : Proxy
 		throw new NotImplementedException();
 	}
 
+	/// <summary>Tells the mission board to show the missions' progress again.</summary>
 	public void RefreshMissionStatus()
 	{
-		throw new NotImplementedException();
+		SendNotification(NotifyConst.NOTIFY_MISSION_REFRESH_BOARD);
 	}
 
 	public void RefreshUrgencyMission()

@@ -38,6 +38,12 @@ public class NameProxy : Proxy
 	/// <summary>The text with forbidden words masked.</summary>
 	public string FilterString(string text)
 	{
-		throw new NotImplementedException();
+		if (string.IsNullOrEmpty(text)) return text;
+		foreach (string word in m_forbidNames)
+		{
+			if (!string.IsNullOrEmpty(word))
+				text = text.Replace(word, new string('*', word.Length));
+		}
+		return text;
 	}
 }

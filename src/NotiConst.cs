@@ -35,7 +35,7 @@ public class NotiConst
     public const string REFRESH_DISPATCH_DOCTOR_UI = "REFRESH_DISPATCH_DOCTOR_UI";
     public const string REFRESH_SUBINFO = "REFRESH_SUBINFO";
     public const string SHOW_HIRE_NEW_CARD = "SHOW_HIRE_NEW_CARD";
-    public const string SHOW_QUICK_COOLDOWN_UI = "SHOW_QUICK_COOLDOWN_UI";
+    public const string SHOW_QUICK_COOLDOWN_UI = "09-16";
     public const string UPDATE_MISSION = "UPDATE_MISSION";
     public const string UPDATE_SEEN_STATE = "UPDATE_SEEN_STATE";
 }

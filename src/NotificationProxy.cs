@@ -17,8 +17,11 @@ public class NotificationProxy : Proxy
 		throw new NotImplementedException();
 	}
 
+	/// <summary>On pause: schedules the phone notifications the settings switch on; none without the phone's permission.</summary>
 	public void SetOnNotifications()
 	{
+		if (!PELTARO.PELTAROSupply.LocalNotification.HasLocalNotificationPermission())
+			return;
 		throw new NotImplementedException();
 	}
 

@@ -7,6 +7,7 @@ using PureMVC.Patterns;
 //保存玩家的全局数据，不包括关卡以及UI相关的数据
 public class ProfileProxy : Proxy
 {
+    public new const string NAME = "proxy_profile";
 	protected ProfileVO m_profileVO; //玩家数据
 
 	/// <summary>

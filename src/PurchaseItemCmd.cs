@@ -1,15 +1,38 @@
-using System;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 
 /// <summary>
 /// "15-01" (type: IAP sku), from ShopMediator, EastShopMediator and DiscountMediator: buys the
-/// item.
+/// item through the store. A paid deal is granted once (IAPProxy.DeliverDeals); an unpaid or failed
+/// one sends "15-02". Purchase limits (AntiAddictionMgr.CanIAP) are checked first.
 /// </summary>
 public class PurchaseItemCmd : SimpleCommand
 {
     public override void Execute(INotification notification)
     {
-        throw new NotImplementedException();
+        IAPProxy iapProxy = Facade.RetrieveProxy(IAPProxy.NAME) as IAPProxy;
+        IapItemVO item = iapProxy.GetItemBySku(notification.Type);
+        if (item == null)
+            return;
+        if (!iapProxy.IsIAPAvailable())
+            iapProxy.FetchItemPrice();
+        eAntiAddictionNoIAPReason reason = AntiAddictionMgr.Instance.CanIAP((float)item.m_priceValue);
+        if (reason != eAntiAddictionNoIAPReason.none)
+        {
+            string[] texts = { "", AntiAddictionTextDef.WARN_TEXT_7, AntiAddictionTextDef.WARN_TEXT_8, AntiAddictionTextDef.WARN_TEXT_9, AntiAddictionTextDef.WARN_TEXT_10 };
+            SendNotification("11-17", new MsgBoxInfo(AntiAddictionTextDef.ANTI_ADDICTION_SYSTEM, texts[(int)reason]));
+            return;
+        }
+        SendNotification("11-44");
+        PELTARO.IAPManager.instance.PurchaseItem(item.m_sku, "", item.m_sku, (result, userId, deals, processed) =>
+        {
+            SendNotification("11-45");
+            if (!iapProxy.DeliverDeals(result, deals))
+            {
+                SendNotification("15-02");
+                return;
+            }
+            AntiAddictionMgr.Instance.AccuIAP((float)item.m_priceValue);
+        }, null);
     }
 }

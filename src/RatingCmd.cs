@@ -1,14 +1,16 @@
-using System;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 
 /// <summary>
-/// "17-02", from SettingsMediator: rates the game.
+/// "17-02" (type: the place it was asked from), from SettingsMediator: opens the store's rating page
+/// for the game and logs the answer.
 /// </summary>
 public class RatingCmd : SimpleCommand
 {
     public override void Execute(INotification notification)
     {
-        throw new NotImplementedException();
+        string from = notification.Type;
+        PELTARO.PELTAROSupply.Rating.LaunchPlatformRating(UnityEngine.Application.identifier, PELTARO.RatingPlatform.GooglePlay,
+            status => SendNotification("17-01", new EventsInfo("Rating", from + status)));
     }
 }

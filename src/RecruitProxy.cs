@@ -4,6 +4,7 @@ using System.Linq;
 using PureMVC.Patterns;
 
 public class RecruitProxy : Proxy {
+    public new const string NAME = "proxy_recruit";
 
 
     protected List<HireTypeVO> m_hireTypeList;

@@ -9,6 +9,7 @@ using System.Text;
 
 public class SaveDataProxy : Proxy
 {
+    public new const string NAME = "proxy_save_data";
     public AllSaveData m_allSavedata;
 
     protected byte[] m_buffer;

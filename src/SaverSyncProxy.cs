@@ -22,11 +22,14 @@ public class SaverSyncProxy : Proxy
 
 	protected SaverSyncInfoVO m_syncInfo;
 
-	/// <summary>At the start of play: reads the sync state kept by the last session and follows the account's bindings.</summary>
+	/// <summary>At the start of play: reads the sync state kept by the last session, sets up the login and follows the account's bindings.</summary>
 	public void InitLogin()
 	{
 		string json = ObscuredPrefs.GetString("sync_saver_key", "");
 		m_syncInfo = string.IsNullOrEmpty(json) ? new SaverSyncInfoVO() : JsonTool.Deserialize<SaverSyncInfoVO>(json);
+		// The game may start without the login scene: the login is set up here then.
+		if (!LoginMgr.instance.m_inited)
+			LoginMgr.instance.Init();
 		LoginManager.instance.OnBind -= onBindingChanged;
 		LoginManager.instance.OnBind += onBindingChanged;
 		LoginManager.instance.OnUnBind -= onBindingChanged;

@@ -9,6 +9,15 @@ public class ScanNewSickCmd : SimpleCommand
 {
     public override void Execute(INotification notification)
     {
-        throw new NotImplementedException();
+        MapRegionProxy mapRegionProxy = Facade.RetrieveProxy("proxy_map_region") as MapRegionProxy;
+        ProfileProxy profileProxy = Facade.RetrieveProxy("proxy_profile") as ProfileProxy;
+        if (!mapRegionProxy.IsNextScannableSickOpen() || mapRegionProxy.RESEARCH_PROGRESS < 1)
+            return;
+        // The next leaf (the illness found) costs its research points, opens the next region and
+        // grants its rewards (its sickroom among them).
+        LeafVO leaf = (Facade.RetrieveProxy("proxy_game_data") as GameDataProxy).LEAFS_DATA[mapRegionProxy.CUR_MAX_REGION];
+        profileProxy.UpdateButter(-leaf.m_rpCount);
+        mapRegionProxy.UnlockArea(mapRegionProxy.CUR_MAX_REGION + 1);
+        SendNotification("07-02", leaf.m_unlockRewards);
     }
 }

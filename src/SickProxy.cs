@@ -39,6 +39,6 @@ public class SickProxy : Proxy
 	/// <summary>Id of an illness drawn at random.</summary>
 	public string GetRandomSick()
 	{
-		throw new NotImplementedException();
+		return m_sicks[UnityEngine.Random.Range(0, m_sicks.Count)].m_id;
 	}
 }

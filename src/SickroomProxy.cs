@@ -111,14 +111,29 @@ public class SickroomProxy : Proxy
 		GetSickroomStatusById(id).m_newUnlock = false;
 	}
 
+	/// <summary>Sets the room's status; a locked room that opens is marked new and dated. "10-03" refreshes its views.</summary>
 	public void ChangeSickroomStatus(string id, int status)
 	{
-		throw new NotImplementedException();
+		SickroomStatusVO vo = GetSickroomStatusById(id);
+		if (vo.m_status == SickroomStatusVO.Status.LOCK && status != SickroomStatusVO.Status.LOCK)
+		{
+			vo.m_newUnlock = true;
+			vo.m_unlockTime = (Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO.m_time;
+		}
+		vo.m_status = status;
+		SendNotification("10-03", null, id);
 	}
 
+	/// <summary>Collects the room's cured patients: their pending income goes through "06-05" (HarvestIncomeCmd)
+	/// with the count harvested, and a full room opens again.</summary>
 	public void HarvestSickroom(string id)
 	{
-		throw new NotImplementedException();
+		SickroomStatusVO status = GetSickroomStatusById(id);
+		int sickman = status.m_unharvestSickman;
+		status.m_unharvestSickman = 0;
+		if (status.m_status == GameConst.SICKROOM_STATUS_FULL)
+			ChangeSickroomStatus(id, GameConst.SICKROOM_STATUS_AVAILABLE);
+		SendNotification("06-05", sickman, id);
 	}
 
 	public float GetCollectPercent()
@@ -131,19 +146,29 @@ public class SickroomProxy : Proxy
 		throw new NotImplementedException();
 	}
 
+	/// <summary>Coins from the room's level to the next (cost 1 from level 0); 0 from level 4, the top.</summary>
 	public Price GetLevelUpCost(string id)
 	{
-		throw new NotImplementedException();
+		SickroomVO room = GetSickroomById(id);
+		int[] costs = { room.m_upgradeCost1, room.m_upgradeCost2, room.m_upgradeCost3, room.m_upgradeCost4 };
+		int level = GetSickroomStatusById(id).m_level;
+		return new Price(level < costs.Length ? costs[level] : 0, 0);
 	}
 
+	/// <summary>Seconds the upgrade from the room's level takes (time 1 from level 0).</summary>
 	public float GetUpgradeTime(SickroomVO sickroom, SickroomStatusVO status)
 	{
-		throw new NotImplementedException();
+		float[] times = { sickroom.m_upgradeTime1, sickroom.m_upgradeTime2, sickroom.m_upgradeTime3, sickroom.m_upgradeTime4 };
+		return status.m_level < times.Length ? times[status.m_level] : 0;
 	}
 
+	/// <summary>Share done (0..1) of the building (status 2) or upgrade (status 5): m_processTime is the time spent.</summary>
 	public float GetSickroomProgress(string id)
 	{
-		throw new NotImplementedException();
+		SickroomStatusVO status = GetSickroomStatusById(id);
+		SickroomVO room = GetSickroomById(id);
+		float total = status.m_status == 2 ? room.m_buildingTime : status.m_status == 5 ? GetUpgradeTime(room, status) : 0;
+		return total > 0 ? Math.Min(1f, status.m_processTime / total) : 0;
 	}
 
 	public int GetSickroomStar(string id)

@@ -1,4 +1,3 @@
-using System;
 using PureMVC.Patterns;
 
 /// <summary>
@@ -20,13 +19,21 @@ public class SpyProxy : Proxy
 		m_allSaveData = saveData;
 	}
 
+	/// <summary>Game time at which the dog shows next (0: not unlocked).</summary>
+	protected double m_nextSpyTime;
+
+	/// <summary>The dog is unlocked (reward TYPE_UNLOCK_SPYDOG); kept in the saved temp data.</summary>
 	public void UnlockSpyDog()
 	{
-		throw new NotImplementedException();
+		(Facade.RetrieveProxy("proxy_temp_data") as TempDataProxy).SaveTmpData("SpyDog", "1");
 	}
 
+	/// <summary>Schedules the unlocked dog's next visit: at once on start, else 10 to 30 minutes after a catch.</summary>
 	public void RestartSpyDog(bool start)
 	{
-		throw new NotImplementedException();
+		if ((Facade.RetrieveProxy("proxy_temp_data") as TempDataProxy).GetTmpData("SpyDog") != "1")
+			return;
+		double now = (Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO.m_time;
+		m_nextSpyTime = now + (start ? 0 : UnityEngine.Random.Range(600, 1800));
 	}
 }

@@ -12,6 +12,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class TimelineProxy : Proxy
 {
+    public new const string NAME = "proxy_timeline";
     protected List<StoryNodeVO> m_storyNodeList;
     protected List<StoryTimeLineVO> m_storyTimelineList;
 

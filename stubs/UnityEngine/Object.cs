@@ -112,8 +112,23 @@ namespace UnityEngine
                 foreach (var rt in new[] { r.m_Type0, r.m_Type1, r.m_Type2 }) if (rt != null && GetComponent(rt) == null) AddComponent(rt);
             var c = (Component)Activator.CreateInstance(componentType, true);
             AttachComponent(c);
+            if (placeholder && c is MonoBehaviour) FillPlaceholderFields(c);
             if (c is Behaviour b && activeInHierarchy) b.Activate();
             return c;
+        }
+
+        /// <summary>A placeholder's script gets what its prefab would hold: its empty serialized object and
+        /// component references become placeholder children of the field's name, its arrays empty.</summary>
+        void FillPlaceholderFields(Component c)
+        {
+            for (var t = c.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.GetValue(c) != null || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), false)) continue;
+                    if (f.FieldType == typeof(GameObject)) f.SetValue(c, Placeholder(f.Name, transform));
+                    else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract) f.SetValue(c, Placeholder(f.Name, transform).GetOrAdd(f.FieldType));
+                    else if (f.FieldType.IsArray && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType())) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                }
         }
 
         Component Search(Type type) { foreach (var c in components) if (type.IsInstanceOfType(c)) return c; return null; }

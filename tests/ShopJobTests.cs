@@ -1,0 +1,156 @@
+using System;
+using System.IO;
+using PELTARO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>G48, G49, G51, G56: the shop, gift packs, daily bonus and rating, played from a booted game.</summary>
+[Collection("game")]
+public class ShopJobTests : IDisposable
+{
+    static readonly string DataDir = Path.Combine(Path.GetTempPath(), "shop-tests-" + Environment.ProcessId);
+
+    public ShopJobTests()
+    {
+        if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+        EngineLoop.Reset();
+        PureMVC.Patterns.Facade.Reset();
+        Player.BuildGameScene();
+        Player.Run(2);
+    }
+
+    public void Dispose()
+    {
+        SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(false);
+    }
+
+    static void Do(string command) { Player.Command(command, TextWriter.Null); }
+
+    static string Screen(string path = null)
+    {
+        StringWriter output = new StringWriter();
+        Player.Command(path == null ? "screen" : "screen " + path, output);
+        return output.ToString();
+    }
+
+    /// <summary>Sends as a screen does. Mission progress (MissionProxy.TriggerMission, G46) is not written yet: its
+    /// throw after the grant is let through here.</summary>
+    static void Send(string name, object body, string type)
+    {
+        try { GameFacade.Instance.SendNotification(name, body, type); }
+        catch (NotImplementedException e) when (e.StackTrace.Contains("MissionProxy.TriggerMission")) { }
+        Player.Run(Player.Frame);
+    }
+
+    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
+
+    static ProfileVO Profile { get { return Proxy<ProfileProxy>("proxy_profile").PROFILE_VO; } }
+
+    [Fact]
+    public void G49_BuyGemsInShop_PaidGrantsOnce()
+    {
+        SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
+        float gems = Profile.getGemNum();
+        Do("tap UI Root/Camera/HudUI/btnShop");
+        Assert.Contains("txtItemPrice_6_0 \"$ 0.99\"", Screen("UI Root/Camera/ShopUI"));
+        Do("tap UI Root/Camera/ShopUI/btnBuyItem_6_0");
+        Player.Run(1);
+        Assert.Equal(gems + 60, Profile.getGemNum());
+        Assert.Equal(60, Profile.m_purchaseGemCount);
+        Assert.Single(Profile.m_iapTransactionIds);
+
+        // Restoring finds no undelivered deal: nothing is granted twice.
+        Proxy<IAPProxy>("proxy_iap").CheckUnfinishedOrder();
+        Player.Run(1);
+        Assert.Equal(gems + 60, Profile.getGemNum());
+    }
+
+    [Fact]
+    public void UnpaidPurchaseGrantsNothingAndTellsSo()
+    {
+        float gems = Profile.getGemNum();
+        Do("tap UI Root/Camera/HudUI/btnShop");
+        Do("tap UI Root/Camera/ShopUI/btnBuyItem_6_1");
+        Player.Run(1);
+        Assert.Equal(gems, Profile.getGemNum());
+        Assert.Contains("The purchase did not go through", Screen());
+        Assert.Empty(Profile.m_iapTransactionIds);
+    }
+
+    [Fact]
+    public void DeliveredDealIsNotGrantedAgain_UnknownSkuIgnored()
+    {
+        IAPProxy iap = Proxy<IAPProxy>("proxy_iap");
+        float gems = Profile.getGemNum();
+        var deal = new IAPDeal { TransactionID = "t1", PayItem = "com.peltaro.ch.gem2" };
+        try { Assert.True(iap.DeliverDeals(CISIAP.RESULT_OK, new System.Collections.Generic.List<IAPDeal> { deal })); }
+        catch (NotImplementedException e) when (e.StackTrace.Contains("MissionProxy.TriggerMission")) { }
+        Assert.True(iap.DeliverDeals(CISIAP.RESULT_OK, new System.Collections.Generic.List<IAPDeal> { deal }));
+        Assert.Equal(gems + 330, Profile.getGemNum());
+        Assert.False(iap.DeliverDeals(IAPManager.RESULT_FAILED, new System.Collections.Generic.List<IAPDeal>()));
+
+        Send("15-01", null, "no.such.sku");
+        Assert.Equal(gems + 330, Profile.getGemNum());
+    }
+
+    [Fact]
+    public void NotEnoughMoneyOffersTheShop()
+    {
+        Profile.m_coin = 10;
+        GameFacade.Instance.SendNotification("01-12", new MsgBoxInfo("", ""), "500");
+        Player.Run(Player.Frame);
+        Assert.Contains("Not enough money: 500 more needed", Screen());
+    }
+
+    [Fact]
+    public void G48_DailyBonusOncePerDay_NextDayMovesOn()
+    {
+        DailyBonusProxy bonus = Proxy<DailyBonusProxy>("proxy_daily_bouns");
+        float coins = Profile.m_coin;
+        Do("tap UI Root/Camera/HudUI/btnGift");
+        Do("tap UI Root/Camera/ShopUI/btnGetGift");
+        Player.Run(Player.Frame);
+        Assert.Equal(coins + 500, Profile.m_coin);
+        Assert.True(bonus.TodayFetched());
+        Assert.Equal(1, bonus.GetCurDay());
+
+        bonus.FetchBonus();
+        Player.Run(Player.Frame);
+        Assert.Equal(coins + 500, Profile.m_coin);
+
+        // A day later the second reward is due.
+        Profile.m_time += 86400;
+        Assert.False(bonus.TodayFetched());
+        Assert.Equal(2, bonus.GetCurDay());
+        float gems = Profile.getGemNum();
+        bonus.FetchBonus();
+        Player.Run(Player.Frame);
+        Assert.Equal(gems + 5, Profile.getGemNum());
+    }
+
+    [Fact]
+    public void G51_GiftPackBoughtThenClaimed()
+    {
+        GiftPackProxy packs = Proxy<GiftPackProxy>("proxy_gift_pack");
+        Assert.Equal(1, packs.GetGiftPackStatus("GiftpackVO1"));
+        Assert.Equal(0, packs.GetGiftPackStatus("GiftpackVO2"));
+
+        // Unpaid: still on sale.
+        Send("18-10", null, "GiftpackVO1");
+        Player.Run(1);
+        Assert.Equal(1, packs.GetGiftPackStatus("GiftpackVO1"));
+
+        SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
+        Send("18-10", null, "GiftpackVO1");
+        Player.Run(1);
+        Assert.Equal(2, packs.GetGiftPackStatus("GiftpackVO1"));
+        Assert.True(packs.HasUnclaimedGiftPack());
+
+        float gems = Profile.getGemNum(), coins = Profile.m_coin;
+        Send("18-10", null, "GiftpackVO1");
+        Assert.Equal(3, packs.GetGiftPackStatus("GiftpackVO1"));
+        Assert.Equal(gems + 60, Profile.getGemNum());
+        Assert.Equal(coins + 3000, Profile.m_coin);
+    }
+}

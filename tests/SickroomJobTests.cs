@@ -1,0 +1,249 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>G08-G13, G16: the sickroom jobs on a game booted as the player boots it.</summary>
+[Collection("game")]
+public class SickroomJobTests
+{
+    static readonly string DataDir = Path.Combine(Path.GetTempPath(), "sickroom-tests-" + Environment.ProcessId);
+
+    static void Boot()
+    {
+        if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+        EngineLoop.Reset();
+        PureMVC.Patterns.Facade.Reset();
+        Player.BuildGameScene();
+        Player.Run(2);
+        Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
+    }
+
+    static void Do(string command) { Player.Command(command, TextWriter.Null); }
+
+    /// <summary>Sends as a screen does; a fault in another listener is logged, as the engine logs it, and play goes on.</summary>
+    static void Send(string name, object body = null, string type = null)
+    {
+        try { GameFacade.Instance.SendNotification(name, body, type); }
+        catch (Exception e) { Debug.LogException(e); }
+    }
+
+    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
+
+    static ProfileVO Profile { get { return Proxy<ProfileProxy>("proxy_profile").PROFILE_VO; } }
+
+    static SickroomStatusVO Room(string id) { return Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById(id); }
+
+    static bool Shown(string path) { GameObject go = Player.Find(path); return go != null && go.activeInHierarchy; }
+
+    /// <summary>A room in the given status and level, and the player's coins and gems.</summary>
+    static SickroomStatusVO Given(string id, int status, int level = 0, float coin = 10000, float gem = 1000)
+    {
+        SickroomStatusVO room = Room(id);
+        room.m_status = status;
+        room.m_level = level;
+        Profile.m_coin = coin;
+        Profile.m_gem = gem;
+        return room;
+    }
+
+    /// <summary>The sickroom's panel opened as a tap on the room on the map opens it.</summary>
+    static void OpenRoom(string id)
+    {
+        Send("02-01", null, id);
+        Player.Run(Player.Frame);
+    }
+
+    [Fact]
+    public void G08_ScanAtLifeTreeFindsTheFirstIllness()
+    {
+        Boot();
+        Assert.Equal(SickroomStatusVO.Status.LOCK, Room("Sickroom1").m_status);
+        Do("tap UI Root/Camera/HudUI/btnLifeTree");
+        Assert.True(Shown("UI Root/Camera/ScanerUI/btnScan"));
+        Do("tap UI Root/Camera/ScanerUI/btnScan");
+        Assert.Equal(Constances.SICK_ROOM_STATUS_IDLE, Room("Sickroom1").m_status);
+        Assert.True(Room("Sickroom1").m_newUnlock);
+        Assert.Equal(1, Proxy<MapRegionProxy>("proxy_map_region").CUR_MAX_REGION);
+    }
+
+    [Fact]
+    public void ScanNeedsTheNextIllnessResearched_AndCostsItsPoints()
+    {
+        Boot();
+        MapRegionProxy map = Proxy<MapRegionProxy>("proxy_map_region");
+        Send("07-01");
+        Assert.Equal(1, map.CUR_MAX_REGION);
+        // Leaf2 costs 20 research points: with 10 nothing is found.
+        Profile.m_researchPoint = 10;
+        Send("07-01");
+        Assert.Equal(1, map.CUR_MAX_REGION);
+        Assert.Equal(SickroomStatusVO.Status.LOCK, Room("Sickroom2").m_status);
+        Profile.m_researchPoint = 25;
+        Send("07-01");
+        Assert.Equal(2, map.CUR_MAX_REGION);
+        Assert.Equal(5, Profile.m_researchPoint);
+        Assert.Equal(Constances.SICK_ROOM_STATUS_IDLE, Room("Sickroom2").m_status);
+    }
+
+    [Fact]
+    public void G09_BuildRoomFromItsPanel_SpendsBuildingCoins()
+    {
+        Boot();
+        Given("Sickroom1", 1, coin: 500);
+        OpenRoom("Sickroom1");
+        Assert.Equal("Sickroom1", Proxy<HospitalProxy>("proxy_hospital").CURRENT_SICKROOM);
+        Assert.True(Shown("UI Root/Camera/OperateSickroomUI/btnBuilding"));
+        Do("tap UI Root/Camera/OperateSickroomUI/btnBuilding");
+        Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
+        Assert.Equal(2, Room("Sickroom1").m_status);
+        Assert.Equal(400, Profile.m_coin);
+        Assert.False(Shown("UI Root/Camera/OperateSickroomUI/btnBuilding"));
+    }
+
+    [Fact]
+    public void BuildWithoutEnoughCoinsKeepsTheRoom()
+    {
+        Boot();
+        Given("Sickroom2", 1, coin: 299);
+        Send("06-02", null, "Sickroom2");
+        Assert.Equal(1, Room("Sickroom2").m_status);
+        Assert.Equal(299, Profile.m_coin);
+    }
+
+    [Fact]
+    public void G10_UpgradeFromTheOptionScreen_RaisesLevelWhenDone()
+    {
+        Boot();
+        Given("Sickroom1", 4);
+        Send("11-07", null, "Sickroom1");
+        Do("tap UI Root/Camera/SickroomOptionUI/btnLevelUp");
+        Assert.Equal(5, Room("Sickroom1").m_status);
+        Assert.Equal(10000 - 200, Profile.m_coin);
+        Assert.Equal(60, Proxy<SickroomProxy>("proxy_sickroom").GetUpgradeTime(Proxy<SickroomProxy>("proxy_sickroom").GetSickroomById("Sickroom1"), Room("Sickroom1")));
+        Room("Sickroom1").m_processTime = 15;
+        Assert.Equal(0.25f, Proxy<SickroomProxy>("proxy_sickroom").GetSickroomProgress("Sickroom1"));
+    }
+
+    [Fact]
+    public void UpgradeCostsByLevel_NoneAtTopLevelOrWhileBusy()
+    {
+        Boot();
+        SickroomProxy rooms = Proxy<SickroomProxy>("proxy_sickroom");
+        Given("Sickroom1", 3, level: 2);
+        Assert.Equal(800, (float)rooms.GetLevelUpCost("Sickroom1")._value);
+        Send("06-08", null, "Sickroom1");
+        Assert.Equal(10000 - 800, Profile.m_coin);
+
+        Given("Sickroom1", 3, level: 4);
+        Assert.Equal(0, (float)rooms.GetLevelUpCost("Sickroom1")._value);
+        Send("06-08", null, "Sickroom1");
+        Assert.Equal(3, Room("Sickroom1").m_status);
+
+        Given("Sickroom1", 2, level: 0);
+        Send("06-08", null, "Sickroom1");
+        Assert.Equal(2, Room("Sickroom1").m_status);
+        Assert.Equal(10000, Profile.m_coin);
+    }
+
+    [Fact]
+    public void G11_SpeedUpBuildingWithGems()
+    {
+        Boot();
+        Given("Sickroom1", 1, coin: 500, gem: 100);
+        OpenRoom("Sickroom1");
+        Do("tap UI Root/Camera/OperateSickroomUI/btnBuilding");
+        Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
+        Do("tap UI Root/Camera/OperateSickroomUI/btnSpeedUp");
+        Assert.Equal(6, Room("Sickroom1").m_status);
+        Assert.Equal(100 - Proxy<ProfileProxy>("proxy_profile").GetTimeCost(10), Profile.getGemNum());
+    }
+
+    [Fact]
+    public void SpeedUpUpgradeRaisesLevel_WithoutGemsGoesToTheShop()
+    {
+        Boot();
+        ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
+        Given("Sickroom1", 5, level: 1, gem: 100);
+        Room("Sickroom1").m_processTime = 20;
+        Send("06-14", null, "Sickroom1");
+        Assert.Equal(2, Room("Sickroom1").m_level);
+        Assert.Equal(7, Room("Sickroom1").m_status);
+        Assert.Equal(100 - profile.GetTimeCost(100), Profile.getGemNum());
+
+        // Short of gems: CanInsufficientCmd ("01-12") raises the pay desire and nothing changes.
+        Given("Sickroom2", 2, gem: 0);
+        float desire = Profile.m_payDesire;
+        Send("06-03", null, "Sickroom2");
+        Assert.Equal(2, Room("Sickroom2").m_status);
+        Assert.Equal(desire + 1, Profile.m_payDesire);
+    }
+
+    [Fact]
+    public void G12_ComfortSwitchesRaiseSatisfactionForCoins_CleaningAddsOne()
+    {
+        Boot();
+        SickroomStatusVO room = Given("Sickroom1", 4, level: 4, coin: 100);
+        // The screen's switch is a toggle (the prefab's; the placeholder gets one).
+        Player.Find("UI Root/Camera/SickroomOptionUI").transform.Find("switchFlower").gameObject.AddComponent<UIToggle>();
+        Send("11-07", null, "Sickroom1");
+        Do("tap UI Root/Camera/SickroomOptionUI/switchFlower");
+        Assert.True(room.m_greenPlantsOn);
+        Assert.Equal(1, room.m_satisfaction);
+        Assert.Equal(95, Profile.m_coin);
+        Do("tap UI Root/Camera/SickroomOptionUI/btnClean");
+        Assert.Equal(2, room.m_satisfaction);
+        Do("tap UI Root/Camera/SickroomOptionUI/switchFlower");
+        Assert.False(room.m_greenPlantsOn);
+        Assert.Equal(1, room.m_satisfaction);
+        Assert.Equal(95, Profile.m_coin);
+    }
+
+    [Fact]
+    public void SatisfactionStopsAtTheRoomsMaximum()
+    {
+        Boot();
+        SickroomStatusVO room = Given("Sickroom1", 4, level: 4, coin: 100);
+        room.m_satisfaction = 9;
+        room.m_greenPlantsOn = room.m_musicOn = room.m_airconditionOn = true;
+        Send("06-16", null, "Sickroom1");
+        Assert.Equal(10, room.m_satisfaction);
+        Assert.Equal(3, room.m_perPatientMaintenanceCost);
+        Assert.Equal(95, Profile.m_coin);
+    }
+
+    [Fact]
+    public void G13_SickroomListFromMenu_IconJumpsToTheRoom()
+    {
+        Boot();
+        Given("Sickroom2", 3);
+        Do("tap UI Root/Camera/HudUI/btnMenu");
+        Do("tap UI Root/Camera/GameMenu/btnSickroomList");
+        Assert.True(Shown("UI Root/Camera/SickroomListUI"));
+        // The card's icon of the second room.
+        try { (GameFacade.Instance.RetrieveMediator("SickroomListUI") as SickroomListMediator).onClickSickroomIcon(1); }
+        catch (Exception e) { Debug.LogException(e); }
+        Player.Run(0.1f);
+        Assert.Equal("Sickroom2", Proxy<HospitalProxy>("proxy_hospital").CURRENT_SICKROOM);
+        Assert.Equal(GameConst.MapMode.handOff, Proxy<HospitalProxy>("proxy_hospital").MAP_MODE);
+        Assert.False(Shown("UI Root/Camera/SickroomListUI"));
+    }
+
+    [Fact]
+    public void G16_AutoHarvestCollectsEverySleepingRoom()
+    {
+        Boot();
+        Given("Sickroom1", 4, coin: 0).m_unharvestSickman = 3;
+        Given("Sickroom2", 4, coin: 0).m_unharvestSickman = 2;
+        Room("Sickroom1").m_unharvestCoin = 30;
+        Room("Sickroom2").m_unharvestCoin = 20;
+        Send("10-03", null, "Sickroom2");
+        Assert.True(Shown("UI Root/Camera/HudUI/btnAutoHarvest"));
+        Do("tap UI Root/Camera/HudUI/btnAutoHarvest");
+        Assert.Equal(3, Room("Sickroom1").m_status);
+        Assert.Equal(3, Room("Sickroom2").m_status);
+        Assert.Equal(0, Room("Sickroom1").m_unharvestSickman);
+        Assert.False(Shown("UI Root/Camera/HudUI/btnAutoHarvest"));
+    }
+}
