@@ -42,6 +42,18 @@ public class AllSaveData
 	public List<string> m_tmpSavedData = new List<string>();
 	public string m_curMainlineMission = "";
 	public string m_curUrgencyMission = "";
+	/// <summary>MissionProxy: progress of each sub-task of the current mainline and urgency mission, the
+	/// skipped ones, and the times in seconds since GameDefines.STANDARD_TIME (urgency: start of the current
+	/// one, or when the next one comes).</summary>
+	public bool m_missionStarted;
+	public List<int> m_mainlineProgress = new List<int>();
+	public List<int> m_urgencyProgress = new List<int>();
+	public List<int> m_mainlineSkipped = new List<int>();
+	public List<int> m_urgencySkipped = new List<int>();
+	public bool m_urgencyUnlocked;
+	public string m_nextUrgencyMission = "";
+	public double m_urgencyTime;
+	public double m_missionSkipTime;
 	public List<SickroomStatusVO> m_sickroomStatus;
 	public SettingsVO m_settingsVO;
 	public AdPlayerVO m_adPlayerVO;

@@ -528,6 +528,8 @@ public class GameFacade:MonoBehaviour, IFacade
 
         GameObject go = new GameObject(name);
         TabPanel tabPanel = go.AddComponent<TabPanel>();
+        // A screen's prefab root is an NGUI panel (MissionBarMediator sets its depth).
+        go.AddComponent<UIPanel>();
         tabPanel.SetShadow();
         go.transform.SetParent(m_uiCamera.transform);
         return go;

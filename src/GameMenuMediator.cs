@@ -33,6 +33,7 @@ public class GameMenuMediator : BaseMediator
         m_ui.GetWidget("btnBossRoom").SetButtonCallback(() => open("11-15"));
         m_ui.GetWidget("btnSickroomList").SetButtonCallback(() => open("11-46"));
         m_ui.GetWidget("btnSettings").SetButtonCallback(() => open("11-19"));
+        m_ui.GetWidget("btnSickHistory").SetButtonCallback(() => open("11-30"));
         m_ui.GetWidget("btnClose").SetButtonCallback(() => returnUI("11-29"));
     }
 

@@ -39,7 +39,7 @@ public class HospitalMediator : BaseMediator
 
     public override IList<string> ListNotificationInterests()
     {
-        return new List<string> { "21-01", "02-03", "02-04", "02-05", "02-10", "02-12", "02-13", "02-14" };
+        return new List<string> { "21-01", "02-03", "02-04", "02-05", "02-10", "02-12", "02-13", "02-14", "01-05" };
     }
 
     public override void OnRegister()
@@ -88,6 +88,11 @@ public class HospitalMediator : BaseMediator
                 break;
             case "02-03":
                 m_scene.ScaleMap((float)notification.Body, bool.Parse(notification.Type));
+                break;
+            case "01-05":
+                // Each second the fish trees grow by the game time.
+                foreach (FishTree tree in m_fishTrees.ToArray())
+                    tree.UpdateFishTree((Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO.m_time);
                 break;
             default:
                 throw new NotImplementedException();

@@ -77,7 +77,8 @@ public class HospitalProxy : Proxy
 	/// <summary>The grid position of the first static item of the type.</summary>
 	public WaittingArea GetStaticItemPosition(int type)
 	{
-		throw new NotImplementedException();
+		StaticItemVO item = TILE_MAP.m_tileMapVO.m_staticItems.Find(x => x.m_type == type);
+		return item == null ? null : new WaittingArea(item.m_x, item.m_y);
 	}
 
 	bool isEnabled(string unlockSwitch)

@@ -14,7 +14,7 @@ public class NotifysConst
     public const string ANNOUNCE_CRECAR_SPAWN = "ANNOUNCE_CRECAR_SPAWN";
     public const string ANNOUNCE_DO_SICROOM_TALK = "ANNOUNCE_DO_SICROOM_TALK";
     public const string ANNOUNCE_HTAR_NOTIFY_UPGRADE = "ANNOUNCE_HTAR_NOTIFY_UPGRADE";
-    public const string ANNOUNCE_PROXY_SAVE = "ANNOUNCE_PROXY_SAVE";
+    public const string ANNOUNCE_PROXY_SAVE = "13-05";
     public const string ANNOUNCE_SAVE_CHRISTMAS_SOCK = "ANNOUNCE_SAVE_CHRISTMAS_SOCK";
     public const string ANNOUNCE_SHOW_QR_VIEW = "ANNOUNCE_SHOW_QR_VIEW";
 }

@@ -36,7 +36,8 @@ public class ProfileVO
 	public int m_payDesire;
 	public float m_misdiagnoseNum;
 	public float m_misdiagnosisRateFactor = 1f;
-	public int m_maxDoctor;
+	// A new hospital has the two free slots of DoctorProxy's hire-limit prices.
+	public int m_maxDoctor = 2;
 	public int m_clickMoodPatient;
 	public int m_todayGiftnum;
 	public int m_noworder;

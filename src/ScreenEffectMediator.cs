@@ -21,8 +21,16 @@ public class ScreenEffectMediator : BaseMediator
         return new List<string> { NotifyConst.NOTIFY_EFFECT_OPEN };
     }
 
+    /// <summary>The effect plays on the hospital map at the grid cell, as DropItemMediator's tap effect does.</summary>
     public override void HandleNotification(INotification notification)
     {
-        throw new NotImplementedException();
+        WaittingArea area = notification.Body as WaittingArea;
+        TileMap map = (Facade.RetrieveProxy("proxy_hospital") as HospitalProxy).TILE_MAP;
+        float x, y;
+        map.GridToCoordinate(area._x, area._y, out x, out y);
+        GameObject effect = ObjectPool.SharedInstance.CreateGO(notification.Type, "Hospital");
+        effect.transform.parent = map.transform;
+        effect.transform.localScale = Vector3.one;
+        effect.transform.localPosition = new Vector3(x + area._offsetX, y + area._offsetY, 0f);
     }
 }

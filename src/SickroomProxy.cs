@@ -136,9 +136,10 @@ public class SickroomProxy : Proxy
 		SendNotification("06-05", sickman, id);
 	}
 
+	/// <summary>Share of the illnesses found: the rooms open out of all rooms (0..1).</summary>
 	public float GetCollectPercent()
 	{
-		throw new NotImplementedException();
+		return m_sickrooms.Count == 0 ? 0 : UNLOCKED_SICKROOMS.Count / (float)m_sickrooms.Count;
 	}
 
 	public float GetHospitalForecastIncome()

@@ -73,6 +73,12 @@ public class TutorialMediator : BaseMediator
 	{
 		initUI ( true, true );
         initProxy(new string[] { "proxy_save_data", "proxy_profile", "proxy_hospital", "proxy_recruit", "proxy_notification", "proxy_mission"});
+		// A tap on the talk bubble clk_talk_N goes on to the next step: "16-0N" (10 and 11: "16-10", "16-11").
+		for (int i = 1; i <= 11; i++)
+		{
+			string step = "16-" + i.ToString("00");
+			m_ui.GetWidget ( "clk_talk_" + i ).SetButtonCallback ( () => SendNotification ( step ) );
+		}
 		m_ui.GetComponent<BaseAutoPanel> ().SetAllWidgetsEnable ( false );
 		m_curTutorial = "";
 		m_curTutorialSet = 0;
@@ -201,6 +207,7 @@ public class TutorialMediator : BaseMediator
 			{
 				hideTutorial ();
 				m_pxProfile.UpdateCoin (650);
+				SendNotification ( "05-05" );
 				showTutorial ( "clk_first_patient" );
 				m_pxProfile.PROFILE_VO.m_tutorialSetFinish [ m_curTutorialSet ] ++;
 			}

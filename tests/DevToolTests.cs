@@ -135,20 +135,158 @@ public class DevToolTests
     }
 
     [Fact]
-    public void Explore()
+    public void D02_UnitTestPageShowsTheRegisteredSelfTests()
     {
-        var log = new StringBuilder();
-        foreach (var page in new[] { "unittest", "ch", "ad", "analytics", "iap", "login", "msdk", "nativeapi", "networkmgr", "persistant_service", "redeem", "runtimecfg", "notice", "SMS", "socialShare", "supplementary", "hotupdate" })
-        {
-            try
-            {
-                log.AppendLine("=== " + page + "\n" + Open(page));
-                var first = Commands(UIDrawCmdType.Button).FirstOrDefault();
-                if (first != null) { log.AppendLine("--- press " + first["parameters"]["text"]); log.AppendLine(Click(first["parameters"]["text"].ToString())); Idle(1.5f); }
-            }
-            catch (Exception e) { log.AppendLine("!!! " + e.Message); Idle(0.5f); }
-            log.AppendLine("--- after\n" + Texts());
-        }
-        File.WriteAllText("/tmp/devtool-explore.txt", log.ToString());
+        Open("analytics");
+        Click("初始化");
+        Assert.Contains("统计SDK初始化DummyGASDKInfo", Open("unittest"));
+    }
+
+    [Fact]
+    public void D03_CheckFCMShowsTheAnswer()
+    {
+        Open("ch");
+        Click("CheckFCM");
+        Assert.Contains("Result: pending", Click("CheckFCM"));
+        Assert.Contains("suc:", Until("suc:"));
+    }
+
+    [Fact]
+    public void D04_AdPageInitsTheDummyProviderAndTogglesIt()
+    {
+        Open("ad");
+        string page = Click("初始化");
+        Assert.Contains("Dummy", page);
+        Assert.Contains("Enable:False", Click("Enable:True"));
+        Assert.Contains("Enable:True", Click("Enable:False"));
+    }
+
+    [Fact]
+    public void D05_AnalyticsInitLogsTheInitResult()
+    {
+        Open("analytics");
+        Click("初始化");
+        Assert.Contains("DummyGASDKInfo", Until("DummyGASDKInfo"));
+        Click("Log Event");
+    }
+
+    [Fact]
+    public void D06_IapSavesTheProductListAndBuysUnpaid()
+    {
+        Open("iap");
+        Fill("sku", "com.peltaro.gem1");
+        Fill("price", "6");
+        Assert.Contains("com.peltaro.gem1 desc:", Click("添加"));
+        Click("保存");
+        Assert.Contains("com.peltaro.gem1", PrefHelper.GetString("com.peltaro.devsample.iap.product"));
+        Click("初始化");
+        Assert.Contains("ItemSKU: com.peltaro.gem1", Texts());
+        Click("购买物品:DummyIAPSDKInfo");
+        Assert.Contains("\"Result\":\"Failed\"", Until("\"Result\""));
+    }
+
+    [Fact]
+    public void D07_LoginInitThenDeviceSignIn()
+    {
+        Open("login");
+        string page = Click("初始化登录模块");
+        Assert.Contains("当前选择的SDK:", page);
+        Click("SDK登录Login DummyLoginSDKInfo");
+        Assert.Contains("LoginResult", Until("LoginResult"));
+    }
+
+    [Fact]
+    public void D08_MsdkInitUserAnswersWithoutTheNativeSide()
+    {
+        Open("msdk");
+        Click("初始化IAP");
+        Assert.Contains("null", Click("初始化内购用户"));
+        Click("自定义购买");
+        Assert.Contains("\"success\":false", Until("\"success\""));
+    }
+
+    [Fact]
+    public void D09_NativeApiShowsTheLocaleAndCurrency()
+    {
+        Open("nativeapi");
+        Assert.Contains("Result:", Click("Get Locale"));
+    }
+
+    [Fact]
+    public void D10_NetworkPageShowsEndpointsAndDnsLocation()
+    {
+        string page = Open("networkmgr");
+        Assert.Contains("Account[G]", page);
+        Assert.Contains("DNS结果: Global", Click("DNS检测"));
+        Assert.Contains("网络访问状态结果: ", page);
+    }
+
+    [Fact]
+    public void D11_PersistentServiceUploadShowsTheServersAnswer()
+    {
+        Open("persistant_service");
+        Click("初始化存档服务");
+        Fill("存档数据", "hello");
+        Click("上传存档Main NoCodeSign");
+        Assert.Contains("上传存档结果:{", Until("上传存档结果:{"));
+    }
+
+    [Fact]
+    public void D12_RedeemShowsTheResult()
+    {
+        Open("redeem");
+        Click("初始化Redeem");
+        Fill("兑换码Code", "CODE1");
+        Fill("用户ID", "u1");
+        Click("兑换:CODE1");
+        Assert.Contains("RedeemResult - ", Until("RedeemResult - failed"));
+    }
+
+    [Fact]
+    public void D13_RuntimeConfigInitAndFetch()
+    {
+        Open("runtimecfg");
+        Click("初始化运行时配置");
+        Click("实时拉取");
+        Idle(1);
+    }
+
+    [Fact]
+    public void D14_NoticeInitAndQuery()
+    {
+        Open("notice");
+        Assert.Contains("初始化结果 - ", Click("初始化"));
+        Assert.Contains("公告数据CN - ", Click("查询公告 CN"));
+    }
+
+    [Fact]
+    public void D15_SmsCountryCodes()
+    {
+        Open("SMS");
+        Click("初始化");
+        Assert.Contains("[", Click("拉取国家码"));
+    }
+
+    [Fact]
+    public void D16_SocialShare()
+    {
+        Open("socialShare");
+        Idle(1);
+    }
+
+    [Fact]
+    public void D17_SupplementaryInitAndTapTapState()
+    {
+        Open("supplementary");
+        Click("Init");
+        Assert.Contains("CallBack Res: ", Click("CheckStatus"));
+    }
+
+    [Fact]
+    public void D18_HotUpdateQueryShowsTheAnswer()
+    {
+        Open("hotupdate");
+        Fill("Tag", "v1");
+        Assert.Contains("v1 - failed error:", Click("拉取热更信息"));
     }
 }

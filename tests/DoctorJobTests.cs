@@ -57,11 +57,11 @@ public class DoctorJobTests
         Profile.m_coin = 10000;
         int hired = Doctors.HIRED_DOCTORS.Count;
         Send("02-09");
-        Player.Command("tap UI Root/Camera/JobFairUI/RecruitTypes/Item0", TextWriter.Null);
+        Player.Command("tap UI Root/Camera/JobFairUI/RecruitTypes/m_itemPrefab0", TextWriter.Null);
         Assert.NotEmpty(Proxy<RecruitProxy>("proxy_recruit").APPLICANT);
         DoctorVO first = Proxy<RecruitProxy>("proxy_recruit").APPLICANT[0];
         Assert.Contains(first.GetDisplayName(), Screen());
-        Player.Command("tap UI Root/Camera/JobFairUI/Applicants/Item0", TextWriter.Null);
+        Player.Command("tap UI Root/Camera/JobFairUI/Applicants/m_itemPrefab0", TextWriter.Null);
         Assert.Equal(hired + 1, Doctors.HIRED_DOCTORS.Count);
         Assert.Equal(10000 - first.m_hirePrice, Profile.m_coin);
         Assert.DoesNotContain(first, Proxy<RecruitProxy>("proxy_recruit").APPLICANT);

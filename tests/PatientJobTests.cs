@@ -69,7 +69,7 @@ public class PatientJobTests
         Assert.NotNull(gifts.GetFinalRandomReward("DropGroup1"));
     }
 
-    [Fact(Skip = "waits on MissionProxy.TriggerMission (mission trigger of HarvestIncomeCmd)")]
+    [Fact]
     public void G15_HarvestFullRoom_CreditsIncomeAndOpensRoom()
     {
         Boot();
@@ -91,7 +91,7 @@ public class PatientJobTests
         Assert.Equal(10, status.m_unharvestCoin);
     }
 
-    [Fact(Skip = "waits on ScreenEffectMediator \"02-07\" effect and MissionProxy.TriggerMission")]
+    [Fact]
     public void G29_CatchSpyDog_DropsCoinsOrStoryNode()
     {
         Boot();

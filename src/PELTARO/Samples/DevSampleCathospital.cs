@@ -14,7 +14,7 @@ namespace PELTARO.Samples
                 m_info = "pending";
                 // Pressing again before the callback returns starts a second check; whichever
                 // callback finishes last sets the text shown.
-                AccountMgr.Inst.CheckFCMRequired(LoginManager.instance.APIV1.AccountID, (bool suc, string id, bool validate, int age, bool req)=> {
+                AccountMgr.Inst.CheckFCMRequired(LoginManager.instance.AccountID, (bool suc, string id, bool validate, int age, bool req)=> {
                     m_info = string.Format("suc:{0} accountid:{1} validate:{2} age:{3} reqired:{4}", suc, id, validate, age, req);
                 });
             });

@@ -1,0 +1,168 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>G46, G47, G45: missions and the mission bar, achievements and the leaderboard, played from a booted game.</summary>
+[Collection("game")]
+public class MissionJobTests
+{
+    static readonly string DataDir = Path.Combine(Path.GetTempPath(), "mission-tests-" + Environment.ProcessId);
+
+    public MissionJobTests()
+    {
+        if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+        EngineLoop.Reset();
+        PureMVC.Patterns.Facade.Reset();
+        Player.BuildGameScene();
+        Player.Run(2);
+        // The tutorial holds the mission bar back; these jobs are played after it.
+        Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
+    }
+
+    static void Do(string command) { Player.Command(command, TextWriter.Null); }
+
+    static void Send(string name, object body = null, string type = null)
+    {
+        GameFacade.Instance.SendNotification(name, body, type);
+        Player.Run(Player.Frame);
+    }
+
+    static string Screen(string path = null)
+    {
+        StringWriter output = new StringWriter();
+        Player.Command(path == null ? "screen" : "screen " + path, output);
+        return output.ToString();
+    }
+
+    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
+
+    static ProfileVO Profile { get { return Proxy<ProfileProxy>("proxy_profile").PROFILE_VO; } }
+
+    static MissionProxy Missions { get { return Proxy<MissionProxy>("proxy_mission"); } }
+
+    /// <summary>Counts the notifications of one name.</summary>
+    class Heard : PureMVC.Patterns.Mediator
+    {
+        readonly string m_name;
+        public int Count;
+        public Heard(string name) : base("heard_" + name) { m_name = name; }
+        public override System.Collections.Generic.IList<string> ListNotificationInterests() { return new[] { m_name }; }
+        public override void HandleNotification(PureMVC.Interfaces.INotification notification) { Count++; }
+    }
+
+    static AllSaveData Save { get { return Proxy<SaveDataProxy>("proxy_save_data").m_allSavedata; } }
+
+    static Patient TapNewPatient()
+    {
+        GameFacade.Instance.SendNotification("05-01", "Hospital", "Sickroom1");
+        Patient patient = Proxy<BridgeProxy>("proxy_bridge").CREATED_PATIENT;
+        patient.gameObject.AddComponent<BoxCollider2D>();
+        GestureMgr.Instance.m_tapReco.RaiseTap(patient.transform.position, patient.gameObject);
+        Player.Run(Player.Frame);
+        return patient;
+    }
+
+    [Fact]
+    public void G46_TouchPatient_BarOffersReward_BoardPaysAndNextMissionStarts()
+    {
+        Assert.Equal("NewMainMB1-1", Missions.CUR_MAINLINE_MISSION);
+        TapNewPatient();
+        Player.Run(1);
+        Assert.True(Missions.IsMissionFinish("NewMainMB1-1"));
+        Assert.Contains("txtConditionName \"Mission complete! Claim your reward\"", Screen("UI Root/Camera/MissionBarUI"));
+
+        float coins = Profile.m_coin;
+        Do("tap UI Root/Camera/MissionBarUI/btnGetReward");
+        Assert.Contains("txtMission \"Talk to 1 patient(s)\"", Screen("UI Root/Camera/MissionBoardUI"));
+        Do("tap UI Root/Camera/MissionBoardUI/btnGetReward");
+        Player.Run(1);
+        Assert.Equal(coins + 100, Profile.m_coin);
+        Assert.Equal("Mission1", Missions.CUR_MAINLINE_MISSION);
+        Assert.Equal(0, Missions.GetSubMissionProgress(Missions.GetMissionById("Mission1"), 0));
+    }
+
+    [Fact]
+    public void G46_Triggers_CountByTypeAndAmount_FinishOnceAndPersist()
+    {
+        Send("22-01", new MissionTriggerVO(22, 1));
+        Missions.FetchMissionReward("NewMainMB1-1", "missp");
+        MissionBoardVO mission = Missions.GetMissionById("Mission1");
+        // An unfinished mission pays nothing.
+        float coins = Profile.m_coin;
+        Missions.FetchMissionReward("Mission1", "missp");
+        Assert.Equal(coins, Profile.m_coin);
+        Assert.Equal("Mission1", Missions.CUR_MAINLINE_MISSION);
+
+        Heard finished = new Heard("22-02");
+        GameFacade.Instance.RegisterMediator(finished);
+        Send("22-01", new MissionTriggerVO(13, 50));        // no sub-task of that type
+        Send("22-01", new MissionTriggerVO(22, 2));
+        Assert.Equal(2, Missions.GetSubMissionProgress(mission, 0));
+        Assert.Equal(0, Missions.GetSubMissionProgress(mission, 1));
+        Assert.True(Missions.IsInHireHintMode());
+        Send("22-01", new MissionTriggerVO(4, "Doctor1"));  // a hire carries no amount: counts 1
+        Send("22-01", new MissionTriggerVO(22, 5));
+        Send("22-01", new MissionTriggerVO(22, 1));         // finished: no more counting
+        Assert.Equal(7, Missions.GetSubMissionProgress(mission, 0));
+        Assert.Equal(2, finished.Count);
+        Assert.False(Missions.IsInHireHintMode());
+        Assert.True(Missions.IsMissionFinish("Mission1"));
+        Assert.True(Missions.IsSubMissionFinish(mission, 2));   // no third sub-task
+
+        Proxy<SaveDataProxy>("proxy_save_data").Save();
+        EngineLoop.Reset();
+        PureMVC.Patterns.Facade.Reset();
+        Player.BuildGameScene();
+        Player.Run(2);
+        Assert.Equal("Mission1", Missions.CUR_MAINLINE_MISSION);
+        Assert.True(Missions.IsMissionFinish("Mission1"));
+    }
+
+    [Fact]
+    public void G46_SkipSubMission_FinishesItOnceThenCoolsDown()
+    {
+        MissionBoardVO mission = Missions.GetMissionById("NewMainMB1-1");
+        Assert.False(Missions.isMissionCanSkip(MissionTriggerVO.TRIGGER_COIN));
+        Assert.True(Missions.isMissionCanSkip(22));
+        Assert.Equal(0f, Missions.GetSkipCooldownTime());
+        Missions.SetSkipCurSubMission(true, 0);
+        Assert.True(Missions.GetMissionSkip(mission, 0));
+        Assert.True(Missions.IsMissionFinish("NewMainMB1-1"));
+        Assert.True(Missions.GetSkipCooldownTime() > MissionProxy.SKIP_COOLDOWN - 60);
+
+        Missions.FetchMissionReward("NewMainMB1-1", "missp");
+        Missions.SetSkipCurSubMission(true, 1);     // still cooling down
+        Assert.False(Missions.IsSubMissionFinish(Missions.GetMissionById("Mission1"), 1));
+    }
+
+    [Fact]
+    public void G46_UrgencyMissions_UnlockStartExpireAndStartNextForGems()
+    {
+        Missions.RefreshUrgencyMission();
+        Assert.Equal("", Missions.CUR_URGENCY_MISSION);   // locked until the reward unlocks them
+        Send("07-02", new RewardVO[] { new RewardVO { m_rewardType = RewardVO.TYPE_UNLOCK_URGENCYMISSION, m_count = 1 } });
+        string first = Missions.CUR_URGENCY_MISSION;
+        Assert.Contains(first, new[] { "Mission101", "Mission102" });
+        Assert.True(Missions.GetUrgencyMissionRestTime() > 3500);
+
+        // Past its time limit it ends unfinished; the other one waits an hour.
+        Save.m_urgencyTime -= 3601;
+        Missions.RefreshUrgencyMission();
+        Assert.Equal("", Missions.CUR_URGENCY_MISSION);
+        Assert.NotEqual(first, Missions.NEXT_URGENCY_MISSION);
+        Assert.True(Missions.GetNextUrgencyMissionRestTime() > 3500);
+
+        // Starting it now costs gems: none, then enough.
+        Profile.m_gem = 0;
+        Send("22-04");
+        Assert.Equal("", Missions.CUR_URGENCY_MISSION);
+        Profile.m_gem = 1000;
+        Send("22-04");
+        Assert.Equal(Save.m_curUrgencyMission, Missions.CUR_URGENCY_MISSION);
+        Assert.NotEqual("", Missions.CUR_URGENCY_MISSION);
+        Assert.True(Profile.m_gem < 1000);
+    }
+}
