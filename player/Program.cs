@@ -59,6 +59,8 @@ public static class Player
         localizeMgr.m_nguiFontList = localizeMgr.m_langNameList.Select(l => "Fonts/Font_" + l).ToList();
         localize.SetActive(true);
 
+        new GameObject("AdMgr").AddComponent<AdMgr>();
+
         GameObject root = new GameObject("GameFacade");
         GameFacade facade = root.AddComponent<GameFacade>();
         facade.m_uiCamera = uiCamera;
@@ -69,12 +71,20 @@ public static class Player
         return facade;
     }
 
-    /// <summary>One of the SDK's test scenes: its MonoBehaviour on an empty scene.</summary>
+    /// <summary>One of the SDK's test scenes, or the login scene ("Login"): its MonoBehaviour on an empty scene.
+    /// The login scene's startLoad loads the game scene ("Game"): built then as BuildGameScene builds it.</summary>
     public static void StartTestScene(string name)
     {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+        SceneManager.sceneLoaded += OnSceneLoaded;
         Type type = typeof(GameFacade).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(MonoBehaviour).IsAssignableFrom(t));
         if (type == null) throw new ArgumentException("no scene " + name);
         new GameObject(name).AddComponent(type);
+    }
+
+    static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        if (scene.name == "Game" && GameFacade.Instance == null) BuildGameScene();
     }
 
     public static void Run(float seconds)
@@ -102,9 +112,15 @@ public static class Player
                 Run(Frame);
                 break;
             case "type":
-                Type(parts[1], parts.Length > 2 ? parts[2] : "", output);
+            {
+                // The path may hold spaces ("UI Root/..."): it is the longest start of the line that names an object.
+                string rest = line.Substring(4).Trim(), path = parts.Length > 1 ? parts[1] : "", text = parts.Length > 2 ? parts[2] : "";
+                for (int i = rest.IndexOf(' '); i >= 0; i = rest.IndexOf(' ', i + 1))
+                    if (Find(rest.Substring(0, i)) != null) { path = rest.Substring(0, i); text = rest.Substring(i + 1); }
+                Type(path, text, output);
                 Run(Frame);
                 break;
+            }
             case "screen":
                 Screen(parts.Length > 1 ? line.Substring(7).Trim() : null, output);
                 break;
@@ -138,7 +154,7 @@ public static class Player
         }
         GameObject go = Find(path);
         if (go == null) { output.WriteLine("no object " + path); return; }
-        if (go.GetComponentInParent<UICamera>() != null || go.GetComponent<Collider2D>() == null)
+        if (go.GetComponentInParent<UICamera>() != null || GestureMgr.Instance == null || go.GetComponent<Collider2D>() == null)
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         else
             GestureMgr.Instance.m_tapReco.RaiseTap(go.transform.position, go);

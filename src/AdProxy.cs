@@ -20,11 +20,14 @@ public class AdProxy : Proxy
 	public void LoadSaveData(AllSaveData saveData)
 	{
 		m_allSaveData = saveData;
+		Refresh();
 	}
 
+	/// <summary>Starts the ad SDK once (AdMgr.Init does nothing the second time), so ads load for the session.</summary>
 	public void Refresh()
 	{
-		throw new NotImplementedException();
+		if (AdMgr.SharedInstance != null)
+			AdMgr.SharedInstance.Init();
 	}
 
 	/// <summary>Whether a video ad of the type can be shown now; tag names the placement.</summary>
@@ -36,11 +39,21 @@ public class AdProxy : Proxy
 	/// <summary>Shows a video ad; onReward runs when it was watched to the end.</summary>
 	public void ShowVideoAd(Action onReward, Action onFail = null)
 	{
-		throw new NotImplementedException();
+		string shown = AdMgr.SharedInstance == null ? "" : AdMgr.SharedInstance.PlayVideo(delegate(bool success, string network)
+		{
+			if (success)
+				onReward();
+			else if (onFail != null)
+				onFail();
+		});
+		if (string.IsNullOrEmpty(shown) && onFail != null)
+			onFail();
 	}
 
+	/// <summary>An interstitial, when one is loaded; nothing otherwise.</summary>
 	public void ShowFullScreenAd()
 	{
-		throw new NotImplementedException();
+		if (AdMgr.SharedInstance != null)
+			AdMgr.SharedInstance.PlayInterstitial(null);
 	}
 }

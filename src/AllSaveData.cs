@@ -54,6 +54,11 @@ public class AllSaveData
 	public string m_nextUrgencyMission = "";
 	public double m_urgencyTime;
 	public double m_missionSkipTime;
+	/// <summary>LeaderboardProxy: the best satisfaction counted and the bands (sick count, minimum
+	/// satisfaction) whose rewards were fetched last.</summary>
+	public int m_satisfaction;
+	public int m_sickRewardFetched;
+	public int m_satisfactionRewardFetched;
 	public List<SickroomStatusVO> m_sickroomStatus;
 	public SettingsVO m_settingsVO;
 	public AdPlayerVO m_adPlayerVO;

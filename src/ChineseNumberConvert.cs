@@ -47,9 +47,10 @@ public static class ChineseNumberConvert
 
 	private static string Format(double value, int decimals)
 	{
-		// Truncated rather than rounded, so a short text never shows more than the value.
+		// Truncated rather than rounded, so a short text never shows more than the value; a float's
+		// binary error (19.99f is 19.98999...) is rounded off first.
 		double scale = Math.Pow(10, Math.Max(0, decimals));
-		double cut = Math.Truncate(value * scale) / scale;
+		double cut = Math.Truncate(Math.Round(value * scale, 3)) / scale;
 		return cut.ToString("0." + new string('#', Math.Max(0, decimals)), CultureInfo.InvariantCulture);
 	}
 }

@@ -19,10 +19,10 @@ public class DiscountProxy : Proxy
 	public DiscountVO CURRENT_DISCOUNT_ITEM { get; protected set; }
 
 	/// <summary>Profile time at which the current offer appeared.</summary>
-	public double DISCOUNT_APPEAR_TIME
-	{
-		get { throw new NotImplementedException(); }
-	}
+	public double DISCOUNT_APPEAR_TIME { get; protected set; }
+
+	/// <summary>An offer lasts an hour of profile time (the discount screen counts 3600 s down).</summary>
+	public const int DISCOUNT_DURATION = 3600;
 
 	/// <summary>The save this proxy restores from and writes into.</summary>
 	protected AllSaveData m_allSaveData;
@@ -32,16 +32,29 @@ public class DiscountProxy : Proxy
 		m_allSaveData = saveData;
 	}
 
+	/// <summary>With no offer on, the shop's time-limited item (IAP type 2) is offered from now.</summary>
 	public void InitDiscountInfo()
 	{
-		throw new NotImplementedException();
+		if (CURRENT_DISCOUNT_ITEM != null)
+			return;
+		IapItemVO item = (Facade.RetrieveProxy("proxy_iap") as IAPProxy).ITEM_LIST.Find(x => x.m_type == 2);
+		if (item == null)
+			return;
+		CURRENT_DISCOUNT_ITEM = new DiscountVO(item.m_discountID, item.m_paramInt, item.m_sku);
+		DISCOUNT_APPEAR_TIME = (Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO.m_time;
+		IS_NEW_INFO = true;
+		SendNotification("10-19");
 	}
 
+	/// <summary>Ends the offer once its hour is over; "10-19" tells the screens.</summary>
 	public void RefreshDiscountInfo(float elapsed)
 	{
 		if (CURRENT_DISCOUNT_ITEM == null)
 			return;
-		throw new NotImplementedException();
+		if ((Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO.m_time - DISCOUNT_APPEAR_TIME < DISCOUNT_DURATION)
+			return;
+		CURRENT_DISCOUNT_ITEM = null;
+		SendNotification("10-19");
 	}
 
 	public bool HasDiscountItem()

@@ -119,8 +119,14 @@ public class DoctorVO
 		}
 	}
 
+	/// <summary>A new day (game time): the day's working statistics start again.</summary>
 	public void RefreshWorkingInfos(double time)
 	{
-		throw new NotImplementedException();
+		m_updateWorkingInfoTime = time;
+		m_workingTime = 0f;
+		m_finishPatient = 0;
+		m_misdiagnose = 0;
+		m_incomeCoin = 0f;
+		m_incomeButter = 0f;
 	}
 }

@@ -28,8 +28,9 @@ public class EventProxy : Proxy
 		m_allSaveData = saveData;
 	}
 
+	/// <summary>The event is logged with its parameter ("17-01", as the game logs its other events).</summary>
 	public void TriggerEvent(string eventName, string param)
 	{
-		throw new NotImplementedException();
+		SendNotification("17-01", new EventsInfo(eventName, param));
 	}
 }

@@ -528,8 +528,11 @@ public class GameFacade:MonoBehaviour, IFacade
 
         GameObject go = new GameObject(name);
         TabPanel tabPanel = go.AddComponent<TabPanel>();
-        // A screen's prefab root is an NGUI panel (MissionBarMediator sets its depth).
+        // A screen's prefab root is an NGUI panel (MissionBarMediator sets its depth); the settings
+        // screen's root also scrolls its sections (SettingsMediator resets it).
         go.AddComponent<UIPanel>();
+        if (name == "SettingsUI")
+            go.AddComponent<UIScrollView>();
         tabPanel.SetShadow();
         go.transform.SetParent(m_uiCamera.transform);
         return go;

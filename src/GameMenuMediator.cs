@@ -34,6 +34,9 @@ public class GameMenuMediator : BaseMediator
         m_ui.GetWidget("btnSickroomList").SetButtonCallback(() => open("11-46"));
         m_ui.GetWidget("btnSettings").SetButtonCallback(() => open("11-19"));
         m_ui.GetWidget("btnSickHistory").SetButtonCallback(() => open("11-30"));
+        m_ui.GetWidget("btnTimeline").SetButtonCallback(() => open(NotifyConst.NOTICE_UI_TIMELINE_INIT));
+        m_ui.GetWidget("btnAchievement").SetButtonCallback(() => open(AchievementMediator.OPEN));
+        m_ui.GetWidget("btnHandbook").SetButtonCallback(() => open(NotiConst.SHOW_DOCTOR_HANDBOOK_UI));
         m_ui.GetWidget("btnClose").SetButtonCallback(() => returnUI("11-29"));
     }
 

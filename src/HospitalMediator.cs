@@ -62,6 +62,9 @@ public class HospitalMediator : BaseMediator
                     break;
                 GameDataProxy gameData = Facade.RetrieveProxy("proxy_game_data") as GameDataProxy;
                 m_pxHospital.TILE_MAP = m_scene.LoadScene(gameData.HOSPITAL_MAP, m_pxMapRegion.CUR_MAX_REGION, new HashSet<int>());
+                // Each room of the map gets its mediator.
+                foreach (StaticItemVO room in m_pxHospital.TILE_MAP.m_tileMapVO.m_staticItems.FindAll(x => !string.IsNullOrEmpty(x.m_roomID)))
+                    Facade.RegisterMediator(new SickroomMediator(room.m_roomID, m_viewObject));
                 m_pxBridge.HOSPITAL_CREATE_DONE = true;
                 SendNotification("04-01");
                 break;
@@ -85,6 +88,10 @@ public class HospitalMediator : BaseMediator
                 break;
             case "02-10":
                 m_scene.MoveToGrid(notification.Body as WaittingArea, false);
+                break;
+            case "02-12":
+                // A full-screen panel (today's star) opens over the map: the map is back to its whole view.
+                m_pxHospital.MAP_MODE = GameConst.MapMode.normal;
                 break;
             case "02-03":
                 m_scene.ScaleMap((float)notification.Body, bool.Parse(notification.Type));

@@ -17,11 +17,26 @@ public class HugeInfoMediator : BaseMediator
 
     public override IList<string> ListNotificationInterests()
     {
-        return new List<string> { "11-90" };
+        return new List<string> { "11-90", "01-08" };
     }
 
+    /// <summary>The text is the screen's own; btnClose or the back key returns to the settings.</summary>
     public override void HandleNotification(INotification notification)
     {
-        throw new NotImplementedException();
+        if (notification.Name == "11-90")
+        {
+            showUI(true, true);
+            m_ui.GetWidget("btnClose").SetButtonCallback(delegate { returnUI("11-91"); });
+        }
+        else if (m_isShow)
+        {
+            returnUI("11-91");
+        }
+    }
+
+    public override void OnRegister()
+    {
+        initUI(false, true);
+        initProxy();
     }
 }

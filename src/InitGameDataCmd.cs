@@ -239,6 +239,9 @@ public class InitGameDataCmd : SimpleCommand
             {
                 SendNotification("01-02", m_excaption);
             }
+            // A copy whose save was uploaded for another device stays locked.
+            if (saverTransferProxy.IS_GAME_LOCKED)
+                SendNotification(NotificationName.UI_LOCKED_GAME_OPEN);
         }
     }
 

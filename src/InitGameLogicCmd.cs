@@ -14,10 +14,23 @@ public class InitGameLogicCmd : SimpleCommand
         ProfileProxy profileProxy = Facade.RetrieveProxy("proxy_profile") as ProfileProxy;
         bridgeProxy.IS_TODAY_FIRST_PLAY = profileProxy.RefreshLoginTime();
         profileProxy.UpdateTime();
+        DoctorProxy doctorProxy = Facade.RetrieveProxy("proxy_doctor") as DoctorProxy;
+        // As on a resume, the doctors' day statistics roll over (the first play of a day raises the star flag).
+        doctorProxy.RefreshDoctorStatisticInfos();
 
         SendNotification("01-10");
+        // The full doctor list, so hired doctors are entered in the handbook.
+        SendNotification("09-14");
         // The hospital is built ("02-05", then "04-01" starts the tutorial) and the HUD opens.
         SendNotification("02-05");
         SendNotification("01-03");
+        // The star flag (kept in the save) shows yesterday's star doctors, once there are doctors to rank.
+        if (profileProxy.PROFILE_VO.m_showDoctorStarFlag && doctorProxy.DOCTOR_LIST.Count > 0)
+        {
+            profileProxy.PROFILE_VO.m_showDoctorStarFlag = false;
+            SendNotification(NotifyConst.NOTICE_TODAY_STAR_SHOW);
+        }
+        // The remote config (ads, texts, the app's minimum version) is fetched at most every two hours.
+        (Facade.RetrieveProxy("proxy_remote_config") as RemoteConfigProxy).FetchCheck();
     }
 }

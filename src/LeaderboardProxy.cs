@@ -33,7 +33,8 @@ public class LeaderboardProxy : Proxy
 	/// <summary>The player's value on the illness board against the virtual rivals: the illnesses found (scan regions opened).</summary>
 	public int SICK_RANK_VAL_FOR_VIRTUAL { get { return m_allSaveData.m_curMaxRegion; } }
 
-	public int SATISFACTION_RANK_VAL { get { throw new NotImplementedException(); } }
+	/// <summary>The satisfaction of the hospital now (all rooms).</summary>
+	public int SATISFACTION_RANK_VAL { get { return (Facade.RetrieveProxy("proxy_sickroom") as SickroomProxy).ALL_SATISFACTION; } }
 
 	/// <summary>The band of the highest sick count reached (the first band below it).</summary>
 	public SickLeaderboardVO GetSickLeaderboardBySickCount(int sickCount)
@@ -44,9 +45,12 @@ public class LeaderboardProxy : Proxy
 		return band;
 	}
 
+	/// <summary>The band holding the best satisfaction counted (the last band above them all).</summary>
 	public SatisfactionLeaderboardVO GetSatisfactionLeaderboard()
 	{
-		throw new NotImplementedException();
+		int value = m_allSaveData.m_satisfaction;
+		SatisfactionLeaderboardVO band = m_satisfactionLeaderboard.Find(x => x.m_minValue <= value && value <= x.m_maxValue);
+		return band != null ? band : m_satisfactionLeaderboard[m_satisfactionLeaderboard.Count - 1];
 	}
 
 	public int GetSickRank(int sickCount)
@@ -56,66 +60,100 @@ public class LeaderboardProxy : Proxy
 
 	public int GetDisplaySatisfactionRank()
 	{
-		throw new NotImplementedException();
+		return GetSatisfactionLeaderboard().m_displayRank;
+	}
+
+	/// <summary>Nine rows from the top: "" is the player's row at its rank, the others rival names in order.</summary>
+	protected List<string> top9(int playerRank)
+	{
+		List<string> rows = new List<string>();
+		for (int row = 1, rival = 1; row <= 9; row++)
+			rows.Add(row == playerRank ? "" : "leaderboard_ai_" + rival++);
+		return rows;
 	}
 
 	public List<string> GetTop9InSickRank(int sickCount)
 	{
-		throw new NotImplementedException();
+		return top9(GetSickRank(sickCount));
 	}
 
 	public List<string> GetTop9InSatisfactionRank(int satisfaction)
 	{
-		throw new NotImplementedException();
+		return top9(GetDisplaySatisfactionRank());
 	}
 
+	/// <summary>A band reached whose rewards were not fetched yet (each band once, upward).</summary>
 	public bool HasSickRankReward(int sickCount)
 	{
-		throw new NotImplementedException();
+		SickLeaderboardVO band = GetSickLeaderboardBySickCount(sickCount);
+		return band.m_sickCount <= sickCount && band.m_sickCount > m_allSaveData.m_sickRewardFetched && band.m_rewards.Length > 0;
 	}
 
 	public bool HasSatisfactionReward()
 	{
-		throw new NotImplementedException();
+		SatisfactionLeaderboardVO band = GetSatisfactionLeaderboard();
+		return band.m_minValue > m_allSaveData.m_satisfactionRewardFetched && band.m_rewards.Length > 0;
 	}
 
+	/// <summary>The rank of the next band up; -1 at the top.</summary>
 	public int NextAwardInSickRank()
 	{
-		throw new NotImplementedException();
+		SickLeaderboardVO current = GetSickLeaderboardBySickCount(SICK_RANK_VAL_FOR_VIRTUAL);
+		SickLeaderboardVO next = null;
+		foreach (SickLeaderboardVO vo in m_sickLeaderboard)
+			if (vo.m_sickCount > current.m_sickCount && (next == null || vo.m_sickCount < next.m_sickCount)) next = vo;
+		return next == null ? -1 : next.m_player;
 	}
 
 	public int NextSatisfactionRank()
 	{
-		throw new NotImplementedException();
+		SatisfactionLeaderboardVO current = GetSatisfactionLeaderboard();
+		SatisfactionLeaderboardVO next = null;
+		foreach (SatisfactionLeaderboardVO vo in m_satisfactionLeaderboard)
+			if (vo.m_minValue > current.m_minValue && (next == null || vo.m_minValue < next.m_minValue)) next = vo;
+		return next == null ? -1 : next.m_displayRank;
 	}
 
 	public void FetchSickReward(int sickCount)
 	{
-		throw new NotImplementedException();
+		if (!HasSickRankReward(sickCount))
+			return;
+		SickLeaderboardVO band = GetSickLeaderboardBySickCount(sickCount);
+		m_allSaveData.m_sickRewardFetched = band.m_sickCount;
+		SendNotification("07-02", band.m_rewards, "Leaderboard");
 	}
 
 	public void FetchSatisfactionReward()
 	{
-		throw new NotImplementedException();
+		if (!HasSatisfactionReward())
+			return;
+		SatisfactionLeaderboardVO band = GetSatisfactionLeaderboard();
+		m_allSaveData.m_satisfactionRewardFetched = band.m_minValue;
+		SendNotification("07-02", band.m_rewards, "Leaderboard");
 	}
 
+	/// <summary>Counts a new best satisfaction; true when it reaches a higher band.</summary>
 	public bool UpdateSatisfaction(int satisfaction)
 	{
-		throw new NotImplementedException();
+		if (satisfaction <= m_allSaveData.m_satisfaction)
+			return false;
+		SatisfactionLeaderboardVO before = GetSatisfactionLeaderboard();
+		m_allSaveData.m_satisfaction = satisfaction;
+		return GetSatisfactionLeaderboard() != before;
 	}
 
 	public void ReportSickRankToGC()
 	{
-		throw new NotImplementedException();
+		GameServiceMgr.Instance.SubmitScore(GameServiceMgr.SICK_LEADBOARD, SICK_RANK_VAL_FOR_VIRTUAL);
 	}
 
 	public void ReprotSatisfactionRankToGC()
 	{
-		throw new NotImplementedException();
+		GameServiceMgr.Instance.SubmitScore(GameServiceMgr.SATISFACTION_LEADERBOARD, m_allSaveData.m_satisfaction);
 	}
 
 	public void DisplayLeaderBoardInGCById(string leaderboardId)
 	{
-		throw new NotImplementedException();
+		GameServiceMgr.Instance.ShowLeaderboard(leaderboardId);
 	}
 }

@@ -18,8 +18,15 @@ public class Login : MonoBehaviour
         Instance = this;
         EventDelegate.Set(Child("MessageBox/BtnOK").GetComponent<UIButton>().onClick, () => CloseMessageBox(m_onOk));
         EventDelegate.Set(Child("MessageBox/BtnCancel").GetComponent<UIButton>().onClick, () => CloseMessageBox(m_onCancel));
+        EventDelegate.Set(Child("BtnLogin").GetComponent<UIButton>().onClick, () => LoginMgr.instance.OnLogin());
         Child("MessageBox").SetActive(false);
         Child("SaverCode").SetActive(false);
+    }
+
+    void Start()
+    {
+        if (!LoginMgr.instance.m_inited)
+            LoginMgr.instance.Init();
     }
 
     void OnDestroy()
@@ -63,9 +70,11 @@ public class Login : MonoBehaviour
         Child("SaverCode").SetActive(true);
     }
 
-    /// <summary>Leaves the login scene for the game scene.</summary>
+    /// <summary>Leaves the login scene for the game scene, loaded beside it: a locked save's code is still
+    /// shown here (InitGameDataCmd).</summary>
     public void startLoad()
     {
-        throw new NotImplementedException();
+        SetLoginButtonState(false);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Game", UnityEngine.SceneManagement.LoadSceneMode.Additive);
     }
 }

@@ -36,6 +36,8 @@ public class NotiConst
     public const string REFRESH_SUBINFO = "REFRESH_SUBINFO";
     public const string SHOW_HIRE_NEW_CARD = "SHOW_HIRE_NEW_CARD";
     public const string SHOW_QUICK_COOLDOWN_UI = "09-16";
+    public const string SHOW_DOCTOR_HANDBOOK_UI = "SHOW_DOCTOR_HANDBOOK_UI";
+    public const string SHOW_DOCTOR_HANDBOOK_DETAIL_UI = "SHOW_DOCTOR_HANDBOOK_DETAIL_UI";
     public const string UPDATE_MISSION = "UPDATE_MISSION";
     public const string UPDATE_SEEN_STATE = "UPDATE_SEEN_STATE";
 }

@@ -12,9 +12,10 @@ public class NotificationProxy : Proxy
 	{
 	}
 
+	/// <summary>Asks the phone for the right to notify (iOS asks the player; elsewhere nothing to do).</summary>
 	public void Regist()
 	{
-		throw new NotImplementedException();
+		PELTARO.PELTAROSupply.LocalNotification.RegisteNotification();
 	}
 
 	/// <summary>On pause: schedules the phone notifications the settings switch on; none without the phone's permission.</summary>
@@ -22,16 +23,33 @@ public class NotificationProxy : Proxy
 	{
 		if (!PELTARO.PELTAROSupply.LocalNotification.HasLocalNotificationPermission())
 			return;
-		throw new NotImplementedException();
+		SettingsVO settings = (Facade.RetrieveProxy("proxy_setting") as SettingProxy).SETTINGS_VO;
+		MissionProxy missions = Facade.RetrieveProxy("proxy_mission") as MissionProxy;
+		ProfileProxy profile = Facade.RetrieveProxy("proxy_profile") as ProfileProxy;
+		if (settings.m_pushUrgencyMissionStartOn && String.IsNullOrEmpty(missions.CUR_URGENCY_MISSION) && !String.IsNullOrEmpty(missions.NEXT_URGENCY_MISSION))
+			schedule(missions.GetNextUrgencyMissionRestTime(), "push_urgency_start");
+		if (settings.m_pushUrgencyMissionExpireOn && !String.IsNullOrEmpty(missions.CUR_URGENCY_MISSION) && !missions.IsMissionFinish(missions.CUR_URGENCY_MISSION))
+			schedule(missions.GetUrgencyMissionRestTime(), "push_urgency_expire");
+		// The patrol's end is kept in seconds since GameDefines.STANDARD_TIME.
+		double patrolLeft = profile.PROFILE_VO.m_autoHavestTime - DateTime.Now.Subtract(GameDefines.STANDARD_TIME).TotalSeconds;
+		if (settings.m_pushAutoDoneOn)
+			schedule((float)patrolLeft, "push_patrol_done");
+	}
+
+	protected void schedule(float delay, string textKey)
+	{
+		if (delay > 0)
+			PELTARO.PELTAROSupply.LocalNotification.ScheduleNotification((int)delay, Localization.Get("text_225"), Localization.Get(textKey));
 	}
 
 	public void CleanNotifications()
 	{
-		throw new NotImplementedException();
+		PELTARO.PELTAROSupply.LocalNotification.CleanAllNotifications();
 	}
 
+	/// <summary>The push switches are offered only where the phone lets the game notify.</summary>
 	public bool IsIosNotificationAvailable()
 	{
-		throw new NotImplementedException();
+		return PELTARO.PELTAROSupply.LocalNotification.HasLocalNotificationPermission();
 	}
 }

@@ -37,5 +37,5 @@ public class NotifyConst
     public const string NOTIFY_HAPPY = "NOTIFY_HAPPY";
     public const string NOTIFY_MISSION_REFRESH_BOARD = "NOTIFY_MISSION_REFRESH_BOARD";
     public const string NOTIFY_MISSION_SUP_COMPLETE = "NOTIFY_MISSION_SUP_COMPLETE";
-    public const string NOTIFY_SELECT_SHOP = "NOTIFY_SELECT_SHOP";
+    public const string NOTIFY_SELECT_SHOP = "11-34";
 }

@@ -8,8 +8,21 @@ using PureMVC.Patterns;
 /// </summary>
 public class RecognizeStoryNodeQRCmd : SimpleCommand
 {
+    /// <summary>The story node of the code is unlocked (one scan a day, BossRoomMediator checks); a code that does
+    /// not read, or names no node, shows text_342. "18-12" ends the scan.</summary>
     public override void Execute(INotification notification)
     {
-        throw new NotImplementedException();
+        ProfileProxy profileProxy = Facade.RetrieveProxy("proxy_profile") as ProfileProxy;
+        TimelineProxy timelineProxy = Facade.RetrieveProxy("proxy_timeline") as TimelineProxy;
+        SwapStoryNodeVO info = SwapStoryNodeVO.CreateFromText(notification.Type);
+        if (info == null || timelineProxy.GetStoryNodeById(info.m_storyNodeId) == null)
+        {
+            SendNotification("11-17", new MsgBoxInfo(Localization.Get("text_225"), Localization.Get("text_342")));
+            SendNotification("18-12", null, "true");
+            return;
+        }
+        timelineProxy.UnlockStoryNode(info.m_storyNodeId);
+        profileProxy.PROFILE_VO.m_lastScanStoryNodeTime = profileProxy.PROFILE_VO.m_time;
+        SendNotification("18-12", null, "true");
     }
 }

@@ -7,4 +7,8 @@ using System;
 [Serializable]
 public class SaverSyncInfoVO
 {
+	/// <summary>When the save was last uploaded (local time, as shown); empty when never.</summary>
+	public string m_lastUploadingTime = "";
+	/// <summary>Set when another device took the cloud save's lock: this copy no longer saves.</summary>
+	public bool m_freeze;
 }

@@ -18,7 +18,7 @@ public class SaverSyncProxy : Proxy
 	public bool IS_FREEZE { get; protected set; }
 
 	/// <summary>When the save was last uploaded, as shown in the settings; empty when never.</summary>
-	public string LAST_UPLOADING_TIME { get { throw new NotImplementedException(); } }
+	public string LAST_UPLOADING_TIME { get { return m_syncInfo == null ? "" : m_syncInfo.m_lastUploadingTime; } }
 
 	protected SaverSyncInfoVO m_syncInfo;
 
@@ -27,6 +27,7 @@ public class SaverSyncProxy : Proxy
 	{
 		string json = ObscuredPrefs.GetString("sync_saver_key", "");
 		m_syncInfo = string.IsNullOrEmpty(json) ? new SaverSyncInfoVO() : JsonTool.Deserialize<SaverSyncInfoVO>(json);
+		IS_FREEZE = m_syncInfo.m_freeze;
 		// The game may start without the login scene: the login is set up here then.
 		if (!LoginMgr.instance.m_inited)
 			LoginMgr.instance.Init();
@@ -42,18 +43,118 @@ public class SaverSyncProxy : Proxy
 		SendNotification("30-02");
 	}
 
+	/// <summary>
+	/// Uploads the save to the logged-in account's cloud save; an answer later than delay milliseconds counts
+	/// as failed. The HUD shows the upload ("30-06"/"30-07"); "30-10" tells success, "30-11" failure.
+	/// </summary>
 	public void SyncSaver(int delay)
 	{
-		throw new NotImplementedException();
+		if (m_syncInfo == null)
+			InitLogin();
+		if (!LoginManager.instance.IsLogined() || IS_FREEZE)
+		{
+			SendNotification("30-11");
+			return;
+		}
+		SaveDataProxy saveDataProxy = Facade.RetrieveProxy("proxy_save_data") as SaveDataProxy;
+		byte[] save = saveDataProxy.SyncSavedata();
+		SaveVerify verify = new SaveVerify(save);
+		float start = UnityEngine.Time.realtimeSinceStartup;
+		SendNotification("30-06");
+		AccountMgr.Inst.UploadProfile(LoginManager.instance.AccountID, BZip2CompressTool.Compress(save, 4), verify.serial, verify.deviceId, (info, url) =>
+		{
+			SendNotification("30-07");
+			if (info == "success" && (UnityEngine.Time.realtimeSinceStartup - start) * 1000 <= delay)
+			{
+				m_syncInfo.m_lastUploadingTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm");
+				storeSyncInfo();
+				SendNotification("30-10");
+				return;
+			}
+			// Another device took the save's lock: this copy stops saving until the login is settled again.
+			if (info == "err_relogin")
+			{
+				m_syncInfo.m_freeze = IS_FREEZE = true;
+				storeSyncInfo();
+			}
+			SendNotification("30-11");
+		});
 	}
 
+	protected void storeSyncInfo()
+	{
+		ObscuredPrefs.SetString("sync_saver_key", JsonTool.Serialize(m_syncInfo));
+	}
+
+	/// <summary>
+	/// Logs in with the SDK (the phone number one asks number and code in the SMS dialog, "11-118") and binds that
+	/// login to the account. A login already another account's switches to that account: its cloud save's
+	/// address goes with "30-05" (empty when it has none).
+	/// </summary>
 	public void BindClick(LoginSDKEnum loginSDK)
 	{
-		throw new NotImplementedException();
+		if (m_syncInfo == null)
+			InitLogin();
+		// Logged out: the SDK's login signs in to its account.
+		if (!LoginManager.instance.IsLogined())
+		{
+			Action<string, System.Collections.Hashtable> onSignedIn = null;
+			onSignedIn = (info, data) =>
+			{
+				LoginManager.instance.APIV1.EvtOnLogin -= onSignedIn;
+				SendNotification("30-02");
+			};
+			LoginManager.instance.APIV1.EvtOnLogin += onSignedIn;
+			LoginManager.instance.APIV1.Login(loginSDK, new System.Collections.Hashtable());
+			return;
+		}
+		LoginEventDelegate onLogin = null;
+		onLogin = (code, info, tokens) =>
+		{
+			LoginManager.instance.OnLogin -= onLogin;
+			if (code != 0)
+			{
+				SendNotification("30-02");
+				return;
+			}
+			LoginEventDelegate onBind = null;
+			onBind = (bindCode, bindInfo, data) =>
+			{
+				LoginManager.instance.OnBind -= onBind;
+				if (bindCode == 8409)
+					switchAccount(loginSDK, tokens);
+			};
+			LoginManager.instance.OnBind += onBind;
+			LoginManager.instance.Bind(loginSDK, tokens, false);
+		};
+		LoginManager.instance.OnLogin += onLogin;
+		if (loginSDK == LoginSDKEnum.SMSLoginSDKInfo && LoginManager.instance.GetSDKInfo(loginSDK) != null)
+			SendNotification("11-118");
+		LoginManager.instance.Login(loginSDK);
+	}
+
+	protected void switchAccount(LoginSDKEnum loginSDK, System.Collections.Hashtable tokens)
+	{
+		LoginEventDelegate onSignin = null;
+		onSignin = (code, info, data) =>
+		{
+			LoginManager.instance.OnSignin -= onSignin;
+			if (code != 0)
+			{
+				SendNotification("30-02");
+				return;
+			}
+			AccountMgr.Inst.GetProfile(LoginManager.instance.AccountID, (succeed, error, profile, message) =>
+			{
+				SendNotification("30-05", null, profile == null ? "" : profile.S3_Uni_URL);
+			});
+		};
+		LoginManager.instance.OnSignin += onSignin;
+		LoginManager.instance.SignIn(loginSDK, tokens);
 	}
 
 	public void UnbindClick(LoginSDKEnum loginSDK)
 	{
-		throw new NotImplementedException();
+		LoginManager.instance.UnBind(loginSDK, null);
 	}
 }

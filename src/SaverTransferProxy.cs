@@ -12,9 +12,16 @@ public class SaverTransferProxy : Proxy
 	{
 	}
 
-	public string CODE { get { throw new NotImplementedException(); } }
+	/// <summary>The transfer code the save was uploaded under (kept in the profile); empty when none.</summary>
+	public string CODE { get { return m_allSaveData.m_profileVO.m_cloudSaverCode; } }
 
-	public bool IS_GAME_LOCKED { get { throw new NotImplementedException(); } }
+	/// <summary>A copy whose save went to another device under a code is locked.</summary>
+	public bool IS_GAME_LOCKED { get { return !string.IsNullOrEmpty(CODE); } }
+
+	public void SetCode(string code)
+	{
+		m_allSaveData.m_profileVO.m_cloudSaverCode = code;
+	}
 
 	/// <summary>The save this proxy restores from and writes into.</summary>
 	protected AllSaveData m_allSaveData;

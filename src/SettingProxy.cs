@@ -23,13 +23,15 @@ public class SettingProxy : Proxy
 
 	public SettingsVO SETTINGS_VO { get { return m_settingsVO; } }
 
+	/// <summary>The chosen language as LocalizeMgr keeps it ("LANG_SYS": the system's).</summary>
 	public string CUR_LANGUAGE
 	{
-		get { throw new NotImplementedException(); }
+		get { return CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("language", "LANG_SYS"); }
 	}
 
 	public void ChangeLanguage(string language)
 	{
-		throw new NotImplementedException();
+		LocalizeMgr.SharedInstance.SetSavedLanguage(language);
+		LocalizeMgr.SharedInstance.ChangeLanguage(language == "LANG_SYS" ? GameUtils.GetSystemLanguage() : language);
 	}
 }

@@ -142,9 +142,19 @@ public class SickroomProxy : Proxy
 		return m_sickrooms.Count == 0 ? 0 : UNLOCKED_SICKROOMS.Count / (float)m_sickrooms.Count;
 	}
 
+	/// <summary>Coins a minute the rooms at work (open, with a doctor) earn: per-patient income times the
+	/// patients cured in a minute at the average therapy time.</summary>
 	public float GetHospitalForecastIncome()
 	{
-		throw new NotImplementedException();
+		float income = 0;
+		foreach (SickroomStatusVO status in m_statusList)
+		{
+			if (status.m_status == SickroomStatusVO.Status.LOCK || string.IsNullOrEmpty(status.m_doctor))
+				continue;
+			float averageTime = (GetPerPatientMinTherapyTime(status.m_id) + GetPerPatientMaxTherapyTime(status.m_id)) * 0.5f;
+			income += GetPerPatientIncome(status.m_id) * 60f / averageTime;
+		}
+		return income;
 	}
 
 	/// <summary>Coins from the room's level to the next (cost 1 from level 0); 0 from level 4, the top.</summary>
@@ -189,7 +199,7 @@ public class SickroomProxy : Proxy
 
 	public float GetPerPatientIncome(string id)
 	{
-		throw new NotImplementedException();
+		return GetSickroomById(id).m_sickmanIncomeCoin;
 	}
 
 	public float GetPerPatientIncomeWithDoctor(string id, string doctorId)
@@ -209,7 +219,7 @@ public class SickroomProxy : Proxy
 
 	public float GetPerPatientMinTherapyTime(string id)
 	{
-		throw new NotImplementedException();
+		return GetSickroomById(id).m_minTherapyTime;
 	}
 
 	public float GetPerPatientMinTherapyTimeWithDoctor(string id, string doctorId)
@@ -219,12 +229,12 @@ public class SickroomProxy : Proxy
 
 	public float GetPerPatientMaxTherapyTime(string id)
 	{
-		throw new NotImplementedException();
+		return GetPerPatientOriginalMaxTherapyTime(GetSickroomById(id));
 	}
 
 	public float GetPerPatientOriginalMaxTherapyTime(SickroomVO sickroom)
 	{
-		throw new NotImplementedException();
+		return sickroom.m_baseMaxTherapyTime;
 	}
 
 	public float GetPerPatientGrowMaxTherapyTime(SickroomVO sickroom, SickroomStatusVO status)

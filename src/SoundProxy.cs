@@ -20,13 +20,19 @@ public class SoundProxy : Proxy
 		m_allSaveData = saveData;
 	}
 
+	/// <summary>Mutes or unmutes the music source (the first one AudioMgr adds).</summary>
 	public void SetBgmEnable(bool enable)
 	{
-		throw new NotImplementedException();
+		UnityEngine.AudioSource[] sources = AudioMgr.SharedInstance.GetComponents<UnityEngine.AudioSource>();
+		if (sources.Length > 0)
+			sources[0].mute = !enable;
 	}
 
+	/// <summary>Mutes or unmutes the other sources (records, replays, one-shots).</summary>
 	public void SetSoundEnable(bool enable)
 	{
-		throw new NotImplementedException();
+		UnityEngine.AudioSource[] sources = AudioMgr.SharedInstance.GetComponents<UnityEngine.AudioSource>();
+		for (int i = 1; i < sources.Length; i++)
+			sources[i].mute = !enable;
 	}
 }

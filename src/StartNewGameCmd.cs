@@ -10,6 +10,11 @@ public class StartNewGameCmd : SimpleCommand
 {
     public override void Execute(INotification notification)
     {
-        throw new NotImplementedException();
+        SaveDataProxy saveDataProxy = Facade.RetrieveProxy("proxy_save_data") as SaveDataProxy;
+        // The locked save is dropped; the game restarts on an empty one.
+        saveDataProxy.Save(null);
+        saveDataProxy.SAVE_DISABLE = true;
+        AccountMgr.Inst.ClearSaverSyncData();
+        SendNotification("01-16");
     }
 }

@@ -42,8 +42,11 @@ public class TabPanel : BaseAutoPanel
 		}
 	}
 
+	/// <summary>No tab name (a screen opened without choosing one) keeps the tab shown.</summary>
 	public void ShowTab(string tabName)
 	{
+		if (tabName == null)
+			return;
 		if (!m_tabs.Contains(tabName))
 		{
 			m_tabs.Add(tabName);

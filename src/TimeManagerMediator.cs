@@ -39,9 +39,25 @@ public class TimeManagerMediator : BaseMediator
             case "01-07":
                 GameFacade.Instance.StartCoroutine(delay(notification.Body as DelayActionInfo));
                 break;
-            default:
-                throw new NotImplementedException();
+            case "01-22":
+                GameFacade.Instance.StartCoroutine(netTime());
+                break;
         }
+    }
+
+    /// <summary>The time service's time (the SDK syncs it when it starts and retries every 5 s): "01-23" with it and
+    /// "true", or after 10 s without it with the device's time and "false".</summary>
+    protected IEnumerator netTime()
+    {
+        PELTARO.CISNTPService ntp = PELTARO.SingletonMonoBehaviourClass<PELTARO.CISNTPService>.instance;
+        ntp.Init();
+        long ms = 0;
+        for (float waited = 0; !ntp.GetServerTime_MS(out ms) && waited < 10f; waited += Time.deltaTime)
+            yield return null;
+        if (ms > 0)
+            SendNotification("01-23", new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(ms).ToLocalTime(), "true");
+        else
+            SendNotification("01-23", DateTime.Now, "false");
     }
 
     protected IEnumerator delay(DelayActionInfo info)

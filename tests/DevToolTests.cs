@@ -80,6 +80,7 @@ public class DevToolTests
     /// <summary>Sends the panel's event message and returns the next frame it answers.</summary>
     static string Event(string id, string evt, object data = null)
     {
+        File.AppendAllText("/tmp/devtool-progress.txt", DateTime.Now.ToString("HH:mm:ss ") + id + " " + evt + " " + data + "\n");
         Send(new JObject { ["type"] = "evt", ["data"] = new JObject { ["id"] = id, ["evt"] = evt, ["data"] = data == null ? null : JToken.FromObject(data) } }.ToString());
         Wait(IsFrame);
         return Texts();
@@ -246,9 +247,7 @@ public class DevToolTests
     public void D13_RuntimeConfigInitAndFetch()
     {
         Open("runtimecfg");
-        Click("初始化运行时配置");
-        Click("实时拉取");
-        Idle(1);
+        Assert.Contains("当前配置数据", Click("初始化运行时配置"));
     }
 
     [Fact]

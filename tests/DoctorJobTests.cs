@@ -25,10 +25,10 @@ public class DoctorJobTests
     static DoctorProxy Doctors { get { return Proxy<DoctorProxy>("proxy_doctor"); } }
     static void Send(string name, object body = null, string type = null) { GameFacade.Instance.SendNotification(name, body, type); }
 
-    static string Screen()
+    static string Screen(string path = null)
     {
         StringWriter output = new StringWriter();
-        Player.Command("screen", output);
+        Player.Command(path == null ? "screen" : "screen " + path, output);
         return output.ToString();
     }
 
@@ -207,5 +207,174 @@ public class DoctorJobTests
         Assert.Equal(0, Profile.m_shortSleepTicket);
         Assert.Equal(gems, Profile.m_gem);
         Assert.Equal(sleep.m_affairParam, Profile.m_todaySleepDuration);
+    }
+    static void Do(string command) { Player.Command(command, TextWriter.Null); }
+
+    static bool Shown(string path) { GameObject go = Player.Find(path); return go != null && go.activeInHierarchy; }
+
+    /// <summary>The doctor's page, as a tap on the doctor in his sickroom opens it.</summary>
+    static void OpenDoctor(DoctorVO doctor)
+    {
+        Send("11-56", doctor, "OperateSickroomUI");
+        Player.Run(Player.Frame);
+    }
+
+    [Fact]
+    public void G21_SkillBookFromDoctorPageRaisesExp()
+    {
+        Boot();
+        DoctorVO doctor = Hire();
+        Profile.m_popularBookSmall = 2;
+        OpenDoctor(doctor);
+        Do("tap UI Root/Camera/DoctorDetailUI/btnAdd");
+        // Owned items come first: the small popularity book, 2 of them.
+        Assert.Contains("txtNum \"2\"", Screen());
+        Do("tap UI Root/Camera/StudyBookUI/ScrollView/Grid/m_itemPrefab0");
+        Assert.True(Shown("UI Root/Camera/StudyBookUI/FruitNode"));
+        Do("tap UI Root/Camera/StudyBookUI/btnUse");
+        Player.Run(5);
+        Assert.Equal(1, Profile.m_popularBookSmall);
+        Assert.Equal(25, doctor.m_popularExp);
+        Assert.Contains("processPopularValue \"25 / 100\"", Screen());
+        Assert.Contains("txtNum \"1\"", Screen());
+    }
+
+    [Fact]
+    public void SkillItemsNotOwnedCannotBePicked_AndExpAt100RaisesTheCappedLimit()
+    {
+        Boot();
+        DoctorVO doctor = Hire();
+        OpenDoctor(doctor);
+        Do("tap UI Root/Camera/DoctorDetailUI/btnAdd");
+        Do("tap UI Root/Camera/StudyBookUI/ScrollView/Grid/m_itemPrefab0");
+        Assert.False(Shown("UI Root/Camera/StudyBookUI/FruitNode"));
+
+        ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
+        Profile.m_popularBookBig = 30;
+        doctor.m_popularSlationary = 100;
+        for (int i = 0; i < 30; i++) profile.useBookById("30103", doctor);
+        Assert.Equal(15, doctor.m_popularAdd);
+        Assert.Equal(0, Profile.m_popularBookBig);
+    }
+
+    [Fact]
+    public void G22_DressDoctorBuysLockedFaceAndUsesTicket()
+    {
+        Boot();
+        DoctorVO doctor = Hire();
+        Profile.m_clothingDoctorTicket = 1;
+        Profile.m_gem = 100;
+        OpenDoctor(doctor);
+        Do("tap UI Root/Camera/DoctorDetailUI/btnChangeClothes");
+        Assert.True(Shown("UI Root/Camera/ClothesUI/ClothInfo/btnClothSave"));
+        // The second face (face2, 20 gems) is locked.
+        Do("tap UI Root/Camera/ClothesUI/ClothInfo/ScrollView/Grid/m_itemPrefab1");
+        Do("tap UI Root/Camera/ClothesUI/ClothInfo/btnClothSave");
+        Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Assert.Equal("face2", doctor.m_face);
+        Assert.Equal(80, Profile.m_gem);
+        Assert.Equal(0, Profile.m_clothingDoctorTicket);
+        Assert.Contains("Face2", Doctors.UNLOCKED_FACE_LIST);
+    }
+
+    [Fact]
+    public void DressingWithTooFewGemsKeepsTheLook_AndRandomLooksComeFromTheLists()
+    {
+        Boot();
+        DoctorVO doctor = Hire();
+        Profile.m_clothingDoctorTicket = 1;
+        Profile.m_gem = 5;
+        Send("11-114", doctor.m_id);
+        Do("tap UI Root/Camera/ClothesUI/ClothInfo/ScrollView/Grid/m_itemPrefab1");
+        Do("tap UI Root/Camera/ClothesUI/ClothInfo/btnClothSave");
+        Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
+        Assert.Equal("face1", doctor.m_face);
+        Assert.Equal(5, Profile.m_gem);
+        Assert.Equal(1, Profile.m_clothingDoctorTicket);
+
+        AvatarProxy avatar = Proxy<AvatarProxy>("proxy_avatar");
+        DoctorVO look = avatar.getRandomDoctorVO();
+        Assert.NotNull(Doctors.GetFaceByString(look.m_face));
+        Assert.True(Doctors.IsClothingGroupExist(look.m_avatarBody, look.m_avatarArm, look.m_avatarFoot));
+        avatar.SaveAvatar(doctor, look);
+        Assert.True(avatar.isSameAppearance(doctor, look));
+        Assert.Equal(20, avatar.GetDiscountPrice("Face2", 20));
+
+        // The designers' page: a designer's picture pops up his text.
+        Send(NotifyConst.NOTIFY_POPUP_DESIGNER);
+        Do("tap UI Root/Camera/DesignerUI/person3");
+        Assert.Contains("popLabel \"Sews the doctors' clothes.\"", Screen("UI Root/Camera/DesignerUI"));
+    }
+
+    [Fact]
+    public void G43_HandbookFromMenuShowsHiredRareDoctor()
+    {
+        Boot();
+        RecruitProxy recruit = Proxy<RecruitProxy>("proxy_recruit");
+        recruit.UnlockHireType("HireType2");
+        Profile.m_gem = 100;
+        Profile.m_coin = 100000;
+        Send("19-01", recruit.GetHireTypeVoById("HireType2"));
+        DoctorVO orange = recruit.APPLICANT.First(d => d.m_rare == 3);
+        Send("09-04", orange, "HireType2");
+        Assert.Contains(orange.m_uniqueID, Doctors.HANDBOOK_NEWDOCTORS);
+
+        Do("tap UI Root/Camera/HudUI/btnMenu");
+        Do("tap UI Root/Camera/GameMenu/btnHandbook");
+        string screen = Screen();
+        int all = Doctors.ALL_HIRED_UNHIRED_DOCTORS.Count;
+        Assert.Contains("txtCount \"1/" + all + "\"", screen);
+        Assert.Contains(orange.GetDisplayName(), screen);
+        int index = Doctors.ALL_HIRED_UNHIRED_DOCTORS.FindIndex(d => d.m_uniqueID == orange.m_uniqueID);
+        Do("tap UI Root/Camera/DoctorHandbookUI/Container/m_itemPrefab" + index);
+        Assert.Contains("txtName \"" + orange.GetDisplayName() + "\"", Screen("UI Root/Camera/DoctorHandbookDetailUI"));
+        Assert.DoesNotContain(orange.m_uniqueID, Doctors.HANDBOOK_NEWDOCTORS);
+    }
+
+    [Fact]
+    public void HandbookListIsBuiltOnceInGroupOrder_AndCommonDoctorsStayOut()
+    {
+        Boot();
+        var all = Doctors.ALL_HIRED_UNHIRED_DOCTORS;
+        Assert.Equal("DoctorG1_0", all[0].m_uniqueID);
+        Assert.Equal("DoctorSpecial_0", all[all.Count - 1].m_uniqueID);
+        Send("09-14");
+        Assert.Same(all, Doctors.ALL_HIRED_UNHIRED_DOCTORS);
+        DoctorVO common = Hire();
+        Assert.DoesNotContain(common.m_id, Doctors.HANDBOOK_DOCTORS);
+    }
+
+    /// <summary>The player comes back the next day: the game starts again on the same save.</summary>
+    static void ComeBackTomorrow()
+    {
+        Profile.m_lastLoginTime -= 24 * 3600;
+        Proxy<SaveDataProxy>("proxy_save_data").Save();
+        EngineLoop.Reset();
+        PureMVC.Patterns.Facade.Reset();
+        Player.BuildGameScene();
+        Player.Run(2);
+    }
+
+    [Fact]
+    public void G44_TodayStarShowsOnTheFirstPlayOfADay()
+    {
+        Boot();
+        DoctorVO doctor = Hire();
+        ComeBackTomorrow();
+        string screen = Screen("UI Root/Camera/TodayStarUI");
+        Assert.Contains(string.Format("txtTime \"{0:yyyy/M/d}\"", DateTime.Now.AddDays(-1)), screen);
+        Assert.Contains("doctorName \"" + doctor.GetDisplayName() + "\"", screen);
+        Assert.False(Profile.m_showDoctorStarFlag);
+    }
+
+    [Fact]
+    public void TodayStarWaitsForADoctor_AndNotOnTheFirstGameDay()
+    {
+        Boot();
+        Assert.False(Profile.m_showDoctorStarFlag);
+        ComeBackTomorrow();
+        Assert.False(Shown("UI Root/Camera/TodayStarUI/Container"));
+        Assert.True(Profile.m_showDoctorStarFlag);
     }
 }

@@ -22,6 +22,15 @@ public class PatientJobTests
 
     static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
 
+    static string Screen(string path)
+    {
+        StringWriter output = new StringWriter();
+        Player.Command("screen " + path, output);
+        return output.ToString();
+    }
+
+    static void Tap(string path) { Player.Command("tap " + path, TextWriter.Null); }
+
     static Patient CreatePatient(string roomId)
     {
         GameFacade.Instance.SendNotification("05-01", "Hospital", roomId);
@@ -80,6 +89,8 @@ public class PatientJobTests
         status.m_unharvestCoin = 30;
         ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
         float coin = profile.PROFILE_VO.m_coin;
+        // Just back from sleep (within 5 s): the income is credited, not dropped on the map.
+        Proxy<BridgeProxy>("proxy_bridge").LAST_SLEEP_TIME = profile.PROFILE_VO.m_time;
         rooms.HarvestSickroom("Sickroom1");
         Assert.Equal(coin + 30, profile.PROFILE_VO.m_coin);
         Assert.Equal(0, status.m_unharvestCoin);
@@ -102,5 +113,101 @@ public class PatientJobTests
         DropInfo info = new DropInfo(0, 0, 1, 1);
         GameFacade.Instance.SendNotification("14-03", info);
         Assert.InRange(info._coin, 1, 99);
+    }
+
+    [Fact]
+    public void G04_TutorialTalkTapsGoOn_RewardOkBringsTheFirstPatient()
+    {
+        Boot();
+        for (int i = 1; i <= 3; i++) Tap("UI Root/Camera/TutorialUI/clk_talk_" + i);
+        Assert.Contains("clk_to_scan", Screen("UI Root/Camera/TutorialUI"));
+        Tap("UI Root/Camera/HudUI/btnLifeTree");
+        Tap("UI Root/Camera/ScanerUI/btnScan");
+        Player.Run(3);
+        Assert.Contains("clk_get_reward", Screen("UI Root/Camera/TutorialUI"));
+
+        // The reward box's OK ("13-05") pays the 650 coins once and brings the first patient to the first room.
+        ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
+        float coin = profile.PROFILE_VO.m_coin;
+        Tap("UI Root/Camera/MessageBoxUI/btnOk");
+        Assert.Equal(coin + 650, profile.PROFILE_VO.m_coin);
+        Assert.Contains("clk_first_patient", Screen("UI Root/Camera/TutorialUI"));
+        Patient first = Proxy<BridgeProxy>("proxy_bridge").CREATED_PATIENT;
+        Assert.True(first.m_isFirstPatient);
+        Assert.Equal(new[] { 2, 2 }, new[] { first.X, first.Y });
+
+        Tap("HospitalScene/TileMap/" + first.name);
+        Assert.Contains("clk_build_sickroom", Screen("UI Root/Camera/TutorialUI"));
+    }
+
+    [Fact]
+    public void G04_MissionBoardStepMovesTheCameraToTheBoard_UnknownItemTypeHasNoPosition()
+    {
+        Boot();
+        HospitalProxy hospital = Proxy<HospitalProxy>("proxy_hospital");
+        WaittingArea board = hospital.GetStaticItemPosition(21);
+        Assert.Equal(new[] { 4, 4 }, new[] { board._x, board._y });
+        Assert.Null(hospital.GetStaticItemPosition(99));
+    }
+
+    [Fact]
+    public void G32_MenuOpensHandbook_ShowsCategoryPatientsAndShareFound()
+    {
+        Boot();
+        Tap("UI Root/Camera/HudUI/btnMenu");
+        Tap("UI Root/Camera/GameMenu/btnSickHistory");
+        string screen = Screen("UI Root/Camera/SickHistory");
+        Assert.Contains("txtColliect \"Collected: 0%\"", screen);
+        Assert.Contains("txtTitle \"1. Common\"", screen);
+        Assert.Contains("Patient1(Clone)", screen);
+
+        // One room open of the table's four: a quarter found.
+        SickroomProxy rooms = Proxy<SickroomProxy>("proxy_sickroom");
+        rooms.GetSickroomStatusById("Sickroom1").m_status = GameConst.SICKROOM_STATUS_AVAILABLE;
+        Assert.Equal(0.25f, rooms.GetCollectPercent());
+    }
+
+    static FishTree PlantFishTree(double createTime, bool normal)
+    {
+        Proxy<TempDataProxy>("proxy_temp_data").SaveTmpData("FishTree_5_5", createTime + "#" + normal + "#False");
+        GameObject go = new GameObject("FishTree");
+        go.AddComponent<BoxCollider2D>();
+        FishTree tree = go.AddComponent<FishTree>();
+        foreach (string field in new[] { "treeNormal", "treeFake" })
+            typeof(FishTree).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(tree, Enumerable.Range(0, 6).Select(i => new GameObject(field + i)).ToArray());
+        tree.SetStaticItem(0, new StaticItemVO { m_x = 5, m_y = 5, m_width = 1, m_height = 1 });
+        tree.onSMICreate();
+        return tree;
+    }
+
+    [Fact]
+    public void G37_RipeFishTreeTapped_GivesGemsAndRegrows()
+    {
+        Boot();
+        ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
+        FishTree tree = PlantFishTree(profile.PROFILE_VO.m_time - 7 * 3600, true);
+        float gem = profile.PROFILE_VO.m_gem;
+        GestureMgr.Instance.m_tapReco.RaiseTap(tree.transform.position, tree.gameObject);
+        Player.Run(0.5f);
+        Assert.Equal(gem + 10, profile.PROFILE_VO.m_gem);
+        Assert.False(tree.GetComponent<BoxCollider2D>().enabled);
+        Assert.EndsWith("#True#True", Proxy<TempDataProxy>("proxy_temp_data").GetTmpData("FishTree_5_5"));
+
+        // Reaped: a second tap gives nothing.
+        tree.onClick();
+        Player.Run(0.5f);
+        Assert.Equal(gem + 10, profile.PROFILE_VO.m_gem);
+    }
+
+    [Fact]
+    public void G37_FishTreeRipensOnTheSecondTick_AndOnlyThenTakesTaps()
+    {
+        Boot();
+        FishTree tree = PlantFishTree(Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.m_time - 6 * 3600 + 0.5, false);
+        Assert.False(tree.GetComponent<BoxCollider2D>().enabled);
+        System.Threading.Thread.Sleep(1000);
+        Player.Run(1.1f);
+        Assert.True(tree.GetComponent<BoxCollider2D>().enabled);
     }
 }

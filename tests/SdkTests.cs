@@ -74,19 +74,26 @@ public class SdkTests : IDisposable
     }
 
     [Fact]
-    public void LoginThroughAnSDKNotActiveHereFailsAndLeavesTheAccountLoggedOut()
+    public void LoginThroughTheDummySDKSignsInWithThisDevice()
     {
-        // As LoginMgr.Init: a new login API, then its default SDK (SMS), which no info offers off the phones.
+        // As LoginMgr.Init: a new login API; off the phones only the Dummy login SDK is offered.
+        TestServer.Start();
         LoginManager.instance.SetLoginAPI(new LoginManager.LoginImplV1());
         Assert.False(LoginManager.instance.IsLogined());
         Assert.Null(LoginManager.instance.AccountID);
-        Assert.Empty(LoginManager.instance.APIV1.PreFetchSDKInfoEnum);
+        Assert.Equal(new[] { LoginSDKEnum.DummyLoginSDKInfo }, LoginManager.instance.APIV1.PreFetchSDKInfoEnum);
 
-        string result = null;
-        LoginManager.instance.APIV1.EvtOnLogin += (info, data) => result = info;
+        var results = new List<string>();
+        LoginManager.instance.APIV1.EvtOnLogin += (info, data) => results.Add(info);
+        // The default SDK of LoginMgr (SMS) is offered by no info here: refused at once.
         LoginManager.instance.APIV1.Login(LoginSDKEnum.SMSLoginSDKInfo, new Hashtable());
-        Assert.Equal("failed", result);
-        Assert.False(LoginManager.instance.APIV1.IsLogin());
+        Assert.Equal(new[] { "failed" }, results);
+        LoginManager.instance.APIV1.Login(LoginSDKEnum.DummyLoginSDKInfo, new Hashtable());
+        TestServer.RunUntil(() => results.Count == 2);
+        Assert.Equal("success", results[1]);
+        Assert.True(LoginManager.instance.APIV1.IsLogin());
+        Assert.False(string.IsNullOrEmpty(LoginManager.instance.AccountID));
+        LoginManager.instance.APIV1.Logout(true);
     }
 
     [Fact]

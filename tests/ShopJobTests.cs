@@ -104,6 +104,55 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
+    public void NotEnoughMoneyOkOpensTheShopOnItsShopTab()
+    {
+        Profile.m_coin = 10;
+        GameFacade.Instance.SendNotification("01-12", new MsgBoxInfo("", ""), "500");
+        Player.Run(Player.Frame);
+        Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
+        string shop = Screen("UI Root/Camera/ShopUI");
+        Assert.Contains("TabShop", shop);
+        // The shop's prices: a float price keeps its cents.
+        Assert.Contains("txtItemPrice_6_3 \"$ 19.99\"", shop);
+    }
+
+    [Fact]
+    public void G56_RateTheGameFromSettings()
+    {
+        Profile.m_lastVersion = "";
+        Send("11-19", null, null);
+        Player.Run(1);
+        Do("tap UI Root/Camera/SettingsUI/btnRating");
+        Assert.Equal(Application.version, Profile.m_lastVersion);
+        Assert.DoesNotContain("flagNewSet", Screen("UI Root/Camera/SettingsUI"));
+    }
+
+    [Fact]
+    public void G53_TimeLimitedDiscountBoughtAndEndsAfterAnHour()
+    {
+        DiscountProxy discount = Proxy<DiscountProxy>("proxy_discount");
+        // As the game does on resuming (GameFacade.resumeGame).
+        discount.InitDiscountInfo();
+        Proxy<IAPProxy>("proxy_iap").FetchItemPrice();
+        Player.Run(1);
+        Assert.True(discount.HasDiscountItem());
+        Do("tap UI Root/Camera/HudUI/btnDiscount");
+        string screen = Screen("UI Root/Camera/DiscountUI");
+        Assert.Contains("txtCount \"-40%\"", screen);
+        Assert.Contains("txtNewPrice \"Now $ 1.99\"", screen);
+
+        SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
+        float gems = Profile.getGemNum();
+        Do("tap UI Root/Camera/DiscountUI/btnPurchase");
+        Player.Run(1);
+        Assert.Equal(gems + 300, Profile.getGemNum());
+
+        Profile.m_time += DiscountProxy.DISCOUNT_DURATION;
+        Player.Run(1.5f);
+        Assert.False(discount.HasDiscountItem());
+    }
+
+    [Fact]
     public void G48_DailyBonusOncePerDay_NextDayMovesOn()
     {
         DailyBonusProxy bonus = Proxy<DailyBonusProxy>("proxy_daily_bouns");

@@ -14,8 +14,8 @@ namespace PELTARO
     /// </summary>
     public class CISNTPService : SingletonMonoBehaviourClass<CISNTPService>
     {
-        public static string tsServiceCN = "https://api.timeservice-cn.example/ts/time";
-        public static string tsServiceGlobal = "https://api.timeservice-global.example/ts/time";
+        public static string tsServiceCN = PELTAROServerConfig.ServerBase + "/ts/time";
+        public static string tsServiceGlobal = PELTAROServerConfig.ServerBase + "/ts/time";
 
         private static readonly DateTime daStartTime = new DateTime(1970, 1, 1);
 

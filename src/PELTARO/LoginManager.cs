@@ -415,7 +415,13 @@ namespace PELTARO
                 }
                 SetSignedIn(dict);
                 sdkinfo.LoginVerifyFinish(true);
-                EvtOnLogin?.Invoke("success", new Hashtable(dict));
+                // The account's record (its linked logins, read by LoginDataV1.GetSDKauthUserId) is kept with the login.
+                ClientProtocol.Instance.GetAccount(AccountID, (info, account) =>
+                {
+                    m_loginData.SetAccountData(account);
+                    m_loginData.SaveAccount();
+                    EvtOnLogin?.Invoke("success", new Hashtable(dict));
+                }, this);
             });
         }
 

@@ -23,7 +23,7 @@ namespace StandIn
     ///              account/unbind, account/transfer, account/signup, fcm/check, fcm/update}  (POST JSON)
     ///   PUT /gamesave/upload/{accountId}?ticket=..   GET /gamesave/save/{accountId}/{serial}  (the save blob)
     ///   POST /redeem/v2/code  (answers unsigned: no key is made up)
-    ///   POST /share.ashx, GET /share.ashx?id=..   GET /api/wechat/status/unionid/{unionId}
+    ///   POST /share.ashx, GET /share.ashx?id=..   GET /api/wechat/status/unionid/{unionId}   GET /ts/time (Unix seconds)
     ///   GET any other path: the file of that name under cdn/ (remoteCfgNew.androidChina.txt is written at first start).
     /// Folder: accounts/, profiles/, saves/, share/, wechat/, redeem/codes.json, cdn/.
     /// </summary>
@@ -212,6 +212,7 @@ namespace StandIn
             if (path.StartsWith("/gamesave/")) return GameSave(req, path.Substring("/gamesave/".Length).TrimEnd('/'));
             if (path == "/redeem/v2/code" && req.Method == "POST") return Redeem(req);
             if (path.Equals("/share.ashx", StringComparison.OrdinalIgnoreCase)) return Share(req);
+            if (path == "/ts/time") return Reply.Text(200, DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString());
             if (path.StartsWith("/api/wechat/status/unionid/")) return WechatStatus(path.Substring("/api/wechat/status/unionid/".Length));
             if (req.Method == "GET")
             {
