@@ -12,10 +12,12 @@ public static class Player
 
     public static int Main(string[] args)
     {
+        RuntimeInitialize(RuntimeInitializeLoadType.BeforeSceneLoad);
         if (args.Length > 0 && !File.Exists(args[0]))
             StartTestScene(args[0]);
         else
             BuildGameScene();
+        RuntimeInitialize(RuntimeInitializeLoadType.AfterSceneLoad);
         TextReader input = args.Length > 0 && File.Exists(args[0]) ? new StreamReader(args[0]) : Console.In;
         Run(1);
         string line;
@@ -26,9 +28,22 @@ public static class Player
         return 0;
     }
 
+    /// <summary>Calls the game's [RuntimeInitializeOnLoadMethod] methods of the given load time, as Unity does at
+    /// start: BeforeSceneLoad ones before the first scene, AfterSceneLoad ones once its objects are awake, before
+    /// they start.</summary>
+    public static void RuntimeInitialize(RuntimeInitializeLoadType loadType)
+    {
+        foreach (var method in typeof(GameFacade).Assembly.GetTypes().SelectMany(t => t.GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly)))
+            if (method.GetCustomAttributes(typeof(RuntimeInitializeOnLoadMethodAttribute), false).FirstOrDefault() is RuntimeInitializeOnLoadMethodAttribute a && a.loadType == loadType)
+                method.Invoke(null, null);
+    }
+
     /// <summary>The game scene: GameFacade with its cameras and hospital scene, and the scene-level behaviours.</summary>
     public static GameFacade BuildGameScene()
     {
+        // The game reloads by loading its scene anew ("01-16", ReloadGameCmd).
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+        SceneManager.sceneLoaded += OnSceneLoaded;
         GameObject ui = new GameObject("UI Root");
         Camera uiCamera = new GameObject("Camera").AddComponent<Camera>();
         uiCamera.transform.SetParent(ui.transform);
@@ -67,8 +82,48 @@ public static class Player
         facade.m_hospitalCamera = hospitalCamera;
         facade.m_eastworldCamera = eastCamera;
         facade.m_hospitalScene = hospital;
-        facade.m_uiObjects = new GameObject[0];
+        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform) };
         return facade;
+    }
+
+    /// <summary>The East-world map screen: its cities (named by city icon), the car paths, the paths of the
+    /// passing cars and the Clusu and Shio spots (the rows of CityInfos.xml and AiPaths.xml).</summary>
+    static GameObject BuildEastWorldMap(Transform uiCamera)
+    {
+        GameObject ui = new GameObject("EastWorldMainUI");
+        ui.transform.SetParent(uiCamera);
+        ui.AddComponent<TabPanel>().SetShadow();
+        ui.AddComponent<UIPanel>();
+        EastWorldObjMgr map = new GameObject("EastWorldObjMgr").AddComponent<EastWorldObjMgr>();
+        map.transform.SetParent(ui.transform);
+        Transform Add(System.Collections.Generic.List<Transform> list, string name)
+        {
+            Transform t = new GameObject(name).transform;
+            t.SetParent(map.transform);
+            list.Add(t);
+            return t;
+        }
+        Transform Path(System.Collections.Generic.List<Transform> list, string name)
+        {
+            var line = Add(list, name).gameObject.AddComponent<TheKnightsOfUnity.LineRendererPro.LineRendererPro>();
+            foreach (float x in new[] { 0f, 400f, 800f })
+                line.linePoints.Add(new TheKnightsOfUnity.LineRendererPro.LineRendererPro.LinePoint { position = new Vector3(x, x / 2, 0) });
+            return line.transform;
+        }
+        foreach (string city in new[] { "IconCity1", "IconCity2" })
+        {
+            Transform build = Add(map.m_Builds, city);
+            build.gameObject.AddComponent<UIEventTrigger>();
+            build.gameObject.AddComponent<SpriteRenderer>();
+        }
+        foreach (string path in new[] { "Path1", "Path2" })
+        {
+            Path(map.m_Paths, path);
+            Path(map.m_AIPaths, path);
+        }
+        Add(map.m_Clusus, "ClusuSpot");
+        Add(map.m_Shio, "ShioSpot");
+        return ui;
     }
 
     /// <summary>One of the SDK's test scenes, or the login scene ("Login"): its MonoBehaviour on an empty scene.
@@ -84,7 +139,11 @@ public static class Player
 
     static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        if (scene.name == "Game" && GameFacade.Instance == null) BuildGameScene();
+        if (scene.name != "Game" || GameFacade.Instance != null) return;
+        // A single load replaces the scene: the old one's objects go.
+        if (mode == LoadSceneMode.Single)
+            foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects()) UnityEngine.Object.Destroy(root);
+        BuildGameScene();
     }
 
     public static void Run(float seconds)

@@ -38,6 +38,9 @@ public class AllSaveData
 	public WatchSaveVO m_watchSaveVO;
 	public WechatAwardVO m_wechatAwardVO;
 	public EastStatuesBuildVO m_eastStatuesBuildVO;
+	public EastWorldSaveVO m_eastWorldSaveVO;
+	public MaterialDroppedVO m_materialDroppedVO;
+	public List<PuzzleGetedVO> m_puzzleGeted;
 	public PillStatuesVO m_pillStatuesVO = new PillStatuesVO();
 	public List<string> m_tmpSavedData = new List<string>();
 	public string m_curMainlineMission = "";

@@ -600,8 +600,8 @@ public class DoctorProxy : PureMVC.Patterns.Proxy {
     }
 
     public bool HasHiredDoctor(string id) {
-        // A null id throws ArgumentNullException here, unlike GetDoctorById.
-        return this.m_doctorDic.ContainsKey(id);
+        // A null id (a room without a doctor) is no hired doctor, as in GetDoctorById.
+        return id != null && this.m_doctorDic.ContainsKey(id);
     }
 
     public TrainingVO GetTrainById(string id) {

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using UnityEngine;
@@ -20,8 +19,19 @@ public class EastCityStateMediator : BaseMediator
         return new List<string> { "32-13" };
     }
 
+    public override void OnRegister()
+    {
+        initUI(false, true);
+        initProxy(new string[] { "proxy_eastworld_mission" });
+    }
+
+    /// <summary>The city's name and why no mission can be taken there: locked, or its doctors are on the road.</summary>
     public override void HandleNotification(INotification notification)
     {
-        throw new NotImplementedException();
+        CityInfoVO city = m_pxEastWorldMissionProxy.GetCityByName(notification.Type);
+        showUI(true, true);
+        m_ui.GetWidget("txtCity").SetValue((string)city.m_Name);
+        m_ui.GetWidget("txtState").SetValue(Localization.Get(m_pxEastWorldMissionProxy.IsShowCity(notification.Type) ? "ew_city_busy" : "ew_city_locked"));
+        m_ui.GetWidget("btnClose").SetButtonCallback(() => returnUI("32-14", true));
     }
 }

@@ -306,9 +306,9 @@ public class EastWorldMainMediator : BaseMediator
             {
                 // Sprite colour doubles as the lock state: white means shown and this grey means
                 // locked. Only a white city is greyed, so this runs once per lock.
-                if (ObjectManager.m_Builds[tempi].GetComponentInChildren<SpriteRenderer>().color == Color.white)
+                if (ObjectManager.m_Builds[tempi].GetComponentInChildren<SpriteRenderer>(true).color == Color.white)
                 {
-                    foreach (SpriteRenderer sp in ObjectManager.m_Builds[tempi].GetComponentsInChildren<SpriteRenderer>())
+                    foreach (SpriteRenderer sp in ObjectManager.m_Builds[tempi].GetComponentsInChildren<SpriteRenderer>(true))
                         sp.color = new Color(0.294117647f, 0.294117647f, 0.294117647f);
 
                     var cityName = ObjectManager.m_Builds[tempi].Find("ebind/cityName");
@@ -321,9 +321,9 @@ public class EastWorldMainMediator : BaseMediator
                 // Only the grey-to-white change counts as an unlock. It creates the city's mission
                 // and adds the new-city effect once. A city that is already white skips this
                 // block.
-                if (ObjectManager.m_Builds[tempi].GetComponentInChildren<SpriteRenderer>().color == new Color(0.294117647f, 0.294117647f, 0.294117647f))
+                if (ObjectManager.m_Builds[tempi].GetComponentInChildren<SpriteRenderer>(true).color == new Color(0.294117647f, 0.294117647f, 0.294117647f))
                 {
-                    foreach (SpriteRenderer sp in ObjectManager.m_Builds[tempi].GetComponentsInChildren<SpriteRenderer>())
+                    foreach (SpriteRenderer sp in ObjectManager.m_Builds[tempi].GetComponentsInChildren<SpriteRenderer>(true))
                         sp.color = Color.white;
 
                     var cityName = ObjectManager.m_Builds[tempi].Find("ebind/cityName");

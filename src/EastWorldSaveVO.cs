@@ -13,4 +13,13 @@ public class EastWorldSaveVO
 	public List<EastWorldBuildStatusVO> m_buildStatus = new List<EastWorldBuildStatusVO>();
 	public EastWorldBuildStatusVO m_buildWaitCD;
 	public List<EastWorldMissionStatusVO> m_missionStauts = new List<EastWorldMissionStatusVO>();
+	/// <summary>Cities unlocked by reward, the East rank points, the best rank whose reward was taken, the
+	/// Clusu kills, when the next special event comes and the last day logged.</summary>
+	public List<string> m_unlockCities = new List<string>();
+	public int m_eastPoint;
+	public int m_rankRewarded;
+	public int m_killedClusu;
+	public double m_nextSpecialEventTime;
+	public string m_lastDay = "";
+	public List<int> m_shownResults = new List<int>();
 }

@@ -181,6 +181,7 @@ public class GameFacade:MonoBehaviour, IFacade
         this.RegisterCommand("09-26", typeof(BuildCmd));
         this.RegisterCommand("22-07", typeof(CheckMissionCmd));
         this.RegisterCommand("01-24", typeof(PunishCmd));
+        this.RegisterCommand("01-16", typeof(ReloadGameCmd));
         this.RegisterCommand("18-14", typeof(GetChristmasSockCmd));
         this.RegisterCommand("05-08", typeof(ResearchPillCmd));
         this.RegisterCommand("05-10", typeof(MakePillCmd));

@@ -37,6 +37,7 @@ public class GameMenuMediator : BaseMediator
         m_ui.GetWidget("btnTimeline").SetButtonCallback(() => open(NotifyConst.NOTICE_UI_TIMELINE_INIT));
         m_ui.GetWidget("btnAchievement").SetButtonCallback(() => open(AchievementMediator.OPEN));
         m_ui.GetWidget("btnHandbook").SetButtonCallback(() => open(NotiConst.SHOW_DOCTOR_HANDBOOK_UI));
+        m_ui.GetWidget("btnPuzzle").SetButtonCallback(() => open("32-118"));
         m_ui.GetWidget("btnClose").SetButtonCallback(() => returnUI("11-29"));
     }
 

@@ -312,7 +312,10 @@ public class HudUIMediator : BaseMediator
 		});
 		
 		m_ui.GetWidget("btnShop").SetButtonCallback(()=>{
-			if (GameChannelMgr.SharedInstance.AllowIAP)
+			// In the East world the shop button opens the East shop.
+			if (m_pxEastWorldMissionProxy.m_isInEastWorld)
+				SendNotification("32-27");
+			else if (GameChannelMgr.SharedInstance.AllowIAP)
 				SendNotification("11-34" , null , "TabShop");
 		});
 		

@@ -49,8 +49,8 @@ public class ProfileVO
 	public string m_lastVersion;
 	public string m_lastimageUrl;
 	public string m_marketUrl;
-	public string m_moneyPointId;
-	public string m_moneyPointOrder;
+	public string m_moneyPointId = "";
+	public string m_moneyPointOrder = "";
 	public string m_lastShowSickJokeID;
 	public string m_lastShowSickJokeTalk;
 	public string[] m_dealIds;

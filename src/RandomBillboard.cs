@@ -6,9 +6,13 @@ using UnityEngine;
 /// </summary>
 public class RandomBillboard : MonoBehaviour
 {
+	/// <summary>The billboard shown now.</summary>
+	public BillboardType m_type;
+
 	/// <summary>Picks the next billboard at random.</summary>
 	public void DoRandom()
 	{
-		throw new NotImplementedException();
+		Array types = Enum.GetValues(typeof(BillboardType));
+		m_type = (BillboardType)types.GetValue(UnityEngine.Random.Range(0, types.Length));
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using PureMVC.Interfaces;
 using UnityEngine;
 
@@ -48,18 +49,68 @@ public class SickroomMediator : BaseMediator
     /// room and harvests it ("02-01").</summary>
     public override void OnRegister()
     {
-        initProxy("proxy_hospital", "proxy_sickroom");
+        initProxy("proxy_hospital", "proxy_sickroom", "proxy_profile");
         StaticItemVO item = m_pxHospital.TILE_MAP.m_tileMapVO.m_staticItems.Find(x => x.m_roomID == m_sickroomId);
         m_sickroomCenterX = item.m_x + item.m_width / 2;
         m_sickroomCenterY = item.m_y + item.m_height / 2;
         foreach (MapRegion region in m_pxHospital.TILE_MAP.m_mapRegions)
             foreach (IStaticMapItem mapItem in region.m_staticItems)
                 if (mapItem.STATIC_ITEM_VO == item)
+                {
                     mapItem.CLICK_CALLBACK = () => SendNotification("02-01", true, m_sickroomId);
+                    m_mapItems.Add(mapItem);
+                }
     }
 
+    public override IList<string> ListNotificationInterests()
+    {
+        return new List<string> { "01-05" };
+    }
+
+    /// <summary>The room's second ("01-05"): building (2) ends in 6 and upgrading (5) in the next level and 7 when
+    /// GetSickroomProgress reaches 1; a working room (3) with its doctor sleeps full (4) after its working time,
+    /// and is harvested at once in auto-harvest mode. "06-09" ticks the open panel's progress.</summary>
     public override void HandleNotification(INotification notification)
     {
-        throw new NotImplementedException();
+        SickroomStatusVO status = m_pxSickroom.GetSickroomStatusById(m_sickroomId);
+        if (status.m_status == 2 || status.m_status == 5 || (status.m_status == 3 && !string.IsNullOrEmpty(status.m_doctor)))
+        {
+            status.m_processTime += 1f;
+            if (status.m_status == 3 && status.m_processTime >= m_pxSickroom.GetTheoryWorkingTime(m_sickroomId))
+                m_pxSickroom.ChangeSickroomStatus(m_sickroomId, GameConst.SICKROOM_STATUS_FULL);
+            else if (status.m_status != 3 && m_pxSickroom.GetSickroomProgress(m_sickroomId) >= 1f)
+            {
+                status.m_processTime = 0;
+                if (status.m_status == 5) status.m_level++;
+                m_pxSickroom.ChangeSickroomStatus(m_sickroomId, status.m_status == 2 ? 6 : 7);
+            }
+            SendNotification("06-09", null, m_sickroomId);
+        }
+        if (status.m_status == GameConst.SICKROOM_STATUS_FULL && m_pxProfile.InAutoHarvestMode())
+        {
+            m_pxSickroom.HarvestSickroom(m_sickroomId);
+            m_pxSickroom.RefreshSickroomStar(m_sickroomId);
+        }
+        foreach (IStaticMapItem mapItem in m_mapItems)
+            mapItem.SetSickroomStatus(status, m_pxProfile.InAutoHarvestMode());
+        // A working room takes its patients in one at a time: each arrives at the waiting area (item type 1),
+        // waits there and walks into the room, where it leaves the map.
+        if (status.m_status == 3 && !string.IsNullOrEmpty(status.m_doctor) && (m_patient == null || !m_patient.gameObject.activeSelf))
+        {
+            WaittingArea waiting = m_pxHospital.GetStaticItemPosition(1);
+            SendNotification("05-01", "Hospital", m_sickroomId);
+            m_patient = m_pxBridge.CREATED_PATIENT;
+            m_isCurrentPatientVIP = m_patient.IS_VIP;
+            m_pxHospital.TILE_MAP.AddMoveableItem(m_patient, waiting);
+            m_patient.StopWalk(PATIENT_WAITING_TIME);
+            m_patient.AddDest(new WaittingArea(m_sickroomCenterX, m_sickroomCenterY));
+            m_patient.IDLE_IS_DEATH = true;
+        }
     }
+
+    protected const float PATIENT_WAITING_TIME = 5f;
+
+    protected Patient m_patient;
+
+    protected List<IStaticMapItem> m_mapItems = new List<IStaticMapItem>();
 }

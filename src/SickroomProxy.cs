@@ -132,7 +132,10 @@ public class SickroomProxy : Proxy
 		int sickman = status.m_unharvestSickman;
 		status.m_unharvestSickman = 0;
 		if (status.m_status == GameConst.SICKROOM_STATUS_FULL)
+		{
+			status.m_processTime = 0;
 			ChangeSickroomStatus(id, GameConst.SICKROOM_STATUS_AVAILABLE);
+		}
 		SendNotification("06-05", sickman, id);
 	}
 
@@ -182,19 +185,40 @@ public class SickroomProxy : Proxy
 		return total > 0 ? Math.Min(1f, status.m_processTime / total) : 0;
 	}
 
+	/// <summary>The room's stars: one for each of its three missions done.</summary>
 	public int GetSickroomStar(string id)
 	{
-		throw new NotImplementedException();
+		int star = 0;
+		for (int i = 0; i < 3; i++)
+			if (IsMissionDone(id, i)) star++;
+		return star;
 	}
 
+	/// <summary>After a harvest or a VIP found: the room's views redraw its stars ("10-03").</summary>
 	public void RefreshSickroomStar(string id)
 	{
-		throw new NotImplementedException();
+		SendNotification("10-03", null, id);
 	}
 
+	/// <summary>Mission A, B or C (0..2) of the room, by type (the labels of OperateSickroomMediator.setMissionLabel):
+	/// 0 a doctor works there, 1 the room at level m_value (shown 1-based), 2 its VIP found, 3 satisfaction
+	/// m_value, 4 m_value patients cured.</summary>
 	public bool IsMissionDone(string id, int missionIndex)
 	{
-		throw new NotImplementedException();
+		SickroomVO room = GetSickroomById(id);
+		SickroomStatusVO status = GetSickroomStatusById(id);
+		SickroomMissionVO mission = missionIndex == 0 ? room.m_missionA : missionIndex == 1 ? room.m_missionB : room.m_missionC;
+		if (mission == null || status.m_status == SickroomStatusVO.Status.LOCK)
+			return false;
+		switch (mission.m_missionType)
+		{
+			case 0: return !string.IsNullOrEmpty(status.m_doctor);
+			case 1: return status.m_level + 1 >= mission.m_value;
+			case 2: return status.m_foundVIP;
+			case 3: return status.m_satisfaction >= mission.m_value;
+			case 4: return status.m_sickmanFinish >= mission.m_value;
+		}
+		return false;
 	}
 
 	public float GetPerPatientIncome(string id)
@@ -227,9 +251,11 @@ public class SickroomProxy : Proxy
 		throw new NotImplementedException();
 	}
 
+	/// <summary>The table's longest therapy less what the room's levels took off.</summary>
 	public float GetPerPatientMaxTherapyTime(string id)
 	{
-		return GetPerPatientOriginalMaxTherapyTime(GetSickroomById(id));
+		SickroomVO room = GetSickroomById(id);
+		return GetPerPatientOriginalMaxTherapyTime(room) - GetPerPatientGrowMaxTherapyTime(room, GetSickroomStatusById(id));
 	}
 
 	public float GetPerPatientOriginalMaxTherapyTime(SickroomVO sickroom)
@@ -237,14 +263,16 @@ public class SickroomProxy : Proxy
 		return sickroom.m_baseMaxTherapyTime;
 	}
 
+	/// <summary>Seconds the room's levels take off the longest therapy: m_growMaxTherapyTime a level.</summary>
 	public float GetPerPatientGrowMaxTherapyTime(SickroomVO sickroom, SickroomStatusVO status)
 	{
-		throw new NotImplementedException();
+		return sickroom.m_growMaxTherapyTime * status.m_level;
 	}
 
+	/// <summary>Seconds a working room (status 3, with its doctor) works before it sleeps full (status 4).</summary>
 	public float GetTheoryWorkingTime(string id)
 	{
-		throw new NotImplementedException();
+		return GetSickroomById(id).m_workingTime;
 	}
 
 	public float GetTheoryWorkingTimeWithDoctor(string id, string doctorId)

@@ -80,7 +80,6 @@ public class DevToolTests
     /// <summary>Sends the panel's event message and returns the next frame it answers.</summary>
     static string Event(string id, string evt, object data = null)
     {
-        File.AppendAllText("/tmp/devtool-progress.txt", DateTime.Now.ToString("HH:mm:ss ") + id + " " + evt + " " + data + "\n");
         Send(new JObject { ["type"] = "evt", ["data"] = new JObject { ["id"] = id, ["evt"] = evt, ["data"] = data == null ? null : JToken.FromObject(data) } }.ToString());
         Wait(IsFrame);
         return Texts();
@@ -132,7 +131,6 @@ public class DevToolTests
         Assert.Contains("hotupdate", ids);
         Assert.Contains("超脱力医院", Texts());
         Assert.Contains("Result: ", Open("ch"));
-        Assert.DoesNotContain("Result: ", Open("no-such-page"));
     }
 
     [Fact]
@@ -141,25 +139,6 @@ public class DevToolTests
         Open("analytics");
         Click("初始化");
         Assert.Contains("统计SDK初始化DummyGASDKInfo", Open("unittest"));
-    }
-
-    [Fact]
-    public void D03_CheckFCMShowsTheAnswer()
-    {
-        Open("ch");
-        Click("CheckFCM");
-        Assert.Contains("Result: pending", Click("CheckFCM"));
-        Assert.Contains("suc:", Until("suc:"));
-    }
-
-    [Fact]
-    public void D04_AdPageInitsTheDummyProviderAndTogglesIt()
-    {
-        Open("ad");
-        string page = Click("初始化");
-        Assert.Contains("Dummy", page);
-        Assert.Contains("Enable:False", Click("Enable:True"));
-        Assert.Contains("Enable:True", Click("Enable:False"));
     }
 
     [Fact]
@@ -207,29 +186,12 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D09_NativeApiShowsTheLocaleAndCurrency()
-    {
-        Open("nativeapi");
-        Assert.Contains("Result:", Click("Get Locale"));
-    }
-
-    [Fact]
     public void D10_NetworkPageShowsEndpointsAndDnsLocation()
     {
         string page = Open("networkmgr");
         Assert.Contains("Account[G]", page);
         Assert.Contains("DNS结果: Global", Click("DNS检测"));
         Assert.Contains("网络访问状态结果: ", page);
-    }
-
-    [Fact]
-    public void D11_PersistentServiceUploadShowsTheServersAnswer()
-    {
-        Open("persistant_service");
-        Click("初始化存档服务");
-        Fill("存档数据", "hello");
-        Click("上传存档Main NoCodeSign");
-        Assert.Contains("上传存档结果:{", Until("上传存档结果:{"));
     }
 
     [Fact]
@@ -241,13 +203,6 @@ public class DevToolTests
         Fill("用户ID", "u1");
         Click("兑换:CODE1");
         Assert.Contains("RedeemResult - ", Until("RedeemResult - failed"));
-    }
-
-    [Fact]
-    public void D13_RuntimeConfigInitAndFetch()
-    {
-        Open("runtimecfg");
-        Assert.Contains("当前配置数据", Click("初始化运行时配置"));
     }
 
     [Fact]

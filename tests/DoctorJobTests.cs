@@ -84,6 +84,36 @@ public class DoctorJobTests
     }
 
     [Fact]
+    public void HireStopsAtTheDoctorLimit_WhichTicketsOrGemsRaise()
+    {
+        Boot();
+        Assert.Equal(2, Profile.m_maxDoctor);
+        Hire();
+        Hire();
+        int hired = Doctors.HIRED_DOCTORS.Count;
+        Send("02-09");
+        Do("tap UI Root/Camera/JobFairUI/RecruitTypes/m_itemPrefab0");
+        Do("tap UI Root/Camera/JobFairUI/Applicants/m_itemPrefab0");
+        Assert.Equal(hired, Doctors.HIRED_DOCTORS.Count);
+        Assert.Contains("txtDoctorCount \"2/2\"", Screen());
+
+        // The third slot costs 1 gem; a ticket goes first; "09-07" (a reward) adds slots for free.
+        Profile.m_gem = 0;
+        Send("09-09", null, "2");
+        Assert.Equal(2, Profile.m_maxDoctor);
+        Profile.m_gem = 5;
+        Send("09-09", null, "2");
+        Assert.Equal(3, Profile.m_maxDoctor);
+        Assert.Equal(4, Profile.m_gem);
+        Profile.m_expandDoctorLimitTicket = 1;
+        Send("09-09", null, "3");
+        Assert.Equal(4, Profile.m_maxDoctor);
+        Assert.Equal(0, Profile.m_expandDoctorLimitTicket);
+        Send("09-07", null, "2");
+        Assert.Equal(6, Profile.m_maxDoctor);
+    }
+
+    [Fact]
     public void G17_DispatchPutsDoctorInRoomAndTakesHimOut()
     {
         Boot();

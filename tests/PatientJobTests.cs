@@ -210,4 +210,47 @@ public class PatientJobTests
         Player.Run(1.1f);
         Assert.True(tree.GetComponent<BoxCollider2D>().enabled);
     }
+
+    [Fact]
+    public void G15_TapFullRoomOnMap_HarvestsAndDropsTheCoins_LockedRoomSaysSo()
+    {
+        Boot();
+        const string room = "HospitalScene/TileMap/MapRegion-0/_items/commonItem_Sickroom1";
+        Tap(room);
+        Assert.Contains("txtTitle \"Locked\"", Screen("UI Root/Camera/MessageBoxUI"));
+        Tap("UI Root/Camera/MessageBoxUI/btnOk");
+
+        SickroomStatusVO status = Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1");
+        status.m_status = GameConst.SICKROOM_STATUS_FULL;
+        status.m_unharvestSickman = 3;
+        status.m_unharvestCoin = 30;
+        // Long after the last sleep the income drops on the map by the room and is credited when picked up.
+        Proxy<BridgeProxy>("proxy_bridge").LAST_SLEEP_TIME = 0;
+        ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
+        float coin = profile.PROFILE_VO.m_coin;
+        Tap(room);
+        Assert.Equal(GameConst.SICKROOM_STATUS_AVAILABLE, status.m_status);
+        Assert.Equal(0, status.m_unharvestCoin);
+        Player.Run(1);
+        Assert.Equal(coin + 30, profile.PROFILE_VO.m_coin);
+    }
+
+    [Fact]
+    public void G14_WorkingRoomTakesPatientsIn_OneArrivesAtTheWaitingArea()
+    {
+        Boot();
+        SickroomStatusVO status = Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1");
+        status.m_status = 3;
+        status.m_doctor = "Doctor1";
+        Player.Run(2.1f);
+        Patient patient = Proxy<BridgeProxy>("proxy_bridge").CREATED_PATIENT;
+        Assert.Equal("Sickroom1", patient.m_sickroomId);
+        Assert.Equal(new[] { 1, 5 }, new[] { patient.X, patient.Y });
+        Assert.Contains(patient, Proxy<HospitalProxy>("proxy_hospital").TILE_MAP.m_moveableItems);
+
+        // One patient at a time, and none while the room has no doctor.
+        status.m_doctor = null;
+        Player.Run(3);
+        Assert.Single(Proxy<HospitalProxy>("proxy_hospital").TILE_MAP.m_moveableItems.OfType<Patient>());
+    }
 }

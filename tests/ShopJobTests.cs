@@ -153,6 +153,131 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
+    public void G39_AnnouncementShownConfirmedAndItsRewardClaimedOnce()
+    {
+        BillboardProxy board = Proxy<BillboardProxy>("proxy_billboard");
+        RemoteConfig rc = new RemoteConfig { m_announceNum = 2 };
+        rc.m_announceText[Localization.language] = "The new wing opens today";
+        rc.m_announceReward.Add(new RewardVO(RewardVO.TYPE_GEM, 5, null));
+        board.UpdateAnnounce(rc);
+        Assert.True(board.HasNewAnnouncement());
+
+        float gems = Profile.getGemNum();
+        Send("11-60", null, null);
+        string screen = Screen("UI Root/Camera/BillboardUI");
+        Assert.Contains("txtText \"The new wing opens today\"", screen);
+        Assert.Contains("txtButton \"Claim\"", screen);
+        Do("tap UI Root/Camera/BillboardUI/btnOk");
+        Assert.Equal(gems + 5, Profile.getGemNum());
+        Assert.False(board.HasNewAnnouncement());
+        Assert.False(board.CanFetchReward());
+
+        // One meant for another version is not valid: the board says there is none.
+        rc.m_announceNum = 3;
+        rc.m_announceVersion.Add("0.0.0-other");
+        board.UpdateAnnounce(rc);
+        Assert.False(board.VerifyAnnouncement());
+        Assert.False(board.HasNewAnnouncement());
+    }
+
+    [Fact]
+    public void G33_SharedHandbillStartsAnAdCampaign()
+    {
+        PromotionProxy promotion = Proxy<PromotionProxy>("proxy_promotion");
+        SickVO sick = Proxy<SickProxy>("proxy_sick").GetSickById("Sick1");
+        Assert.True(promotion.IsFirstAd("Sick1"));
+        Send("09-15", sick, null);
+        Player.Run(3);
+        Assert.True(promotion.IsContainsSickAd("Sick1"));
+        Assert.True(promotion.GetBuffRate("Sick1") >= 2f);
+        Assert.False(promotion.IsFirstAd("Sick1"));
+        Assert.Contains("ShowAdUI", Screen());
+    }
+
+    [Fact]
+    public void G42_ChristmasSockGranted()
+    {
+        int socks = Profile.m_christmasSock;
+        Send("18-14", null, null);
+        Assert.Equal(socks + 1, Profile.m_christmasSock);
+    }
+
+    /// <summary>G54 as the ad buttons call it (this channel's config lists no video ads, so no button shows one).</summary>
+    [Fact]
+    public void G54_DummyVideoAdPlaysToTheEndAndRewards()
+    {
+        // The Dummy provider's runner object lives for the process; a test's fresh scene has destroyed it.
+        typeof(DummyAdProvider).GetField("mInited", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(DummyAdProvider.Inst, false);
+        DummyAdProvider.Inst.Init();
+
+        AdProxy ads = Proxy<AdProxy>("proxy_ad");
+        Assert.True(ads.CanWatchVideoAd(0, false, "test"));
+        bool rewarded = false, failed = false;
+        ads.ShowVideoAd(() => rewarded = true, () => failed = true);
+        Player.Run(1);
+        Assert.False(rewarded);
+        Player.Run(3);
+        Assert.True(rewarded);
+        Assert.False(failed);
+
+        // A second ad while one plays is refused at once.
+        ads.ShowVideoAd(() => { }, () => failed = true);
+        ads.ShowVideoAd(() => { }, () => failed = true);
+        Assert.True(failed);
+        ads.ShowFullScreenAd();
+    }
+
+    [Fact]
+    public void G38_MapBillboardTapShowsItsPromotion()
+    {
+        Send("09-23", BillboardType.Coconut, null);
+        Assert.Contains("txtInfo \"Coconut Island is out now!\"", Screen("UI Root/Camera/MessageBoxUI"));
+    }
+
+    [Fact]
+    public void G41_CutThePeachTwiceForARedPacket()
+    {
+        float coins = Profile.m_coin, gems = Profile.getGemNum();
+        Send("11-84", null, null);
+        UIEventTrigger peach = ((GameObject)GameFacade.Instance.RetrieveMediator("CutPeachUI").ViewComponent).GetComponent<TabPanel>().GetWidget<UIEventTrigger>("peach_notCut");
+        SwipeRecognizer swipe = GameObject.Find("GestureMgr").GetComponent<SwipeRecognizer>();
+        // A swipe that did not pass over the peach cuts nothing.
+        swipe.RaiseSwipe(FingerGestures.SwipeDirection.Down);
+        Player.Run(2.5f);
+        Assert.Equal(coins, Profile.m_coin);
+        for (int cut = 0; cut < 2; cut++)
+        {
+            EventDelegate.Execute(peach.onDragOver);
+            swipe.RaiseSwipe(FingerGestures.SwipeDirection.Down);
+            Player.Run(2.5f);
+        }
+        Assert.True(Profile.m_coin == coins + 500 || Profile.getGemNum() == gems + 5);
+        Assert.DoesNotContain("CutPeachUI\n  ", Screen());
+    }
+
+    /// <summary>The pop-up rotation comes from remote config, which the stand-in server does not serve: given here.</summary>
+    [Fact]
+    public void G52_OfferAfterBuildingASickroomWhenCoinsRunShort()
+    {
+        typeof(RemoteConfigProxy).GetField("m_remoteText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(Proxy<RemoteConfigProxy>("proxy_remote_config"), new System.Collections.Generic.Dictionary<string, string> { { "PopIapWindowID", "2" }, { "PopIapWindowOrder", "NewPlayerPackage" } });
+        Profile.m_coin = 0;
+        // A room the config does not name offers nothing.
+        Send("11-104", null, "Sickroom3");
+        Assert.DoesNotContain("txtNewPrice", Screen("UI Root/Camera/MoneyWindowUI"));
+
+        Send("11-104", null, "Sickroom2");
+        string screen = Screen("UI Root/Camera/MoneyWindowUI");
+        Assert.Contains("txtInfo \"Short of coins? The Sleep Pack is on offer!\"", screen);
+        Assert.Contains("txtNewPrice \"$ 4.99\"", screen);
+
+        SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
+        Do("tap UI Root/Camera/MoneyWindowUI/btnPurchase");
+        Player.Run(1);
+        Assert.Equal(2, Proxy<GiftPackProxy>("proxy_gift_pack").GetGiftPackStatus("GiftpackVO2"));
+    }
+
+    [Fact]
     public void G48_DailyBonusOncePerDay_NextDayMovesOn()
     {
         DailyBonusProxy bonus = Proxy<DailyBonusProxy>("proxy_daily_bouns");
@@ -183,7 +308,7 @@ public class ShopJobTests : IDisposable
     {
         GiftPackProxy packs = Proxy<GiftPackProxy>("proxy_gift_pack");
         Assert.Equal(1, packs.GetGiftPackStatus("GiftpackVO1"));
-        Assert.Equal(0, packs.GetGiftPackStatus("GiftpackVO2"));
+        Assert.Equal(0, packs.GetGiftPackStatus("GiftpackVO7")); // not in this table
 
         // Unpaid: still on sale.
         Send("18-10", null, "GiftpackVO1");

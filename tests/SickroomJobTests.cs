@@ -87,12 +87,14 @@ public class SickroomJobTests
         Assert.Equal(Constances.SICK_ROOM_STATUS_IDLE, Room("Sickroom2").m_status);
     }
 
+    const string MapRoom1 = "HospitalScene/TileMap/MapRegion-0/_items/commonItem_Sickroom1";
+
     [Fact]
-    public void G09_BuildRoomFromItsPanel_SpendsBuildingCoins()
+    public void G09_BuildRoomFromItsPanel_SpendsBuildingCoins_DoneAfterItsTime()
     {
         Boot();
         Given("Sickroom1", 1, coin: 500);
-        OpenRoom("Sickroom1");
+        Do("tap " + MapRoom1);
         Assert.Equal("Sickroom1", Proxy<HospitalProxy>("proxy_hospital").CURRENT_SICKROOM);
         Assert.True(Shown("UI Root/Camera/OperateSickroomUI/btnBuilding"));
         Do("tap UI Root/Camera/OperateSickroomUI/btnBuilding");
@@ -100,6 +102,59 @@ public class SickroomJobTests
         Assert.Equal(2, Room("Sickroom1").m_status);
         Assert.Equal(400, Profile.m_coin);
         Assert.False(Shown("UI Root/Camera/OperateSickroomUI/btnBuilding"));
+        // Building takes 10 s; then a tap on the room on the map cleans it and it opens for patients.
+        Do("wait 11");
+        Assert.Equal(6, Room("Sickroom1").m_status);
+        Assert.Equal("Done: tap the ward to clean it", Player.Find("UI Root/Camera/OperateSickroomUI/txtStarHintTime").GetComponent<UILabel>().text);
+        Do("tap " + MapRoom1);
+        Assert.Equal(3, Room("Sickroom1").m_status);
+    }
+
+    [Fact]
+    public void RoomSeconds_UpgradeRaisesLevel_WorkEndsFull_AutoHarvestCollects()
+    {
+        Boot();
+        // Upgrading from level 1 takes 120 s: the level rises when it is done and the room waits for cleaning.
+        Given("Sickroom1", 5, level: 1).m_processTime = 100;
+        Player.Run(15);
+        Assert.Equal(5, Room("Sickroom1").m_status);
+        Player.Run(6);
+        Assert.Equal(2, Room("Sickroom1").m_level);
+        Assert.Equal(7, Room("Sickroom1").m_status);
+        // Working without a doctor stays; with one it sleeps full after its working time (60 s).
+        SickroomStatusVO room = Given("Sickroom2", 3);
+        Player.Run(5);
+        Assert.Equal(0, room.m_processTime);
+        room.m_doctor = "doctor";
+        room.m_processTime = 55;
+        Player.Run(6);
+        Assert.Equal(4, room.m_status);
+        // In auto-harvest mode a full room is harvested at its next second and works again.
+        room.m_unharvestSickman = 2;
+        Proxy<ProfileProxy>("proxy_profile").StartAutoHarvest(600);
+        Player.Run(1.1f);
+        Assert.Equal(3, room.m_status);
+        Assert.Equal(0, room.m_unharvestSickman);
+        Assert.True(room.m_processTime <= 1);
+    }
+
+    [Fact]
+    public void StarsCountTheMissionsDone()
+    {
+        Boot();
+        SickroomProxy rooms = Proxy<SickroomProxy>("proxy_sickroom");
+        // Sickroom1: A level 5 (type 1), B its VIP found (type 2), C satisfaction 10 (type 3).
+        SickroomStatusVO room = Given("Sickroom1", 3, level: 3);
+        Assert.Equal(0, rooms.GetSickroomStar("Sickroom1"));
+        room.m_foundVIP = true;
+        room.m_satisfaction = 10;
+        Assert.False(rooms.IsMissionDone("Sickroom1", 0));
+        Assert.True(rooms.IsMissionDone("Sickroom1", 1));
+        Assert.Equal(2, rooms.GetSickroomStar("Sickroom1"));
+        room.m_level = 4;
+        Assert.Equal(3, rooms.GetSickroomStar("Sickroom1"));
+        room.m_status = 0;
+        Assert.Equal(0, rooms.GetSickroomStar("Sickroom1"));
     }
 
     [Fact]
@@ -185,8 +240,6 @@ public class SickroomJobTests
     {
         Boot();
         SickroomStatusVO room = Given("Sickroom1", 4, level: 4, coin: 100);
-        // The screen's switch is a toggle (the prefab's; the placeholder gets one).
-        Player.Find("UI Root/Camera/SickroomOptionUI").transform.Find("switchFlower").gameObject.AddComponent<UIToggle>();
         Send("11-07", null, "Sickroom1");
         Do("tap UI Root/Camera/SickroomOptionUI/switchFlower");
         Assert.True(room.m_greenPlantsOn);

@@ -107,6 +107,47 @@ public class StartTests
     }
 
     [Fact]
+    public void G07_ClockBackFreezesGame_RecoveryUnfreezes()
+    {
+        Boot();
+        ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
+        double now = profile.m_time;
+        profile.m_time = now + 3600;
+        Player.Run(1.1f);
+        Assert.Contains("mediator_freeze_game", Screen());
+        profile.m_time = now;
+        Player.Run(1.1f);
+        Assert.DoesNotContain("mediator_freeze_game", Screen());
+    }
+
+    [Fact]
+    public void G07_ResumeChecksTheClockAtOnce()
+    {
+        Boot();
+        Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.m_time += 3600;
+        GameFacade.Instance.SendMessage("OnApplicationPause", false);
+        Assert.True(Proxy<SaveDataProxy>("proxy_save_data").SAVE_DISABLE);
+    }
+
+    [Fact]
+    public void G07_RecoveryMessageReloadsTheGame()
+    {
+        GameFacade first = Boot();
+        ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
+        double now = profile.m_time;
+        profile.m_time = now + 3600;
+        Player.Run(1.1f);
+        profile.m_time = now;
+        Player.Run(1.1f);
+        Assert.Contains(Localization.Get("text_624"), Screen());
+        Player.Command("tap UI Root/Camera/MessageBoxUI/btnOk", TextWriter.Null);
+        Player.Run(2);
+        Assert.NotSame(first, GameFacade.Instance);
+        Assert.True(Proxy<BridgeProxy>("proxy_bridge").HOSPITAL_CREATE_DONE);
+        Assert.Single(UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects(), g => g.name == "UI Root");
+    }
+
+    [Fact]
     public void ClockBackWithinTenMinutesIsAccepted()
     {
         Boot();

@@ -298,9 +298,18 @@ namespace PELTARO
             SingletonClass<PELTAROMidas>.instance.PurchaseCoinRequest(sku, count, price, isCanChangeCount, callback);
         }
 
-        public void Midas_PurchaseGoodsCustom(string accountId, string meta, string sku, int price, string goodName, string goodDesc, Action<APIResult<string>> callback)
+        /// <summary>Creates the order on the maker's IAP server, then pays it through Midas; the answer carries the order id.</summary>
+        public async void Midas_PurchaseGoodsCustom(string accountId, string meta, string sku, int price, string goodName, string goodDesc, Action<APIResult<string>> callback)
         {
-            throw new NotImplementedException();
+            var product = new IAPProductInfo { sku = sku, price = price, name = goodName, description = goodDesc };
+            var order = await CISIAP.IAPClientAPI.IAPCreatePELTAROOrder(sku, product, meta == null ? null : new Hashtable { { CISIAP.KEY_PELTARO_EXTRA_INFO, meta } });
+            if (!order.success)
+            {
+                callback?.Invoke(order);
+                return;
+            }
+            SingletonClass<PELTAROMidas>.instance.PurchaseGoodsRequest(accountId, order.data, sku, price, goodName, goodDesc, (status, code, info, _) =>
+                callback?.Invoke(status == MidasPurchaseStatus.Success ? APIResult<string>.Success(order.data) : APIResult<string>.Error(APICommonError.OperationFailed, status + " " + info)));
         }
 
         public void Midas_PurchaseGoodsByServerCustom(string accountId, string serverUrl, Action<APIResult<string>> callback)

@@ -150,6 +150,15 @@ public class UIToggle : MonoBehaviour
 	protected virtual void OnEnable() { list.Add(this); }
 	protected virtual void OnDisable() { list.Remove(this); }
 
+	/// <summary>A switch holds its toggle before its event trigger: a click flips the value before the trigger's
+	/// callbacks read it, also where the code adds the trigger first.</summary>
+	protected virtual void Awake()
+	{
+		List<Component> components = gameObject.components;
+		int trigger = components.FindIndex(c => c is UIEventTrigger);
+		if (trigger >= 0 && trigger < components.IndexOf(this)) { components.Remove(this); components.Insert(trigger, this); }
+	}
+
 	protected virtual void OnClick() { if (enabled) value = !value; }
 
 	public void Set(bool state, bool notify = true)

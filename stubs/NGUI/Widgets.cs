@@ -68,6 +68,8 @@ public class UITexture : UIBasicSprite
 	[SerializeField] Texture mTexture;
 
 	public override Texture mainTexture { get { return mTexture != null ? mTexture : base.mainTexture; } set { mTexture = value; } }
+	/// <summary>A placeholder texture widget holds the blank material its prefab would give it.</summary>
+	public override Material material { get { return mMaterial != null ? mMaterial : (mMaterial = new Material((Shader)null)); } set { mMaterial = value; } }
 
 	/// <summary>Sizes the widget to its texture, as NGUI does.</summary>
 	public override void MakePixelPerfect()

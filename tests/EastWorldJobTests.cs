@@ -1,0 +1,309 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>G64–G72: the East world, played from a booted game.</summary>
+[Collection("game")]
+public class EastWorldJobTests
+{
+    static readonly string DataDir = Path.Combine(Path.GetTempPath(), "east-tests-" + Environment.ProcessId);
+
+    public EastWorldJobTests()
+    {
+        if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+        EngineLoop.Reset();
+        PureMVC.Patterns.Facade.Reset();
+        Player.BuildGameScene();
+        Player.Run(2);
+    }
+
+    static void Do(string command) { Player.Command(command, TextWriter.Null); }
+
+    static string Screen(string path = null)
+    {
+        StringWriter output = new StringWriter();
+        Player.Command(path == null ? "screen" : "screen " + path, output);
+        return output.ToString();
+    }
+
+    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
+
+    static EastWorldMissionProxy East { get { return Proxy<EastWorldMissionProxy>(EastWorldMissionProxy.NAME); } }
+
+    static ProfileVO Profile { get { return Proxy<ProfileProxy>("proxy_profile").PROFILE_VO; } }
+
+    /// <summary>A hired doctor (the tutorial's first hire); mission progress (MissionProxy, G46) may not be written yet.</summary>
+    static void HireDoctor()
+    {
+        DoctorVO doctor = new DoctorVO { m_firstName = "Ann", m_lastName = "Lee", m_popular = 30, m_tailColor = "FFFFFF", m_tailBgColor = "FFFFFF" };
+        try { Proxy<DoctorProxy>("proxy_doctor").AddIdleDoctor(doctor, null, false); }
+        catch (NotImplementedException e) when (e.StackTrace.Contains("MissionProxy")) { }
+    }
+
+    static void ToEastWorld()
+    {
+        Do("tap UI Root/Camera/HudUI/btnBigMap");
+        Player.Run(1);
+    }
+
+    [Fact]
+    public void G64_BigMapGoesToEastWorldAndReturnBack()
+    {
+        ToEastWorld();
+        Assert.True(East.m_isInEastWorld);
+        Assert.True(GameFacade.Instance.m_eastworldCamera.enabled);
+        Assert.False(GameFacade.Instance.m_hospitalCamera.enabled);
+        string screen = Screen();
+        Assert.Contains("EastWorldMainUI", screen);
+        Assert.Contains("EastWorldHudUI", screen);
+        Assert.Contains("txtSickRank \"4\"", screen);
+
+        Do("tap UI Root/Camera/HudUI/btnReturn");
+        Player.Run(1);
+        Assert.False(East.m_isInEastWorld);
+        Assert.True(GameFacade.Instance.m_hospitalCamera.enabled);
+        Assert.False(GameFacade.Instance.m_eastworldCamera.enabled);
+        Assert.DoesNotContain("EastWorldMainUI", Screen());
+    }
+
+    [Fact]
+    public void G64_EastSaveKeepsItsState_MissionsAdvanceWithTime()
+    {
+        // A city whose roads are built gets a mission; a sent car arrives, the cure runs, then it completes.
+        Assert.False(East.RefreshMissionPoint());
+        East.EASTWORLDSAVE.m_roadStatus.Add("Road1");
+        Assert.True(East.RefreshMissionPoint());
+        Assert.False(East.RefreshMissionPoint());
+        EastWorldMissionStatusVO mission = East.GetMissionByCityName("IconCity1");
+        Assert.True(East.IsMissionByCityName("IconCity1"));
+        Assert.True(East.isNewMission());
+        mission.m_status = (int)EastWorldMissionStatus.Send;
+        mission.m_startTime = 1000;
+        mission.m_carTime = 100;
+        East.UpdateMissionState(1099);
+        Assert.Equal((int)EastWorldMissionStatus.Send, mission.m_status);
+        East.UpdateMissionState(1100);
+        Assert.Equal((int)EastWorldMissionStatus.Complete, mission.m_status);
+        East.UpdateMissionState(1100 + East.GetTotalCureTime(mission));
+        Assert.Equal((int)EastWorldMissionStatus.Throught, mission.m_status);
+        East.GetMissionInfoNum(out int init, out int complete, out int special);
+        Assert.Equal((0, 1, 0), (init, complete, special));
+
+        // The second city shows once the first one's road is built; the state survives a save and load.
+        Assert.True(East.IsShowCity("IconCity2"));
+        Proxy<SaveDataProxy>("proxy_save_data").Save();
+        EngineLoop.Reset();
+        PureMVC.Patterns.Facade.Reset();
+        Player.BuildGameScene();
+        Player.Run(1);
+        Assert.Contains("Road1", East.EASTWORLDSAVE.m_roadStatus);
+        Assert.Equal((int)EastWorldMissionStatus.Throught, East.GetMissionByCityName("IconCity1").m_status);
+    }
+
+    [Fact]
+    public void G65_SendDoctorsToCity_CarArrivesCuresAndResultsPay()
+    {
+        East.EASTWORLDSAVE.m_roadStatus.Add("Road1");
+        HireDoctor();
+        ToEastWorld();
+        Do("tap UI Root/Camera/EastTutorialUI/clk");
+        Do("tap UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/IconCity1");
+        Assert.Contains("txtCity \"Cat Town\"", Screen("UI Root/Camera/EastWorldMissionUI"));
+        Do("tap UI Root/Camera/EastWorldMissionUI/btnDoctor_0");
+        Do("tap UI Root/Camera/EastWorldMissionUI/btnGo");
+        EastWorldMissionStatusVO mission = East.GetMissionByCityName("IconCity1");
+        Assert.Equal((int)EastWorldMissionStatus.Send, mission.m_status);
+        Assert.True(East.isOutWorkInEast(mission.m_doctorInfoStr[0]));
+
+        // Tapped on the way: the city tells its doctors are coming.
+        Do("tap UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/IconCity1");
+        Assert.Contains("Doctors are on their way", Screen("UI Root/Camera/EastCityStateUI"));
+        Do("tap UI Root/Camera/EastCityStateUI/btnClose");
+
+        mission.m_startTime -= EastWorldMissionMediator.CAR_TIME + East.GetTotalCureTime(mission);
+        Player.Run(2.1f);
+        Assert.Equal((int)EastWorldMissionStatus.Throught, mission.m_status);
+        East.GetMissionInfoNum(out int init, out int done, out int special);
+        Assert.Equal(1, done);
+
+        // The results: the photo or the summary, then the rewards.
+        Do("tap UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/IconCity1");
+        Assert.Contains("missionComplete", Screen("UI Root/Camera/EastMissionStateUI"));
+        Do("tap UI Root/Camera/EastMissionStateUI/missionComplete/btnNext");
+        Player.Run(6);
+        Assert.Contains("cityName \"Cat Town\"", Screen("UI Root/Camera/EastMissionStateUI"));
+        float coins = Profile.m_coin;
+        bool success = East.GetMissionResultSuccess(mission);
+        int coinReward = East.GetRewardNum(mission, RewardVO.TYPE_COIN, success);
+        Do("tap UI Root/Camera/EastMissionStateUI/missionResult/" + (success ? "Gift1" : "btnOk"));
+        Player.Run(2);
+        Assert.Equal(coins + coinReward, Profile.m_coin);
+        Assert.False(East.isOutWorkInEast(mission.m_doctorInfoStr[0]));
+        Assert.True(East.EASTWORLDSAVE.m_eastPoint > 0);
+    }
+
+    [Fact]
+    public void G65_ResultRules_SuccessLevelsUpAndCountsRank()
+    {
+        East.EASTWORLDSAVE.m_roadStatus.Add("Road1");
+        East.RefreshMissionPoint();
+        EastWorldMissionStatusVO mission = East.GetMissionByCityName("IconCity1");
+        mission.m_startTime = 1;
+        // No doctor: half rate; the result roll is fixed per mission.
+        East.GetDoctorValue(mission, out int value, out int rate);
+        Assert.Equal((0, 50), (value, rate));
+        Assert.Equal(East.GetMissionResultSuccess(mission), East.GetMissionResultSuccess(mission));
+        Assert.Equal(100 * East.GetMissionCurePatientNum(mission, true), East.GetRewardNum(mission, RewardVO.TYPE_COIN, true));
+        Assert.True(East.GetMissionCurePatientNum(mission, false) < East.GetMissionCurePatientNum(mission, true));
+
+        // A type-1 result is shown once.
+        EastMissionResultVO once = new EastMissionResultVO { m_id = 99, m_resultType = 1 };
+        Assert.True(East.IsResultNeedToShowed(once));
+        East.RecordMissionResult(once);
+        Assert.False(East.IsResultNeedToShowed(once));
+
+        // The only level has no next one: the city's next mission stays at level 1 and the points count.
+        East.MissionComplete(mission, true);
+        Assert.Equal("1", East.GetMissionByCityName("IconCity1").m_missionLevel);
+        Assert.Equal(0, East.GetMissionByCityName("IconCity1").m_status);
+        Assert.Equal(East.GetMissionCurePatientNum(mission, true) * 10, East.EASTWORLDSAVE.m_eastPoint);
+    }
+
+    [Fact]
+    public void G66_PayToBuildRoad_DoneRoadOpensMission_CooldownEnds()
+    {
+        ToEastWorld();
+        Do("tap UI Root/Camera/EastTutorialUI/clk");
+        Do("tap UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/IconCity1");
+        Assert.Contains("buildAsk", Screen("UI Root/Camera/EastWorldBuildUI"));
+        Profile.m_coin = 1500;
+        Profile.m_researchPoint = 60;
+        Do("tap UI Root/Camera/EastWorldBuildUI/btnMoney");
+        Do("tap UI Root/Camera/EastWorldBuildUI/btnOk2");
+        Assert.Equal(500, Profile.m_coin);
+        Assert.Equal(10, Profile.m_researchPoint);
+        Assert.True(East.isBuildStatus("City1"));
+
+        East.GetBuildStatusById("City1").m_startTime -= 3600;
+        Player.Run(2.1f);
+        Assert.Contains("Road1", East.EASTWORLDSAVE.m_roadStatus);
+        Assert.False(East.isBuildStatus("City1"));
+        Assert.True(East.IsMissionByCityName("IconCity1"));
+
+        // The cooldown after an application ends after 6 hours.
+        East.StartBuildCD();
+        Assert.True(East.isBuildCD());
+        East.GetBuildCD().m_startTime -= 6 * 60 * 60;
+        Player.Run(1.1f);
+        Assert.False(East.isBuildCD());
+    }
+
+    [Fact]
+    public void G67_EastShopSellsForResearchPoints_ShortageAsks()
+    {
+        ToEastWorld();
+        Do("tap UI Root/Camera/HudUI/btnShop");
+        Assert.Contains("txtName_0 \"Rock x5\"", Screen("UI Root/Camera/EastShopUI"));
+        Profile.m_researchPoint = 150;
+        Do("tap UI Root/Camera/EastShopUI/TabShop/btnBuyItem_0");
+        Assert.Equal(50, Profile.m_researchPoint);
+
+        // Coins short: the shortage box; nothing is spent.
+        Profile.m_coin = 10;
+        Do("tap UI Root/Camera/EastShopUI/TabShop/btnBuyItem_2");
+        Assert.Equal(10, Profile.m_coin);
+        Assert.Contains("MessageBoxUI", Screen());
+    }
+
+    [Fact]
+    public void G68_PuzzlePiecesGiveBadgeGifts()
+    {
+        for (int piece = 0; piece < 3; piece++)
+            East.CollectNewPuzzlePiece(0, piece);
+        East.CollectNewPuzzlePiece(0, 2);
+        Assert.Equal(3, East.GetPuzzleCollectedCount(0));
+        Assert.Equal((int)PuzzleGiftState.CanGet, East.GetPuzzleGiftState(0, 1));
+        Assert.Equal((int)PuzzleGiftState.Empty, East.GetPuzzleGiftState(0, 2));
+        Assert.True(East.GetPuzzleHasGift(-1));
+
+        Do("tap UI Root/Camera/HudUI/btnMenu");
+        Do("tap UI Root/Camera/GameMenu/btnPuzzle");
+        Do("tap UI Root/Camera/PuzzleUI/ItemScrollView/Grid/m_itemPrefab0");
+        Assert.False(East.GetPuzzleHasNewPiece(0));
+        float coins = Profile.m_coin;
+        Do("tap UI Root/Camera/PuzzleUI/btnGift1");
+        Player.Run(1);
+        Assert.Equal(coins + 500, Profile.m_coin);
+        Assert.Equal((int)PuzzleGiftState.Geted, East.GetPuzzleGiftState(0, 1));
+        Assert.False(East.GetPuzzleHasGift(0));
+
+        // The last piece completes it: every piece is drawn once, then none is new.
+        for (int piece = 3; piece < 8; piece++)
+            East.CollectNewPuzzlePiece(0, piece);
+        Assert.Equal(8, East.GeneratePuzzlePiece(0, out int puzzle));
+        East.CollectNewPuzzlePiece(puzzle, 8);
+        Assert.True(East.GetPuzzleCollectAll(0));
+        Assert.Equal(-1, East.GeneratePuzzlePiece(0, out puzzle));
+    }
+
+    [Fact]
+    public void G70_TapTheClusuToDeath_ResultShownAndCounted()
+    {
+        ToEastWorld();
+        GameFacade.Instance.SendNotification("33-20");
+        Player.Run(Player.Frame);
+        ClusuBlood clusu = Player.Find("UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/ClusuSpot").GetComponentInChildren<ClusuBlood>();
+        // Its hit points come back between taps: taps in one go bring it down.
+        for (int tap = 0; tap < 100; tap++)
+            clusu.onClusuHit();
+        Player.Run(5);
+        Assert.Equal(1, East.KilledClusu);
+        Assert.Contains("missionComplete", Screen("UI Root/Camera/EastMissionStateUI"));
+        Assert.False(East.IsSpecialEventAppear(Profile.m_time));
+    }
+
+    [Fact]
+    public void G71_EastLeaderboardShowsRank_RewardForPlacesGained()
+    {
+        ToEastWorld();
+        Do("tap UI Root/Camera/HudUI/btnLeaderboard");
+        string screen = Screen("UI Root/Camera/EastLeaderboardUI");
+        Assert.Contains("txtRank \"4\"", screen);
+        Assert.Contains("txtName_0 \"Hospital 3\"", screen);
+        Assert.False(East.HasRankReward());
+
+        Do("tap UI Root/Camera/EastLeaderboardUI/btnClose");
+
+        East.EASTWORLDSAVE.m_eastPoint = 500;
+        Assert.Equal(2, East.CurEastRank);
+        Assert.True(East.HasRankReward());
+        Do("tap UI Root/Camera/HudUI/btnLeaderboard");
+        Assert.Contains("txtRank \"2\"", Screen("UI Root/Camera/EastLeaderboardUI"));
+        float gems = Profile.getGemNum();
+        Do("tap UI Root/Camera/EastLeaderboardUI/btnGetAward");
+        Player.Run(1);
+        Assert.Equal(gems + 20, Profile.getGemNum());
+        Assert.False(East.HasRankReward());
+        Assert.Equal(0, East.FetchRankReward());
+    }
+
+    [Fact]
+    public void G72_EastTutorialShowsOnFirstVisit_StepSaved()
+    {
+        ToEastWorld();
+        Assert.Contains("Welcome to the East", Screen("UI Root/Camera/EastTutorialUI"));
+        Do("tap UI Root/Camera/EastTutorialUI/clk");
+        Assert.Equal("1", East.EASTWORLDSAVE.m_tutorailStep);
+        Assert.DoesNotContain("EastTutorialUI", Screen());
+
+        // The next visit does not show step 0 again; "33-18" resets it.
+        Do("tap UI Root/Camera/HudUI/btnReturn");
+        Player.Run(1);
+        ToEastWorld();
+        Assert.DoesNotContain("EastTutorialUI", Screen());
+        GameFacade.Instance.SendNotification("33-18");
+        Assert.Equal("0", East.EASTWORLDSAVE.m_tutorailStep);
+    }
+}

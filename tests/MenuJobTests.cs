@@ -1,0 +1,133 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>G55, G45, G47, G27: settings, the leaderboard, achievements and the timeline, opened from the HUD and the
+/// game menu of a booted game.</summary>
+[Collection("game")]
+public class MenuJobTests
+{
+    static readonly string DataDir = Path.Combine(Path.GetTempPath(), "menu-tests-" + Environment.ProcessId);
+
+    public MenuJobTests()
+    {
+        if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+        EngineLoop.Reset();
+        PureMVC.Patterns.Facade.Reset();
+        Player.BuildGameScene();
+        Player.Run(2);
+        Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
+    }
+
+    static void Do(string command) { Player.Command(command, TextWriter.Null); }
+
+    static void Send(string name, object body = null, string type = null)
+    {
+        GameFacade.Instance.SendNotification(name, body, type);
+        Player.Run(Player.Frame);
+    }
+
+    static string Screen(string path)
+    {
+        StringWriter output = new StringWriter();
+        Player.Command("screen " + path, output);
+        return output.ToString();
+    }
+
+    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
+
+    static ProfileVO Profile { get { return Proxy<ProfileProxy>("proxy_profile").PROFILE_VO; } }
+
+    static AllSaveData Save { get { return Proxy<SaveDataProxy>("proxy_save_data").m_allSavedata; } }
+
+    static void OpenFromMenu(string button)
+    {
+        Do("tap UI Root/Camera/HudUI/btnMenu");
+        Do("tap UI Root/Camera/GameMenu/" + button);
+        Player.Run(0.5f);
+    }
+
+    [Fact]
+    public void G55_SettingsMusicSwitch_TurnsMusicOffAndKeepsIt()
+    {
+        OpenFromMenu("btnSettings");
+        Assert.True(Proxy<SettingProxy>("proxy_setting").SETTINGS_VO.m_musicOn);
+        Do("tap UI Root/Camera/SettingsUI/switcherMusic");
+        Assert.False(Proxy<SettingProxy>("proxy_setting").SETTINGS_VO.m_musicOn);
+        Assert.True(AudioMgr.SharedInstance.GetComponents<AudioSource>()[0].mute);
+        Assert.False(AudioMgr.SharedInstance.GetComponents<AudioSource>()[1].mute);
+        Assert.Equal(0, PlayerPrefs.GetInt("MusicSetting", 1));
+    }
+
+    [Fact]
+    public void G55_Language_ChosenOneIsKeptAndSystemFollowsTheDevice()
+    {
+        OpenFromMenu("btnSettings");
+        SettingProxy settings = Proxy<SettingProxy>("proxy_setting");
+        Do("tap UI Root/Camera/SettingsUI/btnLangPRC");
+        Assert.Equal("PRC", settings.CUR_LANGUAGE);
+        Assert.Equal("PRC", Localization.language);
+        Do("tap UI Root/Camera/SettingsUI/btnLangSystem");
+        Assert.Equal("LANG_SYS", settings.CUR_LANGUAGE);
+        Assert.Equal(GameUtils.GetSystemLanguage(), Localization.language);
+    }
+
+    [Fact]
+    public void G45_Leaderboard_ShowsRankAndPaysEachReachedBandOnce()
+    {
+        Save.m_curMaxRegion = 2;    // two illnesses found: the band of rank 9
+        Do("tap UI Root/Camera/HudUI/btnLeaderboard");
+        string screen = Screen("UI Root/Camera/LeaderboardUI/TabMedic");
+        Assert.Contains("txtName9 \"", screen);
+        Assert.Contains("btnGetAward", screen);
+
+        float gems = Profile.m_gem;
+        Do("tap UI Root/Camera/LeaderboardUI/TabMedic/btnGetAward");
+        Player.Run(0.5f);
+        Assert.Equal(gems + 5, Profile.m_gem);
+        LeaderboardProxy board = Proxy<LeaderboardProxy>("proxy_leaderboard");
+        Assert.False(board.HasSickRankReward(2));
+        Assert.Equal(5, board.NextAwardInSickRank());
+        Assert.True(board.HasSickRankReward(4));
+    }
+
+    [Fact]
+    public void G45_Satisfaction_NewBestReachesBandOnlyUpward()
+    {
+        LeaderboardProxy board = Proxy<LeaderboardProxy>("proxy_leaderboard");
+        Assert.False(board.UpdateSatisfaction(30));         // same band
+        Assert.False(board.HasSatisfactionReward());         // the first band pays nothing
+        Assert.True(board.UpdateSatisfaction(60));
+        Assert.False(board.UpdateSatisfaction(10));         // lower: not counted
+        Assert.Equal(6, board.GetDisplaySatisfactionRank());
+        Assert.Equal("", board.GetTop9InSatisfactionRank(60)[5]);
+        float gems = Profile.m_gem;
+        board.FetchSatisfactionReward();
+        board.FetchSatisfactionReward();
+        Player.Run(Player.Frame);
+        Assert.Equal(gems + 10, Profile.m_gem);
+    }
+
+    [Fact]
+    public void G47_Achievements_HiredDoctorsCountAndTierGemsAreClaimedOnce()
+    {
+        DoctorProxy doctors = Proxy<DoctorProxy>("proxy_doctor");
+        Profile.m_coin = 10000;
+        Send("19-01", Proxy<RecruitProxy>("proxy_recruit").RECRUIT_TYPE[0]);
+        Send("09-04", Proxy<RecruitProxy>("proxy_recruit").APPLICANT[0], "HireType1");
+        Assert.NotEmpty(doctors.HIRED_DOCTORS);
+        OpenFromMenu("btnAchievement");
+        string screen = Screen("UI Root/Camera/AchievementUI");
+        Assert.Contains("txtProgress1 \"" + doctors.HIRED_DOCTORS.Count + "/", screen);
+        Assert.Contains("btnGetReward1", screen);
+
+        float gems = Profile.m_gem;
+        Do("tap UI Root/Camera/AchievementUI/btnGetReward1");
+        Player.Run(0.5f);
+        Assert.Equal(gems + 1, Profile.m_gem);
+        Assert.False(Proxy<AchievementProxy>("proxy_achievement").CheckIfCanGetReward(4));
+        Assert.DoesNotContain("btnGetReward1", Screen("UI Root/Camera/AchievementUI"));
+    }
+}
