@@ -4,7 +4,7 @@ using PELTARO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>G48, G49, G51, G56: the shop, gift packs, daily bonus and rating, played from a booted game.</summary>
+/// <summary>Issue 10 (G33, G38, G39, G41, G42, G48, G49, G51-G54, G56): shop, offers, ads and rewards, played from a booted game.</summary>
 [Collection("game")]
 public class ShopJobTests : IDisposable
 {
@@ -34,12 +34,10 @@ public class ShopJobTests : IDisposable
         return output.ToString();
     }
 
-    /// <summary>Sends as a screen does. Mission progress (MissionProxy.TriggerMission, G46) is not written yet: its
-    /// throw after the grant is let through here.</summary>
+    /// <summary>Sends as a screen does.</summary>
     static void Send(string name, object body, string type)
     {
-        try { GameFacade.Instance.SendNotification(name, body, type); }
-        catch (NotImplementedException e) when (e.StackTrace.Contains("MissionProxy.TriggerMission")) { }
+        GameFacade.Instance.SendNotification(name, body, type);
         Player.Run(Player.Frame);
     }
 
@@ -84,8 +82,7 @@ public class ShopJobTests : IDisposable
         IAPProxy iap = Proxy<IAPProxy>("proxy_iap");
         float gems = Profile.getGemNum();
         var deal = new IAPDeal { TransactionID = "t1", PayItem = "com.peltaro.ch.gem2" };
-        try { Assert.True(iap.DeliverDeals(CISIAP.RESULT_OK, new System.Collections.Generic.List<IAPDeal> { deal })); }
-        catch (NotImplementedException e) when (e.StackTrace.Contains("MissionProxy.TriggerMission")) { }
+        Assert.True(iap.DeliverDeals(CISIAP.RESULT_OK, new System.Collections.Generic.List<IAPDeal> { deal }));
         Assert.True(iap.DeliverDeals(CISIAP.RESULT_OK, new System.Collections.Generic.List<IAPDeal> { deal }));
         Assert.Equal(gems + 330, Profile.getGemNum());
         Assert.False(iap.DeliverDeals(IAPManager.RESULT_FAILED, new System.Collections.Generic.List<IAPDeal>()));
@@ -95,20 +92,12 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void NotEnoughMoneyOffersTheShop()
+    public void NotEnoughMoneyOffersTheShop_OkOpensItOnItsShopTab()
     {
         Profile.m_coin = 10;
         GameFacade.Instance.SendNotification("01-12", new MsgBoxInfo("", ""), "500");
         Player.Run(Player.Frame);
         Assert.Contains("Not enough money: 500 more needed", Screen());
-    }
-
-    [Fact]
-    public void NotEnoughMoneyOkOpensTheShopOnItsShopTab()
-    {
-        Profile.m_coin = 10;
-        GameFacade.Instance.SendNotification("01-12", new MsgBoxInfo("", ""), "500");
-        Player.Run(Player.Frame);
         Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
         string shop = Screen("UI Root/Camera/ShopUI");
         Assert.Contains("TabShop", shop);

@@ -6,7 +6,7 @@ using UnityEngine;
 /// Runs over game time from its start value to its end value in `duration` seconds (after `delay`), applying the
 /// value each frame. At the end (style Once) it samples the end value, disables itself and runs onFinished.
 /// </summary>
-public abstract class UITweener : MonoBehaviour
+public class UITweener : MonoBehaviour
 {
 	public static UITweener current;
 
@@ -168,7 +168,7 @@ public abstract class UITweener : MonoBehaviour
 		Sample(mFactor, false);
 	}
 
-	protected abstract void OnUpdate(float factor, bool isFinished);
+	protected virtual void OnUpdate(float factor, bool isFinished) { }  // a placeholder tween (one a prefab would hold) animates nothing
 
 	/// <summary>Gets or adds the tween on the object and restarts it forward over `duration`.</summary>
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener
