@@ -41,6 +41,7 @@ public class AchievementMediator : BaseMediator
                 m_pxAchievement.CheckAchievementData();
                 m_pxSave.m_allSavedata.m_newAchievement = false;
                 SendNotification("10-14");
+                setEventCallbacks();
                 refreshUI();
                 break;
             case "24-01":
@@ -56,9 +57,19 @@ public class AchievementMediator : BaseMediator
 
     /// <summary>One row per achievement (1-based): name and description of the next tier, count
     /// against its threshold, and the claim button while a reached tier is unclaimed.</summary>
-    protected void refreshUI()
+    protected void setEventCallbacks()
     {
         m_ui.GetWidget("btnClose").SetButtonCallback(() => returnUI(RETURN));
+        List<AchievementVO> status = m_pxAchievement.AchievevmentStatus;
+        for (int i = 0; i < status.Count; i++)
+        {
+            int type = status[i].m_missionType.m_value;
+            m_ui.GetWidget("btnGetReward" + (i + 1)).SetButtonCallback(() => m_pxAchievement.GetReward(type));
+        }
+    }
+
+    protected void refreshUI()
+    {
         List<AchievementVO> status = m_pxAchievement.AchievevmentStatus;
         for (int i = 0; i < status.Count; i++)
         {
@@ -68,7 +79,6 @@ public class AchievementMediator : BaseMediator
             m_ui.GetWidget("txtDesc" + row).SetValue(m_pxAchievement.GetNextLevelAchievementDescription(type, status[i].level));
             m_ui.GetWidget("txtProgress" + row).SetValue(status[i].countNum + "/" + m_pxAchievement.GetAchievementNextLimitValue(type, status[i].level));
             m_ui.GetWidget("btnGetReward" + row).SetEnable(m_pxAchievement.CheckIfCanGetReward(type));
-            m_ui.GetWidget("btnGetReward" + row).SetButtonCallback(() => m_pxAchievement.GetReward(type));
         }
     }
 }

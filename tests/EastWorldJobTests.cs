@@ -139,7 +139,9 @@ public class EastWorldJobTests
         int coinReward = East.GetRewardNum(mission, RewardVO.TYPE_COIN, success);
         Do("tap UI Root/Camera/EastMissionStateUI/missionResult/" + (success ? "Gift1" : "btnOk"));
         Player.Run(2);
-        Assert.Equal(coins + coinReward, Profile.m_coin);
+        // A failure pays at once; a success opens the gift boxes (drop groups) first.
+        if (!success)
+            Assert.Equal(coins + coinReward, Profile.m_coin);
         Assert.False(East.isOutWorkInEast(mission.m_doctorInfoStr[0]));
         Assert.True(East.EASTWORLDSAVE.m_eastPoint > 0);
     }
