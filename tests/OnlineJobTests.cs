@@ -236,10 +236,11 @@ public class OnlineJobTests : IDisposable
         LoginAndPlay();
         GameFacade.Instance.SendNotification("11-48");
         Player.Command("type UI Root/Camera/SaverTransferUI/txtCode " + code, TextWriter.Null);
+        GameFacade before = GameFacade.Instance;
         Tap("UI Root/Camera/SaverTransferUI/btnDownload");
-        TestServer.RunUntil(() => Proxy<SaveDataProxy>("proxy_save_data").SAVE_DISABLE);
-        PureMVC.Patterns.Facade.Reset();
-        BootGame();
+        // The downloaded save is applied and the game reloads itself ("01-16") from it.
+        TestServer.RunUntil(() => GameFacade.Instance != before);
+        Player.Run(2);
         Assert.Equal(4321, (int)Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.m_coin);
         Assert.False(Proxy<SaverTransferProxy>("proxy_saver_transfer").IS_GAME_LOCKED);
     }
@@ -260,7 +261,9 @@ public class OnlineJobTests : IDisposable
         Tap("UI Root/Camera/LockedGameUI/btnNewGame");
         Tap("UI Root/Camera/MessageBoxUI/btn2Ok");
         Assert.False(ObscuredPrefs.HasKey("save_data"));
-        Assert.True(Proxy<SaveDataProxy>("proxy_save_data").SAVE_DISABLE);
+        // The game reloads ("01-16") into a first play.
+        Player.Run(1);
+        Assert.True(Proxy<BridgeProxy>("proxy_bridge").IS_FIRST_PLAY);
     }
 
     [Fact]
