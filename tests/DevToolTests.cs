@@ -133,21 +133,15 @@ public class DevToolTests
         Assert.Contains("Result: ", Open("ch"));
     }
 
+    // Analytics initialises once a process: its page (D05) and the self-test page (D02) in one test.
     [Fact]
-    public void D02_UnitTestPageShowsTheRegisteredSelfTests()
-    {
-        Open("analytics");
-        Click("初始化");
-        Assert.Contains("统计SDK初始化DummyGASDKInfo", Open("unittest"));
-    }
-
-    [Fact]
-    public void D05_AnalyticsInitLogsTheInitResult()
+    public void D05_AnalyticsInitLogsTheInitResult_D02_UnitTestPageShowsTheSelfTests()
     {
         Open("analytics");
         Click("初始化");
         Assert.Contains("DummyGASDKInfo", Until("DummyGASDKInfo"));
         Click("Log Event");
+        Assert.Contains("统计SDK初始化DummyGASDKInfo", Open("unittest"));
     }
 
     [Fact]

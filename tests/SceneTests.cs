@@ -18,12 +18,16 @@ public class SceneTests : IDisposable
     readonly string m_oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
     readonly string m_oldServer = Environment.GetEnvironmentVariable("PELTARO_SERVER");
     readonly List<string> m_log = new List<string>();
+    readonly string m_oldAccountServer;
 
     public SceneTests()
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "scenetests-" + Guid.NewGuid().ToString("N")));
         // No server listens here: the requests fail as they do before the stand-in server runs.
         Environment.SetEnvironmentVariable("PELTARO_SERVER", "http://127.0.0.1:9");
+        var cfg = PELTAROServerConfig.currentConfig;   // the stand-in server of other tests may be set there
+        m_oldAccountServer = cfg.ACCOUNT_SERVER_GLOBAL;
+        cfg.ACCOUNT_SERVER_CHINA = cfg.ACCOUNT_SERVER_GLOBAL = "http://127.0.0.1:9/account/";
         EngineLoop.Reset();
         SceneManager.LoadScene("Main");
         typeof(SingletonClass<DummyIAPProvider>).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -36,6 +40,7 @@ public class SceneTests : IDisposable
         IAPManager.instance.UnInit();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_oldDataDir);
         Environment.SetEnvironmentVariable("PELTARO_SERVER", m_oldServer);
+        PELTAROServerConfig.currentConfig.ACCOUNT_SERVER_CHINA = PELTAROServerConfig.currentConfig.ACCOUNT_SERVER_GLOBAL = m_oldAccountServer;
         EngineLoop.Reset();
     }
 

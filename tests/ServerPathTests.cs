@@ -186,6 +186,8 @@ public class ServerPathTests : IDisposable
     {
         var (code, data) = SignIn("device", "device-" + Guid.NewGuid());
         ServiceHelper.Init(data["userId"], data["sessionKey"]);
+        // The service takes its address once a process; an earlier test may have set it up before this server.
+        typeof(PELTARORedeemService).GetField("s_inited", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, false);
         PELTARORedeemService.Init();
         var task = PELTARORedeemService.redeem("GIFT2024", data["userId"]);
         TestServer.RunUntil(() => task.IsCompleted);
