@@ -137,6 +137,10 @@ public class DevToolTests
     [Fact]
     public void D05_AnalyticsInitLogsTheInitResult_D02_UnitTestPageShowsTheSelfTests()
     {
+        // Analytics initialises once a process, and other tests may have done it: start it afresh.
+        var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+        typeof(PELTAROAnalytics).GetField("s_inited", flags).SetValue(null, false);
+        ((System.Collections.IDictionary)typeof(PELTAROAnalytics).GetField("s_provider", flags).GetValue(null)).Clear();
         Open("analytics");
         Click("初始化");
         Assert.Contains("DummyGASDKInfo", Until("DummyGASDKInfo"));
