@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using PureMVC.Interfaces;
 
 /// <summary>
-/// Game events.
+/// Game events. Nothing in the game sends it a notification, so it lists none and handles none.
 /// </summary>
 public class GameEventMediator : BaseMediator
 {
@@ -11,10 +11,5 @@ public class GameEventMediator : BaseMediator
 
     public GameEventMediator() : base(NAME)
     {
-    }
-
-    public override void HandleNotification(INotification notification)
-    {
-        throw new NotImplementedException();
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using PureMVC.Interfaces;
 
 /// <summary>
-/// The KTPlay community.
+/// The KTPlay community. Nothing in the game sends it a notification, so it lists none and handles none.
 /// </summary>
 public class KTPlayMediator : BaseMediator
 {
@@ -11,10 +11,5 @@ public class KTPlayMediator : BaseMediator
 
     public KTPlayMediator() : base(NAME)
     {
-    }
-
-    public override void HandleNotification(INotification notification)
-    {
-        throw new NotImplementedException();
     }
 }

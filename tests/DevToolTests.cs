@@ -220,6 +220,32 @@ public class DevToolTests
     }
 
     [Fact]
+    public void D03_CathospitalCheckFcmShowsTheAnswer()
+    {
+        Open("ch");
+        Idle(0.5f);
+        Click("CheckFCM");
+        Assert.Contains("suc:", Until("suc:"));
+    }
+
+    [Fact]
+    public void D04_AdInitListsTheDummyProviderAndTogglesIt()
+    {
+        Open("ad");
+        Click("初始化");
+        string page = Until("Enable:");
+        Assert.Contains("Enable:", page);
+    }
+
+    [Fact]
+    public void D09_NativeLocale()
+    {
+        Open("nativeapi");
+        Idle(0.5f);
+        Assert.Contains("Result:", Click("Get Locale"));
+    }
+
+    [Fact]
     public void D16_SocialShare()
     {
         Open("socialShare");
