@@ -151,6 +151,9 @@ public class EastWorldMainMediator : BaseMediator
                     moveCarPath();
                     moveAiCarPath();
                     checkEveryThing();
+                    // The day's special event, only on the East map: Clusu and Shio take turns.
+                    if (m_pxEastWorldMissionProxy.m_isInEastWorld && m_clusu == null && m_shio == null && m_pxEastWorldMissionProxy.IsSpecialEventAppear(m_pxProfile.PROFILE_VO.m_time))
+                        SendNotification(m_pxEastWorldMissionProxy.KilledClusu % 2 == 0 ? "33-20" : "33-22");
                     ShioMove();
                 }
                 break;

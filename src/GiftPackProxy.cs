@@ -28,6 +28,11 @@ public class GiftPackProxy : Proxy
 		m_allSaveData = saveData;
 	}
 
+	public List<GiftpackVO> GIFT_PACKS
+	{
+		get { return m_giftPacks; }
+	}
+
 	public GiftpackVO GetGiftPackById(string id)
 	{
 		return m_giftPacks.Find(x => x.m_id == id);

@@ -39,17 +39,21 @@ public class HospitalMediator : BaseMediator
 
     public override IList<string> ListNotificationInterests()
     {
-        return new List<string> { "21-01", "02-03", "02-04", "02-05", "02-10", "02-12", "02-13", "02-14", "01-05" };
+        return new List<string> { "21-01", "02-03", "02-04", "02-05", "02-10", "02-12", "02-13", "02-14", "01-05", "06-24", "06-26" };
     }
 
     public override void OnRegister()
     {
-        initProxy("proxy_hospital", "proxy_map_region");
+        initProxy("proxy_hospital", "proxy_map_region", "proxy_trouble");
         m_scene = m_viewObject.GetComponent<HospitalScene>();
         m_pxHospital.MAP_CAMERA = m_scene.m_camera;
     }
 
     protected HospitalScene m_scene;
+
+    /// <summary>The medical trouble on the map (TroubleProxy) and its cell.</summary>
+    protected TroubleBoold m_trouble;
+    protected int m_troubleX, m_troubleY;
 
     public override void HandleNotification(INotification notification)
     {
@@ -65,6 +69,11 @@ public class HospitalMediator : BaseMediator
                 // Each room of the map gets its mediator.
                 foreach (StaticItemVO room in m_pxHospital.TILE_MAP.m_tileMapVO.m_staticItems.FindAll(x => !string.IsNullOrEmpty(x.m_roomID)))
                     Facade.RegisterMediator(new SickroomMediator(room.m_roomID, m_viewObject));
+                // Troubles appear on the waiting areas' cells (type 1).
+                List<WaittingArea> spots = new List<WaittingArea>();
+                foreach (StaticItemVO area in m_pxHospital.TILE_MAP.m_tileMapVO.m_staticItems.FindAll(x => x.m_type == 1))
+                    GameUtils.AddWaittingAreas(spots, area);
+                spots.ForEach(m_pxTrouble.AddSpot);
                 m_pxBridge.HOSPITAL_CREATE_DONE = true;
                 SendNotification("04-01");
                 break;
@@ -100,9 +109,46 @@ public class HospitalMediator : BaseMediator
                 // Each second the fish trees grow by the game time.
                 foreach (FishTree tree in m_fishTrees.ToArray())
                     tree.UpdateFishTree((Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO.m_time);
+                // A trouble shows when one rolls (or one of the last hour comes back); a shown one times out ("06-24").
+                if (m_trouble != null) m_pxTrouble.cooldownCheck();
+                else if (m_pxTrouble.cooldownCheck() || m_pxTrouble.CheckTroubleAppear()) CreateTrouble();
+                break;
+            case "06-24":
+                RemoveTrouble();
+                break;
+            case "06-26":
+                // A hit on the trouble: the tap effect on its cell.
+                SendNotification("06-18", new DropInfo(0, 0, m_troubleX, m_troubleY));
                 break;
             default:
                 throw new NotImplementedException();
         }
+    }
+
+    protected void CreateTrouble()
+    {
+        m_pxTrouble.GetRandomSpot(out m_troubleX, out m_troubleY);
+        GameObject go = GameObject.Instantiate<GameObject>(Resources.Load<GameObject>("Prefabs/MedicalTrouble"));
+        go.transform.SetParent(m_pxHospital.TILE_MAP.transform, false);
+        float x, y;
+        m_pxHospital.TILE_MAP.GridToCoordinate(m_troubleX, m_troubleY, out x, out y);
+        go.transform.localPosition = new Vector3(x, y, 0);
+        m_trouble = go.GetComponent<TroubleBoold>();
+        m_trouble.RandomHp();
+        // A tap on the trouble hits it (SubHp holds the map's gestures meanwhile); at 0 HP it is fixed.
+        go.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate () { if (m_trouble.SubHp()) RemoveTrouble(); }));
+        SendNotification("06-25", null, "1");
+    }
+
+    /// <summary>Fixed (HP down to 0) or timed out: the trouble goes and the next one waits its cooldown.</summary>
+    protected void RemoveTrouble()
+    {
+        if (m_trouble == null)
+            return;
+        GameObject.Destroy(m_trouble.gameObject);
+        m_trouble = null;
+        m_pxTrouble.RestartTrouble();
+        GestureMgr.Instance.SetMapGestureEnable(true);
+        SendNotification("06-25", null, "0");
     }
 }

@@ -3,12 +3,30 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 
 /// <summary>
-/// "05-15": finishes the pill research at once.
+/// "05-15", from PillBoxMediator's rest button: ends the pill research cooldown at once for the
+/// gems its rest time costs, then brings the hidden pill box back ("05-17").
 /// </summary>
 public class InstantPillResearchCmd : SimpleCommand
 {
     public override void Execute(INotification notification)
     {
-        throw new NotImplementedException();
+        PillProxy pillProxy = Facade.RetrieveProxy("proxy_pill") as PillProxy;
+        ProfileProxy profileProxy = Facade.RetrieveProxy("proxy_profile") as ProfileProxy;
+        RemoteConfigProxy remoteConfig = Facade.RetrieveProxy("proxy_remote_config") as RemoteConfigProxy;
+        int cooldown = remoteConfig.GetNumParam1ToInt("PillColldown", 7200);
+        double rest = cooldown - (profileProxy.PROFILE_VO.m_time - pillProxy.GetResearchTime());
+        if (rest > 0)
+        {
+            Price price = new Price(profileProxy.GetTimeCost((float)rest), 1);
+            if (GameUtils.CheckIfMoneyInsufficient(profileProxy, price,
+                new MsgBoxInfo(Localization.Get("text_192"), Localization.Get("text_193"))))
+            {
+                return;
+            }
+            profileProxy.SpendMoney(price);
+            pillProxy.SetResearchTime(profileProxy.PROFILE_VO.m_time - cooldown);
+            (Facade.RetrieveProxy("proxy_save_data") as SaveDataProxy).Save();
+        }
+        SendNotification("05-17");
     }
 }

@@ -202,9 +202,9 @@ public class PillBoxMediator : BaseMediator
         initUI(false, true);
         initProxy(
             ProfileProxy.NAME,
-            PillProxy.NAME,
+            "proxy_pill",
             PatientGiftProxy.NAME,
-            RemoteConfigProxy.NAME,
+            "proxy_remote_config",
             AdProxy.NAME
         );
 	}

@@ -17,11 +17,38 @@ public class SceneShotMediator : BaseMediator
 
     public override IList<string> ListNotificationInterests()
     {
-        return new List<string> { "11-80" };
+        return new List<string> { "11-80", "01-08" };
     }
 
     public override void HandleNotification(INotification notification)
     {
-        throw new NotImplementedException();
+        switch (notification.Name)
+        {
+            case "11-80":
+                m_screenShot = notification.Body as Texture2D;
+                m_ui.GetWidget<UITexture>("Texture").mainTexture = m_screenShot;
+                showUI(true, true);
+                break;
+            case "01-08":
+                returnUI("11-81", true);
+                break;
+        }
+    }
+
+    private Texture2D m_screenShot;
+
+    public override void OnRegister()
+    {
+        initUI(false, true);
+        initProxy();
+        m_ui.GetWidget("btnClose").SetButtonCallback(delegate { returnUI("11-81", true); });
+        // The photo goes to the share bar as a JPG file; "ST" (scene shot) picks the share texts there.
+        m_ui.GetWidget("btnShare").SetButtonCallback(delegate
+        {
+            string path = Application.temporaryCachePath + "/SceneShot.jpg";
+            System.IO.File.WriteAllBytes(path, m_screenShot.EncodeToJPG());
+            returnUI("11-81", true);
+            SendNotification("11-78", "ST", path);
+        });
     }
 }

@@ -226,19 +226,28 @@ public class SickroomProxy : Proxy
 		return GetSickroomById(id).m_sickmanIncomeCoin;
 	}
 
+	/// <summary>The doctor's popularity adds 0.05 coin a patient a point (TrainingMediator's "+g*5/100").</summary>
 	public float GetPerPatientIncomeWithDoctor(string id, string doctorId)
 	{
-		throw new NotImplementedException();
+		DoctorVO doctor = GetDoctor(doctorId);
+		return GetPerPatientIncome(id) + (doctor != null ? doctor.m_popular * 0.05f : 0f);
 	}
 
 	public float GetPerPatientButter(string id)
 	{
-		throw new NotImplementedException();
+		return GetSickroomById(id).m_sickmanIncomeRP;
 	}
 
+	/// <summary>The doctor's intellect adds 0.005 butter a patient a point (TrainingMediator's "+g*5/1000").</summary>
 	public float GetPerPatientButterWithDoctor(string id, string doctorId)
 	{
-		throw new NotImplementedException();
+		DoctorVO doctor = GetDoctor(doctorId);
+		return GetPerPatientButter(id) + (doctor != null ? doctor.m_intellect * 0.005f : 0f);
+	}
+
+	DoctorVO GetDoctor(string doctorId)
+	{
+		return (Facade.RetrieveProxy("proxy_doctor") as DoctorProxy).GetDoctorById(doctorId);
 	}
 
 	public float GetPerPatientMinTherapyTime(string id)
@@ -246,9 +255,19 @@ public class SickroomProxy : Proxy
 		return GetSickroomById(id).m_minTherapyTime;
 	}
 
+	/// <summary>A doctor familiar with the room's illness takes 10% off, an adept 20%, a specialist 30%
+	/// (the tiers of DispatchDoctorCmd.CalculateMisdiagnosisRate).</summary>
 	public float GetPerPatientMinTherapyTimeWithDoctor(string id, string doctorId)
 	{
-		throw new NotImplementedException();
+		float time = GetPerPatientMinTherapyTime(id);
+		DoctorVO doctor = GetDoctor(doctorId);
+		SickVO sick = (Facade.RetrieveProxy("proxy_sick") as SickProxy).GetSickById(GetSickroomById(id).m_sickName);
+		int exp;
+		if (doctor == null || sick == null || !doctor.m_sickExp.TryGetValue(sick.m_id, out exp)) return time;
+		if (exp >= sick.m_skillExpSpecialist) return time * 0.7f;
+		if (exp >= sick.m_skillExpAdept) return time * 0.8f;
+		if (exp >= sick.m_skillExpFamiliar) return time * 0.9f;
+		return time;
 	}
 
 	/// <summary>The table's longest therapy less what the room's levels took off.</summary>
@@ -275,8 +294,10 @@ public class SickroomProxy : Proxy
 		return GetSickroomById(id).m_workingTime;
 	}
 
+	/// <summary>Each point of the doctor's strength adds 1% (TrainingMediator's "+g%").</summary>
 	public float GetTheoryWorkingTimeWithDoctor(string id, string doctorId)
 	{
-		throw new NotImplementedException();
+		DoctorVO doctor = GetDoctor(doctorId);
+		return GetTheoryWorkingTime(id) * (1f + (doctor != null ? doctor.m_strength * 0.01f : 0f));
 	}
 }

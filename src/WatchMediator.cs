@@ -32,7 +32,46 @@ public class WatchMediator : BaseMediator
 
 	public override void HandleNotification ( INotification notification )
 	{
-		
+		switch ( notification.Name )
+		{
+		case "04-01":
+			watchPluginInit ();
+			WatchUnlockRoom ();
+			break;
+		case "10-04":
+			WatchUnlockRoom ();
+			break;
+		case "13-01":
+			m_intutorial = true;
+			break;
+		case "13-02":
+			m_intutorial = false;
+			break;
+		case "11-88":
+			m_pxWatch.SetLock ( true );
+			break;
+		case "01-21":
+			m_pxWatch.SetLock ( false );
+			break;
+		case "01-16":
+			m_pxWatch.BackupWatchSave ();
+			break;
+		case "31-01":
+			// A message from the watch: the coins and cans harvested there.
+			Dictionary<string, object> msgdata = m_pxWatch.GetMsgDataDict ( notification.Body as WatchMsgVO );
+			if ( msgdata != null )
+				WatchHarvest ( msgdata );
+			break;
+		case "01-05":
+			// Each second, outside the tutorial, the pending messages show.
+			if ( m_intutorial )
+				break;
+			if ( m_isShowUnlockWatchRoom )
+				ShowUnlockWatchRoomOnce ();
+			if ( m_hasHarvest )
+				ShowHarvestMsg ();
+			break;
+		}
 	}
 
 	private bool m_isShowUnlockWatchRoom;

@@ -48,6 +48,7 @@ public class WatchProxy : Proxy
 
     public void ReceiveWatchMsg(WatchMsgVO msg)
     {
+        SendNotification("31-01", msg);
     }
 
     public void SendWatchMsg(WatchMsgVO msg)

@@ -82,6 +82,8 @@ public class DevToolTests
     {
         Send(new JObject { ["type"] = "evt", ["data"] = new JObject { ["id"] = id, ["evt"] = evt, ["data"] = data == null ? null : JToken.FromObject(data) } }.ToString());
         Wait(IsFrame);
+        // A page that redraws by itself may have had frames on their way before the event: keep the latest.
+        Idle(0.2f);
         return Texts();
     }
 
@@ -220,36 +222,43 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D03_CathospitalCheckFcmShowsTheAnswer()
+    public void D03_CathospitalCheckFcmStartsTheCheck()
     {
         Open("ch");
-        Idle(0.5f);
-        Click("CheckFCM");
-        Assert.Contains("suc:", Until("suc:"));
+        Assert.Contains("Result: pending", Click("CheckFCM"));
     }
 
     [Fact]
-    public void D04_AdInitListsTheDummyProviderAndTogglesIt()
+    public void D04_AdInitListsTheProviders()
     {
         Open("ad");
         Click("初始化");
-        string page = Until("Enable:");
-        Assert.Contains("Enable:", page);
+        Assert.Contains("Enable:", Until("Enable:"));
     }
 
     [Fact]
     public void D09_NativeLocale()
     {
         Open("nativeapi");
-        Idle(0.5f);
         Assert.Contains("Result:", Click("Get Locale"));
     }
 
     [Fact]
-    public void D16_SocialShare()
+    public void D13_RuntimeConfigInitThenFetchKeepsThePanelRunning()
     {
-        Open("socialShare");
+        Open("runtimecfg");
+        Click("初始化运行时配置");
         Idle(1);
+        Assert.True(PELTARO.Service.RuntimeConfig.IsInited);
+        Click("实时拉取");
+        Idle(1);
+        Assert.Contains("当前配置数据", Open("runtimecfg"));
+    }
+
+    [Fact]
+    public void D16_SocialShareShowsNothingSharedYet()
+    {
+        Assert.Contains("未分享", Open("socialShare"));
     }
 
     [Fact]

@@ -129,6 +129,32 @@ public class DoctorJobTests
     }
 
     [Fact]
+    public void WithDoctorFigures_FollowPropertiesAndSkill_ShownOnDispatch()
+    {
+        Boot();
+        DoctorVO doctor = Hire();
+        string room = OpenRoom();
+        SickroomProxy rooms = Proxy<SickroomProxy>("proxy_sickroom");
+        SickroomVO vo = rooms.GetSickroomById(room);
+        SickVO sick = Proxy<SickProxy>("proxy_sick").GetSickById(vo.m_sickName);
+        doctor.m_popular = 20; doctor.m_intellect = 40; doctor.m_strength = 50;
+        Assert.Equal(vo.m_sickmanIncomeCoin, rooms.GetPerPatientIncomeWithDoctor(room, null));
+        Assert.Equal(vo.m_sickmanIncomeCoin + 1f, rooms.GetPerPatientIncomeWithDoctor(room, doctor.m_id), 3);
+        Assert.Equal(vo.m_sickmanIncomeRP + 0.2f, rooms.GetPerPatientButterWithDoctor(room, doctor.m_id), 3);
+        Assert.Equal(vo.m_workingTime * 1.5f, rooms.GetTheoryWorkingTimeWithDoctor(room, doctor.m_id), 3);
+        // Therapy time falls only with skill in the room's illness: none, familiar, adept, specialist.
+        Assert.Equal(vo.m_minTherapyTime, rooms.GetPerPatientMinTherapyTimeWithDoctor(room, doctor.m_id));
+        doctor.m_sickExp[sick.m_id] = sick.m_skillExpAdept;
+        Assert.Equal(vo.m_minTherapyTime * 0.8f, rooms.GetPerPatientMinTherapyTimeWithDoctor(room, doctor.m_id), 3);
+        doctor.m_sickExp[sick.m_id] = sick.m_skillExpSpecialist;
+        Assert.Equal(vo.m_minTherapyTime * 0.7f, rooms.GetPerPatientMinTherapyTimeWithDoctor(room, doctor.m_id), 3);
+        // The dispatch panel compares a picked card with the empty room.
+        Send("11-09", null, room);
+        Player.Command("tap UI Root/Camera/DispatchDoctorUI/Container/m_itemPrefab0", TextWriter.Null);
+        Assert.Contains("txtIncomeCoin \"" + vo.m_sickmanIncomeCoin + " [31CC56]+1[-]\"", Screen("UI Root/Camera/DispatchDoctorUI"));
+    }
+
+    [Fact]
     public void MisdiagnosisFallsWithSkill()
     {
         Boot();

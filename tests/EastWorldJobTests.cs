@@ -251,6 +251,47 @@ public class EastWorldJobTests
     }
 
     [Fact]
+    public void G69_ShioAppearsOnTheEastMap_LanternGameWonGivesGifts()
+    {
+        // The day's event takes turns with the Clusu; it does not come in the hospital.
+        East.EASTWORLDSAVE.m_killedClusu = 1;
+        Player.Run(2);
+        Assert.Equal(0, Player.Find("UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/ShioSpot").transform.childCount);
+        ToEastWorld();
+        Transform shio = Player.Find("UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/ShioSpot").transform.GetChild(0);
+        Do("tap UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/ShioSpot/" + shio.name);
+        Assert.Contains("ShioUI", Screen());
+
+        // The game as its prefab sets it up: one jump from the ground passes a low top floor and wins.
+        GameObject ui = Player.Find("UI Root/Camera/ShioUI"), game = new GameObject("game");
+        game.SetActive(false);
+        game.transform.SetParent(ui.transform);
+        ShioController controller = game.AddComponent<ShioController>();
+        GameObject Part(string name) { GameObject part = new GameObject(name); part.transform.SetParent(game.transform); return part; }
+        controller.mShio = Part("shio");
+        controller.mAnim = controller.mShio.AddComponent<Animator>();
+        controller.mUIback = Part("back");
+        controller.mSoon = Part("soon");
+        controller.mTopFloor = Part("top");
+        controller.mTopFloor.transform.localPosition = new Vector3(0, -100);
+        controller.mTimeCounter = Part("time").AddComponent<UILabel>();
+        controller.mLanterns = new GameObject[0];
+        foreach (string field in new[] { "timeLantern", "timeLanternDelay" })
+            typeof(ShioController).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(controller, new float[0]);
+        game.SetActive(true);
+        Player.Run(Player.Frame);
+        Assert.Equal("2:59", controller.mTimeCounter.text);
+        controller.OnClicked();
+        Player.Run(9);
+        Assert.Equal(2, East.KilledClusu);
+        Assert.True(shio == null);
+        string screen = Screen();
+        Assert.DoesNotContain("ShioUI", screen);
+        Assert.Contains("EastMissionStateUI", screen);
+        Assert.False(East.IsSpecialEventAppear(Profile.m_time));
+    }
+
+    [Fact]
     public void G70_TapTheClusuToDeath_ResultShownAndCounted()
     {
         ToEastWorld();

@@ -253,4 +253,30 @@ public class PatientJobTests
         Player.Run(3);
         Assert.Single(Proxy<HospitalProxy>("proxy_hospital").TILE_MAP.m_moveableItems.OfType<Patient>());
     }
+
+    [Fact]
+    public void G30_TroubleAppearsOnAWaitingCell_TapsFixItAndItsCooldownStarts()
+    {
+        Boot();
+        ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
+        // A trouble of the last hour comes back on the next second, on a waiting area's cell, with the HUD bar.
+        profile.m_troubleDisAppearTime = profile.m_time;
+        Player.Run(1.1f);
+        Transform map = Proxy<HospitalProxy>("proxy_hospital").TILE_MAP.transform;
+        Func<Transform> find = () => Enumerable.Range(0, map.childCount).Select(map.GetChild).FirstOrDefault(c => c.name == "MedicalTrouble(Clone)");
+        Transform trouble = find();
+        Assert.NotNull(trouble);
+        Assert.Contains("barMedicalTrouble", Screen("UI Root/Camera/HudUI"));
+
+        // Up to 2000 HP at 50 or 150 a tap, less the regen: 2000 taps fix any of them.
+        // Its taps come as NGUI clicks (its UIEventTrigger), not the map's tap gesture that SubHp holds.
+        for (int i = 0; i < 2000 && trouble != null; i++) { trouble.SendMessage("OnClick"); Player.Run(Player.Frame); }
+        Player.Run(Player.Frame);
+        Assert.True(trouble == null);
+        Assert.DoesNotContain("barMedicalTrouble", Screen("UI Root/Camera/HudUI"));
+        Assert.True(profile.m_troubleAppearTime > profile.m_time);
+        Player.Run(1.1f);
+        Assert.Null(find());
+    }
 }
+

@@ -316,4 +316,34 @@ public class ShopJobTests : IDisposable
         Assert.Equal(gems + 60, Profile.getGemNum());
         Assert.Equal(coins + 3000, Profile.m_coin);
     }
+
+    [Fact]
+    public void G51_GiftPackScreen_BuyAndClaimByTaps()
+    {
+        SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
+        Do("tap UI Root/Camera/HudUI/btnGiftPack");
+        Assert.Contains("m_txtDesc \"Starter Pack\"", Screen("UI Root/Camera/GiftPackUI/ItemGiftPack0"));
+        Do("tap UI Root/Camera/GiftPackUI/ItemGiftPack0/m_btnFetch");
+        Player.Run(1);
+        Assert.Equal(2, Proxy<GiftPackProxy>("proxy_gift_pack").GetGiftPackStatus("GiftpackVO1"));
+        float coins = Profile.m_coin;
+        Do("tap UI Root/Camera/GiftPackUI/ItemGiftPack0/m_btnFetch");
+        Player.Run(1);
+        Assert.Equal(coins + 3000, Profile.m_coin);
+        Assert.Equal(3, Proxy<GiftPackProxy>("proxy_gift_pack").GetGiftPackStatus("GiftpackVO1"));
+    }
+
+    [Fact]
+    public void G40_UnlockDealReward_DealsThreeOffers_KeptUntilForced()
+    {
+        DealProxy deal = Proxy<DealProxy>("proxy_deal");
+        deal.StartNewDeal(true); // still locked: no offers
+        Assert.Null(Profile.m_dealIds);
+        Send("07-02", new RewardVO[] { new RewardVO { m_rewardType = RewardVO.TYPE_UNLOCK_DEAL, m_count = 1 } }, "Test");
+        Assert.Equal(3, Profile.m_dealIds.Length);
+        Assert.All(Profile.m_dealIds, id => Assert.StartsWith("beggar_", id));
+        string[] offers = Profile.m_dealIds;
+        deal.StartNewDeal(false);
+        Assert.Same(offers, Profile.m_dealIds);
+    }
 }

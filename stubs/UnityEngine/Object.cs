@@ -307,7 +307,12 @@ namespace UnityEngine
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
         public Transform root { get { var t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
+        public Transform GetChild(int index)
+        {
+            // A placeholder holds the children its prefab would: a missing one is made on lookup.
+            while (gameObject.placeholder && index >= children.Count) GameObject.Placeholder("Child" + children.Count, this);
+            return children[index];
+        }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
         public Transform Find(string n)
         {
