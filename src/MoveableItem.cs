@@ -19,7 +19,7 @@ public class MoveableItem : MonoBehaviour {
     private const int DIR_UP_RIGHT = 9;
 
     // basic properties
-    public float m_velocity;   // velocity of Item (pix / sec)
+    public float m_velocity = 100f;   // velocity of Item (pix / sec); the prefabs' value (they are not in the project)
     public TileMap m_tileMap;
     protected int m_status;
 

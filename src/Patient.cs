@@ -42,6 +42,8 @@ public class Patient : MutiSpriteItem
     private static int m_liteLookBaseDrpth;
     void Awake()
     {
+        // This Awake hides MoveableItem's, which would start the walk state (Init; MutiSpriteItem hides it too).
+        ((MoveableItem)this).Init();
         // AlwaysAnimate keeps the animator updating while offscreen, so its state is current when
         // the patient scrolls into view.
         m_animator.cullingMode = AnimatorCullingMode.AlwaysAnimate;

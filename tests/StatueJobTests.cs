@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>G34 photo mode and G61 the watch companion, played from a booted game.</summary>
+/// <summary>G36 statues (the upgrade rules; its panel needs G35's item lists), G34 photo mode and G61 the watch companion, from a booted game.</summary>
 [Collection("game")]
 public class StatueJobTests
 {
@@ -106,5 +106,22 @@ public class StatueJobTests
         Send("13-02");
         Player.Run(1.5f);
         Assert.Equal(coin + 7, profile.m_coin);
+    }
+
+    [Fact]
+    public void G36_UpgradingAStatueRaisesItsLevelUpToTheMaxAndRecoloursIt()
+    {
+        StatueProxy statues = Proxy<StatueProxy>("proxy_statue");
+        Assert.Equal(0, statues.GetStatueLevel("Statue1"));
+        Assert.Equal(Color.black, statues.GetStatueColor("Statue1"));
+        Assert.Equal(1, statues.GetNextStatueItemVOByID("Statue1").m_Level);
+
+        Assert.True(statues.UpgradeStatue("Statue1"));
+        Assert.Equal(new Color32(76, 77, 78, 255), (Color32)statues.GetStatueColor("Statue1"));
+        Assert.True(statues.UpgradeStatue("Statue1") && statues.UpgradeStatue("Statue1"));
+        Assert.Equal(3, statues.GetStatueLevel("Statue1"));
+        Assert.False(statues.UpgradeStatue("Statue1"));
+        Assert.False(statues.UpgradeStatue("NoSuchStatue"));
+        Assert.Equal(3, Proxy<SaveDataProxy>("proxy_save_data").m_allSavedata.m_eastStatuesBuildVO.m_listStatueLevel[0]);
     }
 }
