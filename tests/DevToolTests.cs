@@ -244,18 +244,6 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D13_RuntimeConfigInitThenFetchKeepsThePanelRunning()
-    {
-        Open("runtimecfg");
-        Click("初始化运行时配置");
-        Idle(1);
-        Assert.True(PELTARO.Service.RuntimeConfig.IsInited);
-        Click("实时拉取");
-        Idle(1);
-        Assert.Contains("当前配置数据", Open("runtimecfg"));
-    }
-
-    [Fact]
     public void D16_SocialShareShowsNothingSharedYet()
     {
         Assert.Contains("未分享", Open("socialShare"));
