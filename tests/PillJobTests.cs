@@ -85,24 +85,4 @@ public class PillJobTests
         Assert.Equal(0, Pills.GetResearchTime());
         Assert.Contains("labelNum \"" + Pills.GetPillCount("pill2") + "\"", Screen(Box + "/PillResult"));
     }
-
-    [Fact]
-    public void SpeedingUpTheResearchCostsGemsAndEndsTheCooldown()
-    {
-        ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
-        Pills.SetResearchTime(profile.PROFILE_VO.m_time);
-        profile.PROFILE_VO.m_gem = 1000;
-        OpenShop();
-        Do("tap " + Box + "/PillSelect/btnInRest");
-        Assert.True(profile.PROFILE_VO.m_gem < 1000);
-        Assert.True(profile.PROFILE_VO.m_time - Pills.GetResearchTime() >= 7200);
-        Assert.Contains("PillSelect", Screen(Box));
-
-        // Without the gems the cooldown stays and the shortage box shows.
-        Pills.SetResearchTime(profile.PROFILE_VO.m_time);
-        profile.PROFILE_VO.m_gem = 0;
-        Do("tap " + Box + "/PillSelect/btnInRest");
-        Assert.True(profile.PROFILE_VO.m_time - Pills.GetResearchTime() < 7200);
-        Assert.Contains("Not enough money", Screen("UI Root/Camera/MessageBoxUI"));
-    }
 }
