@@ -39,7 +39,7 @@ public class HospitalMediator : BaseMediator
 
     public override IList<string> ListNotificationInterests()
     {
-        return new List<string> { "21-01", "02-03", "02-04", "02-05", "02-10", "02-12", "02-13", "02-14", "01-05", "06-24", "06-26" };
+        return new List<string> { "21-01", "02-03", "02-04", "02-05", "02-10", "02-12", "01-05", "06-24", "06-26" };
     }
 
     public override void OnRegister()
@@ -120,8 +120,6 @@ public class HospitalMediator : BaseMediator
                 // A hit on the trouble: the tap effect on its cell.
                 SendNotification("06-18", new DropInfo(0, 0, m_troubleX, m_troubleY));
                 break;
-            default:
-                throw new NotImplementedException();
         }
     }
 
