@@ -11,12 +11,7 @@ public class EastWorldJobTests
 
     public EastWorldJobTests()
     {
-        if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
-        EngineLoop.Reset();
-        PureMVC.Patterns.Facade.Reset();
-        Player.BuildGameScene();
-        Player.Run(2);
+        TestGame.Boot(DataDir);
     }
 
     static void Do(string command) { Player.Command(command, TextWriter.Null); }

@@ -12,12 +12,7 @@ public class MissionJobTests
 
     public MissionJobTests()
     {
-        if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
-        EngineLoop.Reset();
-        PureMVC.Patterns.Facade.Reset();
-        Player.BuildGameScene();
-        Player.Run(2);
+        TestGame.Boot(DataDir);
         // The tutorial holds the mission bar back; these jobs are played after it.
         Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
     }

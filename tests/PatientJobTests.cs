@@ -12,12 +12,7 @@ public class PatientJobTests
 
     static void Boot()
     {
-        if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
-        EngineLoop.Reset();
-        PureMVC.Patterns.Facade.Reset();
-        Player.BuildGameScene();
-        Player.Run(2);
+        TestGame.Boot(DataDir);
     }
 
     static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }

@@ -13,12 +13,7 @@ public class PillJobTests
 
     public PillJobTests()
     {
-        if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
-        EngineLoop.Reset();
-        PureMVC.Patterns.Facade.Reset();
-        Player.BuildGameScene();
-        Player.Run(2);
+        TestGame.Boot(DataDir);
         Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
     }
 

@@ -12,12 +12,7 @@ public class ShopJobTests : IDisposable
 
     public ShopJobTests()
     {
-        if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
-        EngineLoop.Reset();
-        PureMVC.Patterns.Facade.Reset();
-        Player.BuildGameScene();
-        Player.Run(2);
+        TestGame.Boot(DataDir);
     }
 
     public void Dispose()
