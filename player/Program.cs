@@ -1,5 +1,5 @@
 // The start: plays the engine's part. Builds what the game scene holds, runs frames (30 a game second) and
-// reads player commands (tap, type, wait, screen, quit), one a line, from standard input or a file.
+// reads player commands (tap, hold, type, wait, screen, quit), one a line, from standard input or a file.
 using System;
 using System.IO;
 using System.Linq;
@@ -65,6 +65,8 @@ public static class Player
         gestureMgr.m_dragReco = gestures.AddComponent<DragRecognizer>();
         gestureMgr.m_pinchReco = gestures.AddComponent<PinchRecognizer>();
         gestureMgr.m_swipeReco = gestures.AddComponent<SwipeRecognizer>();
+        gestures.AddComponent<FingerDownDetector>();
+        gestures.AddComponent<FingerUpDetector>();
 
         // The language manager of the scene: a font per language.
         GameObject localize = new GameObject("LocalizeMgr");
@@ -75,6 +77,8 @@ public static class Player
         localize.SetActive(true);
 
         new GameObject("AdMgr").AddComponent<AdMgr>();
+        // The dropped research point's prefab holds its kind (DropItem.m_type 1; a coin is 0).
+        Resources.Load<GameObject>("Prefabs/DropItem/DropedRP").GetComponent<DropItem>().m_type = 1;
 
         GameObject root = new GameObject("GameFacade");
         GameFacade facade = root.AddComponent<GameFacade>();
@@ -82,7 +86,11 @@ public static class Player
         facade.m_hospitalCamera = hospitalCamera;
         facade.m_eastworldCamera = eastCamera;
         facade.m_hospitalScene = hospital;
-        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform) };
+        // The phone's text input canvas, hidden until an input opens it.
+        GameObject inputMgr = new GameObject("InputMgr");
+        inputMgr.transform.SetParent(uiCamera.transform);
+        inputMgr.SetActive(false);
+        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform) };
         return facade;
     }
 
@@ -123,6 +131,67 @@ public static class Player
         }
         Add(map.m_Clusus, "ClusuSpot");
         Add(map.m_Shio, "ShioSpot");
+        // The Clusu's prefab: a tap on it hits it.
+        GameObject clusu = Resources.Load<GameObject>("Prefabs/EastWorld/Clusu");
+        UIButtonMessage hit = clusu.GetComponent<UIButtonMessage>();
+        hit.target = clusu;
+        hit.functionName = "onClusuHit";
+        // Shown only in the East world.
+        ui.SetActive(false);
+        return ui;
+    }
+
+    /// <summary>The zodiac lantern game's screen (hidden until shown): ShioController and its parts, lanterns that
+    /// cross from both sides at two heights, the top floor, and the jump button (a tap anywhere).</summary>
+    static GameObject BuildShioGame(Transform uiCamera)
+    {
+        GameObject ui = new GameObject("ShioUI");
+        ui.SetActive(false);
+        ui.transform.SetParent(uiCamera);
+        ui.AddComponent<TabPanel>().SetShadow();
+        ui.AddComponent<UIPanel>();
+        GameObject game = new GameObject("ShioGame");
+        game.transform.SetParent(ui.transform);
+        GameObject Part(string name, Transform parent, float y = 0)
+        {
+            GameObject part = new GameObject(name);
+            part.transform.SetParent(parent);
+            part.transform.localPosition = new Vector3(0, y);
+            return part;
+        }
+        ShioController controller = game.AddComponent<ShioController>();
+        controller.mUIback = Part("back", game.transform);
+        controller.mShio = Part("shio", controller.mUIback.transform, -300);
+        controller.mAnim = controller.mShio.AddComponent<Animator>();
+        controller.mTopFloor = Part("top", controller.mUIback.transform, 150);
+        controller.mLanterns = Enumerable.Range(0, 4).Select(i => Part("lantern" + i, controller.mUIback.transform)).ToArray();
+        foreach (GameObject lantern in controller.mLanterns)
+            Part("light", lantern.transform).AddComponent<UITexture>();
+        controller.mTimeCounter = Part("txtTime", game.transform).AddComponent<UILabel>();
+        controller.mSoon = Part("soon", game.transform);
+        void Set(string field, object value) { typeof(ShioController).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(controller, value); }
+        Set("timeLantern", new[] { 3f, 3f });
+        Set("timeLanternDelay", new[] { 0f, 1.5f });
+        Set("burnPos", new[] { new Vector3(-390, -80), new Vector3(390, 150) });
+        Set("speedLantern", new[] { new Vector3(120, 0), new Vector3(-120, 0) });
+        UIButtonMessage jump = Part("btnJump", ui.transform).AddComponent<UIButtonMessage>();
+        jump.target = game;
+        jump.functionName = "OnClicked";
+        return ui;
+    }
+
+    /// <summary>The sickroom list screen: its card template's icon sends the card its click, as the prefab wires
+    /// it.</summary>
+    static GameObject BuildSickroomList(Transform uiCamera)
+    {
+        GameObject ui = new GameObject("SickroomListUI");
+        ui.transform.SetParent(uiCamera);
+        ui.AddComponent<TabPanel>().SetShadow();
+        ui.AddComponent<UIPanel>();
+        SickroomCardItem card = ui.transform.Find("Container").gameObject.AddComponent<Loader>().m_itemPrefab.GetComponent<SickroomCardItem>();
+        UIButtonMessage icon = card.m_icon.gameObject.AddComponent<UIButtonMessage>();
+        icon.target = card.gameObject;
+        icon.functionName = "onClickSickroomIcon";
         return ui;
     }
 
@@ -180,6 +249,9 @@ public static class Player
                 Run(Frame);
                 break;
             }
+            case "hold":
+                Hold(line.Substring(4).Trim(), output);
+                break;
             case "screen":
                 Screen(parts.Length > 1 ? line.Substring(7).Trim() : null, output);
                 break;
@@ -198,7 +270,14 @@ public static class Player
             if (root.name != names[0]) continue;
             Transform t = root.transform;
             for (int i = 1; i < names.Length && t != null; i++)
-                t = t.Cast<Transform>().FirstOrDefault(c => c.name == names[i]);
+            {
+                // "NAME#N": the N-th shown (active) child of that name, where several share it (patients on the map).
+                int hash = names[i].LastIndexOf('#'), n;
+                if (hash > 0 && int.TryParse(names[i].Substring(hash + 1), out n))
+                    t = t.Cast<Transform>().Where(c => c.name == names[i].Substring(0, hash) && c.gameObject.activeSelf).Skip(n - 1).FirstOrDefault();
+                else
+                    t = t.Cast<Transform>().FirstOrDefault(c => c.name == names[i]);
+            }
             if (t != null) return t.gameObject;
         }
         return null;
@@ -216,12 +295,32 @@ public static class Player
         if (go.GetComponentInParent<UICamera>() != null || GestureMgr.Instance == null || go.GetComponent<Collider2D>() == null)
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         else
+        {
+            // A touch on the map reaches NGUI first (the hospital camera's UICamera: a medical trouble's hit), then
+            // the map's tap gesture.
+            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
             GestureMgr.Instance.m_tapReco.RaiseTap(go.transform.position, go);
+        }
+    }
+
+    /// <summary>A finger held on a map object for 2 s, then lifted.</summary>
+    static void Hold(string path, TextWriter output)
+    {
+        GameObject go = Find(path);
+        if (go == null || GestureMgr.Instance == null) { output.WriteLine("no object " + path); return; }
+        Vector2 position = GameFacade.Instance.m_hospitalCamera.WorldToScreenPoint(go.transform.position);
+        GestureMgr.Instance.GetComponent<FingerDownDetector>().Raise(position, go);
+        Run(2);
+        GestureMgr.Instance.GetComponent<FingerUpDetector>().Raise(position, go);
+        Run(Frame);
     }
 
     static void Type(string path, string text, TextWriter output)
     {
         GameObject go = Find(path);
+        // A uGUI input field (the phone's text input): its text, then editing ends.
+        UnityEngine.UI.InputField field = go == null ? null : go.GetComponents<UnityEngine.UI.InputField>().FirstOrDefault();
+        if (field != null) { field.text = text; field.ActivateInputField(); field.DeactivateInputField(); return; }
         UIInput input = go == null ? null : go.GetComponent<UIInput>();
         if (input == null) { output.WriteLine("no input " + path); return; }
         input.value = text;

@@ -363,7 +363,7 @@ public class BuildUncleMediator : BaseMediator {
 				m_ui.GetWidget<UIEventTrigger>("btnYes").onClick.Clear();
 				m_ui.GetWidget<UIEventTrigger>("btnYes").onClick.Add(new EventDelegate(() => {
 					AudioMgr.SharedInstance.PlayButtonClickSE();
-					m_ui.GetComponent<Animator>().Play("Open");
+					m_ui.GetComponent<Animator>()?.Play("Open");
 					SendNotification("02-14");
 					if (m_price == 0) {
 						base.SendNotification("11-94", null, type);
@@ -437,7 +437,7 @@ public class BuildUncleMediator : BaseMediator {
 				m_ui.GetWidget<UIEventTrigger>("btnYes").onClick.Clear();
 				m_ui.GetWidget<UIEventTrigger>("btnYes").onClick.Add(new EventDelegate(() => {
 					AudioMgr.SharedInstance.PlayButtonClickSE();
-					m_ui.GetComponent<Animator>().Play("Open");
+					m_ui.GetComponent<Animator>()?.Play("Open");
 					SendNotification("02-14");
 					if (m_price == 0) {
 						base.SendNotification("11-94", null, type);
@@ -513,7 +513,7 @@ public class BuildUncleMediator : BaseMediator {
 				m_ui.GetWidget<UIEventTrigger>("btnYes").onClick.Clear();
 				m_ui.GetWidget<UIEventTrigger>("btnYes").onClick.Add(new EventDelegate(() => {
 					AudioMgr.SharedInstance.PlayButtonClickSE();
-					m_ui.GetComponent<Animator>().Play("Open");
+					m_ui.GetComponent<Animator>()?.Play("Open");
 					SendNotification("02-14");
 					if (m_price == 0) {
 						base.SendNotification("11-94", null, type);
@@ -591,7 +591,7 @@ public class BuildUncleMediator : BaseMediator {
 				m_ui.GetWidget<UIEventTrigger>("btnYes").onClick.Clear();
 				m_ui.GetWidget<UIEventTrigger>("btnYes").onClick.Add(new EventDelegate(() => {
 					AudioMgr.SharedInstance.PlayButtonClickSE();
-					m_ui.GetComponent<Animator>().Play("Open");
+					m_ui.GetComponent<Animator>()?.Play("Open");
 					SendNotification("02-14");
 					if (m_price == 0) {
 						base.SendNotification("11-94", null, type);
@@ -668,7 +668,7 @@ public class BuildUncleMediator : BaseMediator {
 					AudioMgr.SharedInstance.PlayButtonClickSE();
 					// Unlike types 1–4, the panel is reopened before the quote is checked.
 					this.SendNotification("11-94", null, type);
-					m_ui.GetComponent<Animator>().Play("Open");
+					m_ui.GetComponent<Animator>()?.Play("Open");
 					SendNotification("02-14");
 					if (m_price == 0) {
 						// btnYes stays disabled until BuildItems records a cell, so m_gtidItemList
@@ -771,7 +771,7 @@ public class BuildUncleMediator : BaseMediator {
 		// Reopens the list for the previewed type and puts back everything the preview changed,
 		// using the choices saved in m_buildVO.
 		base.SendNotification("11-94", null, m_typeinshow);
-		m_ui.GetComponent<Animator>().Play("Open");
+		m_ui.GetComponent<Animator>()?.Play("Open");
 		SendNotification("02-14");
 		switch (m_typeinshow) {
 			case "1":
@@ -1960,7 +1960,7 @@ public class BuildUncleMediator : BaseMediator {
 		m_ui.GetWidget<UIEventTrigger>("btnYes").onClick.Add(new EventDelegate(() => {
 			AudioMgr.SharedInstance.PlayButtonClickSE();
 			this.SendNotification("11-94", null, "7");
-			m_ui.GetComponent<Animator>().Play("Open");
+			m_ui.GetComponent<Animator>()?.Play("Open");
 			SendNotification("02-14");
 			if (m_price == 0) {
 				// btnYes stays disabled until BuildStatues records a cell, so entry 0 exists.

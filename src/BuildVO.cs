@@ -46,15 +46,32 @@ public class BuildVO
 		return hospital().AvailableGate.Find(x => x.m_id == id);
 	}
 
-	/// <summary>Records the cells of a finished build in m_item.</summary>
+	/// <summary>Records the cells of a finished build in m_item, each in place of what its cell held.</summary>
 	public void AddItemLis(List<GridItemVO> items)
 	{
-		throw new NotImplementedException();
+		foreach (GridItemVO item in items)
+		{
+			m_item.RemoveAll(x => x.x == item.x && x.y == item.y);
+			m_item.Add(new GridItemVO(item.x, item.y, item.name, null));
+		}
 	}
 
+	/// <summary>Counts the red points: per category the items unlocked at the build level and not yet seen
+	/// (m_oldItemId); decorations are the map items of sizes 1, 2 and 5, statues (newsn) those of size 99.</summary>
 	public void refreshRedPointNum()
 	{
-		throw new NotImplementedException();
+		HospitalProxy h = hospital();
+		newcorridor = h.AvailableCorridor.FindAll(x => isNew(x.m_id, x.m_unlockLevel)).Count;
+		newroad = h.AvailableRoad.FindAll(x => isNew(x.m_id, x.m_unlockLevel)).Count;
+		newlawn = h.AvailableLawn.FindAll(x => isNew(x.m_id, x.m_unlockLevel)).Count;
+		newgate = h.AvailableGate.FindAll(x => isNew(x.m_id, x.m_unlockLevel)).Count;
+		newitem = h.AvailableMapItem.FindAll(x => x.m_size != 99 && isNew(x.m_id, x.m_unlockLevel)).Count;
+		newsn = h.GetAvailableItemLis(99).FindAll(x => isNew(x.m_id, x.m_unlockLevel)).Count;
+	}
+
+	bool isNew(string id, int unlockLevel)
+	{
+		return unlockLevel <= m_buildLevel && !m_oldItemId.Contains(id);
 	}
 
 	static HospitalProxy hospital()

@@ -9,13 +9,19 @@ public class DealProxy : Proxy
 {
 	public new const string NAME = "proxy_deal";
 
-	protected List<string> m_beggarData = new List<string>();
+	/// <summary>Gems to call Old Peter back when no beggar ticket is on hand.</summary>
+	public const int CALL_PRICE = 10;
+
+	/// <summary>The currencies by unit (Price's), as the deal events name them ("COIN=>GEM").</summary>
+	public static readonly string[] UNIT_NAMES = { "COIN", "GEM", "BUTTER" };
+
+	protected List<BeggarDealVO> m_beggarData = new List<BeggarDealVO>();
 
 	public DealProxy() : base(NAME)
 	{
 	}
 
-	public void SetBeggarData(List<string> beggarData)
+	public void SetBeggarData(List<BeggarDealVO> beggarData)
 	{
 		m_beggarData = beggarData;
 	}
@@ -28,6 +34,23 @@ public class DealProxy : Proxy
 		m_allSaveData = saveData;
 	}
 
+	public bool IsUnlocked()
+	{
+		return (Facade.RetrieveProxy("proxy_temp_data") as TempDataProxy).GetTmpData("Deal") == "1";
+	}
+
+	public BeggarDealVO GetDeal(string id)
+	{
+		return m_beggarData.Find(x => x.m_id == id);
+	}
+
+	/// <summary>Old Peter is here while an offer of his is left.</summary>
+	public bool HasDeal()
+	{
+		string[] ids = (Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO.m_dealIds;
+		return ids != null && Array.Exists(ids, x => x != null);
+	}
+
 	/// <summary>Old Peter comes once his deal is unlocked (a TYPE_UNLOCK_DEAL reward).</summary>
 	public void UnlockDeal()
 	{
@@ -38,13 +61,13 @@ public class DealProxy : Proxy
 	/// without force, offers on hand are kept.</summary>
 	public void StartNewDeal(bool force)
 	{
-		if ((Facade.RetrieveProxy("proxy_temp_data") as TempDataProxy).GetTmpData("Deal") != "1" || m_beggarData.Count == 0)
+		if (!IsUnlocked() || m_beggarData.Count == 0)
 			return;
 		ProfileVO profile = (Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO;
 		if (!force && profile.m_dealIds != null && profile.m_dealIds.Length >= 3)
 			return;
 		profile.m_dealIds = new string[3];
 		for (int i = 0; i < 3; i++)
-			profile.m_dealIds[i] = m_beggarData[UnityEngine.Random.Range(0, m_beggarData.Count)];
+			profile.m_dealIds[i] = m_beggarData[UnityEngine.Random.Range(0, m_beggarData.Count)].m_id;
 	}
 }

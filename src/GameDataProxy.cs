@@ -80,7 +80,7 @@ public class GameDataProxy : Proxy
 		STORY_TIME_LINE_DATA = table<StoryTimeLineVO>("StoryTimeLines");
 		SICK_LEADERBOARD_DATA = table<SickLeaderboardVO>("SickLeaderboard");
 		SATISFACTION_LEADERBOARD_DATA = table<SatisfactionLeaderboardVO>("SatisfactionLeaderboard");
-		BEGGAR_DATA = table<string>("Beggar");
+		BEGGAR_DATA = table<BeggarDealVO>("Beggar");
 		GIFT_PACK_DATA = table<GiftpackVO>("Giftpacks");
 		MAINLINE_MISSION_DATA = table<MissionBoardVO>("MainlineMissions");
 		URGENCY_MISSION_DATA = table<MissionBoardVO>("UrgencyMissions");
@@ -172,7 +172,7 @@ public class GameDataProxy : Proxy
 	public List<StoryTimeLineVO> STORY_TIME_LINE_DATA { get; protected set; }
 	public List<SickLeaderboardVO> SICK_LEADERBOARD_DATA { get; protected set; }
 	public List<SatisfactionLeaderboardVO> SATISFACTION_LEADERBOARD_DATA { get; protected set; }
-	public List<string> BEGGAR_DATA { get; protected set; }
+	public List<BeggarDealVO> BEGGAR_DATA { get; protected set; }
 	public List<GiftpackVO> GIFT_PACK_DATA { get; protected set; }
 	public List<MissionBoardVO> MAINLINE_MISSION_DATA { get; protected set; }
 	public List<MissionBoardVO> URGENCY_MISSION_DATA { get; protected set; }

@@ -71,4 +71,15 @@ public class GestureMgr : MonoBehaviour
     {
         GameFacade.Instance.SendNotification("21-04", gesture);
     }
+
+    // A finger held on the map starts the HUD's hold ring at its map point ("04-03"); lifting it stops the ring ("04-04").
+    public void OnFingerDown(FingerDownEvent e)
+    {
+        GameFacade.Instance.SendNotification("04-03", GameFacade.Instance.m_hospitalCamera.ScreenToWorldPoint(e.Position));
+    }
+
+    public void OnFingerUp(FingerUpEvent e)
+    {
+        GameFacade.Instance.SendNotification("04-04");
+    }
 }

@@ -14,4 +14,11 @@ public class GiftLightControl : MonoBehaviour
 		btnAgain.SetActive(false);
 		m_animator.Play("Idle");
 	}
+
+	/// <summary>A tap on the closed box opens it; once open its buttons show ("33-09").</summary>
+	void OnClick()
+	{
+		m_animator.Play("Open");
+		GameFacade.Instance.SendNotification("33-09");
+	}
 }

@@ -39,12 +39,12 @@ public class HospitalMediator : BaseMediator
 
     public override IList<string> ListNotificationInterests()
     {
-        return new List<string> { "21-01", "02-03", "02-04", "02-05", "02-10", "02-12", "01-05", "06-24", "06-26" };
+        return new List<string> { "21-01", "02-03", "02-04", "02-05", "02-10", "02-12", "02-13", "02-14", "01-05", "06-24", "06-26", "05-11", "05-14" };
     }
 
     public override void OnRegister()
     {
-        initProxy("proxy_hospital", "proxy_map_region", "proxy_trouble");
+        initProxy("proxy_hospital", "proxy_map_region", "proxy_trouble", "proxy_pill");
         m_scene = m_viewObject.GetComponent<HospitalScene>();
         m_pxHospital.MAP_CAMERA = m_scene.m_camera;
     }
@@ -66,15 +66,26 @@ public class HospitalMediator : BaseMediator
                     break;
                 GameDataProxy gameData = Facade.RetrieveProxy("proxy_game_data") as GameDataProxy;
                 m_pxHospital.TILE_MAP = m_scene.LoadScene(gameData.HOSPITAL_MAP, m_pxMapRegion.CUR_MAX_REGION, new HashSet<int>());
+                // The decoration cells start out of build mode (their BuildingTile marks hidden, as after "02-14").
+                m_pxHospital.TILE_MAP.EnableEditMode(false);
                 // Each room of the map gets its mediator.
                 foreach (StaticItemVO room in m_pxHospital.TILE_MAP.m_tileMapVO.m_staticItems.FindAll(x => !string.IsNullOrEmpty(x.m_roomID)))
                     Facade.RegisterMediator(new SickroomMediator(room.m_roomID, m_viewObject));
+                // A tap on Old Peter (type 18) talks to him: his deals ("11-38").
+                foreach (MapRegion region in m_pxHospital.TILE_MAP.m_mapRegions)
+                    foreach (IStaticMapItem mapItem in region.m_staticItems)
+                        if (mapItem.STATIC_ITEM_VO.m_type == 18)
+                            mapItem.CLICK_CALLBACK = () => SendNotification("11-38");
                 // Troubles appear on the waiting areas' cells (type 1).
                 List<WaittingArea> spots = new List<WaittingArea>();
                 foreach (StaticItemVO area in m_pxHospital.TILE_MAP.m_tileMapVO.m_staticItems.FindAll(x => x.m_type == 1))
                     GameUtils.AddWaittingAreas(spots, area);
                 spots.ForEach(m_pxTrouble.AddSpot);
+                // Pill patients wait on the same cells.
+                spots.ForEach(m_pxPill.AddSpot);
                 m_pxBridge.HOSPITAL_CREATE_DONE = true;
+                // The grounds as the player decorated them (BuildCmd).
+                SendNotification("09-26");
                 SendNotification("04-01");
                 break;
             case "21-01":
@@ -82,7 +93,10 @@ public class HospitalMediator : BaseMediator
                 GameObject selection = (notification.Body as TapGesture).Selection;
                 Patient patient = selection == null ? null : selection.GetComponentInParent<Patient>();
                 StaticMapItem item = selection == null ? null : selection.GetComponentInParent<StaticMapItem>();
+                // A decoration cell shown for building (its BuildingTile marks on, "02-13") is placed on ("02-15").
+                ItemOnGrid garnish = item == null ? null : m_pxHospital.TILE_MAP.GetItemOnGrid(item.GRID_X, item.GRID_Y);
                 if (patient != null) patient.onClk();
+                else if (garnish != null && garnish.m_staticItem.transform.Find("BuildingTile1").gameObject.activeSelf) SendNotification("02-15", garnish);
                 else if (item != null) item.onClick();
                 break;
             case "02-04":
@@ -98,6 +112,14 @@ public class HospitalMediator : BaseMediator
             case "02-10":
                 m_scene.MoveToGrid(notification.Body as WaittingArea, false);
                 break;
+            case "02-13":
+                // The Build-Uncle map preview: the cells of the item's size ("1x1_item" ... "statue_item") show
+                // for building; "no_item" shows none. "02-14" ends it.
+                m_pxHospital.TILE_MAP.EnableEditMode(true, notification.Type);
+                break;
+            case "02-14":
+                m_pxHospital.TILE_MAP.EnableEditMode(false);
+                break;
             case "02-12":
                 // A full-screen panel (today's star) opens over the map: the map is back to its whole view.
                 m_pxHospital.MAP_MODE = GameConst.MapMode.normal;
@@ -112,6 +134,30 @@ public class HospitalMediator : BaseMediator
                 // A trouble shows when one rolls (or one of the last hour comes back); a shown one times out ("06-24").
                 if (m_trouble != null) m_pxTrouble.cooldownCheck();
                 else if (m_pxTrouble.cooldownCheck() || m_pxTrouble.CheckTroubleAppear()) CreateTrouble();
+                // The unlocked spy dog shows when due ("14-03" on a tap).
+                if (m_spyDog == null && (Facade.RetrieveProxy("proxy_spy") as SpyProxy).IsSpyDogTime()) CreateSpyDog();
+                // Pill patients come: the saved ones back, then a new one when due ("05-11").
+                double now = (Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO.m_time;
+                if (m_pxPill.CheckPillPatientGenerate(now))
+                {
+                    PillPatientStatueVO newPatient = m_pxPill.GeneratePillPatient(now);
+                    if (newPatient != null) SendNotification("05-11", newPatient);
+                }
+                break;
+            case "05-11":
+                // A pill patient waits on its cell; a tap on it opens its page in the pill box ("05-12").
+                PillPatientStatueVO pillPatient = notification.Body as PillPatientStatueVO;
+                StaticMapItem smi = ObjectPool.SharedInstance.CreateGO("Prefabs/PillPatient/" + pillPatient.patientID, "Hospital").GetComponent<StaticMapItemGroup>();
+                smi.STATIC_ITEM_VO = new StaticItemVO { m_x = pillPatient.x, m_y = pillPatient.y, m_width = 1, m_height = 1 };
+                smi.CLICK_CALLBACK = delegate () { SendNotification("05-12", smi); };
+                m_pxHospital.TILE_MAP.AddStaticItem(smi);
+                m_pxPill.RegistPillPatientSMI(pillPatient.patientID, smi);
+                break;
+            case "05-14":
+                // A cured pill patient leaves the map.
+                string curedID = notification.Body as string;
+                m_pxHospital.TILE_MAP.RemoveStaticItem(m_pxPill.GetPillPatientSMI(curedID));
+                m_pxPill.RemovePatient(curedID);
                 break;
             case "06-24":
                 RemoveTrouble();
@@ -121,6 +167,25 @@ public class HospitalMediator : BaseMediator
                 SendNotification("06-18", new DropInfo(0, 0, m_troubleX, m_troubleY));
                 break;
         }
+    }
+
+    /// <summary>The spy dog on the map, on a waiting area's cell: a tap catches it ("14-03" with its cell).</summary>
+    protected GameObject m_spyDog;
+
+    protected void CreateSpyDog()
+    {
+        WaittingArea cell = m_pxHospital.GetStaticItemPosition(1);
+        m_spyDog = GameObject.Instantiate<GameObject>(Resources.Load<GameObject>("Prefabs/SpyDog"));
+        m_spyDog.transform.SetParent(m_pxHospital.TILE_MAP.transform, false);
+        float x, y;
+        m_pxHospital.TILE_MAP.GridToCoordinate(cell._x, cell._y, out x, out y);
+        m_spyDog.transform.localPosition = new Vector3(x, y, 0);
+        m_spyDog.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate ()
+        {
+            GameObject.Destroy(m_spyDog);
+            m_spyDog = null;
+            SendNotification("14-03", new DropInfo(0, 0, cell._x, cell._y));
+        }));
     }
 
     protected void CreateTrouble()

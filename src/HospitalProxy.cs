@@ -23,6 +23,10 @@ public class HospitalProxy : Proxy
 	protected List<ReplaceableGarnishVO> m_lawns = new List<ReplaceableGarnishVO>();
 	protected List<ItemGarnishVO> m_gates = new List<ItemGarnishVO>();
 	protected List<ItemGarnishVO> m_items = new List<ItemGarnishVO>();
+	// The available lists, built by BuildStaticData (as DoctorProxy's); rebuilt when the remote config changes.
+	protected List<ReplaceableGarnishVO> m_availableCorridors, m_availableRoads, m_availableLawns;
+	protected List<ItemGarnishVO> m_availableGates, m_availableItems;
+	DateTime m_staticDataUpdateTime = new DateTime(1, 1, 2);
 
 	public HospitalProxy() : base(NAME)
 	{
@@ -41,14 +45,15 @@ public class HospitalProxy : Proxy
 		m_lawns = lawns;
 		m_gates = gates;
 		m_items = items;
+		m_availableCorridors = null;
 	}
 
 	// The available ones are those with no unlock switch or whose remote switch is on.
-	public List<ReplaceableGarnishVO> AvailableCorridor { get { return m_corridors.FindAll(x => isEnabled(x.m_unlockSwitch)); } }
-	public List<ReplaceableGarnishVO> AvailableRoad { get { return m_roads.FindAll(x => isEnabled(x.m_unlockSwitch)); } }
-	public List<ReplaceableGarnishVO> AvailableLawn { get { return m_lawns.FindAll(x => isEnabled(x.m_unlockSwitch)); } }
-	public List<ItemGarnishVO> AvailableGate { get { return m_gates.FindAll(x => isEnabled(x.m_unlockSwitch)); } }
-	public List<ItemGarnishVO> AvailableMapItem { get { return m_items.FindAll(x => isEnabled(x.m_unlockSwitch)); } }
+	public List<ReplaceableGarnishVO> AvailableCorridor { get { BuildStaticData(false); return m_availableCorridors; } }
+	public List<ReplaceableGarnishVO> AvailableRoad { get { BuildStaticData(false); return m_availableRoads; } }
+	public List<ReplaceableGarnishVO> AvailableLawn { get { BuildStaticData(false); return m_availableLawns; } }
+	public List<ItemGarnishVO> AvailableGate { get { BuildStaticData(false); return m_availableGates; } }
+	public List<ItemGarnishVO> AvailableMapItem { get { BuildStaticData(false); return m_availableItems; } }
 
 	/// <summary>A gate or map item by id.</summary>
 	public ItemGarnishVO GetItemGarnishByID(string id)
@@ -57,21 +62,31 @@ public class HospitalProxy : Proxy
 		return item != null ? item : m_gates.Find(x => x.m_id == id);
 	}
 
-	/// <summary>The available map items of a size group (99: every size).</summary>
+	/// <summary>The available map items of a size group: 1, 2 and 5 are the decorations' sizes, 99 the statues.</summary>
 	public List<ItemGarnishVO> GetAvailableItemLis(int sizeType)
 	{
-		throw new NotImplementedException();
+		return AvailableMapItem.FindAll(x => x.m_size == sizeType);
 	}
 
+	/// <summary>All map items of a size group, available or not.</summary>
 	public List<ItemGarnishVO> GetItemLis(int sizeType)
 	{
-		throw new NotImplementedException();
+		return m_items.FindAll(x => x.m_size == sizeType);
 	}
 
-	/// <summary>Rebuilds the map's static decorations from the saved build choices.</summary>
+	/// <summary>Builds the available lists, once per remote config (refresh: anew). A bought item
+	/// (BuildVO.m_itemNeedCan) stays available behind a switch that is off.</summary>
 	public void BuildStaticData(bool refresh)
 	{
-		throw new NotImplementedException();
+		RemoteConfigProxy remoteConfig = Facade.RetrieveProxy("proxy_remote_config") as RemoteConfigProxy;
+		if (!refresh && m_availableCorridors != null && m_staticDataUpdateTime == remoteConfig.UPDATE_TIME) return;
+		List<string> bought = (Facade.RetrieveProxy("proxy_save_data") as SaveDataProxy).m_allSavedata.m_buildVO.m_itemNeedCan;
+		m_availableCorridors = m_corridors.FindAll(x => isEnabled(x.m_unlockSwitch) || bought.Contains(x.m_id));
+		m_availableRoads = m_roads.FindAll(x => isEnabled(x.m_unlockSwitch) || bought.Contains(x.m_id));
+		m_availableLawns = m_lawns.FindAll(x => isEnabled(x.m_unlockSwitch) || bought.Contains(x.m_id));
+		m_availableGates = m_gates.FindAll(x => isEnabled(x.m_unlockSwitch) || bought.Contains(x.m_id));
+		m_availableItems = m_items.FindAll(x => isEnabled(x.m_unlockSwitch) || bought.Contains(x.m_id));
+		m_staticDataUpdateTime = remoteConfig.UPDATE_TIME;
 	}
 
 	/// <summary>The grid position of the first static item of the type.</summary>

@@ -82,7 +82,7 @@ public class MobileInputMediator : BaseMediator
         minput.onValueChanged.RemoveAllListeners();
         minput.onValueChanged.AddListener(delegate (string a)
         {
-            if(minput.text.Length>_uiInput.characterLimit)
+            if(_uiInput.characterLimit > 0 && minput.text.Length>_uiInput.characterLimit)
             {
                 minput.text = minput.text.Substring(0, _uiInput.characterLimit);
             }

@@ -29,7 +29,8 @@ public class PillBoxMediator : BaseMediator
     protected const string TAB_PILL_PATIENT = "PillPatient";
 
     // Notification names: "05-06" from DragShop, "05-08"/"05-10"/"05-15" the pill commands in GameFacade, "05-14" (cured) from
-    // PillProxy, "32-15" the drop-group gifts; "05-09", "05-12", "05-16" and "05-17" are free ids of the pill series (no sender yet).
+    // PillProxy, "05-12" from a pill patient on the map (HospitalMediator), "32-15" the drop-group gifts; "05-09", "05-16" and "05-17"
+    // from the pill commands.
     protected const string NOTE_SHOW_PILL_BOX_LIST = "05-06";
     protected const string NOTE_SHOW_PILL_RESEARCH = "05-08";
     protected const string NOTE_SHOW_PILL_MAKE_RESULT = "05-09";

@@ -350,10 +350,8 @@ public class PillProxy : Proxy
         List<int> weights = new List<int>();
         foreach (PillPatientVO ppVO in m_pillPatientList)
         {
-            if (!m_dicPillPatientSMI.ContainsKey(ppVO.m_patientID[0]))
-            {
-                weights.Add(ppVO.m_weight);
-            }
+            // A patient already present weighs 0, so the drawn index stays that of m_pillPatientList.
+            weights.Add(m_dicPillPatientSMI.ContainsKey(ppVO.m_patientID[0]) ? 0 : ppVO.m_weight);
         }
 
         int spotIndex = GameUtils.GetRandomIdleWaittingArea(m_patientSpot);  //决定病人生成点的随机性
@@ -414,6 +412,10 @@ public class PillProxy : Proxy
             return;
         }
         m_dicPillPatientSMI.Add(patientID, smi);
+    }
+    public StaticMapItem GetPillPatientSMI(string patientID)
+    {
+        return m_dicPillPatientSMI.ContainsKey(patientID) ? m_dicPillPatientSMI[patientID] : null;
     }
     //根据smi获取病患id，外部引用
     public string GetPatientIDBySMI(StaticMapItem smi)
@@ -497,6 +499,9 @@ public class PillProxy : Proxy
     //移除离开的病人存档
     public void RemovePatient(string patientID)
     {
+        // The patient's cell is free again.
+        PillPatientStatueVO left = GetPillPatientStatue(patientID);
+        if (left != null) m_patientSpot.FindAll(wa => wa._x == left.x && wa._y == left.y).ForEach(wa => wa._inUse = false);
         m_dicPillPatient.Remove(patientID);
         m_dicPillPatientSMI.Remove(patientID);
         save();

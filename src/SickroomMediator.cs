@@ -76,6 +76,7 @@ public class SickroomMediator : BaseMediator
         if (status.m_status == 2 || status.m_status == 5 || (status.m_status == 3 && !string.IsNullOrEmpty(status.m_doctor)))
         {
             status.m_processTime += 1f;
+            if (status.m_status == 3) TreatPatient(status);
             if (status.m_status == 3 && status.m_processTime >= m_pxSickroom.GetTheoryWorkingTime(m_sickroomId))
                 m_pxSickroom.ChangeSickroomStatus(m_sickroomId, GameConst.SICKROOM_STATUS_FULL);
             else if (status.m_status != 3 && m_pxSickroom.GetSickroomProgress(m_sickroomId) >= 1f)
@@ -94,7 +95,7 @@ public class SickroomMediator : BaseMediator
         foreach (IStaticMapItem mapItem in m_mapItems)
             mapItem.SetSickroomStatus(status, m_pxProfile.InAutoHarvestMode());
         // A working room takes its patients in one at a time: each arrives at the waiting area (item type 1),
-        // waits there and walks into the room, where it leaves the map.
+        // waits there and walks into the room; treated, it walks back out and leaves the map (TreatPatient).
         if (status.m_status == 3 && !string.IsNullOrEmpty(status.m_doctor) && (m_patient == null || !m_patient.gameObject.activeSelf))
         {
             WaittingArea waiting = m_pxHospital.GetStaticItemPosition(1);
@@ -104,8 +105,44 @@ public class SickroomMediator : BaseMediator
             m_pxHospital.TILE_MAP.AddMoveableItem(m_patient, waiting);
             m_patient.StopWalk(PATIENT_WAITING_TIME);
             m_patient.AddDest(new WaittingArea(m_sickroomCenterX, m_sickroomCenterY));
-            m_patient.IDLE_IS_DEATH = true;
+            m_patient.IDLE_IS_DEATH = false;
         }
+    }
+
+    /// <summary>A working room treats one patient at a time (m_patientProcessTime of m_patientNeedTime, a therapy time
+    /// between the room's shortest with its doctor and its longest). Each pays its income and waits to be harvested; one
+    /// in m_misdiagnosisRate is misdiagnosed (counted for the hospital, which brings the medical troubles, and for the
+    /// doctor), the others are cured.</summary>
+    protected void TreatPatient(SickroomStatusVO status)
+    {
+        status.m_patientProcessTime += 1f;
+        if (status.m_patientProcessTime < status.m_patientNeedTime)
+            return;
+        if (status.m_patientNeedTime > 0)
+        {
+            DoctorVO doctor = (Facade.RetrieveProxy("proxy_doctor") as DoctorProxy).GetDoctorById(status.m_doctor);
+            status.m_unharvestSickman++;
+            status.m_unharvestCoin += m_pxSickroom.GetPerPatientIncomeWithDoctor(m_sickroomId, status.m_doctor);
+            status.m_unharvestButter += m_pxSickroom.GetPerPatientButterWithDoctor(m_sickroomId, status.m_doctor);
+            bool misdiagnosed = UnityEngine.Random.value < status.m_misdiagnosisRate;
+            if (misdiagnosed) m_pxProfile.PROFILE_VO.m_misdiagnoseNum++;
+            else status.m_sickmanFinish++;
+            if (doctor != null && misdiagnosed) doctor.m_misdiagnose++;
+            else if (doctor != null) doctor.m_finishPatient++;
+            // The room's patient comes out with its look (misdiagnosed, cured, or cured with its illness's gift at
+            // the gift's chance: a tap collects it) and leaves by the waiting area.
+            if (m_patient != null && m_patient.gameObject.activeSelf && !m_patient.IDLE_IS_DEATH)
+            {
+                CollectibleGiftVO gift = (Facade.RetrieveProxy("proxy_patient_gift") as PatientGiftProxy).GetCollectibleGiftById(m_patient.m_patientVO.m_collectibleGiftID);
+                if (misdiagnosed) { m_patient.AddFinishEmoji(false); m_patient.ShowMissEffect(); }
+                else if (gift != null && UnityEngine.Random.value < gift.m_droppedPossibility) m_patient.AddGiftEmoji();
+                else { m_patient.AddFinishEmoji(true); m_patient.ShowHappyEffect(); }
+                m_patient.AddDest(m_pxHospital.GetStaticItemPosition(1));
+                m_patient.IDLE_IS_DEATH = true;
+            }
+        }
+        status.m_patientProcessTime = 0;
+        status.m_patientNeedTime = UnityEngine.Random.Range(m_pxSickroom.GetPerPatientMinTherapyTimeWithDoctor(m_sickroomId, status.m_doctor), m_pxSickroom.GetPerPatientMaxTherapyTime(m_sickroomId));
     }
 
     protected const float PATIENT_WAITING_TIME = 5f;

@@ -28,6 +28,14 @@ public class SpyProxy : Proxy
 		(Facade.RetrieveProxy("proxy_temp_data") as TempDataProxy).SaveTmpData("SpyDog", "1");
 	}
 
+	/// <summary>The unlocked dog's visit is due (unscheduled since the app started: at once); it stays on the map
+	/// until caught ("14-03" schedules the next).</summary>
+	public bool IsSpyDogTime()
+	{
+		return (Facade.RetrieveProxy("proxy_temp_data") as TempDataProxy).GetTmpData("SpyDog") == "1"
+			&& (Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO.m_time >= m_nextSpyTime;
+	}
+
 	/// <summary>Schedules the unlocked dog's next visit: at once on start, else 10 to 30 minutes after a catch.</summary>
 	public void RestartSpyDog(bool start)
 	{

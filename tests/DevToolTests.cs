@@ -23,6 +23,7 @@ public class DevToolTests
     static WebSocketSharp.WebSocket s_client;
     static readonly ConcurrentQueue<JObject> s_inbox = new ConcurrentQueue<JObject>();
     static JObject s_frame;
+    static readonly List<JObject> s_actions = new List<JObject>();
 
     public DevToolTests()
     {
@@ -64,6 +65,7 @@ public class DevToolTests
             while (s_inbox.TryDequeue(out var msg))
             {
                 if (msg["type"].Value<int>() == (int)UIMessageType.frame && msg["data"].HasValues) s_frame = msg;
+                if (msg["type"].Value<int>() == (int)UIMessageType.action) s_actions.Add(msg);
                 if (match(msg)) return msg;
             }
             Thread.Sleep(5);
@@ -175,6 +177,23 @@ public class DevToolTests
         Assert.Contains("LoginResult", Until("LoginResult"));
     }
 
+    // The login page's Apple sub-page is reached on iPhones only; the saved-login check it rests on runs anywhere.
+    [Fact]
+    public void D07_ASavedAppleLoginPassesOnlyForTheUserItsTokenNames()
+    {
+        var apple = new AppleLoginSDKInfo();
+        var saved = new PELTARO.Login.LoginData { auths = new List<AuthData> { new AuthData { type = "apple", id = "u1" } } };
+        // The tokens as LoginManager keeps them after the native sign-in result: "token" is the SDK's GetToken.
+        Func<string, System.Collections.Hashtable> tokens = user =>
+        {
+            apple.OnSigninResult(true, user, "t", 0, null);
+            return new System.Collections.Hashtable { { "token", apple.GetToken() } };
+        };
+        Assert.Equal(LoginDataVerifyResult.Success, apple.VerifyLoginData(saved, tokens("u1")));
+        Assert.Equal(LoginDataVerifyResult.ReAuth, apple.VerifyLoginData(saved, tokens("u2")));
+        Assert.Equal(LoginDataVerifyResult.ReAuth, apple.VerifyLoginData(saved, new System.Collections.Hashtable()));
+    }
+
     [Fact]
     public void D08_MsdkInitUserAnswersWithoutTheNativeSide()
     {
@@ -183,6 +202,17 @@ public class DevToolTests
         Assert.Contains("null", Click("初始化内购用户"));
         Click("自定义购买");
         Assert.Contains("\"success\":false", Until("\"success\""));
+    }
+
+    [Fact]
+    public void D08_ServerOrderWhereNoServerAnswersFails()
+    {
+        // The game's server makes the Midas order: where none answers (the discard port), it fails before any payment.
+        Open("msdk");
+        Fill("服务端tokenURL", "http://127.0.0.1:9/order");
+        Fill("服务端下单账号", "a1");
+        Click("服务端下单:a1");
+        Assert.Contains("server order failed: 0", Until("server order failed"));
     }
 
     [Fact]
@@ -203,6 +233,20 @@ public class DevToolTests
         Fill("用户ID", "u1");
         Click("兑换:CODE1");
         Assert.Contains("RedeemResult - ", Until("RedeemResult - failed"));
+    }
+
+    [Fact]
+    public void D13_RuntimeConfigLiveFetchToastsTheResult()
+    {
+        // No runtime config is served here: the fetch fails and the page toasts it. The reply
+        // resumes the page's await on the main thread, in a later frame, as in Unity.
+        Open("runtimecfg");
+        s_actions.Clear();
+        Click("实时拉取");
+        if (s_actions.Count == 0) Wait(m => m["type"].Value<int>() == (int)UIMessageType.action);
+        var toast = s_actions[0]["data"]["data"];
+        Assert.Equal("实时拉取结果:", toast["title"].ToString());
+        Assert.Equal("False", toast["msg"].ToString());
     }
 
     [Fact]

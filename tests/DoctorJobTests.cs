@@ -231,6 +231,41 @@ public class DoctorJobTests
     }
 
     [Fact]
+    public void RenameTypedOnThePhonesInput_UsesTheTicket()
+    {
+        Boot();
+        Profile.m_renameDoctorTicket = 1;
+        Do("tap UI Root/Camera/HudUI/btnMenu");
+        Do("tap UI Root/Camera/GameMenu/btnBossRoom");
+        Do("type UI Root/Camera/BossRoomUI/TotalInfoPanel/CreateAvatar/txtAvatarName Momo");
+        Do("tap UI Root/Camera/BossRoomUI/TotalInfoPanel/CreateAvatar/btnCreateAvatar");
+        Do("tap UI Root/Camera/BossRoomUI/TotalInfoPanel/AvatarInfo/btnRenameAvatar");
+        Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
+        Do("type UI Root/Camera/InputMgr/MobileInput/MobileInputCon Kiki");
+        Do("tap UI Root/Camera/InputMgr/MobileInput/MobileInputOk");
+        Player.Run(0.5f);
+        Assert.Equal("Kiki", Doctors.GetDoctorById(Profile.m_avatarDoctor).GetDisplayName());
+        Assert.Equal(0, Profile.m_renameDoctorTicket);
+        Assert.False(Shown("UI Root/Camera/InputMgr"));
+    }
+
+    [Fact]
+    public void TrainingPickedOnItsScreen_ShowsTheResult()
+    {
+        Boot();
+        DoctorVO doctor = Hire();
+        float coins = Profile.m_coin;
+        OpenDoctor(doctor);
+        Do("tap UI Root/Camera/DoctorDetailUI/btnTraining");
+        Do("tap UI Root/Camera/TrainingUI/Container/m_itemPrefab0");
+        Player.Run(8);
+        Assert.Equal(coins - Doctors.TRAINING_LIST[0].m_costCoin, Profile.m_coin);
+        Assert.True(Shown("UI Root/Camera/TrainingUI/btnConfirm"));
+        Do("tap UI Root/Camera/TrainingUI/btnConfirm");
+        Assert.True(Shown("UI Root/Camera/DoctorDetailUI/btnInRest"));
+    }
+
+    [Fact]
     public void NameFilterMasksForbiddenWords()
     {
         NameProxy names = new NameProxy();

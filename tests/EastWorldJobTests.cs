@@ -29,12 +29,26 @@ public class EastWorldJobTests
 
     static ProfileVO Profile { get { return Proxy<ProfileProxy>("proxy_profile").PROFILE_VO; } }
 
-    /// <summary>A hired doctor (the tutorial's first hire); mission progress (MissionProxy, G46) may not be written yet.</summary>
+    /// <summary>A doctor hired at the job fair, by taps.</summary>
     static void HireDoctor()
     {
-        DoctorVO doctor = new DoctorVO { m_firstName = "Ann", m_lastName = "Lee", m_popular = 30, m_tailColor = "FFFFFF", m_tailBgColor = "FFFFFF" };
-        try { Proxy<DoctorProxy>("proxy_doctor").AddIdleDoctor(doctor, null, false); }
-        catch (NotImplementedException e) when (e.StackTrace.Contains("MissionProxy")) { }
+        Profile.m_coin = 1000;
+        GameFacade.Instance.SendNotification(NotiConst.SHOW_JOB_FAIR_UI);
+        Do("tap UI Root/Camera/JobFairUI/RecruitTypes/m_itemPrefab0");
+        Do("tap UI Root/Camera/JobFairUI/Applicants/m_itemPrefab0");
+        Do("tap UI Root/Camera/JobFairUI/btnClose");
+        Assert.NotEmpty(Proxy<DoctorProxy>("proxy_doctor").HIRED_DOCTORS);
+    }
+
+    /// <summary>Opens each gift box of the results and takes its gift.</summary>
+    static void TakeGifts()
+    {
+        for (int box = 0; box < 2 && Screen("UI Root/Camera/EastMissionStateUI").Contains("missionGift"); box++)
+        {
+            Do("tap UI Root/Camera/EastMissionStateUI/missionGift");
+            Do("tap UI Root/Camera/EastMissionStateUI/missionGift/btnOk");
+            Player.Run(1);
+        }
     }
 
     static void ToEastWorld()
@@ -134,9 +148,12 @@ public class EastWorldJobTests
         int coinReward = East.GetRewardNum(mission, RewardVO.TYPE_COIN, success);
         Do("tap UI Root/Camera/EastMissionStateUI/missionResult/" + (success ? "Gift1" : "btnOk"));
         Player.Run(2);
-        // A failure pays at once; a success opens the gift boxes (drop groups) first.
-        if (!success)
-            Assert.Equal(coins + coinReward, Profile.m_coin);
+        // A failure pays at once; a success opens the gift boxes (drop groups) first, then pays it all.
+        TakeGifts();
+        Assert.True(Profile.m_coin >= coins + coinReward);
+        // The city's gift box holds a piece of its puzzle.
+        Assert.Equal(success, East.GetPuzzleCollectedCount(0) > 0);
+        Assert.DoesNotContain("EastMissionStateUI", Screen());
         Assert.False(East.isOutWorkInEast(mission.m_doctorInfoStr[0]));
         Assert.True(East.EASTWORLDSAVE.m_eastPoint > 0);
     }
@@ -255,50 +272,65 @@ public class EastWorldJobTests
         ToEastWorld();
         Transform shio = Player.Find("UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/ShioSpot").transform.GetChild(0);
         Do("tap UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/ShioSpot/" + shio.name);
-        Assert.Contains("ShioUI", Screen());
+        Assert.Contains("txtTime \"2:59\"", Screen("UI Root/Camera/ShioUI"));
 
-        // The game as its prefab sets it up: one jump from the ground passes a low top floor and wins.
-        GameObject ui = Player.Find("UI Root/Camera/ShioUI"), game = new GameObject("game");
-        game.SetActive(false);
-        game.transform.SetParent(ui.transform);
-        ShioController controller = game.AddComponent<ShioController>();
-        GameObject Part(string name) { GameObject part = new GameObject(name); part.transform.SetParent(game.transform); return part; }
-        controller.mShio = Part("shio");
-        controller.mAnim = controller.mShio.AddComponent<Animator>();
-        controller.mUIback = Part("back");
-        controller.mSoon = Part("soon");
-        controller.mTopFloor = Part("top");
-        controller.mTopFloor.transform.localPosition = new Vector3(0, -100);
-        controller.mTimeCounter = Part("time").AddComponent<UILabel>();
-        controller.mLanterns = new GameObject[0];
-        foreach (string field in new[] { "timeLantern", "timeLanternDelay" })
-            typeof(ShioController).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(controller, new float[0]);
-        game.SetActive(true);
-        Player.Run(Player.Frame);
-        Assert.Equal("2:59", controller.mTimeCounter.text);
-        controller.OnClicked();
-        Player.Run(9);
+        // A jump from the ground falls short of the top floor; a second one off the lantern crossing low passes it.
+        Player.Run(5.4f);
+        Do("tap UI Root/Camera/ShioUI/btnJump");
+        Player.Run(0.8f);
+        Do("tap UI Root/Camera/ShioUI/btnJump");
+        Player.Run(8);
         Assert.Equal(2, East.KilledClusu);
         Assert.True(shio == null);
         string screen = Screen();
         Assert.DoesNotContain("ShioUI", screen);
-        Assert.Contains("EastMissionStateUI", screen);
+        Assert.Contains("missionGift", screen);
+        float coins = Profile.m_coin;
+        TakeGifts();
+        Assert.True(Profile.m_coin > coins);
         Assert.False(East.IsSpecialEventAppear(Profile.m_time));
     }
 
     [Fact]
-    public void G70_TapTheClusuToDeath_ResultShownAndCounted()
+    public void G69_AirJumpNeedsALanternInReach_TimeUpLosesWithoutGifts()
+    {
+        East.EASTWORLDSAVE.m_killedClusu = 1;
+        ToEastWorld();
+        Do("tap UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/ShioSpot/" + Player.Find("UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/ShioSpot").transform.GetChild(0).name);
+        Transform shio = Player.Find("UI Root/Camera/ShioUI/ShioGame/back/shio").transform;
+        Do("tap UI Root/Camera/ShioUI/btnJump");
+        Player.Run(0.8f);
+        float y = shio.localPosition.y;
+        // No lantern yet: the tap in the air does nothing, Shio comes down.
+        Do("tap UI Root/Camera/ShioUI/btnJump");
+        Player.Run(1);
+        Assert.True(shio.localPosition.y < y + 50);
+        Player.Run(1);
+        Assert.Equal(-300, shio.localPosition.y);
+        Player.Run(180);
+        Assert.Equal(2, East.KilledClusu);
+        string screen = Screen();
+        Assert.DoesNotContain("ShioUI", screen);
+        Assert.DoesNotContain("missionGift", screen);
+    }
+
+    [Fact]
+    public void G70_TapTheClusuToDeath_ResultShownAndGifts()
     {
         ToEastWorld();
-        GameFacade.Instance.SendNotification("33-20");
-        Player.Run(Player.Frame);
-        ClusuBlood clusu = Player.Find("UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/ClusuSpot").GetComponentInChildren<ClusuBlood>();
+        Do("tap UI Root/Camera/EastTutorialUI/clk");
+        Assert.Contains("Clusu(Clone)", Screen("UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/ClusuSpot"));
         // Its hit points come back between taps: taps in one go bring it down.
         for (int tap = 0; tap < 100; tap++)
-            clusu.onClusuHit();
+            Do("tap UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/ClusuSpot/Clusu(Clone)");
         Player.Run(5);
         Assert.Equal(1, East.KilledClusu);
-        Assert.Contains("missionComplete", Screen("UI Root/Camera/EastMissionStateUI"));
+        Assert.Contains("lbText \"The Clusu ran away and left gifts.\"", Screen("UI Root/Camera/EastMissionStateUI"));
+        Do("tap UI Root/Camera/EastMissionStateUI/missionComplete/btnNext");
+        Player.Run(1);
+        float coins = Profile.m_coin;
+        TakeGifts();
+        Assert.True(Profile.m_coin > coins);
         Assert.False(East.IsSpecialEventAppear(Profile.m_time));
     }
 

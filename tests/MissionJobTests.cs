@@ -160,4 +160,100 @@ public class MissionJobTests
         Assert.NotEqual("", Missions.CUR_URGENCY_MISSION);
         Assert.True(Profile.m_gem < 1000);
     }
+
+    // G35: decorate the grounds (Build-Uncle), from a hold on the map.
+    const string Build = "UI Root/Camera/BuildUncleUI/";
+    const string Cell1x1 = "HospitalScene/TileMap/MapRegion-0/_items/commonItem_Building1x1";
+
+    /// <summary>Holds the map (the decoration screen opens), picks small decoration N and places it on the 1x1 cell.</summary>
+    static void PreviewDecoration(int item)
+    {
+        Do("hold HospitalScene/TileMap");
+        Do("tap " + Build + "BuildArea5");
+        Do("tap " + Build + "Scroll View2/m_itemPrefab" + item);
+        Do("tap " + Build + "btnBuild2");
+        Do("wait 1");
+        Do("tap " + Cell1x1);
+    }
+
+    [Fact]
+    public void G35_HoldTheMap_BuyADecoration_ItIsPaidPlacedAndBuiltAgainOnTheNextStart()
+    {
+        Profile.m_coin = 500;
+        PreviewDecoration(1);
+        Assert.Contains("price \"100\"", Screen(Build + "price"));
+        Do("tap " + Build + "btnYes");
+        Assert.Equal(400, Profile.m_coin);
+        GridItemVO cell = Assert.Single(Save.m_buildVO.m_item);
+        Assert.Equal("2,7,MapItem1", cell.x + "," + cell.y + "," + cell.name);
+        Assert.NotNull(GameObject.Find("MapItem1(Clone)"));
+        Assert.False(Player.Find(Cell1x1 + "/BuildingTile1").activeSelf);
+
+        Proxy<SaveDataProxy>("proxy_save_data").Save();
+        EngineLoop.Reset();
+        PureMVC.Patterns.Facade.Reset();
+        Player.BuildGameScene();
+        Player.Run(2);
+        Assert.NotNull(GameObject.Find("MapItem1(Clone)"));
+        Assert.Equal("Corridor1", Save.m_buildVO.m_corridor);
+    }
+
+    [Fact]
+    public void G35_ShortOfCoinsOrCancelled_TheCellIsRestoredAndNothingPaid()
+    {
+        Profile.m_coin = 50;
+        PreviewDecoration(1);
+        Assert.NotNull(GameObject.Find("MapItem1(Clone)"));
+        Do("tap " + Build + "btnYes");
+        Assert.Contains("txtInfo \"Not enough money: 100 coins needed.\"", Screen("UI Root/Camera/MessageBoxUI"));
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Assert.Null(GameObject.Find("MapItem1(Clone)"));
+
+        Profile.m_coin = 500;
+        PreviewDecoration(1);
+        Do("tap " + Build + "btnNo");
+        Assert.Null(GameObject.Find("MapItem1(Clone)"));
+        Assert.Equal(500, Profile.m_coin);
+        Assert.Empty(Save.m_buildVO.m_item);
+    }
+
+    [Fact]
+    public void G35_LockedDecorationIgnoresTaps_RedPointsCountTheUnlockedUnseenItems()
+    {
+        // Decoration 4 (the third small one) unlocks at build level 1.
+        Proxy<HospitalProxy>("proxy_hospital").GetItemLis(1)[2].m_unlockLevel = 1;
+        Do("hold HospitalScene/TileMap");
+        Assert.Contains("redpoint5 \"4\"", Screen(Build.TrimEnd('/')));
+        Assert.Contains("redpoint6 \"2\"", Screen(Build.TrimEnd('/')));
+        Do("tap " + Build + "BuildArea5");
+        Assert.True(Player.Find(Build + "Scroll View2/m_itemPrefab2/mlock").activeSelf);
+        Do("tap " + Build + "Scroll View2/m_itemPrefab2");
+        Assert.Contains("type2Name \"Clear\"", Screen(Build.TrimEnd('/')));
+
+        // Leaving the list marks its unlocked items seen; a new build level shows the one it unlocks.
+        Do("tap " + Build + "btnBack2");
+        Assert.Contains("redpoint5 \"0\"", Screen(Build.TrimEnd('/')));
+        Save.m_buildVO.m_buildLevel = 1;
+        Do("hold HospitalScene/TileMap");
+        Assert.Contains("redpoint5 \"1\"", Screen(Build.TrimEnd('/')));
+    }
+
+    [Fact]
+    public void G35_GemDecorationIsBoughtOnce_AndStaysAvailableBehindASwitchThatIsOff()
+    {
+        Profile.m_gem = 30;
+        Do("hold HospitalScene/TileMap");
+        Do("tap " + Build + "BuildArea5");
+        Do("tap " + Build + "btnMid");
+        Do("tap " + Build + "btnBuild2");
+        Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
+        Assert.Equal(10, Profile.getGemNum());
+        Assert.Contains("MapItem2", Save.m_buildVO.m_itemNeedCan);
+
+        HospitalProxy hospital = Proxy<HospitalProxy>("proxy_hospital");
+        hospital.GetItemLis(2)[0].m_unlockSwitch = hospital.GetItemLis(5)[0].m_unlockSwitch = "SwitchOff";
+        hospital.BuildStaticData(true);
+        Assert.Equal("MapItem2", Assert.Single(hospital.GetAvailableItemLis(2)).m_id);
+        Assert.Empty(hospital.GetAvailableItemLis(5));
+    }
 }

@@ -63,6 +63,33 @@ public class PatientJobTests
     }
 
     [Fact]
+    public void G31_TreatedPatientComesOutWithItsGift_ATapOnTheMapCollectsIt()
+    {
+        Boot();
+        PatientGiftProxy gifts = Proxy<PatientGiftProxy>("proxy_patient_gift");
+        CollectibleGiftVO gift = gifts.GetCollectibleGiftById("Gift1");
+        float chance = gift.m_droppedPossibility;
+        gift.m_droppedPossibility = 1;
+        try
+        {
+            WorkingRoom(0);
+            Player.Run(1.1f);
+            Patient patient = Proxy<BridgeProxy>("proxy_bridge").CREATED_PATIENT;
+            // Cured (10 to 30 s), it comes out of the room carrying its illness's gift.
+            for (int i = 0; i < 40 * 30 && !patient.m_hasGift; i++) Player.Run(Player.Frame);
+            Assert.Contains("CureGift(Clone)", Screen("HospitalScene/TileMap/" + patient.name));
+            Tap("HospitalScene/TileMap/" + patient.name);
+            Assert.Equal(1, gifts.GetGiftCount("Gift1"));
+            Assert.False(patient.m_hasGift);
+            Assert.DoesNotContain("CureGift(Clone)", Screen("HospitalScene/TileMap/" + patient.name));
+        }
+        finally
+        {
+            gift.m_droppedPossibility = chance;
+        }
+    }
+
+    [Fact]
     public void G31_DrawFromGroup_FixedItemThenWeightedGroupCappedByMax()
     {
         Boot();
@@ -108,6 +135,29 @@ public class PatientJobTests
         DropInfo info = new DropInfo(0, 0, 1, 1);
         GameFacade.Instance.SendNotification("14-03", info);
         Assert.InRange(info._coin, 1, 99);
+    }
+
+    [Fact]
+    public void G29_UnlockedSpyDogShowsOnTheMap_ATapCatchesItForCoins()
+    {
+        Boot();
+        Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1").m_status = GameConst.SICKROOM_STATUS_AVAILABLE;
+        Player.Run(1.1f);
+        Assert.Null(Player.Find("HospitalScene/TileMap/SpyDog(Clone)"));
+        // The second illness's scan gives the dog (reward 22); it shows on the next second.
+        GameFacade.Instance.SendNotification("07-02", new[] { new RewardVO(RewardVO.TYPE_UNLOCK_SPYDOG, 1, null) });
+        Player.Run(1.1f);
+        Assert.NotNull(Player.Find("HospitalScene/TileMap/SpyDog(Clone)"));
+
+        // A draw above 0.3 drops coins (1 to 99 with one room open), picked up at once.
+        ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
+        float coin = profile.m_coin;
+        for (int seed = 0; ; seed++) { UnityEngine.Random.InitState(seed); if (UnityEngine.Random.value > 0.3f) { UnityEngine.Random.InitState(seed); break; } }
+        Tap("HospitalScene/TileMap/SpyDog(Clone)");
+        Player.Run(1.1f);
+        Assert.InRange(profile.m_coin, coin + 1, coin + 99);
+        // Caught, it comes back only 10 to 30 minutes later.
+        Assert.Null(Player.Find("HospitalScene/TileMap/SpyDog(Clone)"));
     }
 
     [Fact]
@@ -249,29 +299,111 @@ public class PatientJobTests
         Assert.Single(Proxy<HospitalProxy>("proxy_hospital").TILE_MAP.m_moveableItems.OfType<Patient>());
     }
 
+    static Transform Trouble()
+    {
+        Transform map = Proxy<HospitalProxy>("proxy_hospital").TILE_MAP.transform;
+        return Enumerable.Range(0, map.childCount).Select(map.GetChild).FirstOrDefault(c => c.name == "MedicalTrouble(Clone)");
+    }
+
+    /// <summary>Taps the trouble on the map as the player does, until it is fixed (at most 2000 taps: up to 2000 HP
+    /// at 50 or 150 a tap, less the regen).</summary>
+    static void TapTroubleUntilFixed()
+    {
+        for (int i = 0; i < 2000 && Trouble() != null; i++) Tap("HospitalScene/TileMap/MedicalTrouble(Clone)");
+        Player.Run(Player.Frame);
+    }
+
+    /// <summary>A working room whose doctor misdiagnoses (rate 0..1) its patients.</summary>
+    static SickroomStatusVO WorkingRoom(float misdiagnosisRate)
+    {
+        SickroomStatusVO status = Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1");
+        status.m_status = 3;
+        status.m_doctor = "Doctor1";
+        status.m_misdiagnosisRate = misdiagnosisRate;
+        return status;
+    }
+
     [Fact]
-    public void G30_TroubleAppearsOnAWaitingCell_TapsFixItAndItsCooldownStarts()
+    public void G30_AMisdiagnosisBringsATrouble_TapsOnTheMapFixItAndItsCooldownStarts()
+    {
+        // The remote config (the maker's server) sets the chances: here certain at the first misdiagnosis.
+        string cfg = Path.Combine(TestServer.Start().DataFolder, "cdn", "remoteCfgNew.androidChina.txt");
+        string oldCfg = File.ReadAllText(cfg), oldHosts = Environment.GetEnvironmentVariable("GAME_HOSTS");
+        File.WriteAllText(cfg, "m_remoteText:{\"MedicalTroubleProbability\":\"1_1,50_0.2\"}\r\n");
+        Environment.SetEnvironmentVariable("GAME_HOSTS", "cdn.example=" + TestServer.Start().BaseUrl);
+        try
+        {
+            Boot();
+            RemoteConfigProxy remote = Proxy<RemoteConfigProxy>("proxy_remote_config");
+            TestServer.RunUntil(() => remote.GetRemoteText("MedicalTroubleProbability", "") != "");
+            ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
+            WorkingRoom(1);
+            Assert.Null(Trouble());
+            // The first patient (10 to 30 s) is misdiagnosed: the trouble comes on the next second, with the HUD bar.
+            Player.Run(32);
+            Assert.NotNull(Trouble());
+            Assert.Contains("barMedicalTrouble", Screen("UI Root/Camera/HudUI"));
+
+            // The player's taps hit it (NGUI), while the map's gestures hold; fixed, the map takes taps again.
+            TapTroubleUntilFixed();
+            Assert.Null(Trouble());
+            Assert.True(GestureMgr.Instance.m_tapReco.enabled);
+            Assert.DoesNotContain("barMedicalTrouble", Screen("UI Root/Camera/HudUI"));
+            // Then a cooldown: more misdiagnoses bring none for now.
+            Assert.True(profile.m_troubleAppearTime > profile.m_time);
+            Player.Run(32);
+            Assert.Null(Trouble());
+        }
+        finally
+        {
+            File.WriteAllText(cfg, oldCfg);
+            Environment.SetEnvironmentVariable("GAME_HOSTS", oldHosts);
+        }
+    }
+
+    [Fact]
+    public void G30_TroubleOfTheLastHourComesBack_ByDefaultMisdiagnosesBringNone()
     {
         Boot();
         ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
-        // A trouble of the last hour comes back on the next second, on a waiting area's cell, with the HUD bar.
+        // Without the remote config every chance is 0.
+        profile.m_misdiagnoseNum = 50;
+        Player.Run(1.1f);
+        Assert.Null(Trouble());
+        // A trouble of the last hour comes back on the next second, on a waiting area's cell.
         profile.m_troubleDisAppearTime = profile.m_time;
         Player.Run(1.1f);
-        Transform map = Proxy<HospitalProxy>("proxy_hospital").TILE_MAP.transform;
-        Func<Transform> find = () => Enumerable.Range(0, map.childCount).Select(map.GetChild).FirstOrDefault(c => c.name == "MedicalTrouble(Clone)");
-        Transform trouble = find();
-        Assert.NotNull(trouble);
-        Assert.Contains("barMedicalTrouble", Screen("UI Root/Camera/HudUI"));
+        Assert.NotNull(Trouble());
+        TapTroubleUntilFixed();
+        Assert.Null(Trouble());
+    }
 
-        // Up to 2000 HP at 50 or 150 a tap, less the regen: 2000 taps fix any of them.
-        // Its taps come as NGUI clicks (its UIEventTrigger), not the map's tap gesture that SubHp holds.
-        for (int i = 0; i < 2000 && trouble != null; i++) { trouble.SendMessage("OnClick"); Player.Run(Player.Frame); }
-        Player.Run(Player.Frame);
-        Assert.True(trouble == null);
-        Assert.DoesNotContain("barMedicalTrouble", Screen("UI Root/Camera/HudUI"));
-        Assert.True(profile.m_troubleAppearTime > profile.m_time);
-        Player.Run(1.1f);
-        Assert.Null(find());
+    [Fact]
+    public void G14_WorkingRoomTreatsPatients_EachPaysAndIsCuredOrMisdiagnosed()
+    {
+        Boot();
+        ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
+        SickroomStatusVO status = WorkingRoom(0);
+        // One patient takes 10 to 30 s: within 61 s two or more are cured, each paying 5 coins and 1 butter.
+        Player.Run(61);
+        Assert.InRange(status.m_sickmanFinish, 2, 6);
+        Assert.Equal(status.m_sickmanFinish, status.m_unharvestSickman);
+        Assert.Equal(5f * status.m_unharvestSickman, status.m_unharvestCoin);
+        Assert.Equal(1f * status.m_unharvestSickman, status.m_unharvestButter);
+        Assert.Equal(0, profile.m_misdiagnoseNum);
+
+        // Misdiagnosed ones pay too but count as misdiagnoses, not cures; a room without its doctor treats none.
+        int cured = status.m_sickmanFinish;
+        status.m_status = 3;
+        status.m_processTime = 0;
+        status.m_misdiagnosisRate = 1;
+        Player.Run(31);
+        Assert.Equal(cured, status.m_sickmanFinish);
+        Assert.InRange(profile.m_misdiagnoseNum, 1, 3);
+        status.m_doctor = null;
+        int treated = status.m_unharvestSickman;
+        Player.Run(31);
+        Assert.Equal(treated, status.m_unharvestSickman);
     }
 }
 

@@ -80,4 +80,109 @@ public class PillJobTests
         Assert.Equal(0, Pills.GetResearchTime());
         Assert.Contains("labelNum \"" + Pills.GetPillCount("pill2") + "\"", Screen(Box + "/PillResult"));
     }
+
+    /// <summary>The pill patient that came to the map (its map item) after a game second.</summary>
+    static StaticMapItem ArrivedPillPatient()
+    {
+        Player.Run(1.1f);
+        Transform map = Proxy<HospitalProxy>("proxy_hospital").TILE_MAP.transform;
+        return map.Cast<Transform>().Where(t => t.name.StartsWith("pillPatient")).Select(t => t.GetComponent<StaticMapItem>()).Single();
+    }
+
+    [Fact]
+    public void G63_APillPatientComesTapsOpenItsPageAndTheRightPillsCureIt()
+    {
+        StaticMapItem smi = ArrivedPillPatient();
+        string id = Pills.GetPatientIDBySMI(smi);
+        // Patient N has disease N, which pill N lowers by 10; severity is 10 to 19.
+        PillVO pill = Pills.GetPillVO("pill" + id.Substring("pillPatient".Length));
+        foreach (PillVO each in Pills.GetPillList().Take(3)) Pills.AddPillCount(each, 2);
+        int severity = Pills.GetPillPatientStatue(id).severity;
+
+        Do("tap HospitalScene/TileMap/" + smi.name);
+        string page = Screen(Box + "/PillPatient");
+        Assert.Contains("LabelTalk \"I don't feel well...\"", page);
+        int index = Pills.GetPillList().IndexOf(pill);
+        Do("tap " + Box + "/PillPatient/ScrollView1/Grid/m_itemPrefab" + index);
+        if (severity > 10) Do("tap " + Box + "/PillPatient/ScrollView1/Grid/m_itemPrefab" + index);
+        Do("tap " + Box + "/PillPatient/ScrollView1/Grid/m_itemPrefab" + index);
+
+        // Cured: the doses used, the patient gone from the map and the save, its gift shown; the gift drops its group.
+        Assert.Equal(severity > 10 ? 0 : 1, Pills.GetPillCount(pill.m_id));
+        Player.Run(Player.Frame);
+        Assert.True(smi == null || !smi.gameObject.activeInHierarchy);
+        Assert.Null(Pills.GetPillPatientStatue(id));
+        Assert.Contains("Gift", Screen(Box + "/PillPatient"));
+        Do("tap " + Box + "/PillPatient/Gift");
+        Assert.DoesNotContain("PillPatient", Screen(Box));
+        Assert.Contains("missionGift", Screen("UI Root/Camera/EastMissionStateUI"));
+    }
+
+    [Fact]
+    public void ASavedPillPatientComesBackToTheMapAfterARestart()
+    {
+        string id = Pills.GetPatientIDBySMI(ArrivedPillPatient());
+        int severity = Pills.GetPillPatientStatue(id).severity;
+        Proxy<SaveDataProxy>("proxy_save_data").Save();
+        EngineLoop.Reset();
+        PureMVC.Patterns.Facade.Reset();
+        Player.BuildGameScene();
+        Player.Run(2);
+        Assert.Equal(severity, Pills.GetPillPatientStatue(id).severity);
+        StaticMapItem back = Pills.GetPillPatientSMI(id);
+        Assert.True(back != null && back.gameObject.activeInHierarchy);
+        Assert.Single(Proxy<HospitalProxy>("proxy_hospital").TILE_MAP.transform.Cast<Transform>(), t => t.name.StartsWith("pillPatient"));
+    }
+
+    [Fact]
+    public void PillPatients_UpToThreeDistinctOnesAPillWithoutEffectStillGoesAndALeaverFreesItsCell()
+    {
+        StaticMapItem first = ArrivedPillPatient();
+        double now = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.m_time;
+        Assert.False(Pills.CheckPillPatientGenerate(now));
+        // Later ones are the patients not yet there, till three wait on the four waiting cells.
+        PillPatientStatueVO second = Pills.GeneratePillPatient(now + 20000);
+        PillPatientStatueVO third = Pills.GeneratePillPatient(now + 40000);
+        GameFacade.Instance.SendNotification("05-11", second);
+        GameFacade.Instance.SendNotification("05-11", third);
+        string[] ids = { Pills.GetPatientIDBySMI(first), second.patientID, third.patientID };
+        Assert.Equal(3, ids.Distinct().Count());
+        Assert.Equal(3, new[] { Pills.GetPillPatientSMI(ids[1]), Pills.GetPillPatientSMI(ids[2]), first }.Select(s => s.GRID_X * 10 + s.GRID_Y).Distinct().Count());
+        Assert.False(Pills.CheckPillPatientGenerate(now + 100000));
+
+        // Pill 1 does nothing for disease 2: it is used up and the severity stays.
+        PillVO pill1 = Pills.GetPillVO("pill1");
+        Pills.AddPillCount(pill1, 1);
+        int severity = Pills.GetPillPatientStatue("pillPatient2").severity;
+        Assert.Equal(0, Pills.UsePill(pill1, "pillPatient2"));
+        Assert.Equal(0, Pills.GetPillCount("pill1"));
+        Assert.Equal(severity, Pills.GetPillPatientStatue("pillPatient2").severity);
+
+        // A cured one ("05-14") leaves the map and frees its cell: cure after cure, the next one always finds a cell.
+        for (int round = 1; round <= 5; round++)
+        {
+            StaticMapItem leaving = Pills.GetPillPatientSMI("pillPatient2");
+            GameFacade.Instance.SendNotification("05-14", "pillPatient2");
+            Player.Run(Player.Frame);
+            Assert.True(leaving == null || !leaving.gameObject.activeInHierarchy);
+            Assert.Null(Pills.GetPillPatientSMI("pillPatient2"));
+            PillPatientStatueVO next = Pills.GeneratePillPatient(now + 100000 * round);
+            Assert.Equal("pillPatient2", next.patientID);
+            GameFacade.Instance.SendNotification("05-11", next);
+        }
+    }
+
+    [Fact]
+    public void RestButtonWithoutGemsAsksForTheShop_TheMessageBoxCancelBringsThePillBoxBack()
+    {
+        Pills.SetResearchTime(Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.m_time);
+        OpenShop();
+        Do("tap " + Box + "/PillSelect/btnInRest");
+        // The box hides behind the shortage prompt ("01-12" → "11-17"); closing the prompt sends "11-18".
+        Assert.DoesNotContain("PillSelect", Screen(Box));
+        Assert.Contains("btnCancel", Screen("UI Root/Camera/MessageBoxUI"));
+        Do("tap UI Root/Camera/MessageBoxUI/btnCancel");
+        Assert.Contains("PillSelect", Screen(Box));
+        Assert.True(Pills.GetResearchTime() > 0);
+    }
 }

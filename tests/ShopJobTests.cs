@@ -4,7 +4,7 @@ using PELTARO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 10 (G33, G38, G39, G41, G42, G48, G49, G51-G54, G56): shop, offers, ads and rewards, played from a booted game.</summary>
+/// <summary>Issue 10 (G33, G38-G42, G48-G54, G56): shop, offers, ads and rewards, played from a booted game.</summary>
 [Collection("game")]
 public class ShopJobTests : IDisposable
 {
@@ -336,9 +336,111 @@ public class ShopJobTests : IDisposable
         Assert.Null(Profile.m_dealIds);
         Send("07-02", new RewardVO[] { new RewardVO { m_rewardType = RewardVO.TYPE_UNLOCK_DEAL, m_count = 1 } }, "Test");
         Assert.Equal(3, Profile.m_dealIds.Length);
-        Assert.All(Profile.m_dealIds, id => Assert.StartsWith("beggar_", id));
+        Assert.All(Profile.m_dealIds, id => Assert.StartsWith("BeggerItem", id));
         string[] offers = Profile.m_dealIds;
         deal.StartNewDeal(false);
         Assert.Same(offers, Profile.m_dealIds);
+    }
+
+    const string OldPeter = "HospitalScene/TileMap/MapRegion-0/_items/commonItem_OldPeter";
+
+    /// <summary>Old Peter's deal unlocked (as the first illness's scan rewards it) with his three offers known.</summary>
+    static void UnlockOldPeter()
+    {
+        Send("07-02", new RewardVO[] { new RewardVO(RewardVO.TYPE_UNLOCK_DEAL, 1, null) }, null);
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Profile.m_dealIds = new[] { "BeggerItem1", "BeggerItem2", "BeggerItem12" };
+    }
+
+    [Fact]
+    public void G40_TapOldPeterAndTradeCoinsForGems()
+    {
+        // Locked: a tap on him opens nothing.
+        Do("tap " + OldPeter);
+        Assert.DoesNotContain("txtPay0", Screen());
+        Assert.DoesNotContain("txtTicket", Screen());
+
+        // The first illness's scan brings him: three offers (known ones here).
+        Do("tap UI Root/Camera/HudUI/btnLifeTree");
+        Do("tap UI Root/Camera/ScanerUI/btnScan");
+        Player.Run(3);
+        Assert.Contains("Old Peter now comes by", Screen("UI Root/Camera/MessageBoxUI"));
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Assert.Equal(3, Profile.m_dealIds.Length);
+        Profile.m_dealIds = new[] { "BeggerItem1", "BeggerItem2", "BeggerItem12" };
+        Profile.m_coin = 1500;
+        float gems = Profile.getGemNum();
+        Do("tap " + OldPeter);
+        string screen = Screen("UI Root/Camera/BeggarDealUI");
+        Assert.Contains("txtPay0 \"1K coins\"", screen);
+        Assert.Contains("txtGet0 \"5 gems\"", screen);
+        Do("tap UI Root/Camera/BeggarDealUI/btnDeal0");
+        Assert.Equal(500, Profile.m_coin);
+        Assert.Equal(gems + 5, Profile.getGemNum());
+        Assert.Null(Profile.m_dealIds[0]);
+        screen = Screen("UI Root/Camera/BeggarDealUI");
+        Assert.DoesNotContain("btnDeal0", screen);
+        Assert.Contains("btnDeal1", screen);
+    }
+
+    [Fact]
+    public void BeggarDealShortOfMoneyChangesNothing_CoinsTellSo_GemsOfferTheShop()
+    {
+        UnlockOldPeter();
+        Profile.m_coin = 999;
+        Profile.m_gem = 0;
+        Do("tap " + OldPeter);
+        Do("tap UI Root/Camera/BeggarDealUI/btnDeal0");
+        Assert.Contains("Not enough coins", Screen("UI Root/Camera/MessageBoxUI"));
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Do("tap UI Root/Camera/BeggarDealUI/btnDeal1");
+        Assert.Contains("Not enough money: 5 more needed", Screen("UI Root/Camera/MessageBoxUI"));
+        Assert.Equal(999, Profile.m_coin);
+        Assert.Equal(new[] { "BeggerItem1", "BeggerItem2", "BeggerItem12" }, Profile.m_dealIds);
+    }
+
+    [Fact]
+    public void OldPeterLeavesWithHisLastOffer_CalledBackForATicketElseGems()
+    {
+        UnlockOldPeter();
+        Profile.m_dealIds = new[] { null, null, "BeggerItem12" };
+        Profile.m_gem = 1;
+        Do("tap " + OldPeter);
+        Do("tap UI Root/Camera/BeggarDealUI/btnDeal2");
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Assert.DoesNotContain("BeggarDealUI", Screen());
+
+        // Gone: the tap finds him away; a ticket calls him back with three new offers.
+        Profile.m_beggarTicket = 1;
+        Do("tap " + OldPeter);
+        Assert.Contains("txtTicket \"1\"", Screen("UI Root/Camera/FindBeggarUI"));
+        Do("tap UI Root/Camera/FindBeggarUI/btnCall");
+        Assert.Equal(0, Profile.m_beggarTicket);
+        Assert.Equal(3, System.Array.FindAll(Profile.m_dealIds, id => id != null).Length);
+        Assert.DoesNotContain("FindBeggarUI", Screen());
+        Assert.Contains("BeggarDealUI", Screen());
+
+        // No ticket: gems pay, and too few offer the shop.
+        Profile.m_dealIds = new string[3];
+        Do("tap UI Root/Camera/BeggarDealUI/btnClose");
+        Do("tap " + OldPeter);
+        Profile.m_gem = DealProxy.CALL_PRICE - 1;
+        Do("tap UI Root/Camera/FindBeggarUI/btnCall");
+        Assert.Contains("Not enough money: 10 more needed", Screen("UI Root/Camera/MessageBoxUI"));
+        Assert.Null(Profile.m_dealIds[0]);
+        Do("tap UI Root/Camera/MessageBoxUI/btn2Cancel");
+        Profile.m_gem = DealProxy.CALL_PRICE;
+        Do("tap UI Root/Camera/FindBeggarUI/btnCall");
+        Assert.Equal(0, Profile.getGemNum());
+        Assert.NotNull(Profile.m_dealIds[0]);
+    }
+
+    /// <summary>G50: this channel allows no offer wall (AllowRewardedWall) and none exists here: the shop hides its free-gem button.</summary>
+    [Fact]
+    public void G50_NoOfferWallHere_FreeGemButtonHidden()
+    {
+        Do("tap UI Root/Camera/HudUI/btnShop");
+        Assert.DoesNotContain("btnFreeGem", Screen("UI Root/Camera/ShopUI"));
+        Assert.False(OfferWallMgr.Instance.IS_WALL_AVAILABLE);
     }
 }

@@ -270,12 +270,26 @@ public class SickroomJobTests
         Do("tap UI Root/Camera/GameMenu/btnSickroomList");
         Assert.True(Shown("UI Root/Camera/SickroomListUI"));
         // The card's icon of the second room.
-        try { (GameFacade.Instance.RetrieveMediator("SickroomListUI") as SickroomListMediator).onClickSickroomIcon(1); }
-        catch (Exception e) { Debug.LogException(e); }
+        Do("tap UI Root/Camera/SickroomListUI/Container/m_itemPrefab1/m_icon");
         Player.Run(0.1f);
         Assert.Equal("Sickroom2", Proxy<HospitalProxy>("proxy_hospital").CURRENT_SICKROOM);
         Assert.Equal(GameConst.MapMode.handOff, Proxy<HospitalProxy>("proxy_hospital").MAP_MODE);
         Assert.False(Shown("UI Root/Camera/SickroomListUI"));
+    }
+
+    [Fact]
+    public void HarvestAfterASleepDropsCoinsAndResearchPoints_EachCollectedAsItsKind()
+    {
+        Boot();
+        SickroomStatusVO room = Given("Sickroom1", 4, coin: 0);
+        room.m_unharvestSickman = 3;
+        room.m_unharvestCoin = 10;
+        room.m_unharvestButter = 3;
+        Profile.m_researchPoint = 0;
+        Do("tap " + MapRoom1);
+        Player.Run(1);
+        Assert.Equal(10, Profile.m_coin);
+        Assert.Equal(3, Profile.m_researchPoint);
     }
 
     [Fact]

@@ -119,4 +119,70 @@ public class StatueJobTests
         Assert.False(statues.UpgradeStatue("NoSuchStatue"));
         Assert.Equal(3, Proxy<SaveDataProxy>("proxy_save_data").m_allSavedata.m_eastStatuesBuildVO.m_listStatueLevel[0]);
     }
+
+    // G36 from the Build-Uncle screen (a hold on the map): statues are built (level 1), placed and upgraded.
+    const string Build = "UI Root/Camera/BuildUncleUI/";
+
+    static void OpenStatue()
+    {
+        Do("hold HospitalScene/TileMap");
+        Do("tap " + Build + "BuildArea6");
+        Do("tap " + Build + "Scroll View3/m_itemPrefab1");
+    }
+
+    static string Text(string widget) { return Player.Find(Build + widget).GetComponent<UILabel>().text; }
+
+    [Fact]
+    public void G36_BuildTheStatue_ThenPlaceItOnTheStatueCellOnce()
+    {
+        ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
+        profile.m_coin = 1000;
+        OpenStatue();
+        // Not built yet, it cannot be placed; its detail builds it (level 1 costs 100 coins).
+        Assert.False(Player.Find(Build + "btnBuild3").GetComponent<UIButton>().isEnabled);
+        Do("tap " + Build + "btnResearch3");
+        Do("tap " + Build + "btnD1");
+        Assert.Equal(1, Proxy<StatueProxy>("proxy_statue").GetStatueLevel("Statue1"));
+        Assert.Equal(900, profile.m_coin);
+
+        Do("tap " + Build + "btnDBack");
+        Do("tap " + Build + "Scroll View3/m_itemPrefab1");
+        Do("tap " + Build + "btnBuild3");
+        Do("wait 1");
+        Do("tap HospitalScene/TileMap/MapRegion-0/_items/commonItem_Statue");
+        Do("tap " + Build + "btnYes");
+        Assert.Equal(600, profile.m_coin);
+        GridItemVO cell = Assert.Single(Proxy<SaveDataProxy>("proxy_save_data").m_allSavedata.m_buildVO.m_item);
+        Assert.Equal("1,7,Statue1", cell.x + "," + cell.y + "," + cell.name);
+        Assert.NotNull(GameObject.Find("Statue1(Clone)"));
+        Assert.Equal("Placed", Text("txtBuild3"));
+        Assert.False(Player.Find(Build + "btnBuild3").GetComponent<UIButton>().isEnabled);
+    }
+
+    [Fact]
+    public void G36_UpgradeNeedsCoinsResearchAndEveryMaterial_AndConsumesThem()
+    {
+        ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
+        MaterialDroppedVO materials = Proxy<EastWorldMissionProxy>("proxy_eastworld_mission").MaterialDropped;
+        Proxy<StatueProxy>("proxy_statue").UpgradeStatue("Statue1");
+        profile.m_coin = 2000;
+        profile.m_researchPoint = 20;
+        materials.m_numMaterialRock = 10;
+        materials.m_numMaterialWood = 1;
+        OpenStatue();
+        Do("tap " + Build + "btnResearch3");
+        Assert.Equal("Lv.1 -> Lv.2", Text("StatueLevel"));
+        Assert.Equal("[FF5555]1[-]/2", Text("matNum2"));
+        Assert.False(Player.Find(Build + "btnD1").GetComponent<UIButton>().isEnabled);
+
+        materials.m_numMaterialWood = 2;
+        Do("tap " + Build + "btnDBack");
+        Do("tap " + Build + "Scroll View3/m_itemPrefab1");
+        Do("tap " + Build + "btnResearch3");
+        Do("tap " + Build + "btnD1");
+        Player.Run(0.1f);
+        Assert.Equal(2, Proxy<StatueProxy>("proxy_statue").GetStatueLevel("Statue1"));
+        Assert.Equal(new[] { 0f, 0f, 0f, 0f }, new[] { profile.m_coin, profile.m_researchPoint, materials.m_numMaterialRock, materials.m_numMaterialWood });
+        Assert.Equal("Lv.2 -> Lv.3", Text("StatueLevel"));
+    }
 }

@@ -312,9 +312,23 @@ namespace PELTARO
                 callback?.Invoke(status == MidasPurchaseStatus.Success ? APIResult<string>.Success(order.data) : APIResult<string>.Error(APICommonError.OperationFailed, status + " " + info)));
         }
 
+        /// <summary>
+        /// The game's server makes the order: the Midas user's session and the account go to serverUrl (as
+        /// PELTAROMidas.RequestReward posts them), and its reply is the goods token Midas pays; the answer carries that token.
+        /// </summary>
         public void Midas_PurchaseGoodsByServerCustom(string accountId, string serverUrl, Action<APIResult<string>> callback)
         {
-            throw new NotImplementedException();
+            SingletonClass<PELTAROMidas>.instance.RequestReward("accountId", accountId, serverUrl, resp =>
+            {
+                if (resp == null || resp.responseCode != 200 || string.IsNullOrEmpty(resp.Text))
+                {
+                    callback?.Invoke(APIResult<string>.Error(APICommonError.OperationFailed, "server order failed: " + (resp == null ? 0 : resp.responseCode)));
+                    return;
+                }
+                string token = resp.Text;
+                SingletonClass<PELTAROMidas>.instance.PurchaseGoodsRequestServerToken(token, (status, code, info, _) =>
+                    callback?.Invoke(status == MidasPurchaseStatus.Success ? APIResult<string>.Success(token) : APIResult<string>.Error(APICommonError.OperationFailed, status + " " + info)), false);
+            });
         }
     }
 

@@ -68,9 +68,11 @@ namespace PELTARO
             return APIV1 != null && APIV1.IsLogin();
         }
 
+        /// <summary>The SDK's token (tokens["token"], the JSON its GetToken wrote) as a table; null when there is none.</summary>
         public static Hashtable DecodeLoginToken(Hashtable tokens)
         {
-            throw new NotImplementedException();
+            string token = tokens == null ? null : tokens["token"] as string;
+            return string.IsNullOrEmpty(token) ? null : JsonHelper.jsonDecode<Hashtable>(token);
         }
 
         /// <summary>Sets up the login API and inits every active login SDK (with the orientation set before, if any).</summary>

@@ -145,7 +145,8 @@ namespace PELTARO
         /// <summary>Asks the XiaoMi SDK for the player's real-name verification.</summary>
         public static void RealNameVerify(Action<bool> callback)
         {
-            throw new NotImplementedException();
+            XiaoMiSDKMgr.instance.realNameVerifyCallBack = callback;
+            XiaoMiSDKMgr.instance.XiaoMiRealNameVerify();
         }
     }
 

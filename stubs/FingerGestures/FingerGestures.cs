@@ -56,3 +56,23 @@ public class SwipeRecognizer : GestureRecognizer<SwipeGesture>
     public SwipeRecognizer() { EventMessageName = "OnSwipe"; }
     public void RaiseSwipe(FingerGestures.SwipeDirection direction) { Raise(new SwipeGesture { Direction = direction }); }
 }
+
+// Finger events: a detector sends its message (OnFingerDown / OnFingerUp) with the screen position when the host raises it.
+public class FingerEvent
+{
+    public Vector2 Position { get; internal set; }
+    public GameObject Selection { get; internal set; }
+}
+public class FingerDownEvent : FingerEvent { }
+public class FingerUpEvent : FingerEvent { }
+
+public abstract class FingerEventDetector<T> : MonoBehaviour where T : FingerEvent, new()
+{
+    public string MessageName;
+    public void Raise(Vector2 position, GameObject selection)
+    {
+        if (enabled && gameObject.activeInHierarchy) gameObject.SendMessage(MessageName, new T { Position = position, Selection = selection }, SendMessageOptions.DontRequireReceiver);
+    }
+}
+public class FingerDownDetector : FingerEventDetector<FingerDownEvent> { public FingerDownDetector() { MessageName = "OnFingerDown"; } }
+public class FingerUpDetector : FingerEventDetector<FingerUpEvent> { public FingerUpDetector() { MessageName = "OnFingerUp"; } }

@@ -90,6 +90,20 @@ public class UIButton : UIButtonColor
 	}
 }
 
+/// <summary>NGUI's button message (a prefab's wiring of a click to a script): on OnClick sends functionName to
+/// target (its own object when unset) with this object.</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick()
+	{
+		if (enabled && !string.IsNullOrEmpty(functionName))
+			(target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
 /// <summary>Runs its lists on NGUI's event messages (OnClick, OnPress, OnDragOver ...).</summary>
 public class UIEventTrigger : MonoBehaviour
 {
@@ -237,7 +251,8 @@ public class UIProgressBar : MonoBehaviour
 	[SerializeField] protected UIWidget mFG;
 	[SerializeField] protected float mValue = 1f;
 
-	public UIWidget foregroundWidget { get { return mFG; } set { mFG = value; } }
+	// A placeholder bar holds the foreground sprite its prefab would.
+	public UIWidget foregroundWidget { get { if (mFG == null && gameObject.placeholder) mFG = transform.Find("Foreground").GetComponent<UISprite>(); return mFG; } set { mFG = value; } }
 
 	public float value
 	{

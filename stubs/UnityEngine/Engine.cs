@@ -13,8 +13,16 @@ namespace UnityEngine
     {
         /// <summary>Set when the game called Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
-        /// <summary>Advances Time by deltaTime (real seconds; Time.timeScale scales game time) and runs one frame.</summary>
-        public static void Step(float deltaTime) { Engine.Step(deltaTime); }
+        /// <summary>Advances Time by deltaTime (real seconds; Time.timeScale scales game time) and runs one frame. As in
+        /// Unity, code of the frame runs under the main thread's context: an await in it resumes on the main thread, in a
+        /// later frame.</summary>
+        public static void Step(float deltaTime)
+        {
+            var outer = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(Engine.mainContext);
+            try { Engine.Step(deltaTime); }
+            finally { System.Threading.SynchronizationContext.SetSynchronizationContext(outer); }
+        }
         /// <summary>Drops every object and the static engine state so that a test can boot afresh.</summary>
         public static void Reset() { Engine.Reset(); }
     }
@@ -28,6 +36,12 @@ namespace UnityEngine
         internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         internal static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
         internal static readonly ConcurrentQueue<Action> mainThread = new ConcurrentQueue<Action>();
+        internal static readonly MainThreadContext mainContext = new MainThreadContext();
+        internal sealed class MainThreadContext : System.Threading.SynchronizationContext
+        {
+            public override void Post(System.Threading.SendOrPostCallback d, object state) { mainThread.Enqueue(() => d(state)); }
+            public override System.Threading.SynchronizationContext CreateCopy() { return this; }
+        }
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 

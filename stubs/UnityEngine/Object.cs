@@ -183,7 +183,8 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             var parts = name.Trim('/').Split('/');
-            if (parts.Length == 1) { var found = Engine.gameObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy); if (found != null) return found; }
+            // An instance ("...(Clone)") is never held by a scene: none found is null, as in Unity.
+            if (parts.Length == 1) { var found = Engine.gameObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy); if (found != null || name.EndsWith("(Clone)")) return found; }
             var root = Roots().FirstOrDefault(g => g.name == parts[0] && g.activeInHierarchy) ?? Placeholder(parts[0], null);
             return parts.Length == 1 ? root : root.transform.Find(string.Join("/", parts.Skip(1))).gameObject;
         }
