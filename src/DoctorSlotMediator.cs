@@ -1,9 +1,8 @@
-using System;
-using PureMVC.Interfaces;
 using UnityEngine;
 
 /// <summary>
 /// The doctor slots. LIST_IDLE_DOCTORS is sent when the idle doctors change.
+/// No code of the game opens this screen or sends it a notification, so it handles none.
 /// </summary>
 public class DoctorSlotMediator : BaseMediator
 {
@@ -14,10 +13,5 @@ public class DoctorSlotMediator : BaseMediator
     public DoctorSlotMediator(GameObject viewComponent) : base(NAME, viewComponent)
     {
         m_viewObject = viewComponent;
-    }
-
-    public override void HandleNotification(INotification notification)
-    {
-        throw new NotImplementedException();
     }
 }

@@ -1,9 +1,8 @@
-using System;
-using PureMVC.Interfaces;
 using UnityEngine;
 
 /// <summary>
 /// The gacha. UPDATE_STUB_TICKET (body: count) is sent when ticket stubs are gained.
+/// No code of the game opens this screen or sends it a notification, so it handles none.
 /// </summary>
 public class GachaMediator : BaseMediator
 {
@@ -14,10 +13,5 @@ public class GachaMediator : BaseMediator
     public GachaMediator(GameObject viewComponent) : base(NAME, viewComponent)
     {
         m_viewObject = viewComponent;
-    }
-
-    public override void HandleNotification(INotification notification)
-    {
-        throw new NotImplementedException();
     }
 }

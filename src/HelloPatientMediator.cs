@@ -1,10 +1,8 @@
-using System;
-using System.Collections.Generic;
-using PureMVC.Interfaces;
 using UnityEngine;
 
 /// <summary>
 /// The patient greeting screen.
+/// No code of the game opens this screen or sends it a notification, so it handles none.
 /// </summary>
 public class HelloPatientMediator : BaseMediator
 {
@@ -13,10 +11,5 @@ public class HelloPatientMediator : BaseMediator
     public HelloPatientMediator(GameObject viewComponent) : base(NAME, viewComponent)
     {
         m_viewObject = viewComponent;
-    }
-
-    public override void HandleNotification(INotification notification)
-    {
-        throw new NotImplementedException();
     }
 }
