@@ -224,6 +224,59 @@ public class DevToolTests
         Assert.Contains("网络访问状态结果: ", page);
     }
 
+    /// <summary>The cloud-save page on the stand-in server, as the user the service header names.</summary>
+    static string OpenCloudSave(string userId)
+    {
+        TestServer.Start();
+        ServiceHelper.Init(userId, "");
+        Open("persistant_service");
+        return Click("初始化存档服务");
+    }
+
+    [Fact]
+    public void D11_UploadThenDownloadShowsTheSave()
+    {
+        OpenCloudSave("d11-" + Guid.NewGuid().ToString("N"));
+        Fill("存档数据", "hello save");
+        Click("上传存档Main NoCodeSign");
+        Assert.Contains("\"success\":true", Until("上传存档结果:{"));
+        Click("下载存档");
+        Assert.Contains("MainDataDecrypted: hello save", Until("MainDataDecrypted"));
+    }
+
+    [Fact]
+    public void D11_APatchAddsToTheMainSaveUntilTheNextMainAndAFriendWithoutSaveFails()
+    {
+        string user = "d11-" + Guid.NewGuid().ToString("N");
+        OpenCloudSave(user);
+        Fill("存档数据", "main1");
+        Click("上传存档Main with HTP");
+        Until("上传存档结果:{");
+        Fill("存档数据", "patch1");
+        Click("上传存档Patch");
+        Until("上传存档Patch结果:{");
+        Click("下载存档");
+        string page = Until("MainDataDecrypted");
+        Assert.Contains("MainDataDecrypted: main1", page);
+        Assert.Contains("PatchDataDecrypted: patch1", page);
+
+        // An empty box uploads no data: refused, the save stays.
+        Fill("存档数据", "");
+        Click("上传存档Patch");
+        Assert.Contains("\"success\":false", Until("上传存档Patch结果:{"));
+        Fill("存档数据", "main2");
+        Click("上传存档Main NoCodeSign");
+        Until("上传存档结果:{");
+        Fill("好友Id", user);
+        Click("下载好友存档");
+        page = Until("MainDataDecrypted: main2");
+        Assert.Contains("patchDataLen: -- PatchDataDecrypted:  ", page);
+
+        Fill("好友Id", "nobody-" + Guid.NewGuid().ToString("N"));
+        Click("下载好友存档");
+        Assert.Contains("\"code\":-10003", Until("\"success\":false"));
+    }
+
     [Fact]
     public void D12_RedeemShowsTheResult()
     {

@@ -18,7 +18,7 @@ public class SceneTests : IDisposable
     readonly string m_oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
     readonly string m_oldServer = Environment.GetEnvironmentVariable("PELTARO_SERVER");
     readonly List<string> m_log = new List<string>();
-    readonly string m_oldAccountServer;
+    string m_oldAccountServer;
 
     public SceneTests()
     {
@@ -41,6 +41,7 @@ public class SceneTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_oldDataDir);
         Environment.SetEnvironmentVariable("PELTARO_SERVER", m_oldServer);
         PELTAROServerConfig.currentConfig.ACCOUNT_SERVER_CHINA = PELTAROServerConfig.currentConfig.ACCOUNT_SERVER_GLOBAL = m_oldAccountServer;
+        ClientAPI.SESSION = null;
         EngineLoop.Reset();
     }
 
@@ -121,6 +122,26 @@ public class SceneTests : IDisposable
         // The invalid session also reaches the scene's automatic handler.
         Assert.Contains("[Auto SessionStatus]-1  ", m_log);
         Assert.Contains("-1 failed - {}", TextArea());
+        NoExceptions();
+    }
+
+    [Fact]
+    public void LoginSampleV2_UploadSaveThenDownloadSaveGetsItBackFromTheGameSaveServer()
+    {
+        var server = TestServer.Start();
+        // The stand-in server's address stays set for the tests after this one (TestServer sets it once).
+        m_oldAccountServer = server.BaseUrl + "/account/";
+        PELTAROServerConfig.currentConfig.ACCOUNT_SERVER_CHINA = PELTAROServerConfig.currentConfig.ACCOUNT_SERVER_GLOBAL = m_oldAccountServer;
+        Start("LoginSampleV2");
+        Press("Init LoginManager");
+        Press("拉起第三方登录 DummyLoginSDKInfo");
+        Press("使用第三方登录DummyLoginSDKInfo");
+        RunUntil(() => TextArea().Contains("AccountID:  "));
+        Press("UploadSave");
+        RunUntil(() => m_log.Contains("upload save result:True"));
+        Press("DownloadSave");
+        RunUntil(() => m_log.Contains("download save result:True"));
+        Assert.Contains(m_log, l => l.StartsWith(DateTime.Now.ToLongDateString() + "-"));
         NoExceptions();
     }
 

@@ -274,8 +274,12 @@ namespace PELTARO
         /// <summary>Gives the deals made without an account to clientId.</summary>
         public void UpdateClientID(string clientId, Action<string> callback)
         {
+            // CISIAP has no IAP server route that moves deals to another client id: a real store answers failure.
             if (!IsDummyStore)
-                throw new NotImplementedException();
+            {
+                callback?.Invoke(RESULT_FAILED);
+                return;
+            }
             SingletonClass<DummyIAPProvider>.instance.UpdateClientID(clientId);
             callback?.Invoke(CISIAP.RESULT_OK);
         }

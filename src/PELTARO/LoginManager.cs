@@ -278,9 +278,10 @@ namespace PELTARO
             m_orientation = orientation;
         }
 
+        /// <summary>What the SDK's last Login handed back (its tokens, as kept for Bind); null when none is kept for it.</summary>
         public Hashtable SDKgetExtraData(LoginSDKEnum sdk, Hashtable data = null)
         {
-            throw new NotImplementedException();
+            return m_thirdPartyToBind.HasValue && m_thirdPartyToBind.Value.Key.Equals(sdk) ? m_thirdPartyToBind.Value.Value : null;
         }
 
         /// <summary>Hands the player's role (id, name, level, zone) to the SDK; the SDKs here keep none.</summary>

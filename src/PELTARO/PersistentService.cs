@@ -6,6 +6,9 @@ namespace PELTARO
     /// <summary>
     /// Cloud save on the maker's game-save server (main save and patch, by data type). The server's
     /// request paths are not in the source; only the DevTool pages and samples use this service.
+    /// The protocol here is the stand-in server's (stubs/Server), not the maker's: each call is a JSON
+    /// POST to {game-save server}persistent/{upload, download, friend} with the bytes in Base64 (the
+    /// downloader named by the UserId header), answered with an APIResult as JSON.
     /// </summary>
     public static class PersistentService
     {
@@ -44,20 +47,44 @@ namespace PELTARO
             DownloadDataV2(dataType, result => callback?.Invoke(result.success, result.success ? result.data.mainData : null, result.success ? result.data.patchData : null));
         }
 
+        /// <summary>Stores the data as the user's main save (isMain) or as its patch; signMethod, if given, signs the Base64 data.</summary>
         public static void UploadDataV2(string userId, byte[] data, bool isMain, int dataType, Action<APIResult<string>> callback,
             Func<string, string> signMethod = null)
         {
-            throw new NotImplementedException();
+            string base64 = data == null ? null : Convert.ToBase64String(data);
+            var body = new Dictionary<string, object> { { "userId", userId }, { "dataType", dataType }, { "isMain", isMain }, { "data", base64 } };
+            if (signMethod != null && base64 != null) body["sign"] = signMethod(base64);
+            Call("upload", body, callback);
         }
 
+        /// <summary>The signed-in user's main save and patch of that data type.</summary>
         public static void DownloadDataV2(int dataType, Action<APIResult<DownloadedData>> callback)
         {
-            throw new NotImplementedException();
+            Call("download", new Dictionary<string, object> { { "dataType", dataType } }, callback);
         }
 
         public static void DownloadFriendDataV2(int dataType, string friendId, Action<APIResult<DownloadedData>> callback)
         {
-            throw new NotImplementedException();
+            Call("friend", new Dictionary<string, object> { { "dataType", dataType }, { "friendId", friendId } }, callback);
+        }
+
+        static void Call<T>(string op, Dictionary<string, object> body, Action<APIResult<T>> callback)
+        {
+            if (ServerURL == null)
+            {
+                callback?.Invoke(APIResult<T>.Error(APICommonError.NotInited));
+                return;
+            }
+            var req = PELTAROWebRequest.CreatePELTARORequest("PersistentService", "POST", ServerURL + "persistent/" + op, JsonHelper.jsonEncode(body));
+            req.send(resp =>
+            {
+                APIResult<T> result = null;
+                if (resp.responseCode != 200)
+                    result = APIResult<T>.Error(APICommonError.NetworkError, resp.Text, (int)resp.responseCode);
+                else if (!resp.ParseData(ref result) || result == null)
+                    result = APIResult<T>.Error(APICommonError.ParseFailed);
+                callback?.Invoke(result);
+            });
         }
     }
 

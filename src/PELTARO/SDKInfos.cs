@@ -162,7 +162,7 @@ namespace PELTARO
         /// <summary>The YiJie channel the game was installed from (the provider type of its logins).</summary>
         public string GetChannelName()
         {
-            throw new NotImplementedException();
+            return ServiceHelper.GetChannelName();
         }
     }
 
@@ -177,17 +177,19 @@ namespace PELTARO
 
         public static bool IsWechatInstalled()
         {
-            throw new NotImplementedException();
+            return PELTARONative.Android_IsPackageInstalled("com.tencent.mm");
         }
 
         public static bool IsQQInstalled()
         {
-            throw new NotImplementedException();
+            return PELTARONative.Android_IsPackageInstalled("com.tencent.mobileqq");
         }
 
+        /// <summary>The "ysdk_platform" (qq, wechat, guest) of the YSDK login LoginManager keeps; null when none is kept.</summary>
         public static string GetCurrentLoginedPlatform()
         {
-            throw new NotImplementedException();
+            var kept = LoginManager.instance.SDKgetExtraData(LoginSDKEnum.YsdkLoginSDKInfo);
+            return kept == null ? null : kept["ysdk_platform"] as string;
         }
     }
     #endregion

@@ -22,10 +22,11 @@ namespace StandIn
     ///   /gamesave/{profile/get, profile/lock, profile/saveurl, account/get, account/bind, account/bindortransfer,
     ///              account/unbind, account/transfer, account/signup, fcm/check, fcm/update}  (POST JSON)
     ///   PUT /gamesave/upload/{accountId}?ticket=..   GET /gamesave/save/{accountId}/{serial}  (the save blob)
+    ///   POST /gamesave/persistent/{upload, download, friend}  (PersistentService: replies an APIResult, bytes in Base64)
     ///   POST /redeem/v2/code  (answers unsigned: no key is made up)
     ///   POST /share.ashx, GET /share.ashx?id=..   GET /api/wechat/status/unionid/{unionId}   GET /ts/time (Unix seconds)
     ///   GET any other path: the file of that name under cdn/ (remoteCfgNew.androidChina.txt is written at first start).
-    /// Folder: accounts/, profiles/, saves/, share/, wechat/, redeem/codes.json, cdn/.
+    /// Folder: accounts/, profiles/, saves/, persistent/, share/, wechat/, redeem/codes.json, cdn/.
     /// </summary>
     public sealed class StandInServer : IDisposable
     {
@@ -40,7 +41,7 @@ namespace StandIn
         StandInServer(int port, string folder)
         {
             DataFolder = Path.GetFullPath(folder);
-            foreach (var sub in new[] { "accounts", "profiles", "saves", "share", "wechat", "redeem", "cdn" })
+            foreach (var sub in new[] { "accounts", "profiles", "saves", "persistent", "share", "wechat", "redeem", "cdn" })
                 Directory.CreateDirectory(Path.Combine(DataFolder, sub));
             string cfg = Path.Combine(DataFolder, "cdn", "remoteCfgNew.androidChina.txt");
             if (!File.Exists(cfg)) File.WriteAllText(cfg, "m_minVersion:\"1.0.0\"\r\nm_downloadUrl:\"\"\r\n");
@@ -543,6 +544,7 @@ namespace StandIn
                 if (meta == null || Str(meta, "serial") != parts[2] || !File.Exists(blob)) return Reply.Text(404, "no save");
                 return new Reply { ContentType = "application/octet-stream", Body = File.ReadAllBytes(blob) };
             }
+            if (op.StartsWith("persistent/")) return Persistent(req, op.Substring("persistent/".Length));
             var body = req.Json();
             string accountId = Str(body, "accountId");
             if (op == "account/signup")
@@ -658,6 +660,39 @@ namespace StandIn
             profile["updated"] = DateTime.UtcNow.ToString("o");
             Store("profiles", accountId, profile);
             return Reply.Text(200, "ok");
+        }
+
+        // ---------------------------------------------------------------- PersistentService (cloud save by data type)
+        static Reply ApiResult(JsonNode data, int errorCode = 0, string message = null)
+        {
+            if (errorCode == 0) return Reply.Json(new JsonObject { ["success"] = true, ["data"] = data });
+            return Reply.Json(new JsonObject { ["success"] = false, ["error"] = new JsonObject { ["code"] = errorCode, ["message"] = message, ["rawcode"] = 0 } });
+        }
+
+        Reply Persistent(Request req, string op)
+        {
+            // One file per user and data type: the main save and its patch (Base64); a main upload clears the patch.
+            var body = req.Json();
+            string user = op == "upload" ? Str(body, "userId") : op == "friend" ? Str(body, "friendId") : req.Header("UserId");
+            if (string.IsNullOrEmpty(user)) return ApiResult(null, -10013, "no user");
+            string id = user + "_" + Str(body, "dataType");
+            var save = Load("persistent", id);
+            if (op == "upload")
+            {
+                string data = Str(body, "data");
+                if (string.IsNullOrEmpty(data)) return ApiResult(null, -10009, "data empty");
+                bool isMain = body["isMain"] != null && body["isMain"].GetValueKind() == JsonValueKind.True;
+                save = save ?? new JsonObject();
+                save[isMain ? "mainData" : "patchData"] = data;
+                if (isMain) save["patchData"] = null;
+                save[isMain ? "mainSign" : "patchSign"] = Str(body, "sign");
+                save["updated"] = DateTime.UtcNow.ToString("o");
+                Store("persistent", id, save);
+                return ApiResult(Str(save, "updated"));
+            }
+            if (op != "download" && op != "friend") return ApiResult(null, -10003, "no such call");
+            if (save == null) return ApiResult(null, -10003, "no save");
+            return ApiResult(new JsonObject { ["mainData"] = Str(save, "mainData"), ["patchData"] = Str(save, "patchData"), ["forceUpdate"] = false });
         }
 
         // ---------------------------------------------------------------- redeem, share, wechat
