@@ -79,6 +79,15 @@ public static class Player
         new GameObject("AdMgr").AddComponent<AdMgr>();
         // The dropped research point's prefab holds its kind (DropItem.m_type 1; a coin is 0).
         Resources.Load<GameObject>("Prefabs/DropItem/DropedRP").GetComponent<DropItem>().m_type = 1;
+        // A dropped patient gift is an item (3): it flies its own icon.
+        Resources.Load<GameObject>("Prefabs/DropItem/DropedPatientGift").GetComponent<DropItem>().m_type = 3;
+        // The drug shop's prefab: its script (a tap opens the pill box).
+        Resources.Load<GameObject>("Prefabs/StaticItem/DragShop").AddComponent<DragShop>();
+        // The fish tree's prefab: its script and its six state sprites, of a normal tree and of a fake one.
+        FishTree fishTree = Resources.Load<GameObject>("Prefabs/StaticItem/FishTree").AddComponent<FishTree>();
+        foreach (string field in new[] { "treeNormal", "treeFake" })
+            typeof(FishTree).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(fishTree,
+                Enumerable.Range(0, 6).Select(i => { GameObject state = new GameObject(field + i); state.transform.SetParent(fishTree.transform); state.AddComponent<SpriteRenderer>(); return state; }).ToArray());
 
         GameObject root = new GameObject("GameFacade");
         GameFacade facade = root.AddComponent<GameFacade>();

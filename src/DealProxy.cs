@@ -51,10 +51,11 @@ public class DealProxy : Proxy
 		return ids != null && Array.Exists(ids, x => x != null);
 	}
 
-	/// <summary>Old Peter comes once his deal is unlocked (a TYPE_UNLOCK_DEAL reward).</summary>
+	/// <summary>Old Peter comes once his deal is unlocked (a TYPE_UNLOCK_DEAL reward); the beggar tutorial starts ("18-09").</summary>
 	public void UnlockDeal()
 	{
 		(Facade.RetrieveProxy("proxy_temp_data") as TempDataProxy).SaveTmpData("Deal", "1");
+		SendNotification("18-09");
 	}
 
 	/// <summary>Deals three offers drawn from the beggar table into the profile (the tutorial sets the third);

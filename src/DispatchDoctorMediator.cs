@@ -234,6 +234,7 @@ public class DispatchDoctorMediator : BaseMediator
                     AudioMgr.SharedInstance.PlayButtonClickSE();
                     m_selectedDoctorId = card.m_doctorId;
                     refreshSubInfo();
+                    SendNotification("13-07");
                 }
                 if (!string.IsNullOrEmpty(m_selectedDoctorId))
                     SendNotification(NotiConst.SHOW_HIRE_NEW_CARD);

@@ -153,7 +153,8 @@ public class DropItemMediator : BaseMediator
 		UISprite component2 = gameObject.GetComponent<UISprite>();
 		component.m_spriteName = collectibleGiftById.m_icon;
 		component2.spriteName = collectibleGiftById.m_icon;
-		component.COLLECT_CALLBACK = collectDropItem;
+		// Collected, the gift is opened: a prize draw from its drop group (LotteryMediator).
+		component.COLLECT_CALLBACK = delegate (int type, DropItem item) { collectDropItem(type, item); SendNotification("11-112", null, collectibleGiftById.m_droppedGroupId); };
 		component.StartDrop(new Vector3(Random.Range(-200f, 200f), Random.Range(-50f, 50f), 0f));
 	}
 

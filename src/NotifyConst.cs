@@ -34,7 +34,7 @@ public class NotifyConst
     public const string NOTICE_TRAINING_DONE = "NOTICE_TRAINING_DONE";
     public const string NOTICE_UI_WELCOME_UNI_SHOW = "NOTICE_UI_WELCOME_UNI_SHOW";
     public const string NOTIFY_EFFECT_OPEN = "NOTIFY_EFFECT_OPEN";
-    public const string NOTIFY_HAPPY = "NOTIFY_HAPPY";
+    public const string NOTIFY_HAPPY = "13-09"; // a built or upgraded ward cleaned (ClickSickroomCmd): the tutorial goes on
     public const string NOTIFY_MISSION_REFRESH_BOARD = "NOTIFY_MISSION_REFRESH_BOARD";
     public const string NOTIFY_MISSION_SUP_COMPLETE = "NOTIFY_MISSION_SUP_COMPLETE";
     public const string NOTIFY_SELECT_SHOP = "11-34";

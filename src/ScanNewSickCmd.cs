@@ -14,10 +14,11 @@ public class ScanNewSickCmd : SimpleCommand
         if (!mapRegionProxy.IsNextScannableSickOpen() || mapRegionProxy.RESEARCH_PROGRESS < 1)
             return;
         // The next leaf (the illness found) costs its research points, opens the next region and
-        // grants its rewards (its sickroom among them).
+        // grants its rewards (its sickroom among them); the tutorial hears of the illness found ("13-06").
         LeafVO leaf = (Facade.RetrieveProxy("proxy_game_data") as GameDataProxy).LEAFS_DATA[mapRegionProxy.CUR_MAX_REGION];
         profileProxy.UpdateButter(-leaf.m_rpCount);
         mapRegionProxy.UnlockArea(mapRegionProxy.CUR_MAX_REGION + 1);
+        SendNotification("13-06");
         SendNotification("07-02", leaf.m_unlockRewards);
     }
 }

@@ -84,6 +84,8 @@ public class SickroomMediator : BaseMediator
                 status.m_processTime = 0;
                 if (status.m_status == 5) status.m_level++;
                 m_pxSickroom.ChangeSickroomStatus(m_sickroomId, status.m_status == 2 ? 6 : 7);
+                // A finished building waits to be cleaned; the tutorial goes on from here ("11-13").
+                if (status.m_status == 6) SendNotification("11-13", null, m_sickroomId);
             }
             SendNotification("06-09", null, m_sickroomId);
         }

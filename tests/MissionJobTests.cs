@@ -54,6 +54,7 @@ public class MissionJobTests
     {
         GameFacade.Instance.SendNotification("05-01", "Hospital", "Sickroom1");
         Patient patient = Proxy<BridgeProxy>("proxy_bridge").CREATED_PATIENT;
+        patient.IS_VIP = false; // a VIP (drawn at random) is a find-VIP tap, which counts no talk
         patient.gameObject.AddComponent<BoxCollider2D>();
         GestureMgr.Instance.m_tapReco.RaiseTap(patient.transform.position, patient.gameObject);
         Player.Run(Player.Frame);

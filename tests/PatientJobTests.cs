@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>G14, G15, G29, G31, G37: patients, income, spy dog, gifts and the fish tree, on a booted game.</summary>
+/// <summary>G04 (the hospital tutorial), G14, G15, G29, G31, G37: patients, income, spy dog, gifts and the fish tree, on a booted game.</summary>
 [Collection("game")]
 public class PatientJobTests
 {
@@ -90,6 +90,24 @@ public class PatientJobTests
     }
 
     [Fact]
+    public void G31_ACollectedGiftOpensThePrizeDrawOfItsGroup_GetRewardGrantsThePrize()
+    {
+        Boot();
+        Patient patient = CreatePatient("Sickroom1");
+        patient.m_hasGift = true;
+        ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
+        float coin = profile.PROFILE_VO.m_coin;
+        patient.onClk();
+        Player.Run(4);
+        // Gift1's group (DropGroup1) draws its fixed item first: 100 coins.
+        Assert.Contains("rewardTxt \"100 coins\"", Screen("UI Root/Camera/LotteryUI"));
+        Tap("UI Root/Camera/LotteryUI/btnGetReward");
+        Player.Run(1);
+        Assert.Equal(coin + 100, profile.PROFILE_VO.m_coin);
+        Assert.False(Player.Find("UI Root/Camera/LotteryUI").activeSelf);
+    }
+
+    [Fact]
     public void G31_DrawFromGroup_FixedItemThenWeightedGroupCappedByMax()
     {
         Boot();
@@ -160,29 +178,87 @@ public class PatientJobTests
         Assert.Null(Player.Find("HospitalScene/TileMap/SpyDog(Clone)"));
     }
 
+    const string Tutorial = "UI Root/Camera/TutorialUI";
+    const string Sickroom1 = "HospitalScene/TileMap/MapRegion-0/_items/commonItem_Sickroom1";
+
     [Fact]
-    public void G04_TutorialTalkTapsGoOn_RewardOkBringsTheFirstPatient()
+    public void G04_TutorialSet1PlaysByTapsFromTheScanToTheMissionBoard()
     {
         Boot();
         for (int i = 1; i <= 3; i++) Tap("UI Root/Camera/TutorialUI/clk_talk_" + i);
-        Assert.Contains("clk_to_scan", Screen("UI Root/Camera/TutorialUI"));
+        Assert.Contains("clk_to_scan", Screen(Tutorial));
         Tap("UI Root/Camera/HudUI/btnLifeTree");
+        Assert.Contains("clk_scan", Screen(Tutorial));
+        // The scan finds the first illness ("13-06" hides the prompt), its rewards bring the first doctor.
         Tap("UI Root/Camera/ScanerUI/btnScan");
         Player.Run(3);
-        Assert.Contains("clk_get_reward", Screen("UI Root/Camera/TutorialUI"));
+        Assert.Contains("clk_get_reward", Screen(Tutorial));
+        Assert.Single(Proxy<DoctorProxy>("proxy_doctor").HIRED_DOCTORS);
 
         // The reward box's OK ("13-05") pays the 650 coins once and brings the first patient to the first room.
         ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
         float coin = profile.PROFILE_VO.m_coin;
         Tap("UI Root/Camera/MessageBoxUI/btnOk");
         Assert.Equal(coin + 650, profile.PROFILE_VO.m_coin);
-        Assert.Contains("clk_first_patient", Screen("UI Root/Camera/TutorialUI"));
+        Assert.Contains("clk_first_patient", Screen(Tutorial));
         Patient first = Proxy<BridgeProxy>("proxy_bridge").CREATED_PATIENT;
         Assert.True(first.m_isFirstPatient);
         Assert.Equal(new[] { 2, 2 }, new[] { first.X, first.Y });
 
         Tap("HospitalScene/TileMap/" + first.name);
-        Assert.Contains("clk_build_sickroom", Screen("UI Root/Camera/TutorialUI"));
+        Assert.Contains("clk_build_sickroom", Screen(Tutorial));
+        Tap(Sickroom1);
+        Tap("UI Root/Camera/OperateSickroomUI/btnBuilding");
+        Tap("UI Root/Camera/MessageBoxUI/btn2Ok");
+        Assert.Contains("disable_screen", Screen(Tutorial));
+        // The ward is built in 10 s ("11-13"): the screen is free again and a tap cleans the ward ("13-09").
+        Player.Run(11);
+        Assert.DoesNotContain("disable_screen", Screen(Tutorial));
+        Assert.Contains("clk_get_reward", Screen(Tutorial));
+        Tap(Sickroom1);
+        Assert.Equal(GameConst.SICKROOM_STATUS_AVAILABLE, Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1").m_status);
+        Assert.Contains("clk_talk_4", Screen(Tutorial));
+        Tap("UI Root/Camera/TutorialUI/clk_talk_4");
+        Assert.Contains("clk_dispatch_doctor", Screen(Tutorial));
+        Tap("UI Root/Camera/OperateSickroomUI/btnDispatchDoctor");
+        Assert.Contains("clk_choose_doctor", Screen(Tutorial));
+        // Choosing the doctor's card ("13-07") leads on to sending him.
+        Tap("UI Root/Camera/DispatchDoctorUI/Container/m_itemPrefab0");
+        Assert.Contains("clk_send_doctor", Screen(Tutorial));
+        Tap("UI Root/Camera/DispatchDoctorUI/btnSelect");
+        Assert.False(string.IsNullOrEmpty(Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1").m_doctor));
+        Assert.Contains("clk_talk_5", Screen(Tutorial));
+        Tap("UI Root/Camera/TutorialUI/clk_talk_5");
+        Assert.Contains("clk_mission_board", Screen(Tutorial));
+
+        // The board on the map (item 21) opens the missions and ends the set, saved as done.
+        Tap("HospitalScene/TileMap/MapRegion-0/_items/emptyItem");
+        Assert.Contains("txtMissionName", Screen("UI Root/Camera/MissionBoardUI"));
+        Assert.DoesNotContain("clk_", Screen(Tutorial));
+        Assert.Equal(100, profile.PROFILE_VO.m_tutorialSetFinish[1]);
+        Assert.False(Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL);
+    }
+
+    [Fact]
+    public void G04_OldPeterUnlockedOnceSets1And4AreDone_StartsSet3_RewardOkShowsItsFirstTalk()
+    {
+        Boot();
+        ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
+        profile.PROFILE_VO.m_tutorialSetFinish[1] = profile.PROFILE_VO.m_tutorialSetFinish[4] = 100;
+        Proxy<SaveDataProxy>("proxy_save_data").Save();
+        GameFacade.Instance.SendNotification("01-16");
+        Player.Run(2);
+        Assert.DoesNotContain("clk_", Screen(Tutorial));
+
+        // Old Peter's deal unlocked ("18-09") starts the beggar set; the reward box's OK shows its first talk.
+        GameFacade.Instance.SendNotification("07-02", new RewardVO[] { new RewardVO(RewardVO.TYPE_UNLOCK_DEAL, 1, null) }, null);
+        profile = Proxy<ProfileProxy>("proxy_profile");
+        Assert.Equal(1, profile.PROFILE_VO.m_tutorialSetFinish[3]);
+        Tap("UI Root/Camera/MessageBoxUI/btnOk");
+        Assert.Contains("clk_talk_6", Screen(Tutorial));
+        Assert.True(Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL);
+        Tap("UI Root/Camera/TutorialUI/clk_talk_6");
+        Assert.Contains("clk_talk_7", Screen(Tutorial));
     }
 
     [Fact]
@@ -254,6 +330,33 @@ public class PatientJobTests
         System.Threading.Thread.Sleep(1000);
         Player.Run(1.1f);
         Assert.True(tree.GetComponent<BoxCollider2D>().enabled);
+    }
+
+    [Fact]
+    public void G37_TheMapsFishTreeInRegionOneGrowsAfterTheFirstScanAndIsHarvestedByATap_ItsDrugShopOpensThePillBox()
+    {
+        Boot();
+        Tap("UI Root/Camera/HudUI/btnLifeTree");
+        Tap("UI Root/Camera/ScanerUI/btnScan");
+        // Planted 7 hours ago, a normal tree: ripe once region 1 is built (at the next start).
+        ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
+        Proxy<TempDataProxy>("proxy_temp_data").SaveTmpData("FishTree_8_8", Math.Round(profile.PROFILE_VO.m_time - 7 * 3600) + "#True#False");
+        Proxy<SaveDataProxy>("proxy_save_data").Save();
+        EngineLoop.Reset();
+        PureMVC.Patterns.Facade.Reset();
+        Player.BuildGameScene();
+        Player.Run(2);
+        const string tree = "HospitalScene/TileMap/MapRegion-1/_items/FishTree";
+        Assert.Contains("  treeNormal3", Screen(tree));
+        profile = Proxy<ProfileProxy>("proxy_profile");
+        float gem = profile.PROFILE_VO.m_gem;
+        Tap(tree);
+        Player.Run(0.5f);
+        Assert.Equal(gem + 10, profile.PROFILE_VO.m_gem);
+        Assert.Contains("  treeNormal4", Screen(tree));
+        // The drug shop beside it (G62) opens the pill box.
+        Tap("HospitalScene/TileMap/MapRegion-1/_items/DragShop");
+        Assert.True(Player.Find("UI Root/Camera/PillBoxUI").activeInHierarchy);
     }
 
     [Fact]
