@@ -1,5 +1,5 @@
 // The start: plays the engine's part. Builds what the game scene holds, runs frames (30 a game second) and
-// reads player commands (tap, hold, type, wait, screen, quit), one a line, from standard input or a file.
+// reads player commands (tap, hold, back, type, wait, screen, quit), one a line, from standard input or a file.
 using System;
 using System.IO;
 using System.Linq;
@@ -241,6 +241,11 @@ public static class Player
                 // Leaving the app: the device pauses it first (the game saves then).
                 GameFacade.Instance?.SendMessage("OnApplicationPause", true, SendMessageOptions.DontRequireReceiver);
                 return false;
+            case "back":
+                // The phone's back key (Unity reads it as Escape).
+                Input.PressKey(KeyCode.Escape);
+                Run(Frame);
+                break;
             case "wait":
                 Run(float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture));
                 break;

@@ -137,6 +137,9 @@ public class BossRoomMediator : BaseMediator
                 m_ui.GetWidget("iconHintCreateAvatar").SetEnable(string.IsNullOrEmpty(m_pxProfile.PROFILE_VO.m_avatarDoctor));
 
                 GameObject officeTab = m_ui.transform.Find("Bg/ui/btnOffice").GetComponent<UIButton>().gameObject;
+                // What the prefab holds: the office tab button's own listener shows its tab.
+                if (officeTab.GetComponent<UIButton>().onClick.Count == 0)
+                    officeTab.GetComponent<UIButton>().onClick.Add(new EventDelegate(() => m_ui.ShowTab(TAB_OFFICE)));
                 // The handler is added only while the button has exactly one listener, so repeated
                 // opens attach onCloseChangeCloth just once.
                 if (officeTab.GetComponent<UIButton>().onClick.Count == 1)

@@ -261,6 +261,68 @@ public class PatientJobTests
         Assert.Contains("clk_talk_7", Screen(Tutorial));
     }
 
+    /// <summary>Set 1 done, reloaded (no set running), at the board with "Open the Hospital" (Mission1) finished.</summary>
+    static ProfileProxy AfterSet1WithMission1Done()
+    {
+        Boot();
+        ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
+        profile.PROFILE_VO.m_tutorialSetFinish[1] = 100;
+        Proxy<SaveDataProxy>("proxy_save_data").Save();
+        GameFacade.Instance.SendNotification("01-16");
+        Player.Run(2);
+        MissionProxy missions = Proxy<MissionProxy>("proxy_mission");
+        GameFacade.Instance.SendNotification("22-01", new MissionTriggerVO(22, 1));
+        missions.FetchMissionReward("NewMainMB1-1", "missp");
+        Tap("UI Root/Camera/MessageBoxUI/btnOk");
+        GameFacade.Instance.SendNotification("22-01", new MissionTriggerVO(22, 3));
+        GameFacade.Instance.SendNotification("22-01", new MissionTriggerVO(4, "Doctor1"));
+        Assert.True(missions.IsMissionFinish("Mission1"));
+        return Proxy<ProfileProxy>("proxy_profile");
+    }
+
+    [Fact]
+    public void G04_Set4StartsOnTheShopMissionWithNoAvatar_LeadsByTapsToTheAvatarName()
+    {
+        ProfileProxy profile = AfterSet1WithMission1Done();
+        // Its reward brings the shop mission (type 20, "22-05"): set 4 starts; the reward box's OK shows its first talk.
+        Tap("HospitalScene/TileMap/MapRegion-0/_items/emptyItem");
+        Tap("UI Root/Camera/MissionBoardUI/btnGetReward");
+        Assert.Equal("Mission4", Proxy<MissionProxy>("proxy_mission").CUR_MAINLINE_MISSION);
+        Assert.Equal(1, profile.PROFILE_VO.m_tutorialSetFinish[4]);
+        Tap("UI Root/Camera/MessageBoxUI/btnOk");
+        Assert.Contains("clk_talk_10", Screen(Tutorial));
+        Tap("UI Root/Camera/TutorialUI/clk_talk_10");
+        Assert.Contains("clk_menu", Screen(Tutorial));
+        Tap("UI Root/Camera/HudUI/btnMenu");
+        Assert.Contains("clk_menu_boss_room", Screen(Tutorial));
+        Tap("UI Root/Camera/GameMenu/btnBossRoom");
+        Assert.Contains("clk_boss_room_avatar_tab", Screen(Tutorial));
+        Tap("UI Root/Camera/BossRoomUI/Bg/ui/btnOffice");
+        Assert.Contains("clk_avatar_name_inputer", Screen(Tutorial));
+        Tap("UI Root/Camera/BossRoomUI/TotalInfoPanel/CreateAvatar/InputClick1");
+        Assert.DoesNotContain("clk_", Screen(Tutorial));
+        Player.Command("type UI Root/Camera/InputMgr/MobileInput/MobileInputCon Momo", TextWriter.Null);
+        Tap("UI Root/Camera/InputMgr/MobileInput/MobileInputOk");
+        Player.Run(0.5f);
+        Assert.Contains("clk_talk_11", Screen(Tutorial));
+        Tap("UI Root/Camera/TutorialUI/clk_talk_11");
+        Assert.DoesNotContain("clk_", Screen(Tutorial));
+        Assert.Equal(100, profile.PROFILE_VO.m_tutorialSetFinish[4]);
+    }
+
+    [Fact]
+    public void G04_Set4IsPassedOverWhenTheAvatarExists_OldPeterThenStartsSet3()
+    {
+        ProfileProxy profile = AfterSet1WithMission1Done();
+        profile.PROFILE_VO.m_avatarDoctor = "Doctor1";
+        Proxy<MissionProxy>("proxy_mission").FetchMissionReward("Mission1", "missp");
+        Tap("UI Root/Camera/MessageBoxUI/btnOk");
+        Assert.Equal(1, profile.PROFILE_VO.m_tutorialSetFinish[4]);
+        Assert.DoesNotContain("clk_", Screen(Tutorial));
+        GameFacade.Instance.SendNotification("18-09");
+        Assert.Equal(1, profile.PROFILE_VO.m_tutorialSetFinish[3]);
+    }
+
     [Fact]
     public void G04_MissionBoardStepMovesTheCameraToTheBoard_UnknownItemTypeHasNoPosition()
     {

@@ -344,7 +344,7 @@ public class ShopJobTests : IDisposable
 
     const string OldPeter = "HospitalScene/TileMap/MapRegion-0/_items/commonItem_OldPeter";
 
-    /// <summary>Old Peter's deal unlocked (as the first illness's scan rewards it) with his three offers known.</summary>
+    /// <summary>Old Peter's deal unlocked (as the second illness's scan rewards it) with his three offers known.</summary>
     static void UnlockOldPeter()
     {
         Send("07-02", new RewardVO[] { new RewardVO(RewardVO.TYPE_UNLOCK_DEAL, 1, null) }, null);
@@ -360,7 +360,13 @@ public class ShopJobTests : IDisposable
         Assert.DoesNotContain("txtPay0", Screen());
         Assert.DoesNotContain("txtTicket", Screen());
 
-        // The first illness's scan brings him: three offers (known ones here).
+        // The second illness's scan (20 research points) brings him: three offers (known ones here).
+        Do("tap UI Root/Camera/HudUI/btnLifeTree");
+        Do("tap UI Root/Camera/ScanerUI/btnScan");
+        Player.Run(3);
+        Assert.DoesNotContain("Old Peter now comes by", Screen("UI Root/Camera/MessageBoxUI"));
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Profile.m_researchPoint = 20;
         Do("tap UI Root/Camera/HudUI/btnLifeTree");
         Do("tap UI Root/Camera/ScanerUI/btnScan");
         Player.Run(3);
