@@ -89,10 +89,14 @@ public class JobFairMediator : BaseMediator
     protected void onHire(DoctorVO doctor)
     {
         AudioMgr.SharedInstance.PlayButtonClickSE();
-        // No room for another doctor: the limit is shown instead.
+        // No room for another doctor: the limit is shown instead, and its OK buys the next slot ("09-09").
         if (m_pxDoctor.HIRED_DOCTORS.Count >= m_pxProfile.PROFILE_VO.m_maxDoctor)
         {
-            SendNotification(NotiConst.SHOW_MSGBOX, new MsgBoxInfo(Localization.Get("text_225"), Localization.Get("text_226")));
+            SendNotification(NotiConst.SHOW_MSGBOX, new MsgBoxInfo(Localization.Get("text_225"), Localization.Get("text_226"), () =>
+            {
+                SendNotification("09-09", null, m_pxProfile.PROFILE_VO.m_maxDoctor.ToString());
+                refreshUI();
+            }, () => { }));
             return;
         }
         if (GameUtils.CheckIfMoneyInsufficient(m_pxProfile, new Price(doctor.m_hirePrice, 0),

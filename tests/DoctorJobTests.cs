@@ -92,13 +92,14 @@ public class DoctorJobTests
         Assert.Equal(hired, Doctors.HIRED_DOCTORS.Count);
         Assert.Contains("txtDoctorCount \"2/2\"", Screen());
 
-        // The third slot costs 1 gem; a ticket goes first; "09-07" (a reward) adds slots for free.
+        // The limit's OK buys the third slot for 1 gem ("09-09"); a ticket goes first; "09-07" (a reward) adds slots for free.
         Profile.m_gem = 0;
         Send("09-09", null, "2");
         Assert.Equal(2, Profile.m_maxDoctor);
         Profile.m_gem = 5;
-        Send("09-09", null, "2");
+        Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
         Assert.Equal(3, Profile.m_maxDoctor);
+        Assert.Contains("txtDoctorCount \"2/3\"", Screen());
         Assert.Equal(4, Profile.m_gem);
         Profile.m_expandDoctorLimitTicket = 1;
         Send("09-09", null, "3");
