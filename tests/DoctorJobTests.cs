@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>Issue 9, the doctor jobs: dispatch, job fair, fire, training, avatar doctor, secretary.</summary>
 [Collection("game")]
@@ -15,17 +16,9 @@ public class DoctorJobTests
         TestGame.Boot(DataDir);
     }
 
-    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
     static ProfileVO Profile { get { return Proxy<ProfileProxy>("proxy_profile").PROFILE_VO; } }
     static DoctorProxy Doctors { get { return Proxy<DoctorProxy>("proxy_doctor"); } }
     static void Send(string name, object body = null, string type = null) { GameFacade.Instance.SendNotification(name, body, type); }
-
-    static string Screen(string path = null)
-    {
-        StringWriter output = new StringWriter();
-        Player.Command(path == null ? "screen" : "screen " + path, output);
-        return output.ToString();
-    }
 
     /// <summary>A hired doctor from the first recruit group, as the job fair hires one.</summary>
     static DoctorVO Hire()
@@ -295,8 +288,6 @@ public class DoctorJobTests
         Assert.Equal(gems, Profile.m_gem);
         Assert.Equal(sleep.m_affairParam, Profile.m_todaySleepDuration);
     }
-    static void Do(string command) { Player.Command(command, TextWriter.Null); }
-
     static bool Shown(string path) { GameObject go = Player.Find(path); return go != null && go.activeInHierarchy; }
 
     /// <summary>The doctor's page, as a tap on the doctor in his sickroom opens it.</summary>

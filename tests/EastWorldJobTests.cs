@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>G64–G72: the East world, played from a booted game.</summary>
 [Collection("game")]
@@ -13,17 +14,6 @@ public class EastWorldJobTests
     {
         TestGame.Boot(DataDir);
     }
-
-    static void Do(string command) { Player.Command(command, TextWriter.Null); }
-
-    static string Screen(string path = null)
-    {
-        StringWriter output = new StringWriter();
-        Player.Command(path == null ? "screen" : "screen " + path, output);
-        return output.ToString();
-    }
-
-    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
 
     static EastWorldMissionProxy East { get { return Proxy<EastWorldMissionProxy>(EastWorldMissionProxy.NAME); } }
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>G55, G45, G47, G27: settings, the leaderboard, achievements and the timeline, opened from the HUD and the
 /// game menu of a booted game.</summary>
@@ -15,23 +16,6 @@ public class MenuJobTests
         TestGame.Boot(DataDir);
         Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
     }
-
-    static void Do(string command) { Player.Command(command, TextWriter.Null); }
-
-    static void Send(string name, object body = null, string type = null)
-    {
-        GameFacade.Instance.SendNotification(name, body, type);
-        Player.Run(Player.Frame);
-    }
-
-    static string Screen(string path)
-    {
-        StringWriter output = new StringWriter();
-        Player.Command("screen " + path, output);
-        return output.ToString();
-    }
-
-    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
 
     static ProfileVO Profile { get { return Proxy<ProfileProxy>("proxy_profile").PROFILE_VO; } }
 

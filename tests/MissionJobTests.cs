@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>G46, G47, G45: missions and the mission bar, achievements and the leaderboard, played from a booted game.</summary>
 [Collection("game")]
@@ -16,23 +17,6 @@ public class MissionJobTests
         // The tutorial holds the mission bar back; these jobs are played after it.
         Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
     }
-
-    static void Do(string command) { Player.Command(command, TextWriter.Null); }
-
-    static void Send(string name, object body = null, string type = null)
-    {
-        GameFacade.Instance.SendNotification(name, body, type);
-        Player.Run(Player.Frame);
-    }
-
-    static string Screen(string path = null)
-    {
-        StringWriter output = new StringWriter();
-        Player.Command(path == null ? "screen" : "screen " + path, output);
-        return output.ToString();
-    }
-
-    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
 
     static ProfileVO Profile { get { return Proxy<ProfileProxy>("proxy_profile").PROFILE_VO; } }
 

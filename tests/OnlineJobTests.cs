@@ -5,6 +5,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using PELTARO;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>G02, G03, G06, G57–G60: login, account, cloud save, codes and checks, against the stand-in server.</summary>
 [Collection("game")]
@@ -57,8 +58,6 @@ public class OnlineJobTests : IDisposable
     static string Label(string path) { return Player.Find(path).GetComponent<UILabel>().text; }
 
     static bool Shown(string path) { GameObject go = Player.Find(path); return go != null && go.activeInHierarchy; }
-
-    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
 
     /// <summary>The login scene as the player starts it (`dotnet run --project player -- Login`): tap Login; returns its message.</summary>
     static string LoginScene()

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>G04 (the hospital tutorial), G14, G15, G29, G31, G37: patients, income, spy dog, gifts and the fish tree, on a booted game.</summary>
 [Collection("game")]
@@ -13,15 +14,6 @@ public class PatientJobTests
     static void Boot()
     {
         TestGame.Boot(DataDir);
-    }
-
-    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
-
-    static string Screen(string path)
-    {
-        StringWriter output = new StringWriter();
-        Player.Command("screen " + path, output);
-        return output.ToString();
     }
 
     static void Tap(string path) { Player.Command("tap " + path, TextWriter.Null); }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>G62, G63: pill research and making in the drug shop, and treating pill patients, played from a booted game.</summary>
 [Collection("game")]
@@ -16,17 +17,6 @@ public class PillJobTests
         TestGame.Boot(DataDir);
         Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
     }
-
-    static void Do(string command) { Player.Command(command, TextWriter.Null); }
-
-    static string Screen(string path = null)
-    {
-        StringWriter output = new StringWriter();
-        Player.Command(path == null ? "screen" : "screen " + path, output);
-        return output.ToString();
-    }
-
-    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
 
     static PillProxy Pills { get { return Proxy<PillProxy>("proxy_pill"); } }
 

@@ -3,6 +3,7 @@ using System.IO;
 using PELTARO;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>Issue 10 (G33, G38-G42, G48-G54, G56): shop, offers, ads and rewards, played from a booted game.</summary>
 [Collection("game")]
@@ -20,24 +21,7 @@ public class ShopJobTests : IDisposable
         SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(false);
     }
 
-    static void Do(string command) { Player.Command(command, TextWriter.Null); }
-
-    static string Screen(string path = null)
-    {
-        StringWriter output = new StringWriter();
-        Player.Command(path == null ? "screen" : "screen " + path, output);
-        return output.ToString();
-    }
-
     /// <summary>Sends as a screen does.</summary>
-    static void Send(string name, object body, string type)
-    {
-        GameFacade.Instance.SendNotification(name, body, type);
-        Player.Run(Player.Frame);
-    }
-
-    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
-
     static ProfileVO Profile { get { return Proxy<ProfileProxy>("proxy_profile").PROFILE_VO; } }
 
     [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>G08-G13, G16: the sickroom jobs on a game booted as the player boots it.</summary>
 [Collection("game")]
@@ -15,16 +16,12 @@ public class SickroomJobTests
         Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
     }
 
-    static void Do(string command) { Player.Command(command, TextWriter.Null); }
-
     /// <summary>Sends as a screen does; a fault in another listener is logged, as the engine logs it, and play goes on.</summary>
     static void Send(string name, object body = null, string type = null)
     {
         try { GameFacade.Instance.SendNotification(name, body, type); }
         catch (Exception e) { Debug.LogException(e); }
     }
-
-    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
 
     static ProfileVO Profile { get { return Proxy<ProfileProxy>("proxy_profile").PROFILE_VO; } }
 

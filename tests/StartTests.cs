@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 [CollectionDefinition("game", DisableParallelization = true)]
 public class GameCollection { }
@@ -24,15 +25,6 @@ public class StartTests
         Player.Run(2);
         return facade;
     }
-
-    static string Screen()
-    {
-        StringWriter output = new StringWriter();
-        Player.Command("screen", output);
-        return output.ToString();
-    }
-
-    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
 
     [Fact]
     public void G01_FirstPlayShowsTutorialAndHud_SecondRunContinues()

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>G36 statues (the upgrade rules; its panel needs G35's item lists), G34 photo mode and G61 the watch companion, from a booted game.</summary>
 [Collection("game")]
@@ -13,14 +14,6 @@ public class StatueJobTests
     public StatueJobTests()
     {
         TestGame.Boot(DataDir);
-    }
-
-    static void Do(string command) { Player.Command(command, TextWriter.Null); }
-
-    static void Send(string name, object body = null, string type = null)
-    {
-        GameFacade.Instance.SendNotification(name, body, type);
-        Player.Run(Player.Frame);
     }
 
     static bool Shown(string screen) { GameObject go = Player.Find("UI Root/Camera/" + screen); return go != null && go.activeInHierarchy; }
@@ -36,8 +29,6 @@ public class StatueJobTests
     }
 
     static Heard Listen(string name) { Heard heard = new Heard(name); GameFacade.Instance.RegisterMediator(heard); return heard; }
-
-    static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
 
     [Fact]
     public void G34_PhotoOfAMapItemIsTakenAndHandedToTheShareBar()

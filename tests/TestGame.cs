@@ -14,4 +14,24 @@ public static class TestGame
         Player.BuildGameScene();
         Player.Run(2);
     }
+
+    public static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
+
+    /// <summary>Runs a player command, its output dropped.</summary>
+    public static void Do(string command) { Player.Command(command, TextWriter.Null); }
+
+    /// <summary>The player's "screen" output: the whole UI, or the part under path.</summary>
+    public static string Screen(string path = null)
+    {
+        StringWriter output = new StringWriter();
+        Player.Command(path == null ? "screen" : "screen " + path, output);
+        return output.ToString();
+    }
+
+    /// <summary>Sends a notification as a screen does, then runs a frame.</summary>
+    public static void Send(string name, object body = null, string type = null)
+    {
+        GameFacade.Instance.SendNotification(name, body, type);
+        Player.Run(Player.Frame);
+    }
 }
