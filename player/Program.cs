@@ -86,7 +86,7 @@ public static class Player
         // The fish tree's prefab: its script and its six state sprites, of a normal tree and of a fake one.
         FishTree fishTree = Resources.Load<GameObject>("Prefabs/StaticItem/FishTree").AddComponent<FishTree>();
         foreach (string field in new[] { "treeNormal", "treeFake" })
-            typeof(FishTree).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(fishTree,
+            SetField(fishTree, field,
                 Enumerable.Range(0, 6).Select(i => { GameObject state = new GameObject(field + i); state.transform.SetParent(fishTree.transform); state.AddComponent<SpriteRenderer>(); return state; }).ToArray());
 
         GameObject root = new GameObject("GameFacade");
@@ -103,14 +103,29 @@ public static class Player
         return facade;
     }
 
+    /// <summary>Sets a private serialized field, as a prefab's saved value would.</summary>
+    static void SetField(object target, string field, object value)
+    {
+        target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
+    }
+
+    /// <summary>A screen's root under the UI camera, as GameFacade.GetUI finds one: a TabPanel with its panel. An
+    /// inactive one wakes when first shown.</summary>
+    static GameObject ScreenRoot(string name, Transform uiCamera, bool active = true)
+    {
+        GameObject ui = new GameObject(name);
+        ui.SetActive(active);
+        ui.transform.SetParent(uiCamera);
+        ui.AddComponent<TabPanel>().SetShadow();
+        ui.AddComponent<UIPanel>();
+        return ui;
+    }
+
     /// <summary>The East-world map screen: its cities (named by city icon), the car paths, the paths of the
     /// passing cars and the Clusu and Shio spots (the rows of CityInfos.xml and AiPaths.xml).</summary>
     static GameObject BuildEastWorldMap(Transform uiCamera)
     {
-        GameObject ui = new GameObject("EastWorldMainUI");
-        ui.transform.SetParent(uiCamera);
-        ui.AddComponent<TabPanel>().SetShadow();
-        ui.AddComponent<UIPanel>();
+        GameObject ui = ScreenRoot("EastWorldMainUI", uiCamera);
         EastWorldObjMgr map = new GameObject("EastWorldObjMgr").AddComponent<EastWorldObjMgr>();
         map.transform.SetParent(ui.transform);
         Transform Add(System.Collections.Generic.List<Transform> list, string name)
@@ -154,11 +169,7 @@ public static class Player
     /// cross from both sides at two heights, the top floor, and the jump button (a tap anywhere).</summary>
     static GameObject BuildShioGame(Transform uiCamera)
     {
-        GameObject ui = new GameObject("ShioUI");
-        ui.SetActive(false);
-        ui.transform.SetParent(uiCamera);
-        ui.AddComponent<TabPanel>().SetShadow();
-        ui.AddComponent<UIPanel>();
+        GameObject ui = ScreenRoot("ShioUI", uiCamera, false);
         GameObject game = new GameObject("ShioGame");
         game.transform.SetParent(ui.transform);
         GameObject Part(string name, Transform parent, float y = 0)
@@ -178,11 +189,10 @@ public static class Player
             Part("light", lantern.transform).AddComponent<UITexture>();
         controller.mTimeCounter = Part("txtTime", game.transform).AddComponent<UILabel>();
         controller.mSoon = Part("soon", game.transform);
-        void Set(string field, object value) { typeof(ShioController).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(controller, value); }
-        Set("timeLantern", new[] { 3f, 3f });
-        Set("timeLanternDelay", new[] { 0f, 1.5f });
-        Set("burnPos", new[] { new Vector3(-390, -80), new Vector3(390, 150) });
-        Set("speedLantern", new[] { new Vector3(120, 0), new Vector3(-120, 0) });
+        SetField(controller, "timeLantern", new[] { 3f, 3f });
+        SetField(controller, "timeLanternDelay", new[] { 0f, 1.5f });
+        SetField(controller, "burnPos", new[] { new Vector3(-390, -80), new Vector3(390, 150) });
+        SetField(controller, "speedLantern", new[] { new Vector3(120, 0), new Vector3(-120, 0) });
         UIButtonMessage jump = Part("btnJump", ui.transform).AddComponent<UIButtonMessage>();
         jump.target = game;
         jump.functionName = "OnClicked";
@@ -193,10 +203,7 @@ public static class Player
     /// it.</summary>
     static GameObject BuildSickroomList(Transform uiCamera)
     {
-        GameObject ui = new GameObject("SickroomListUI");
-        ui.transform.SetParent(uiCamera);
-        ui.AddComponent<TabPanel>().SetShadow();
-        ui.AddComponent<UIPanel>();
+        GameObject ui = ScreenRoot("SickroomListUI", uiCamera);
         SickroomCardItem card = ui.transform.Find("Container").gameObject.AddComponent<Loader>().m_itemPrefab.GetComponent<SickroomCardItem>();
         UIButtonMessage icon = card.m_icon.gameObject.AddComponent<UIButtonMessage>();
         icon.target = card.gameObject;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using PureMVC.Interfaces;
 using UnityEngine;
 
@@ -73,16 +72,17 @@ public class HospitalMediator : BaseMediator
                 foreach (StaticItemVO room in m_pxHospital.TILE_MAP.m_tileMapVO.m_staticItems.FindAll(x => !string.IsNullOrEmpty(x.m_roomID)))
                     Facade.RegisterMediator(new SickroomMediator(room.m_roomID, m_viewObject));
                 // A tap on Old Peter (type 18) talks to him: his deals ("11-38"); one on the mission board (type 21) opens it ("11-66").
+                // The map's own items start as the built ones do (TileMap.AddStaticItem): fish trees grow, drug shops register.
                 foreach (MapRegion region in m_pxHospital.TILE_MAP.m_mapRegions)
                     foreach (IStaticMapItem mapItem in region.m_staticItems)
+                    {
                         if (mapItem.STATIC_ITEM_VO.m_type == 18)
                             mapItem.CLICK_CALLBACK = () => SendNotification("11-38");
                         else if (mapItem.STATIC_ITEM_VO.m_type == 21)
                             mapItem.CLICK_CALLBACK = () => SendNotification("11-66");
-                // The map's own items start as the built ones do (TileMap.AddStaticItem): fish trees grow, drug shops register.
-                foreach (MapRegion region in m_pxHospital.TILE_MAP.m_mapRegions)
-                    foreach (StaticMapItem mapItem in region.m_staticItems.OfType<StaticMapItem>())
-                        mapItem.onSMICreate();
+                        if (mapItem is StaticMapItem started)
+                            started.onSMICreate();
+                    }
                 // Troubles appear on the waiting areas' cells (type 1).
                 List<WaittingArea> spots = new List<WaittingArea>();
                 foreach (StaticItemVO area in m_pxHospital.TILE_MAP.m_tileMapVO.m_staticItems.FindAll(x => x.m_type == 1))
