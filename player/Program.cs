@@ -211,24 +211,65 @@ public static class Player
         return ui;
     }
 
-    /// <summary>One of the SDK's test scenes, or the login scene ("Login"): its MonoBehaviour on an empty scene.
-    /// The login scene's startLoad loads the game scene ("Game"): built then as BuildGameScene builds it.</summary>
+    /// <summary>One of the SDK's test scenes, or the login scene ("Login"): its MonoBehaviour on an empty scene, and
+    /// for the uGUI ones (IAPTest, SupplementaryMSDKScene) their canvas. A scene loaded from it is started the same
+    /// way; the login scene's startLoad loads the game scene ("Game"): built then as BuildGameScene builds it.</summary>
     public static void StartTestScene(string name)
     {
         SceneManager.sceneLoaded -= OnSceneLoaded;
         SceneManager.sceneLoaded += OnSceneLoaded;
-        Type type = typeof(GameFacade).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(MonoBehaviour).IsAssignableFrom(t));
+        Type type = SceneType(name);
         if (type == null) throw new ArgumentException("no scene " + name);
-        new GameObject(name).AddComponent(type);
+        GameObject scene = new GameObject(name);
+        scene.SetActive(false);
+        MonoBehaviour behaviour = (MonoBehaviour)scene.AddComponent(type);
+        if (type == typeof(IAPTest))
+            BuildCanvas(behaviour, "btnRefreshProduct", "btnSelSDK", "buybutton1:ChangeSKU", "buybutton2:BuyAnotherButtonClicked", "InitTestUser",
+                "GetAllPurchase", "GetUnProcessed", "GetSubscription", "RestorePurchase", "UpdateClientID", "ExitSDK");
+        if (type == typeof(SupplementaryMSDKScene))
+            BuildCanvas(behaviour, "OnBtnOpenUrl", "OnBtnGetEncodeURL", "OnBtnDecodeURL");
+        scene.SetActive(true);
     }
 
+    static Type SceneType(string name)
+    {
+        return typeof(GameFacade).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(MonoBehaviour).IsAssignableFrom(t));
+    }
+
+    /// <summary>A uGUI test scene's canvas in its plainest form: a Text or InputField for each such field of the
+    /// scene, and its buttons, each labelled with its name ("NAME:METHOD": the button field NAME, its click calling
+    /// the scene's METHOD; a plain name calls the scene's method of that name, if any, else the scene wires it).</summary>
+    static void BuildCanvas(MonoBehaviour scene, params string[] buttons)
+    {
+        Transform canvas = new GameObject("Canvas").transform;
+        Component Add(string name, Type type, Transform parent)
+        {
+            Component c = new GameObject(name).AddComponent(type);
+            c.transform.SetParent(parent);
+            return c;
+        }
+        foreach (var field in scene.GetType().GetFields().Where(f => f.FieldType == typeof(UnityEngine.UI.Text) || f.FieldType == typeof(UnityEngine.UI.InputField)))
+            field.SetValue(scene, Add(field.Name, field.FieldType, canvas));
+        foreach (string[] names in buttons.Select(b => b.Split(':')))
+        {
+            var button = (UnityEngine.UI.Button)Add(names[0], typeof(UnityEngine.UI.Button), canvas);
+            ((UnityEngine.UI.Text)Add("Text", typeof(UnityEngine.UI.Text), button.transform)).text = names[0];
+            scene.GetType().GetField(names[0])?.SetValue(scene, button);
+            var method = scene.GetType().GetMethod(names[names.Length - 1]);
+            if (method != null) button.onClick.AddListener((UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), scene, method));
+        }
+    }
+
+    /// <summary>A scene load: a single one replaces the scene (its objects go, those kept across loads aside). The
+    /// game scene is built as BuildGameScene builds it, a test scene as StartTestScene starts it; a scene that src
+    /// does not hold says so.</summary>
     static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        if (scene.name != "Game" || GameFacade.Instance != null) return;
-        // A single load replaces the scene: the old one's objects go.
+        if (scene.name == "Game" && GameFacade.Instance != null) return;
+        if (scene.name != "Game" && SceneType(scene.name) == null) { Console.WriteLine("no scene " + scene.name); return; }
         if (mode == LoadSceneMode.Single)
-            foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects()) UnityEngine.Object.Destroy(root);
-        BuildGameScene();
+            foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects().Where(r => r.scene.name != "DontDestroyOnLoad")) UnityEngine.Object.Destroy(root);
+        if (scene.name == "Game") BuildGameScene(); else StartTestScene(scene.name);
     }
 
     public static void Run(float seconds)
@@ -257,7 +298,8 @@ public static class Player
                 Run(float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture));
                 break;
             case "tap":
-                Tap(line.Substring(4).Trim(), output);
+                // "\n" in the path: a line break of a button's text.
+                Tap(line.Substring(4).Trim().Replace("\\n", "\n"), output);
                 Run(Frame);
                 break;
             case "type":
@@ -306,13 +348,17 @@ public static class Player
 
     static void Tap(string path, TextWriter output)
     {
-        if (GUI.Drawn.Any(d => d == "[button] " + path || d.EndsWith("] " + path) && d.StartsWith("[toggle]")))
+        // An IMGUI button or toggle by its text, the spaces at its ends aside.
+        string label = GUI.Drawn.Where(d => d.StartsWith("[button] ") || d.StartsWith("[toggle] ")).Select(d => d.Substring(d.StartsWith("[button]") ? 9 : 13)).FirstOrDefault(t => t.Trim() == path);
+        if (label != null)
         {
-            GUI.Tap(path);
+            GUI.Tap(label);
             return;
         }
         GameObject go = Find(path);
         if (go == null) { output.WriteLine("no object " + path); return; }
+        // Only what is shown can be touched.
+        if (!go.activeInHierarchy) { output.WriteLine("not shown: " + path); return; }
         if (go.GetComponentInParent<UICamera>() != null || GestureMgr.Instance == null || go.GetComponent<Collider2D>() == null)
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         else
@@ -351,9 +397,11 @@ public static class Player
     /// <summary>Prints the active objects under the UI camera (or PATH) with their label texts and sprites.</summary>
     static void Screen(string path, TextWriter output)
     {
-        GameObject top = path == null ? GameFacade.Instance?.m_uiCamera?.gameObject : Find(path);
+        // A uGUI test scene shows its canvas.
+        GameObject top = path == null ? GameFacade.Instance?.m_uiCamera?.gameObject ?? Find("Canvas") : Find(path);
         if (top != null) Print(top.transform, "", output);
-        foreach (string drawn in GUI.Drawn) output.WriteLine(drawn);
+        // A line break in a text shows as "\n", as tap names it.
+        foreach (string drawn in GUI.Drawn) output.WriteLine(drawn.Replace("\n", "\\n"));
     }
 
     static void Print(Transform t, string indent, TextWriter output)
@@ -362,6 +410,8 @@ public static class Player
         string text = t.name;
         UILabel label = t.GetComponent<UILabel>();
         if (label != null && label.text.Length > 0) text += " \"" + label.text + "\"";
+        UnityEngine.UI.Text uiText = t.GetComponent<UnityEngine.UI.Text>();
+        if (uiText != null && !string.IsNullOrEmpty(uiText.text)) text += " \"" + uiText.text + "\"";
         UISprite sprite = t.GetComponent<UISprite>();
         if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) text += " [" + sprite.spriteName + "]";
         output.WriteLine(indent + text);

@@ -197,11 +197,13 @@ public class DevToolTests
     [Fact]
     public void D08_MsdkInitUserAnswersWithoutTheNativeSide()
     {
+        TestServer.Start();
         Open("msdk");
         Click("初始化IAP");
         Assert.Contains("null", Click("初始化内购用户"));
         Click("自定义购买");
-        Assert.Contains("\"success\":false", Until("\"success\""));
+        // The stand-in store refuses the order.
+        Assert.Contains("create cisoreder failed:order refused: no payment", Until("\"success\""));
     }
 
     [Fact]

@@ -56,7 +56,7 @@ public class SceneTests : IDisposable
     /// <summary>Presses the IMGUI button the last frame drew with this text, as `tap LABEL` does.</summary>
     static void Press(string label)
     {
-        Assert.Contains("[button] " + label, GUI.Drawn);
+        Assert.Contains("[button] " + label.Replace("\\n", "\n"), GUI.Drawn);
         var output = new StringWriter();
         Player.Command("tap " + label, output);
         Assert.Equal("", output.ToString());
@@ -170,6 +170,26 @@ public class SceneTests : IDisposable
         Assert.Contains("SDK confirm quit", TextArea());
         Press("并发测试");
         Assert.Equal("LoginSampleConcurrent", SceneManager.GetActiveScene().name);
+        Assert.Equal(new List<string> { "[button] Continue" }, GUI.Drawn);
+    }
+
+    [Fact]
+    public void LoginSampleV2_ASceneThatIsNotHereSaysSoAndTheSampleStays()
+    {
+        Start("LoginSampleV2");
+        Press("Init LoginManager");
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            // The button's text has a space at either end: the tap names it without them.
+            Player.Command("tap 加载IAP测试场景", output);
+            Player.Run(Player.Frame);
+        }
+        finally { Console.SetOut(console); }
+        Assert.Equal("no scene Unified IAP" + Environment.NewLine, output.ToString());
+        Assert.Contains("[button] 并发测试", GUI.Drawn);
     }
 
     // D20 -----------------------------------------------------------------------------------------
@@ -178,8 +198,15 @@ public class SceneTests : IDisposable
     public void LoginSampleConcurrent_ContinueLoadsLoginSampleV2()
     {
         Start("LoginSampleConcurrent");
+        var manager = SingletonMonoBehaviourClass<LoginManager>.instance;
         Press("Continue");
         Assert.Equal("LoginSampleV2", SceneManager.GetActiveScene().name);
+        Player.Run(Player.Frame);
+        Assert.DoesNotContain("[button] Continue", GUI.Drawn);
+        Assert.Contains("[button] Init LoginManager", GUI.Drawn);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<PELTARO.Samples.LoginSampleV2>());
+        // The SDK's singletons are kept across loads (DontDestroyOnLoad).
+        Assert.Same(manager, SingletonMonoBehaviourClass<LoginManager>.instance);
     }
 
     // D21 -----------------------------------------------------------------------------------------
@@ -249,46 +276,30 @@ public class SceneTests : IDisposable
 
     // D26 -----------------------------------------------------------------------------------------
 
-    /// <summary>
-    /// What the engine scene holds for IAPTest: its Texts and Buttons, the buttons' clicks wired to the
-    /// scene's methods. (The player adds only the MonoBehaviour.)
-    /// </summary>
+    /// <summary>The player's IAPTest scene, its store's product table set (as the IAP page's init sets it).</summary>
     static IAPTest StartIAPTest()
     {
-        var go = new GameObject("IAPTest");
-        go.SetActive(false);
-        var scene = go.AddComponent<IAPTest>();
-        Func<string, Text> text = name => { var t = new GameObject(name).AddComponent<Text>(); t.transform.SetParent(go.transform); return t; };
-        Func<string, Button> button = name =>
-        {
-            var b = new GameObject(name).AddComponent<Button>();
-            b.transform.SetParent(go.transform);
-            text("Text").transform.SetParent(b.transform);
-            return b;
-        };
-        scene.messagetext = text("messagetext");
-        scene.m_info = text("m_info");
-        scene.buybutton1 = button("buybutton1");
-        scene.buybutton2 = button("buybutton2");
-        scene.btnSelSDK = button("btnSelSDK");
-        scene.btnRefreshProduct = button("btnRefreshProduct");
-        scene.buybutton2.onClick.AddListener(scene.BuyAnotherButtonClicked);
-        go.SetActive(true);
-        Player.Run(Player.Frame);
-        return scene;
+        IAPManager.instance.SetIAPProducts(new List<IAPProductInfo> { new IAPProductInfo("gems.small", "Gems", "Gems", 1, "CNY", IAPProductType.Consumable) }, false);
+        Start("IAPTest");
+        return IAPTest.Instance;
+    }
+
+    static void Tap(string path)
+    {
+        var output = new StringWriter();
+        Player.Command("tap " + path, output);
+        Assert.Equal("", output.ToString());
     }
 
     [Fact]
     public void IAPTest_BuyShowsTheUnpaidStoreAnswer()
     {
-        var products = new List<IAPProductInfo> { new IAPProductInfo("gems.small", "Gems", "Gems", 1, "CNY", IAPProductType.Consumable) };
-        IAPManager.instance.SetIAPProducts(products, false);
         var scene = StartIAPTest();
-        scene.btnRefreshProduct.onClick.Invoke();
+        Tap("Canvas/btnRefreshProduct");
         Assert.Contains("[IAPTest]SDK:DummyIAPSDKInfo init is Ok", m_log);
 
-        scene.buybutton2.onClick.Invoke();
-        Assert.Contains("[transection] result:Failed", scene.m_info.text);
+        Tap("Canvas/buybutton2");
+        Assert.Contains("[transection] result:Failed", TestGame.Screen("Canvas"));
         Assert.Contains("[result] result:Failed", scene.m_info.text);
         NoExceptions();
     }
@@ -296,14 +307,13 @@ public class SceneTests : IDisposable
     [Fact]
     public void IAPTest_APaidPurchaseIsShownAndMarkedProcessed()
     {
-        IAPManager.instance.SetIAPProducts(new List<IAPProductInfo> { new IAPProductInfo("gems.small", "Gems", "Gems", 1, "CNY", IAPProductType.Consumable) }, false);
         var scene = StartIAPTest();
-        scene.btnRefreshProduct.onClick.Invoke();
-        scene.btnSelSDK.onClick.Invoke();
+        Tap("Canvas/btnRefreshProduct");
+        Tap("Canvas/btnSelSDK");
         Assert.Equal("DummyIAPSDKInfo", scene.btnSelSDK.GetComponentInChildren<Text>().text);
         SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
 
-        scene.buybutton2.onClick.Invoke();
+        Tap("Canvas/buybutton2");
         Assert.Contains("[result] result:OK", scene.m_info.text);
         Assert.Contains("PayItem:gems.small", scene.messagetext.text);
         List<IAPDeal> unprocessed = null;
@@ -315,16 +325,19 @@ public class SceneTests : IDisposable
     // D27 -----------------------------------------------------------------------------------------
 
     [Fact]
-    public void MidasIAPTest_InitsTheStoreAndSendsThePurchases()
+    public void MidasIAPTest_InitsTheStoreAndTheStandInStoreRefusesThePayments()
     {
+        TestServer.Start();
         Start("MidasIAPTest");
         Press("InitIAP");
         Assert.Contains("IAPManager Init result: PELTARO.DummyIAPSDKInfo Ok", m_log);
-        Press("Item :com.tencent.cig.chineseparents.tuition\n1880学费");
+        Press(@"Item :com.tencent.cig.chineseparents.tuition\n1880学费");
         Assert.Contains("[button] BuyItem:100学费", GUI.Drawn);
         Press("Purchase 1.0");
         Press("Pay 1");
-        Assert.Contains(m_log, l => l.StartsWith("MidasPay FinalUrl:"));
+        Press("QueryBalance");
+        RunUntil(() => GUI.Drawn.Contains("[label] Pay 1 Result code:InsufficientBalance orderid: err:refused: no payment")
+            && GUI.Drawn.Contains("[label] QueryBalance:False null  - refused: no payment"));
         NoExceptions();
     }
 
@@ -333,20 +346,11 @@ public class SceneTests : IDisposable
     [Fact]
     public void SupplementaryMSDKScene_OpensTheUrlAndDecodesOnlyAfterAnEncode()
     {
-        var go = new GameObject("SupplementaryMSDKScene");
-        go.SetActive(false);
-        var scene = go.AddComponent<SupplementaryMSDKScene>();
-        scene.TextWebViewCallback = new GameObject("TextWebViewCallback").AddComponent<Text>();
-        scene.TextEncodeUrl = new GameObject("TextEncodeUrl").AddComponent<Text>();
-        scene.TextDecodeUrl = new GameObject("TextDecodeUrl").AddComponent<Text>();
-        scene.InputFieldUrl = new GameObject("InputFieldUrl").AddComponent<InputField>();
-        go.SetActive(true);
-        Player.Run(Player.Frame);
-
-        scene.InputFieldUrl.text = "https://example.invalid/page";
-        scene.OnBtnOpenUrl();
-        scene.OnBtnDecodeURL();
-        Assert.Equal("", scene.TextDecodeUrl.text);
+        Start("SupplementaryMSDKScene");
+        Player.Command("type Canvas/InputFieldUrl https://example.invalid/page", TextWriter.Null);
+        Tap("Canvas/OnBtnOpenUrl");
+        Tap("Canvas/OnBtnDecodeURL");
+        Assert.DoesNotContain("TextDecodeUrl \"", TestGame.Screen("Canvas"));
         NoExceptions();
     }
 }

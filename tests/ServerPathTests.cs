@@ -25,6 +25,7 @@ public static class TestServer
             cfg.ACCOUNT_SERVER_CHINA = cfg.ACCOUNT_SERVER_GLOBAL = s_server.BaseUrl + "/account/";
             cfg.GAMESAVE_SERVER_CHINA = cfg.GAMESAVE_SERVER_GLOBAL = s_server.BaseUrl + "/gamesave/";
             cfg.REDEEM_SERVER_CHINA = cfg.REDEEM_SERVER_GLOBAL = s_server.BaseUrl + "/redeem/";
+            cfg.IAP_SERVER_CHINA = cfg.IAP_SERVER_GLOBAL = s_server.BaseUrl + "/iap";
         }
         return s_server;
     }

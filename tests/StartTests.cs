@@ -140,6 +140,18 @@ public class StartTests
     }
 
     [Fact]
+    public void TapRefusesWhatIsNotShown()
+    {
+        Boot();
+        StringWriter output = new StringWriter();
+        Player.Command("tap UI Root/Camera/HudUI/btnWechat", output);
+        Player.Run(1);
+        Assert.Equal("not shown: UI Root/Camera/HudUI/btnWechat" + Environment.NewLine, output.ToString());
+        // The WeChat screen did not open.
+        Assert.True(Proxy<WechatProxy>("proxy_wechat").IsFirstOpen());
+    }
+
+    [Fact]
     public void ClockBackWithinTenMinutesIsAccepted()
     {
         Boot();

@@ -24,6 +24,7 @@ namespace StandIn
     ///   PUT /gamesave/upload/{accountId}?ticket=..   GET /gamesave/save/{accountId}/{serial}  (the save blob)
     ///   POST /gamesave/persistent/{upload, download, friend}  (PersistentService: replies an APIResult, bytes in Base64)
     ///   POST /redeem/v2/code  (answers unsigned: no key is made up)
+    ///   POST /iap/{IAP_CreatePELTAROOrder, midas/pay, midas/balance}  (the store: every order refused, none paid)
     ///   POST /share.ashx, GET /share.ashx?id=..   GET /api/wechat/status/unionid/{unionId}   GET /ts/time (Unix seconds)
     ///   GET any other path: the file of that name under cdn/ (remoteCfgNew.androidChina.txt is written at first start).
     /// Folder: accounts/, profiles/, saves/, persistent/, share/, wechat/, redeem/codes.json, cdn/.
@@ -215,6 +216,11 @@ namespace StandIn
             if (path.Equals("/share.ashx", StringComparison.OrdinalIgnoreCase)) return Share(req);
             if (path == "/ts/time") return Reply.Text(200, DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString());
             if (path.StartsWith("/api/wechat/status/unionid/")) return WechatStatus(path.Substring("/api/wechat/status/unionid/".Length));
+            // The store's order and Midas routes: a billing stand-in takes no payment, so each is a refused order.
+            if (path == "/iap/IAP_CreatePELTAROOrder") return Reply.Json(new JsonObject { ["result"] = "Failed", ["message"] = "order refused: no payment" });
+            if (path == "/iap/midas/pay")   // Midas's refusal for want of balance (its err_code 1034...)
+                return Reply.Json(new JsonObject { ["success"] = false, ["error"] = new JsonObject { ["remote"] = new JsonObject { ["err_code"] = "1034", ["msg"] = "refused: no payment" } } });
+            if (path == "/iap/midas/balance") return Reply.Json(new JsonObject { ["success"] = false, ["error"] = "refused: no payment" });
             if (req.Method == "GET")
             {
                 string file = SafePath("cdn", path.TrimStart('/'));

@@ -27,7 +27,8 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.pendingDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object target) { }
+        // Unity moves the object's root to the scene kept across loads.
+        public static void DontDestroyOnLoad(Object target) { GameObject go = target as GameObject ?? (target as Component)?.gameObject; if (go != null) go.transform.root.gameObject.kept = true; }
 
         public static Object Instantiate(Object original) { return Engine.Clone(original, null, false, null); }
         public static Object Instantiate(Object original, Transform parent) { return Engine.Clone(original, parent, false, null); }
@@ -60,7 +61,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool placeholder, asset;
+        internal bool placeholder, asset, kept;
         internal bool selfActive = true;
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
@@ -81,7 +82,7 @@ namespace UnityEngine
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
         public bool activeInHierarchy { get { return !asset && !destroyed && selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         internal bool activeInTree { get { return !destroyed && selfActive && (transform.parent == null || transform.parent.gameObject.activeInTree); } }
-        public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
+        public SceneManagement.Scene scene { get { return kept ? new SceneManagement.Scene { name = "DontDestroyOnLoad" } : SceneManagement.SceneManager.GetActiveScene(); } }
         public void SetActive(bool value)
         {
             if (selfActive == value) return;
