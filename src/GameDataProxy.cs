@@ -127,8 +127,30 @@ public class GameDataProxy : Proxy
 	{
 		using (StringReader reader = new StringReader(text))
 		{
-			return new XmlSerializer(type).Deserialize(reader);
+			return fillEmpty(new XmlSerializer(type).Deserialize(reader));
 		}
+	}
+
+	/// <summary>As the engine's serializer: an array or list that a row leaves out is empty, not null (in nested rows too).</summary>
+	protected static object fillEmpty(object value)
+	{
+		if (value is System.Collections.IList list)
+		{
+			foreach (object item in list) fillEmpty(item);
+		}
+		else if (value != null && !(value is string) && !value.GetType().IsValueType)
+		{
+			foreach (System.Reflection.FieldInfo field in value.GetType().GetFields())
+			{
+				Type t = field.FieldType;
+				if (field.IsStatic || field.IsInitOnly || t.IsValueType) continue;
+				object v = field.GetValue(value);
+				if (v == null && t.IsArray) field.SetValue(value, Array.CreateInstance(t.GetElementType(), 0));
+				else if (v == null && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) field.SetValue(value, Activator.CreateInstance(t));
+				else fillEmpty(v);
+			}
+		}
+		return value;
 	}
 
 	/// <summary>Reads the Resources JSON file at path.</summary>

@@ -39,7 +39,7 @@ public class HospitalMediator : BaseMediator
 
     public override IList<string> ListNotificationInterests()
     {
-        return new List<string> { "21-01", "02-03", "02-04", "02-05", "02-10", "02-12", "02-13", "02-14", "01-05", "06-24", "06-26", "05-11", "05-14" };
+        return new List<string> { "21-01", "02-03", "02-04", "02-05", NotifysConst.ANNOUNCE_HTAR_NOTIFY_UPGRADE, "02-10", "02-12", "02-13", "02-14", "01-05", "06-24", "06-26", "05-11", "05-14" };
     }
 
     public override void OnRegister()
@@ -61,9 +61,12 @@ public class HospitalMediator : BaseMediator
         {
             case "02-05":
                 // The first "02-05" (from InitGameLogicCmd) builds the map from the table; the hospital is
-                // then ready ("04-01").
+                // then ready ("04-01"). A later one leaves the room view (its panel closes on it): the map is back to normal.
                 if (m_pxBridge.HOSPITAL_CREATE_DONE)
+                {
+                    m_pxHospital.MAP_MODE = GameConst.MapMode.normal;
                     break;
+                }
                 GameDataProxy gameData = Facade.RetrieveProxy("proxy_game_data") as GameDataProxy;
                 m_pxHospital.TILE_MAP = m_scene.LoadScene(gameData.HOSPITAL_MAP, m_pxMapRegion.CUR_MAX_REGION, new HashSet<int>());
                 // The decoration cells start out of build mode (their BuildingTile marks hidden, as after "02-14").
@@ -71,18 +74,7 @@ public class HospitalMediator : BaseMediator
                 // Each room of the map gets its mediator.
                 foreach (StaticItemVO room in m_pxHospital.TILE_MAP.m_tileMapVO.m_staticItems.FindAll(x => !string.IsNullOrEmpty(x.m_roomID)))
                     Facade.RegisterMediator(new SickroomMediator(room.m_roomID, m_viewObject));
-                // A tap on Old Peter (type 18) talks to him: his deals ("11-38"); one on the mission board (type 21) opens it ("11-66").
-                // The map's own items start as the built ones do (TileMap.AddStaticItem): fish trees grow, drug shops register.
-                foreach (MapRegion region in m_pxHospital.TILE_MAP.m_mapRegions)
-                    foreach (IStaticMapItem mapItem in region.m_staticItems)
-                    {
-                        if (mapItem.STATIC_ITEM_VO.m_type == 18)
-                            mapItem.CLICK_CALLBACK = () => SendNotification("11-38");
-                        else if (mapItem.STATIC_ITEM_VO.m_type == 21)
-                            mapItem.CLICK_CALLBACK = () => SendNotification("11-66");
-                        if (mapItem is StaticMapItem started)
-                            started.onSMICreate();
-                    }
+                startItems(m_pxHospital.TILE_MAP.m_mapRegions);
                 // Troubles appear on the waiting areas' cells (type 1).
                 List<WaittingArea> spots = new List<WaittingArea>();
                 foreach (StaticItemVO area in m_pxHospital.TILE_MAP.m_tileMapVO.m_staticItems.FindAll(x => x.m_type == 1))
@@ -115,6 +107,12 @@ public class HospitalMediator : BaseMediator
                 if (GameUtils.CalculateSickroomPositioin(notification.Type, out roomX, out roomY))
                     m_scene.MoveToGrid(new WaittingArea(roomX, roomY, 0), false);
                 SendNotification("11-27");
+                break;
+            case NotifysConst.ANNOUNCE_HTAR_NOTIFY_UPGRADE:
+                // A region opened in play (a scan, an area reward) is built at once, in place of its placeholder.
+                int built = m_pxHospital.TILE_MAP.m_mapRegions.Count;
+                m_pxHospital.TILE_MAP.ExpandMap(built, m_pxMapRegion.CUR_MAX_REGION, true);
+                startItems(m_pxHospital.TILE_MAP.m_mapRegions.GetRange(built, m_pxHospital.TILE_MAP.m_mapRegions.Count - built));
                 break;
             case "02-10":
                 m_scene.MoveToGrid(notification.Body as WaittingArea, false);
@@ -174,6 +172,22 @@ public class HospitalMediator : BaseMediator
                 SendNotification("06-18", new DropInfo(0, 0, m_troubleX, m_troubleY));
                 break;
         }
+    }
+
+    /// <summary>A tap on Old Peter (type 18) talks to him: his deals ("11-38"); one on the mission board (type 21) opens it ("11-66").
+    /// The map's own items start as the built ones do (TileMap.AddStaticItem): fish trees grow, drug shops register.</summary>
+    protected void startItems(List<MapRegion> regions)
+    {
+        foreach (MapRegion region in regions)
+            foreach (IStaticMapItem mapItem in region.m_staticItems)
+            {
+                if (mapItem.STATIC_ITEM_VO.m_type == 18)
+                    mapItem.CLICK_CALLBACK = () => SendNotification("11-38");
+                else if (mapItem.STATIC_ITEM_VO.m_type == 21)
+                    mapItem.CLICK_CALLBACK = () => SendNotification("11-66");
+                if (mapItem is StaticMapItem started)
+                    started.onSMICreate();
+            }
     }
 
     /// <summary>The spy dog on the map, on a waiting area's cell: a tap catches it ("14-03" with its cell).</summary>

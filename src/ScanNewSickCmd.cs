@@ -13,11 +13,12 @@ public class ScanNewSickCmd : SimpleCommand
         ProfileProxy profileProxy = Facade.RetrieveProxy("proxy_profile") as ProfileProxy;
         if (!mapRegionProxy.IsNextScannableSickOpen() || mapRegionProxy.RESEARCH_PROGRESS < 1)
             return;
-        // The next leaf (the illness found) costs its research points, opens the next region and
+        // The next leaf (the illness found) costs its research points, opens the next region (shown at once) and
         // grants its rewards (its sickroom among them); the tutorial hears of the illness found ("13-06").
         LeafVO leaf = (Facade.RetrieveProxy("proxy_game_data") as GameDataProxy).LEAFS_DATA[mapRegionProxy.CUR_MAX_REGION];
         profileProxy.UpdateButter(-leaf.m_rpCount);
         mapRegionProxy.UnlockArea(mapRegionProxy.CUR_MAX_REGION + 1);
+        SendNotification(NotifysConst.ANNOUNCE_HTAR_NOTIFY_UPGRADE);
         SendNotification("13-06");
         SendNotification("07-02", leaf.m_unlockRewards);
     }

@@ -118,6 +118,22 @@ public class DoctorJobTests
     }
 
     [Fact]
+    public void G17_TheWardLeftForTheJobFairOpensAgainOnATap()
+    {
+        Boot();
+        OpenRoom();
+        const string panel = "UI Root/Camera/OperateSickroomUI", ward = "HospitalScene/TileMap/MapRegion-0/_items/commonItem_Sickroom1";
+        Do("tap " + ward);
+        Do("tap " + panel + "/btnDispatchDoctor");
+        // Hire new ("02-05") leaves the ward's view for the job fair; a tap on the ward opens its panel again.
+        Do("tap UI Root/Camera/DispatchDoctorUI/btnHireNew");
+        Assert.False(Player.Find(panel).activeInHierarchy);
+        Do("tap UI Root/Camera/JobFairUI/btnClose");
+        Do("tap " + ward);
+        Assert.True(Player.Find(panel).activeInHierarchy);
+    }
+
+    [Fact]
     public void WithDoctorFigures_FollowPropertiesAndSkill_ShownOnDispatch()
     {
         Boot();

@@ -145,6 +145,11 @@ public class PatientJobTests
         DropInfo info = new DropInfo(0, 0, 1, 1);
         GameFacade.Instance.SendNotification("14-03", info);
         Assert.InRange(info._coin, 1, 99);
+
+        // A draw up to 0.3 unlocks a story node that the table lets drop (none of its rows has preconditions).
+        for (int seed = 0; ; seed++) { UnityEngine.Random.InitState(seed); if (UnityEngine.Random.value <= 0.3f) { UnityEngine.Random.InitState(seed); break; } }
+        GameFacade.Instance.SendNotification("14-03", new DropInfo(0, 0, 1, 1));
+        Assert.Single(Proxy<TimelineProxy>("proxy_timeline").UNLOCKED_STORY_NODE);
     }
 
     [Fact]

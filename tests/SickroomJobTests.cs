@@ -58,6 +58,12 @@ public class SickroomJobTests
         Assert.Equal(Constances.SICK_ROOM_STATUS_IDLE, Room("Sickroom1").m_status);
         Assert.True(Room("Sickroom1").m_newUnlock);
         Assert.Equal(1, Proxy<MapRegionProxy>("proxy_map_region").CUR_MAX_REGION);
+        // Region 1 shows at once in place of its placeholder, its fish tree (G37) and drug shop (G62) with it.
+        Player.Run(Player.Frame);
+        Assert.Null(Player.Find("HospitalScene/TileMap/RegionPlaceholder1"));
+        Assert.NotNull(Player.Find("HospitalScene/TileMap/MapRegion-1/_items/FishTree"));
+        Do("tap HospitalScene/TileMap/MapRegion-1/_items/DragShop");
+        Assert.True(Shown("UI Root/Camera/PillBoxUI"));
     }
 
     [Fact]
