@@ -199,8 +199,8 @@ public static class Player
         return ui;
     }
 
-    /// <summary>The sickroom list screen: its card template's icon sends the card its click, as the prefab wires
-    /// it.</summary>
+    /// <summary>The sickroom list screen: its card template's icon and upgrade button send the card their clicks, as
+    /// the prefab wires them.</summary>
     static GameObject BuildSickroomList(Transform uiCamera)
     {
         GameObject ui = ScreenRoot("SickroomListUI", uiCamera);
@@ -208,6 +208,9 @@ public static class Player
         UIButtonMessage icon = card.m_icon.gameObject.AddComponent<UIButtonMessage>();
         icon.target = card.gameObject;
         icon.functionName = "onClickSickroomIcon";
+        UIButtonMessage upgrade = card.m_upgradeNode.AddComponent<UIButtonMessage>();
+        upgrade.target = card.gameObject;
+        upgrade.functionName = "onClickUpgrade";
         return ui;
     }
 

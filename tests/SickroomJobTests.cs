@@ -180,6 +180,20 @@ public class SickroomJobTests
     }
 
     [Fact]
+    public void G10_UpgradeFromTheSickroomListCard_AfterItsConfirm()
+    {
+        Boot();
+        Given("Sickroom1", 3);
+        Do("tap UI Root/Camera/HudUI/btnMenu");
+        Do("tap UI Root/Camera/GameMenu/btnSickroomList");
+        Do("tap UI Root/Camera/SickroomListUI/Container/m_itemPrefab0/m_upgradeNode");
+        Assert.Equal(3, Room("Sickroom1").m_status);
+        Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
+        Assert.Equal(5, Room("Sickroom1").m_status);
+        Assert.Equal(10000 - 200, Profile.m_coin);
+    }
+
+    [Fact]
     public void UpgradeCostsByLevel_NoneAtTopLevelOrWhileBusy()
     {
         Boot();
