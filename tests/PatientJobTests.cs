@@ -331,20 +331,29 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G32_MenuOpensHandbook_ShowsCategoryPatientsAndShareFound()
+    public void G32_MenuOpensHandbook_EachCategoryHoldsSixIllnesses_TheFoundOneOpensItsDetails()
     {
         Boot();
+        // One room open of the table's 84: 1% found.
+        Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1").m_status = GameConst.SICKROOM_STATUS_AVAILABLE;
         Tap("UI Root/Camera/HudUI/btnMenu");
         Tap("UI Root/Camera/GameMenu/btnSickHistory");
-        string screen = Screen("UI Root/Camera/SickHistory");
-        Assert.Contains("txtColliect \"Collected: 0%\"", screen);
-        Assert.Contains("txtTitle \"1. Common\"", screen);
-        Assert.Contains("Patient1(Clone)", screen);
-
-        // One room open of the table's four: a quarter found.
-        SickroomProxy rooms = Proxy<SickroomProxy>("proxy_sickroom");
-        rooms.GetSickroomStatusById("Sickroom1").m_status = GameConst.SICKROOM_STATUS_AVAILABLE;
-        Assert.Equal(0.25f, rooms.GetCollectPercent());
+        const string ui = "UI Root/Camera/SickHistory/";
+        Assert.Contains("txtColliect \"Collected: 1%\"", Screen(ui + "txtColliect"));
+        // Each of the 14 buttons shows its category: six patients, or Mr Ding from the 12th on.
+        for (int i = 0; i < 14; i++)
+        {
+            Tap(ui + "btnSickClass" + i);
+            Assert.StartsWith("txtTitle \"" + (i + 1) + ". ", Screen(ui + "txtTitle"));
+            Assert.Contains(i < 11 ? "Patient" : "MrDing5", Screen(i < 11 ? ui + "Card5" : ui + "MrDing5"));
+        }
+        // A locked illness's card does nothing; the found one's opens its details.
+        Tap(ui + "btnSickClass0");
+        Tap(ui + "Card1");
+        Assert.DoesNotContain("txtDetailTitle", Screen(ui + "txtDetailTitle"));
+        Tap(ui + "Card0");
+        Assert.Contains("txtDetailTitle \"1.Catnip Fever\"", Screen(ui + "txtDetailTitle"));
+        Assert.Contains("Machine1(Clone)", Screen(ui + "MachineContainer"));
     }
 
     static FishTree PlantFishTree(double createTime, bool normal)
