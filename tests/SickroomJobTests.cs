@@ -58,6 +58,12 @@ public class SickroomJobTests
         Assert.Equal(Constances.SICK_ROOM_STATUS_IDLE, Room("Sickroom1").m_status);
         Assert.True(Room("Sickroom1").m_newUnlock);
         Assert.Equal(1, Proxy<MapRegionProxy>("proxy_map_region").CUR_MAX_REGION);
+        // Region 1 shows at once in place of its placeholder, its fish tree (G37) and drug shop (G62) with it.
+        Player.Run(Player.Frame);
+        Assert.Null(Player.Find("HospitalScene/TileMap/RegionPlaceholder1"));
+        Assert.NotNull(Player.Find("HospitalScene/TileMap/MapRegion-1/_items/FishTree"));
+        Do("tap HospitalScene/TileMap/MapRegion-1/_items/DragShop");
+        Assert.True(Shown("UI Root/Camera/PillBoxUI"));
     }
 
     [Fact]
@@ -171,6 +177,20 @@ public class SickroomJobTests
         Assert.Equal(60, Proxy<SickroomProxy>("proxy_sickroom").GetUpgradeTime(Proxy<SickroomProxy>("proxy_sickroom").GetSickroomById("Sickroom1"), Room("Sickroom1")));
         Room("Sickroom1").m_processTime = 15;
         Assert.Equal(0.25f, Proxy<SickroomProxy>("proxy_sickroom").GetSickroomProgress("Sickroom1"));
+    }
+
+    [Fact]
+    public void G10_UpgradeFromTheSickroomListCard_AfterItsConfirm()
+    {
+        Boot();
+        Given("Sickroom1", 3);
+        Do("tap UI Root/Camera/HudUI/btnMenu");
+        Do("tap UI Root/Camera/GameMenu/btnSickroomList");
+        Do("tap UI Root/Camera/SickroomListUI/Container/m_itemPrefab0/m_upgradeNode");
+        Assert.Equal(3, Room("Sickroom1").m_status);
+        Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
+        Assert.Equal(5, Room("Sickroom1").m_status);
+        Assert.Equal(10000 - 200, Profile.m_coin);
     }
 
     [Fact]
