@@ -9,8 +9,9 @@ public class GameDefines
     /// <summary>The origin of the game's second counts (profile times, timestamps).</summary>
     public static readonly DateTime STANDARD_TIME = new DateTime(1970, 1, 1);
 
-    /// <summary>Whether codes are shared as QR codes; otherwise as short typed codes.</summary>
-    public static readonly bool CAN_USE_QRCODE = true;
+    /// <summary>Whether codes are shared as QR codes (on the phones, which have a camera); otherwise as short typed codes.</summary>
+    public static readonly bool CAN_USE_QRCODE = UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android
+        || UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer;
 
     /// <summary>String table keys of the doctor sort types, indexed by Constant.SORT_INDEX.</summary>
     public static readonly string[] SORT_FUNC_NAME = new string[]

@@ -419,6 +419,6 @@ public class TimelineMediator : BaseMediator
 
 	public static string GetStoryNodeCode (string storyNodeId)
 	{
-		return string.Format("{0:X8}",EncryptTool.Encryptor(storyNodeId).GetHashCode ());
+		return string.Format("{0:X8}",BitConverter.ToInt32(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(EncryptTool.Encryptor(storyNodeId))), 0));
 	}
 }

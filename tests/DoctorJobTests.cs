@@ -353,7 +353,7 @@ public class DoctorJobTests
         Assert.Equal("face2", doctor.m_face);
         Assert.Equal(80, Profile.m_gem);
         Assert.Equal(0, Profile.m_clothingDoctorTicket);
-        Assert.Contains("Face2", Doctors.UNLOCKED_FACE_LIST);
+        Assert.Contains("FaceAvatar2", Doctors.UNLOCKED_FACE_LIST);
     }
 
     [Fact]
@@ -377,7 +377,7 @@ public class DoctorJobTests
         Assert.True(Doctors.IsClothingGroupExist(look.m_avatarBody, look.m_avatarArm, look.m_avatarFoot));
         avatar.SaveAvatar(doctor, look);
         Assert.True(avatar.isSameAppearance(doctor, look));
-        Assert.Equal(20, avatar.GetDiscountPrice("Face2", 20));
+        Assert.Equal(20, avatar.GetDiscountPrice("FaceAvatar2", 20));
 
         // The designers' page: a designer's picture pops up his text.
         Send(NotifyConst.NOTIFY_POPUP_DESIGNER);
