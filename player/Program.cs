@@ -99,7 +99,7 @@ public static class Player
         GameObject inputMgr = new GameObject("InputMgr");
         inputMgr.transform.SetParent(uiCamera.transform);
         inputMgr.SetActive(false);
-        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform) };
+        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform), BuildTimeline(uiCamera.transform) };
         return facade;
     }
 
@@ -208,6 +208,17 @@ public static class Player
         UIButtonMessage icon = card.m_icon.gameObject.AddComponent<UIButtonMessage>();
         icon.target = card.gameObject;
         icon.functionName = "onClickSickroomIcon";
+        return ui;
+    }
+
+    /// <summary>The timeline screen: its row template holds the reward's parts inside RewardInfo, which a fetched row
+    /// hides, as the prefab holds them.</summary>
+    static GameObject BuildTimeline(Transform uiCamera)
+    {
+        GameObject ui = ScreenRoot("TimelineUI", uiCamera);
+        Transform row = ui.transform.Find("Container").gameObject.AddComponent<Loader>().m_itemPrefab.transform;
+        foreach (string part in new[] { "txtBonusGems", "txtAlreadyGot", "txtget", "btnGetReward" })
+            row.Find("RewardInfo/" + part);
         return ui;
     }
 

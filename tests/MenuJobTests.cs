@@ -29,6 +29,22 @@ public class MenuJobTests
     }
 
     [Fact]
+    public void G27_TimelineShowsAnUnlockedFragment_ItsRowsGemsAreClaimedOnce()
+    {
+        TimelineProxy timeline = Proxy<TimelineProxy>("proxy_timeline");
+        timeline.UnlockTimeline();
+        timeline.UnlockStoryNode("StoryItem3");   // as the spy dog drops it
+        float gems = Profile.m_gem;
+        OpenFromMenu("btnTimeline");
+        Do("tap UI Root/Camera/TimelineUI/Container/m_itemPrefab1/RewardInfo/btnGetReward");
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Do("tap UI Root/Camera/TimelineUI/Container/m_itemPrefab1/RewardInfo/btnGetReward");
+        Assert.Equal(gems + 20, Profile.m_gem);
+        Do("tap UI Root/Camera/TimelineUI/Container/m_itemPrefab1/nodeStory0");
+        Assert.Contains("txtNodeName \"Old Photo\"", Screen("UI Root/Camera/StoryNodeDetailUI"));
+    }
+
+    [Fact]
     public void G55_SettingsMusicSwitch_TurnsMusicOffAndKeepsIt()
     {
         OpenFromMenu("btnSettings");

@@ -373,22 +373,122 @@ public class OnlineJobTests : IDisposable
         Assert.False(Shown("UI Root/Camera/QRShow/imgQR"));
     }
 
+    const string AvatarInfo = "UI Root/Camera/BossRoomUI/TotalInfoPanel/AvatarInfo/";
+    const string MobileInput = "UI Root/Camera/InputMgr/MobileInput/";
+
+    static void OpenFromMenu(string button)
+    {
+        Tap("UI Root/Camera/HudUI/btnMenu");
+        Tap("UI Root/Camera/GameMenu/" + button);
+        Player.Run(0.5f);
+    }
+
+    /// <summary>Types the code into the phone's input that a code button opened (after the time check).</summary>
+    static void TypeCode(string code)
+    {
+        TestServer.RunUntil(() => Shown(MobileInput + "MobileInputOk"));
+        Player.Command("type " + MobileInput + "MobileInputCon " + code, TextWriter.Null);
+        Tap(MobileInput + "MobileInputOk");
+    }
+
     [Fact]
-    public void G25_AScannedCodeThatIsNoDoctorOrStoryCodeGoesToRedeemAndIsRefused()
+    public void G24_G25_TheAvatarDoctorsCodeTypedInAnotherGameBringsHimAsAFriendsDoctor()
     {
         NewDevice();
-        LoginAndPlay();
-        Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
-        GameFacade.Instance.SendNotification("11-15");
-        Player.Run(1);
-        Tap(PathOf("UI Root/Camera/BossRoomUI", "btnQRScan"));
-        // The scan waits for the time service's time, then opens the camera.
-        TestServer.RunUntil(() => Shown("UI Root/Camera/QRScan/btnClose"));
-        // The camera's frames hold this code: the scanner ends with it, as its decoder does on a found code.
-        Proxy<BridgeProxy>("proxy_bridge").LAST_QR_TEXT = "NOT-A-GIFT";
-        Tap("UI Root/Camera/QRScan/btnClose");
+        BootGame();
+        OpenFromMenu("btnBossRoom");
+        Player.Command("type UI Root/Camera/BossRoomUI/TotalInfoPanel/CreateAvatar/txtAvatarName 李Wang", TextWriter.Null);
+        Tap("UI Root/Camera/BossRoomUI/TotalInfoPanel/CreateAvatar/btnCreateAvatar");
+        DoctorVO mine = Proxy<DoctorProxy>("proxy_doctor").GetDoctorById(Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.m_avatarDoctor);
+        Tap(AvatarInfo + "btnQRCode");
+        TestServer.RunUntil(() => Shown("UI Root/Camera/QRShow/txtCode"));
+        string code = Label("UI Root/Camera/QRShow/txtCode");
+
+        NewDevice();
+        BootGame();
+        OpenFromMenu("btnBossRoom");
+        Tap(AvatarInfo + "btnQRScan");
+        TypeCode(code);
+        TestServer.RunUntil(() => Proxy<DoctorProxy>("proxy_doctor").DOCTOR_LIST.Any(d => d.m_comeFrom == 2));
+        DoctorVO friend = Proxy<DoctorProxy>("proxy_doctor").DOCTOR_LIST.Single(d => d.m_comeFrom == 2);
+        Assert.Equal("李Wang", friend.GetDisplayName());
+        Assert.Equal(new[] { mine.m_popular, mine.m_intellect, mine.m_strength }, new[] { friend.m_popular, friend.m_intellect, friend.m_strength });
+    }
+
+    [Fact]
+    public void G25_AMistypedFriendCodeIsRefusedWithTheGamesMessage()
+    {
+        NewDevice();
+        BootGame();
+        int doctors = Proxy<DoctorProxy>("proxy_doctor").DOCTOR_LIST.Count;
+        OpenFromMenu("btnBossRoom");
+        Tap(AvatarInfo + "btnQRScan");
+        TypeCode("NOSUCH");
         TestServer.RunUntil(() => Shown("UI Root/Camera/MessageBoxUI/txtInfo"));
         Assert.Equal(Localization.Get("text_342"), MessageBoxText());
+        Assert.Equal(doctors, Proxy<DoctorProxy>("proxy_doctor").DOCTOR_LIST.Count);
+    }
+
+    [Fact]
+    public void G28_AStoryFragmentsCodeTypedInAnotherGamesTimelineUnlocksThatFragment()
+    {
+        NewDevice();
+        BootGame();
+        Proxy<TimelineProxy>("proxy_timeline").UnlockTimeline();
+        Proxy<TimelineProxy>("proxy_timeline").UnlockStoryNode("StoryItem1");   // as the spy dog drops it
+        OpenFromMenu("btnTimeline");
+        Tap("UI Root/Camera/TimelineUI/Container/m_itemPrefab0/nodeStory0");
+        Tap("UI Root/Camera/StoryNodeDetailUI/btnShowQR");
+        TestServer.RunUntil(() => Shown("UI Root/Camera/QRShow/txtCode"));
+        string code = Label("UI Root/Camera/QRShow/txtCode");
+        // The same in every run (a fixed hash, not the process's string hash).
+        Assert.Equal("4D4B0913", code);
+
+        NewDevice();
+        BootGame();
+        Proxy<TimelineProxy>("proxy_timeline").UnlockTimeline();
+        OpenFromMenu("btnTimeline");
+        Tap("UI Root/Camera/TimelineUI/btnScanQR");
+        TypeCode(code);
+        Assert.True(Proxy<TimelineProxy>("proxy_timeline").HasStoryUnlocked("StoryItem1"));
+        Assert.Contains("txtStoryNode0 \"Old File\"", TestGame.Screen("UI Root/Camera/TimelineUI/Container/m_itemPrefab0"));
+    }
+
+    [Fact]
+    public void TheRemoteConfigIsCachedInItsFileAndReadBackOnTheNextStartWithoutTheServer()
+    {
+        string device = Path.Combine(Path.GetTempPath(), "online-tests-" + Guid.NewGuid().ToString("N"));
+        File.WriteAllText(Path.Combine(m_serverFolder(), "cdn", "remoteCfgNew.androidChina.txt"), "m_remoteParam1:{\"RenameDoctorCost\":150}\r\n");
+        try
+        {
+            NewDevice(device);
+            BootGame();
+            TestServer.RunUntil(() => File.Exists(Path.Combine(device, "RemoteConfig.cfg")));
+        }
+        finally
+        {
+            RemoteConfig("1.0.0");
+        }
+        Assert.DoesNotContain("RenameDoctorCost", File.ReadAllText(Path.Combine(device, "RemoteConfig.cfg")));
+
+        Environment.SetEnvironmentVariable("GAME_HOSTS", "cdn.example=http://127.0.0.1:9");
+        NewDevice(device);
+        BootGame();
+        OpenFromMenu("btnBossRoom");
+        Tap(AvatarInfo + "btnRenameAvatar");
+        Assert.Equal(string.Format(Localization.Get("text_637"), new Price(150, 1)), MessageBoxText());
+    }
+
+    [Fact]
+    public void EncryptTool_GivesBackAnyTextFromPrintableText_AndRefusesTextItDidNotWrite()
+    {
+        string text = "CA2\r1\r\r李\tWang";
+        string code = EncryptTool.Encryptor(text);
+        Assert.Matches("^[A-Za-z0-9+/=]+$", code);
+        Assert.Equal(code, EncryptTool.Encryptor(text));
+        Assert.Equal(text, EncryptTool.Decryptor(code));
+        Assert.ThrowsAny<Exception>(() => EncryptTool.Decryptor("4D4B0913"));
+        Assert.ThrowsAny<Exception>(() => EncryptTool.Decryptor(EncryptTool.Encryptor("StoryItem1").Substring(0, 24) + code.Substring(24)));
     }
 
     [Fact]
