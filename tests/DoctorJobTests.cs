@@ -345,12 +345,12 @@ public class DoctorJobTests
         OpenDoctor(doctor);
         Do("tap UI Root/Camera/DoctorDetailUI/btnChangeClothes");
         Assert.True(Shown("UI Root/Camera/ClothesUI/ClothInfo/btnClothSave"));
-        // The second face (face2, 20 gems) is locked.
+        // The second face (衰, 20 gems) is locked.
         Do("tap UI Root/Camera/ClothesUI/ClothInfo/ScrollView/Grid/m_itemPrefab1");
         Do("tap UI Root/Camera/ClothesUI/ClothInfo/btnClothSave");
         Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
         Do("tap UI Root/Camera/MessageBoxUI/btnOk");
-        Assert.Equal("face2", doctor.m_face);
+        Assert.Equal("衰", doctor.m_face);
         Assert.Equal(80, Profile.m_gem);
         Assert.Equal(0, Profile.m_clothingDoctorTicket);
         Assert.Contains("FaceAvatar2", Doctors.UNLOCKED_FACE_LIST);
@@ -367,7 +367,7 @@ public class DoctorJobTests
         Do("tap UI Root/Camera/ClothesUI/ClothInfo/ScrollView/Grid/m_itemPrefab1");
         Do("tap UI Root/Camera/ClothesUI/ClothInfo/btnClothSave");
         Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
-        Assert.Equal("face1", doctor.m_face);
+        Assert.Equal("平凡", doctor.m_face);
         Assert.Equal(5, Profile.m_gem);
         Assert.Equal(1, Profile.m_clothingDoctorTicket);
 

@@ -412,6 +412,7 @@ public class OnlineJobTests : IDisposable
         TestServer.RunUntil(() => Proxy<DoctorProxy>("proxy_doctor").DOCTOR_LIST.Any(d => d.m_comeFrom == 2));
         DoctorVO friend = Proxy<DoctorProxy>("proxy_doctor").DOCTOR_LIST.Single(d => d.m_comeFrom == 2);
         Assert.Equal("李Wang", friend.GetDisplayName());
+        Assert.Equal(mine.m_face, friend.m_face);
         Assert.Equal(new[] { mine.m_popular, mine.m_intellect, mine.m_strength }, new[] { friend.m_popular, friend.m_intellect, friend.m_strength });
     }
 
