@@ -361,15 +361,15 @@ public class DoctorJobTests
         OpenDoctor(doctor);
         Do("tap UI Root/Camera/DoctorDetailUI/btnChangeClothes");
         Assert.True(Shown("UI Root/Camera/ClothesUI/ClothInfo/btnClothSave"));
-        // The second face (face2, 20 gems) is locked.
+        // The second face (衰, 20 gems) is locked.
         Do("tap UI Root/Camera/ClothesUI/ClothInfo/ScrollView/Grid/m_itemPrefab1");
         Do("tap UI Root/Camera/ClothesUI/ClothInfo/btnClothSave");
         Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
         Do("tap UI Root/Camera/MessageBoxUI/btnOk");
-        Assert.Equal("face2", doctor.m_face);
+        Assert.Equal("衰", doctor.m_face);
         Assert.Equal(80, Profile.m_gem);
         Assert.Equal(0, Profile.m_clothingDoctorTicket);
-        Assert.Contains("Face2", Doctors.UNLOCKED_FACE_LIST);
+        Assert.Contains("FaceAvatar2", Doctors.UNLOCKED_FACE_LIST);
     }
 
     [Fact]
@@ -383,7 +383,7 @@ public class DoctorJobTests
         Do("tap UI Root/Camera/ClothesUI/ClothInfo/ScrollView/Grid/m_itemPrefab1");
         Do("tap UI Root/Camera/ClothesUI/ClothInfo/btnClothSave");
         Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
-        Assert.Equal("face1", doctor.m_face);
+        Assert.Equal("平凡", doctor.m_face);
         Assert.Equal(5, Profile.m_gem);
         Assert.Equal(1, Profile.m_clothingDoctorTicket);
 
@@ -393,7 +393,7 @@ public class DoctorJobTests
         Assert.True(Doctors.IsClothingGroupExist(look.m_avatarBody, look.m_avatarArm, look.m_avatarFoot));
         avatar.SaveAvatar(doctor, look);
         Assert.True(avatar.isSameAppearance(doctor, look));
-        Assert.Equal(20, avatar.GetDiscountPrice("Face2", 20));
+        Assert.Equal(20, avatar.GetDiscountPrice("FaceAvatar2", 20));
 
         // The designers' page: a designer's picture pops up his text.
         Send(NotifyConst.NOTIFY_POPUP_DESIGNER);
