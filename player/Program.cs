@@ -99,7 +99,13 @@ public static class Player
         GameObject inputMgr = new GameObject("InputMgr");
         inputMgr.transform.SetParent(uiCamera.transform);
         inputMgr.SetActive(false);
-        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform) };
+        // The HUD's achievement banner (its text inside) is hidden until an achievement is reached.
+        GameObject hud = ScreenRoot("HudUI", uiCamera.transform);
+        hud.transform.Find("GetNewAchievement/txtGetNewReward").parent.gameObject.SetActive(false);
+        // The skill book screen's use button is on the chosen item's node, hidden with it.
+        GameObject studyBook = ScreenRoot("StudyBookUI", uiCamera.transform);
+        studyBook.transform.Find("FruitNode/btnUse");
+        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform), hud, studyBook };
         return facade;
     }
 

@@ -490,6 +490,7 @@ public class DoctorProxy : PureMVC.Patterns.Proxy {
         }
         MissionProxy mMissionProxy = Facade.RetrieveProxy("proxy_mission") as MissionProxy;
         mMissionProxy.RefreshMissionStatus();
+        (Facade.RetrieveProxy("proxy_achievement") as AchievementProxy).CheckAchievementData();
     }
 
     public void ResetDoctor(string doctorId) {

@@ -68,6 +68,12 @@ public class DoctorVO
 	public int m_misdiagnose;
 	public float m_incomeCoin;
 	public float m_incomeButter;
+	// counted today, as the doctor works
+	public float m_todayWorkingTime;
+	public int m_todayFinishPatient;
+	public int m_todayMisdiagnose;
+	public float m_todayIncomeCoin;
+	public float m_todayIncomeButter;
 
 	/// <summary>The Chinese order: family name, then given name.</summary>
 	public string GetDisplayName()
@@ -119,14 +125,17 @@ public class DoctorVO
 		}
 	}
 
-	/// <summary>A new day (game time): the day's working statistics start again.</summary>
+	/// <summary>A new day (game time): the day counted so far becomes the statistics shown (today's star shows
+	/// yesterday's), and the new day's count starts again.</summary>
 	public void RefreshWorkingInfos(double time)
 	{
 		m_updateWorkingInfoTime = time;
-		m_workingTime = 0f;
-		m_finishPatient = 0;
-		m_misdiagnose = 0;
-		m_incomeCoin = 0f;
-		m_incomeButter = 0f;
+		m_workingTime = m_todayWorkingTime;
+		m_finishPatient = m_todayFinishPatient;
+		m_misdiagnose = m_todayMisdiagnose;
+		m_incomeCoin = m_todayIncomeCoin;
+		m_incomeButter = m_todayIncomeButter;
+		m_todayWorkingTime = m_todayIncomeCoin = m_todayIncomeButter = 0f;
+		m_todayFinishPatient = m_todayMisdiagnose = 0;
 	}
 }

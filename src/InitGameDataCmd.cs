@@ -171,6 +171,7 @@ public class InitGameDataCmd : SimpleCommand
         billboardProxy.LoadSaveData(saveDataProxy.m_allSavedata);
         missionProxy.LoadSaveData(saveDataProxy.m_allSavedata);
         achievementProxy.LoadSaveData(saveDataProxy.m_allSavedata);
+        achievementProxy.InitAchievementStatus();
         promotionProxy.LoadSaveData(saveDataProxy.m_allSavedata);
         settingProxy.LoadSaveData(saveDataProxy.m_allSavedata);
         twoDcodeProxy.LoadSaveData(saveDataProxy.m_allSavedata);

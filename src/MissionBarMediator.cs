@@ -29,7 +29,8 @@ public class MissionBarMediator : BaseMediator
     {
         IList<string> list = new List<string>()
         {
-             "11-100", "11-102", "22-08", "22-02", "22-09", "01-08","01-09","01-18"
+             "11-100", "11-102", "22-08", "22-02", "22-09", "01-08","01-09","01-18",
+             NotifyConst.NOTIFY_MISSION_REFRESH_BOARD, NotifyConst.NOTIFY_MISSION_SUP_COMPLETE
         };
         return list;
     }
@@ -147,6 +148,20 @@ public class MissionBarMediator : BaseMediator
                 break;
             case "22-02":
                 GameFacade.Instance.StartCoroutine(DelayCheck());
+                break;
+            case NotifyConst.NOTIFY_MISSION_REFRESH_BOARD:
+                // The bar follows the current mainline mission: its first unfinished sub-mission,
+                // or its reward ("-2") once all are done.
+                MissionBoardVO current = m_pxMission.GetMissionById(m_pxMission.CUR_MAINLINE_MISSION);
+                int sub = 0;
+                while (current != null && sub < current.m_missions.Length && m_pxMission.IsSubMissionFinish(current, sub))
+                    sub++;
+                if (current != null)
+                    SendNotification(NotifyConst.NOTIFY_MISSION_REFRESH, sub < current.m_missions.Length ? current : null, sub < current.m_missions.Length ? sub.ToString() : "-2");
+                break;
+            case NotifyConst.NOTIFY_MISSION_SUP_COMPLETE:
+                // A finished mission's reward is shown even over an expanded ("sp") bar.
+                canRefresh = true;
                 break;
             case "01-09":
                 if (m_isShow && m_ui.GetWidget<Transform>("btnHelp1").gameObject.activeSelf)

@@ -37,6 +37,7 @@ public class MissionBoardMediator : BaseMediator
 			NotiConst.UPDATE_MISSION,
 			NotiConst.UPDATE,
 			NotiConst.INTERFACE_PIC_GUIDE,
+			NotifyConst.NOTIFY_MISSION_REFRESH_BOARD,
 		};
 	}
 
@@ -75,6 +76,11 @@ public class MissionBoardMediator : BaseMediator
 					refreshRestUrgencyTime();
 					refreshSkipCooldownTime();
 				}
+				break;
+
+			case NotifyConst.NOTIFY_MISSION_REFRESH_BOARD:
+				if (m_isShow)
+					refreshUI();
 				break;
 
 			// 塞贡刷新

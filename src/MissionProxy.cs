@@ -316,5 +316,6 @@ public class MissionProxy : Proxy
 		SendNotification("22-03", null, id);
 		if (isMainline && !String.IsNullOrEmpty(CUR_MAINLINE_MISSION))
 			SendNotification("22-05", CUR_MAINLINE_MISSION);
+		RefreshMissionStatus();
 	}
 }

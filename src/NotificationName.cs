@@ -18,7 +18,7 @@ public class NotificationName
     public const string APPLY_DATA_IMPORT = "20-03";
     public const string UI_OPEN_NOTICE = "25-02";
     public const string APPLICATION_QUIT = "APPLICATION_QUIT";
-    public const string NOTIFY_RANK_REWARD = "NOTIFY_RANK_REWARD";
-    public const string NOTIFY_SATISFACTION_REWARD = "NOTIFY_SATISFACTION_REWARD";
+    public const string NOTIFY_RANK_REWARD = "10-13";
+    public const string NOTIFY_SATISFACTION_REWARD = "10-12";
     public const string UI_LOCKED_GAME_OPEN = "UI_LOCKED_GAME_OPEN";
 }

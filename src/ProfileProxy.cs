@@ -87,6 +87,7 @@ public class ProfileProxy : Proxy
         if(coinNum > 0)
         {
             PROFILE_VO.m_allIncome += coinNum;
+            (Facade.RetrieveProxy("proxy_achievement") as AchievementProxy).ProcessAchievement(13, (int)coinNum);
         }
         if (PROFILE_VO.m_coin < 0)
         {

@@ -17,7 +17,12 @@ public class ScanNewSickCmd : SimpleCommand
         // grants its rewards (its sickroom among them); the tutorial hears of the illness found ("13-06").
         LeafVO leaf = (Facade.RetrieveProxy("proxy_game_data") as GameDataProxy).LEAFS_DATA[mapRegionProxy.CUR_MAX_REGION];
         profileProxy.UpdateButter(-leaf.m_rpCount);
+        LeaderboardProxy leaderboardProxy = Facade.RetrieveProxy("proxy_leaderboard") as LeaderboardProxy;
+        int rank = leaderboardProxy.GetSickRank(leaderboardProxy.SICK_RANK_VAL_FOR_VIRTUAL);
         mapRegionProxy.UnlockArea(mapRegionProxy.CUR_MAX_REGION + 1);
+        // A higher band on the illness board is announced (LeaderboardMediator's marquee).
+        if (leaderboardProxy.GetSickRank(leaderboardProxy.SICK_RANK_VAL_FOR_VIRTUAL) != rank)
+            SendNotification(NotificationName.NOTIFY_RANK_REWARD);
         SendNotification("13-06");
         SendNotification("07-02", leaf.m_unlockRewards);
     }

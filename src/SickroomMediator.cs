@@ -117,20 +117,25 @@ public class SickroomMediator : BaseMediator
     /// doctor), the others are cured.</summary>
     protected void TreatPatient(SickroomStatusVO status)
     {
+        // The doctor's day (today's star): the seconds worked, the patients and the income they pay.
+        DoctorVO doctor = (Facade.RetrieveProxy("proxy_doctor") as DoctorProxy).GetDoctorById(status.m_doctor);
+        if (doctor != null) doctor.m_todayWorkingTime += 1f;
         status.m_patientProcessTime += 1f;
         if (status.m_patientProcessTime < status.m_patientNeedTime)
             return;
         if (status.m_patientNeedTime > 0)
         {
-            DoctorVO doctor = (Facade.RetrieveProxy("proxy_doctor") as DoctorProxy).GetDoctorById(status.m_doctor);
+            float coin = m_pxSickroom.GetPerPatientIncomeWithDoctor(m_sickroomId, status.m_doctor);
+            float butter = m_pxSickroom.GetPerPatientButterWithDoctor(m_sickroomId, status.m_doctor);
             status.m_unharvestSickman++;
-            status.m_unharvestCoin += m_pxSickroom.GetPerPatientIncomeWithDoctor(m_sickroomId, status.m_doctor);
-            status.m_unharvestButter += m_pxSickroom.GetPerPatientButterWithDoctor(m_sickroomId, status.m_doctor);
+            status.m_unharvestCoin += coin;
+            status.m_unharvestButter += butter;
+            if (doctor != null) { doctor.m_todayIncomeCoin += coin; doctor.m_todayIncomeButter += butter; }
             bool misdiagnosed = UnityEngine.Random.value < status.m_misdiagnosisRate;
             if (misdiagnosed) m_pxProfile.PROFILE_VO.m_misdiagnoseNum++;
             else status.m_sickmanFinish++;
-            if (doctor != null && misdiagnosed) doctor.m_misdiagnose++;
-            else if (doctor != null) doctor.m_finishPatient++;
+            if (doctor != null && misdiagnosed) doctor.m_todayMisdiagnose++;
+            else if (doctor != null) doctor.m_todayFinishPatient++;
             // The room's patient comes out with its look (misdiagnosed, cured, or cured with its illness's gift at
             // the gift's chance: a tap collects it) and leaves by the waiting area.
             if (m_patient != null && m_patient.gameObject.activeSelf && !m_patient.IDLE_IS_DEATH)

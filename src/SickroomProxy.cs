@@ -121,6 +121,7 @@ public class SickroomProxy : Proxy
 			vo.m_unlockTime = (Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO.m_time;
 		}
 		vo.m_status = status;
+		(Facade.RetrieveProxy("proxy_achievement") as AchievementProxy).CheckAchievementData();
 		SendNotification("10-03", null, id);
 	}
 
@@ -197,6 +198,7 @@ public class SickroomProxy : Proxy
 	/// <summary>After a harvest or a VIP found: the room's views redraw its stars ("10-03").</summary>
 	public void RefreshSickroomStar(string id)
 	{
+		(Facade.RetrieveProxy("proxy_achievement") as AchievementProxy).CheckAchievementData();
 		SendNotification("10-03", null, id);
 	}
 

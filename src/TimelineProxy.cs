@@ -226,6 +226,7 @@ public class TimelineProxy : Proxy
 
         m_newStoryNode.Add(id);
         m_newStoryNodeSet.Add(id);
+        (Facade.RetrieveProxy("proxy_achievement") as AchievementProxy).CheckAchievementData();
 
         SendNotification("10-14");
     }

@@ -309,7 +309,7 @@ public class DoctorJobTests
         Assert.Contains("txtNum \"2\"", Screen());
         Do("tap UI Root/Camera/StudyBookUI/ScrollView/Grid/m_itemPrefab0");
         Assert.True(Shown("UI Root/Camera/StudyBookUI/FruitNode"));
-        Do("tap UI Root/Camera/StudyBookUI/btnUse");
+        Do("tap UI Root/Camera/StudyBookUI/FruitNode/btnUse");
         Player.Run(5);
         Assert.Equal(1, Profile.m_popularBookSmall);
         Assert.Equal(25, doctor.m_popularExp);

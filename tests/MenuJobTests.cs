@@ -76,10 +76,10 @@ public class MenuJobTests
     public void G45_Satisfaction_NewBestReachesBandOnlyUpward()
     {
         LeaderboardProxy board = Proxy<LeaderboardProxy>("proxy_leaderboard");
-        Assert.False(board.UpdateSatisfaction(30));         // same band
+        Assert.False(board.UpdateSatisfaction(5));         // same band
         Assert.False(board.HasSatisfactionReward());         // the first band pays nothing
-        Assert.True(board.UpdateSatisfaction(60));
-        Assert.False(board.UpdateSatisfaction(10));         // lower: not counted
+        Assert.True(board.UpdateSatisfaction(12));
+        Assert.False(board.UpdateSatisfaction(8));         // lower: not counted
         Assert.Equal(6, board.GetDisplaySatisfactionRank());
         Assert.Equal("", board.GetTop9InSatisfactionRank(60)[5]);
         float gems = Profile.m_gem;
