@@ -102,9 +102,10 @@ public static class Player
         // The HUD's achievement banner (its text inside) is hidden until an achievement is reached.
         GameObject hud = ScreenRoot("HudUI", uiCamera.transform);
         hud.transform.Find("GetNewAchievement/txtGetNewReward").parent.gameObject.SetActive(false);
-        // The skill book screen's use button is on the chosen item's node, hidden with it.
+        // The skill book screen's chosen item (its name, text, icon and use button) is on a node, hidden with it.
         GameObject studyBook = ScreenRoot("StudyBookUI", uiCamera.transform);
-        studyBook.transform.Find("FruitNode/btnUse");
+        foreach (string widget in new[] { "FruitName", "FruitDescribe", "FruitIcon", "btnUse" })
+            studyBook.transform.Find("FruitNode/" + widget);
         facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform), hud, studyBook };
         return facade;
     }

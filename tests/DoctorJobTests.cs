@@ -315,6 +315,14 @@ public class DoctorJobTests
         Assert.Equal(25, doctor.m_popularExp);
         Assert.Contains("processPopularValue \"25 / 100\"", Screen());
         Assert.Contains("txtNum \"1\"", Screen());
+        // The last one used, its node (and the use button on it) is hidden: none left, none used.
+        Do("tap UI Root/Camera/StudyBookUI/ScrollView/Grid/m_itemPrefab0");
+        Do("tap UI Root/Camera/StudyBookUI/FruitNode/btnUse");
+        Player.Run(5);
+        Do("tap UI Root/Camera/StudyBookUI/ScrollView/Grid/m_itemPrefab0");
+        Assert.False(Shown("UI Root/Camera/StudyBookUI/FruitNode/btnUse"));
+        Assert.Equal(0, Profile.m_popularBookSmall);
+        Assert.Equal(50, doctor.m_popularExp);
     }
 
     [Fact]
@@ -439,11 +447,22 @@ public class DoctorJobTests
     {
         Boot();
         DoctorVO doctor = Hire();
+        // He works a ward for a minute: the day counts his seconds, patients and their income.
+        SickroomStatusVO room = Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById(OpenRoom());
+        room.m_doctor = doctor.m_id;
+        Player.Run(60);
+        Assert.True(doctor.m_todayWorkingTime >= 59 && doctor.m_todayIncomeCoin > 0);
+        int cured = doctor.m_todayFinishPatient, coins = (int)doctor.m_todayIncomeCoin;
         ComeBackTomorrow();
         string screen = Screen("UI Root/Camera/TodayStarUI");
         Assert.Contains(string.Format("txtTime \"{0:yyyy/M/d}\"", DateTime.Now.AddDays(-1)), screen);
         Assert.Contains("doctorName \"" + doctor.GetDisplayName() + "\"", screen);
+        Assert.Contains("prizeDetail \"Cured: " + cured + " patients\"", screen);
+        Assert.Contains("prizeDetail \"Earned: " + coins + " coins\"", screen);
+        Assert.Contains("prizeDetail \"Worked: 1", screen);
         Assert.False(Profile.m_showDoctorStarFlag);
+        // The new day counts from nothing.
+        Assert.Equal(0, Doctors.GetDoctorById(doctor.m_id).m_todayFinishPatient);
     }
 
     [Fact]

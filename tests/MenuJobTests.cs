@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static TestGame;
@@ -72,6 +73,47 @@ public class MenuJobTests
         Assert.True(board.HasSickRankReward(4));
     }
 
+    static int Marquees(string text)
+    {
+        return Screen("UI Root/Camera/HudUI").Split('\n').Count(line => line.Contains("txtBoardcast(Clone) \"" + text));
+    }
+
+    [Fact]
+    public void G45_ScanningASecondIllness_RanksUpWithAMarqueeAndTheBoardButtonFlashes()
+    {
+        // The first illness keeps the first band's rank: nothing is announced.
+        Do("tap UI Root/Camera/HudUI/btnLifeTree");
+        Do("tap UI Root/Camera/ScanerUI/btnScan");
+        Player.Run(3);
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Assert.Equal(0, Marquees("Your hospital is now number"));
+        Assert.False(Player.Find("UI Root/Camera/HudUI/btnLeaderboard/flash").activeSelf);
+
+        Profile.m_researchPoint = 20;
+        Do("tap UI Root/Camera/HudUI/btnLifeTree");
+        Do("tap UI Root/Camera/ScanerUI/btnScan");
+        Player.Run(3);
+        Assert.Equal(1, Marquees("Your hospital is now number 9 on the illness board!"));
+        Assert.True(Player.Find("UI Root/Camera/HudUI/btnLeaderboard/flash").activeSelf);
+        Do("tap UI Root/Camera/HudUI/btnLeaderboard");
+        Assert.False(Player.Find("UI Root/Camera/HudUI/btnLeaderboard/flash").activeSelf);
+    }
+
+    [Fact]
+    public void G45_CleaningAWardToTheNextSatisfactionBand_IsAnnouncedOnce()
+    {
+        SickroomStatusVO room = Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1");
+        room.m_status = 3;
+        room.m_level = 1;
+        Send("11-07", null, "Sickroom1");
+        for (int i = 0; i < 9; i++) Do("tap UI Root/Camera/SickroomOptionUI/btnClean");
+        Assert.Equal(0, Marquees("Your hospital is now number 6"));
+        Do("tap UI Root/Camera/SickroomOptionUI/btnClean");
+        Do("tap UI Root/Camera/SickroomOptionUI/btnClean");     // at the room's maximum: nothing more
+        Assert.Equal(1, Marquees("Your hospital is now number 6 on the satisfaction board!"));
+        Assert.Equal(6, Proxy<LeaderboardProxy>("proxy_leaderboard").GetDisplaySatisfactionRank());
+    }
+
     [Fact]
     public void G45_Satisfaction_NewBestReachesBandOnlyUpward()
     {
@@ -108,5 +150,39 @@ public class MenuJobTests
         Assert.Equal(gems + 1, Profile.m_gem);
         Assert.False(Proxy<AchievementProxy>("proxy_achievement").CheckIfCanGetReward(4));
         Assert.DoesNotContain("btnGetReward1", Screen("UI Root/Camera/AchievementUI"));
+    }
+
+    [Fact]
+    public void G47_CoinsEarnedFromAWard_CountAtOnceAndTheBannerShows()
+    {
+        // A ward slept full with 1000 coins to collect: a tap on it harvests them.
+        SickroomStatusVO room = Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1");
+        room.m_status = 4;
+        room.m_unharvestSickman = 3;
+        room.m_unharvestCoin = 1000;
+        Do("tap HospitalScene/TileMap/MapRegion-0/_items/commonItem_Sickroom1");
+        Player.Run(1);
+        Assert.Equal(1000, Proxy<AchievementProxy>("proxy_achievement").GetAchievementCurrentValue(13));
+        Assert.Contains("txtGetNewReward \"New reward: Rich Hospital\"", Screen("UI Root/Camera/HudUI"));
+        Assert.True(Save.m_newAchievement);
+    }
+
+    [Fact]
+    public void Achievements_HiresCountAtTheHire_OnlyGainsCount_ThirdTierIsTheLast()
+    {
+        AchievementProxy achievements = Proxy<AchievementProxy>("proxy_achievement");
+        Profile.m_coin = 10000;
+        Send("19-01", Proxy<RecruitProxy>("proxy_recruit").RECRUIT_TYPE[0]);
+        Send("09-04", Proxy<RecruitProxy>("proxy_recruit").APPLICANT[0], "HireType1");
+        Assert.Equal(1, achievements.GetAchievementCurrentValue(4));
+        Assert.Equal(1, achievements.GetAchievementStatusLevel(4));
+
+        ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
+        profile.UpdateCoin(-500);               // spent: not earned
+        Assert.Equal(0, achievements.GetAchievementCurrentValue(13));
+        profile.UpdateCoin(200000);             // past all three tiers at once
+        profile.UpdateCoin(10);
+        Assert.Equal(200010, achievements.GetAchievementCurrentValue(13));
+        Assert.Equal(3, achievements.GetAchievementStatusLevel(13));
     }
 }

@@ -62,6 +62,65 @@ public class MissionJobTests
         Assert.Equal(coins + 100, Profile.m_coin);
         Assert.Equal("Mission1", Missions.CUR_MAINLINE_MISSION);
         Assert.Equal(0, Missions.GetSubMissionProgress(Missions.GetMissionById("Mission1"), 0));
+        // The bar follows on to the next mission.
+        string bar = Screen("UI Root/Camera/MissionBarUI");
+        Assert.Contains("txtConditionName \"Talk to 3 patient(s)\"", bar);
+        Assert.Contains("txtPercent \"0/3\"", bar);
+    }
+
+    [Fact]
+    public void MissionBar_ShowsTheRewardOverItsExpandedHelp_AndTheOpenBoardFollowsProgress()
+    {
+        Player.Run(3);
+        Send("11-100", null, "sp");     // the bar's help opened with its prompt
+        TapNewPatient();
+        Player.Run(1);
+        Assert.Contains("txtConditionName \"Mission complete! Claim your reward\"", Screen("UI Root/Camera/MissionBarUI"));
+
+        Missions.FetchMissionReward("NewMainMB1-1", "missp");
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Do("tap UI Root/Camera/HudUI/btnMission");
+        Send("22-01", new MissionTriggerVO(22, 2));
+        Assert.Contains("txtProgress \"2/3\"", Screen("UI Root/Camera/MissionBoardUI"));
+    }
+
+    // The mission board on the map.
+    const string Board = "HospitalScene/TileMap/MapRegion-0/_items/emptyItem";
+
+    [Fact]
+    public void G46_UrgentMission_ShownDoneRewardedThenComingAndStartedForGems()
+    {
+        Profile.m_tutorialSetFinish[1] = 100;   // played after the first tutorial, on the next start
+        Proxy<SaveDataProxy>("proxy_save_data").Save();
+        Send("01-16");
+        Player.Run(2);
+        Send("07-02", new RewardVO[] { new RewardVO { m_rewardType = RewardVO.TYPE_UNLOCK_URGENCYMISSION, m_count = 1 } });
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        MissionBoardVO urgent = Missions.GetMissionById(Missions.CUR_URGENCY_MISSION);
+        Do("tap " + Board);
+        Player.Run(1.1f);
+        Assert.Contains("txtMissionRestTime \"59m", Screen("UI Root/Camera/MissionBoardUI"));
+        Send("22-01", new MissionTriggerVO(urgent.m_missions[0].m_value, urgent.m_missionParams[0]));
+        Assert.True(Player.Find("UI Root/Camera/MissionBoardUI/[TabUrgencyMission]/MissionStatusItem1/finishFlag").activeInHierarchy);
+
+        float paid = Profile.m_coin + Profile.m_gem;
+        Do("tap UI Root/Camera/MissionBoardUI/btnGetUrgencyReward");
+        Player.Run(1);
+        Assert.Equal(paid + urgent.m_rewards[0].m_count, Profile.m_coin + Profile.m_gem);
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Do("tap " + Board);
+        Player.Run(1.1f);
+        string board = Screen("UI Root/Camera/MissionBoardUI");
+        Assert.Contains("ComingSoon", board);
+        Assert.Contains("txtNextUrgencyTime \"59m", board);
+
+        Profile.m_gem = 100;
+        Do("tap UI Root/Camera/MissionBoardUI/btnInstantUrgency");
+        Assert.Contains("txtInfo \"Start the next urgent mission now for", Screen("UI Root/Camera/MessageBoxUI"));
+        Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
+        Assert.NotEqual("", Missions.CUR_URGENCY_MISSION);
+        Assert.NotEqual(urgent.m_id, Missions.CUR_URGENCY_MISSION);
+        Assert.True(Profile.m_gem < 100);
     }
 
     [Fact]
