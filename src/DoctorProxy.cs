@@ -478,6 +478,8 @@ public class DoctorProxy : PureMVC.Patterns.Proxy {
     public void AddIdleDoctor(DoctorVO doctorVO, string doctorId = null, bool hasNotify = true, bool isRandomDoctor = false) {
         // Set before adding so the new doctor starts idle and sorts with the idle doctors.
         doctorVO.m_workingStatues = 0;
+        // His day's statistics count from today (RefreshDoctorStatisticInfos rolls them over the next day).
+        doctorVO.m_updateWorkingInfoTime = this.m_profileVO.m_time;
         this.addDoctor(doctorVO, doctorId);
 
         // Only hired, non-random doctors of orange rarity or higher go into the handbook.

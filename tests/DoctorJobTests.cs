@@ -435,6 +435,7 @@ public class DoctorJobTests
     static void ComeBackTomorrow()
     {
         Profile.m_lastLoginTime -= 24 * 3600;
+        foreach (DoctorVO doctor in Doctors.DOCTOR_LIST) doctor.m_updateWorkingInfoTime -= 24 * 3600;
         Proxy<SaveDataProxy>("proxy_save_data").Save();
         EngineLoop.Reset();
         PureMVC.Patterns.Facade.Reset();
