@@ -99,7 +99,14 @@ public static class Player
         GameObject inputMgr = new GameObject("InputMgr");
         inputMgr.transform.SetParent(uiCamera.transform);
         inputMgr.SetActive(false);
-        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform), BuildTimeline(uiCamera.transform) };
+        // The HUD's achievement banner (its text inside) is hidden until an achievement is reached.
+        GameObject hud = ScreenRoot("HudUI", uiCamera.transform);
+        hud.transform.Find("GetNewAchievement/txtGetNewReward").parent.gameObject.SetActive(false);
+        // The skill book screen's chosen item (its name, text, icon and use button) is on a node, hidden with it.
+        GameObject studyBook = ScreenRoot("StudyBookUI", uiCamera.transform);
+        foreach (string widget in new[] { "FruitName", "FruitDescribe", "FruitIcon", "btnUse" })
+            studyBook.transform.Find("FruitNode/" + widget);
+        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform), hud, studyBook, BuildTimeline(uiCamera.transform) };
         return facade;
     }
 
