@@ -100,6 +100,15 @@ public static class Player
         inputMgr.transform.SetParent(uiCamera.transform);
         inputMgr.SetActive(false);
         facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform) };
+        // The loading screen's message and real-name boxes, hidden until shown: their buttons send the box their click.
+        Loading loading = new GameObject("Loading").AddComponent<Loading>();
+        foreach (string[] b in new[] { new[] { "RawMessageBox", "oneButton", "onOk" }, new[] { "RawMessageBox", "twoButtonGroup/btnOk", "onOk" }, new[] { "RawMessageBox", "twoButtonGroup/btnCancel", "onCancel" }, new[] { "RawAuthBox", "btnOk", "onAuth" } })
+        {
+            UIButtonMessage button = loading.transform.Find(b[0] + "/" + b[1]).gameObject.AddComponent<UIButtonMessage>();
+            button.target = loading.transform.Find(b[0]).gameObject;
+            button.functionName = b[2];
+            button.target.SetActive(false);
+        }
         return facade;
     }
 

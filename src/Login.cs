@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The login scene's behaviour: its message box (a text with OK and, when a cancel action is given,
 /// Cancel), the login button, and the code of a locked save. The scene objects are its children
-/// "MessageBox" (with "Label", "BtnOK", "BtnCancel"), "BtnLogin" and "SaverCode" (with "Label").
+/// "MessageBox" (with "Label", "BtnOK", "BtnCancel"), "BtnLogin", "BtnGuest" and "SaverCode" (with "Label").
 /// </summary>
 public class Login : MonoBehaviour
 {
@@ -19,6 +19,8 @@ public class Login : MonoBehaviour
         EventDelegate.Set(Child("MessageBox/BtnOK").GetComponent<UIButton>().onClick, () => CloseMessageBox(m_onOk));
         EventDelegate.Set(Child("MessageBox/BtnCancel").GetComponent<UIButton>().onClick, () => CloseMessageBox(m_onCancel));
         EventDelegate.Set(Child("BtnLogin").GetComponent<UIButton>().onClick, () => LoginMgr.instance.OnLogin());
+        // Guest mode; the scene's button calls it by name (its direct calls are compiled only with MSDK).
+        EventDelegate.Set(Child("BtnGuest").GetComponent<UIButton>().onClick, () => LoginMgr.instance.SendMessage("LoginInOfflineMode"));
         Child("MessageBox").SetActive(false);
         Child("SaverCode").SetActive(false);
     }
@@ -61,6 +63,7 @@ public class Login : MonoBehaviour
     public void SetLoginButtonState(bool enable)
     {
         Child("BtnLogin").SetActive(enable);
+        Child("BtnGuest").SetActive(enable);
     }
 
     /// <summary>Shows the code with which the locked save can be taken to another device.</summary>

@@ -4,7 +4,8 @@ using PureMVC.Patterns;
 /// <summary>
 /// "15-01" (type: IAP sku), from ShopMediator, EastShopMediator and DiscountMediator: buys the
 /// item through the store. A paid deal is granted once (IAPProxy.DeliverDeals); an unpaid or failed
-/// one sends "15-02". Purchase limits (AntiAddictionMgr.CanIAP) are checked first.
+/// one sends "15-02". Purchase limits (AntiAddictionMgr.CanIAP) are checked first: a guest's refusal offers the
+/// real-name check (the box's auth button).
 /// </summary>
 public class PurchaseItemCmd : SimpleCommand
 {
@@ -20,7 +21,7 @@ public class PurchaseItemCmd : SimpleCommand
         if (reason != eAntiAddictionNoIAPReason.none)
         {
             string[] texts = { "", AntiAddictionTextDef.WARN_TEXT_7, AntiAddictionTextDef.WARN_TEXT_8, AntiAddictionTextDef.WARN_TEXT_9, AntiAddictionTextDef.WARN_TEXT_10 };
-            SendNotification("11-17", new MsgBoxInfo(AntiAddictionTextDef.ANTI_ADDICTION_SYSTEM, texts[(int)reason]));
+            SendNotification("11-17", new MsgBoxInfo(AntiAddictionTextDef.ANTI_ADDICTION_SYSTEM, texts[(int)reason], null, null, false, reason == eAntiAddictionNoIAPReason.guestNoIap));
             return;
         }
         SendNotification("11-44");

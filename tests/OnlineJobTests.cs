@@ -111,6 +111,63 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
+    public void G02_ASecondLoginOnThisDeviceKeepsTheProgress_AGuestIsWarned()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "online-tests-" + Guid.NewGuid().ToString("N"));
+        NewDevice(dir);
+        LoginAndPlay();
+        Tap("UI Root/Camera/TutorialUI/clk_talk_1");
+        Assert.False(Shown("UI Root/Camera/TutorialUI/clk_talk_1"));
+        Player.Command("quit", TextWriter.Null);
+
+        NewDevice(dir);
+        Assert.Equal("存档升级成功", LoginScene());
+        Tap("Login/MessageBox/BtnOK");
+        Player.Run(2);
+        Assert.False(Shown("UI Root/Camera/TutorialUI/clk_talk_1"));
+
+        NewDevice();
+        Player.StartTestScene("Login");
+        Player.Run(Player.Frame);
+        Tap("Login/BtnGuest");
+        Assert.Equal("以游客模式登录，存档可能会发生丢失，是否继续?", Label("Login/MessageBox/Label"));
+        Tap("Login/MessageBox/BtnOK");
+        Player.Run(2);
+        Assert.True(LoginMgr.isGuestMode);
+        Assert.True(Shown("UI Root/Camera/TutorialUI/clk_talk_1"));
+    }
+
+    [Fact]
+    public void G03_AGuestsPurchaseOffersTheRealNameCheck()
+    {
+        NewDevice();
+        BootGame();
+        SaveDataProxy save = Proxy<SaveDataProxy>("proxy_save_data");
+        // What the launch does on a Chinese channel (InitGameDataCmd.localFCM) for a save not yet checked.
+        AntiAddictionMgr.Instance.Init(save.m_allSavedata.m_antiAddictionVO, false, 0);
+        try
+        {
+            Tap("UI Root/Camera/HudUI/btnShop");
+            Tap("UI Root/Camera/ShopUI/btnBuyItem_6_0");
+            Assert.Equal(AntiAddictionTextDef.WARN_TEXT_7, MessageBoxText());
+            Tap("UI Root/Camera/MessageBoxUI/btnAuth");
+            Player.Command("type UI Root/Camera/mediator_auth_box/inputName 张三", TextWriter.Null);
+            Player.Command("type UI Root/Camera/mediator_auth_box/inputId 110105202012310021", TextWriter.Null);
+            Tap("UI Root/Camera/mediator_auth_box/btnOk");
+            Player.Run(2.5f);
+            // A minor is checked, and refused a purchase over the limit of that age.
+            Assert.True(save.m_allSavedata.m_antiAddictionVO.m_authed);
+            Tap("UI Root/Camera/ShopUI/btnBuyItem_6_0");
+            Assert.Equal(AntiAddictionTextDef.WARN_TEXT_8, MessageBoxText());
+            Assert.False(Shown("UI Root/Camera/MessageBoxUI/btnAuth"));
+        }
+        finally
+        {
+            AntiAddictionMgr.Instance.Refresh(null, false, 0);
+        }
+    }
+
+    [Fact]
     public void G03_AValidIdAndChineseNameAreSaved_AnInvalidIdIsRefused()
     {
         NewDevice();

@@ -97,6 +97,9 @@ namespace PELTARO
         {
             return data == null ? null : data["token"] as string;
         }
+
+        /// <summary>The account is this device's: its save stays the one played here.</summary>
+        public override bool AlterSave { get { return false; } }
     }
 
     /// <summary>Tencent MSDK (QQ and WeChat) sign-in; the app ids go to CISMSDK.</summary>

@@ -46,7 +46,7 @@ namespace StandIn
             string cfg = Path.Combine(DataFolder, "cdn", "remoteCfgNew.androidChina.txt");
             if (!File.Exists(cfg)) File.WriteAllText(cfg, "m_minVersion:\"1.0.0\"\r\nm_downloadUrl:\"\"\r\n");
             string codes = Path.Combine(DataFolder, "redeem", "codes.json");
-            if (!File.Exists(codes)) File.WriteAllText(codes, "{\"GIFT2024\":{\"type\":\"2\",\"content\":\"gem:100\"}}");
+            if (!File.Exists(codes)) File.WriteAllText(codes, "{\"GIFT2024\":{\"type\":\"2\",\"content\":\"[{\\\"m_rewardType\\\":3,\\\"m_count\\\":100}]\"}}");
             m_listener = new TcpListener(IPAddress.Loopback, port);
             m_listener.Start();
             Port = ((IPEndPoint)m_listener.LocalEndpoint).Port;
