@@ -170,11 +170,37 @@ public class DevToolTests
     [Fact]
     public void D07_LoginInitThenDeviceSignIn()
     {
-        Open("login");
-        string page = Click("初始化登录模块");
-        Assert.Contains("当前选择的SDK:", page);
+        Assert.Contains("当前选择的SDK:", OpenLogin());
         Click("SDK登录Login DummyLoginSDKInfo");
         Assert.Contains("LoginResult", Until("LoginResult"));
+    }
+
+    /// <summary>The login page, its module started (once a process).</summary>
+    static string OpenLogin()
+    {
+        string page = Open("login");
+        return page.Contains("初始化登录模块") ? Click("初始化登录模块") : page;
+    }
+
+    /// <summary>The login page's device sign-in on the stand-in server.</summary>
+    static void SignIn()
+    {
+        TestServer.Start();
+        OpenLogin();
+        Click("SDK登录Login DummyLoginSDKInfo");
+        Until("LoginResult");
+        Click("SDK登录Signin DummyLoginSDKInfo");
+        Until("AccountID:");
+    }
+
+    [Fact]
+    public void D07_ASignInFillsTheLoginData()
+    {
+        SignIn();
+        var check = Commands(UIDrawCmdType.Button).First(c => c["parameters"]["text"].ToString().StartsWith("检查是否实名:"));
+        Event(check["parameters"]["id"].ToString(), "click");
+        Assert.Contains("检查是否实名:False", Open("login"));
+        Assert.Contains("\"userId\":\"" + LoginManager.instance.AccountID + "\"", Click("Refresh"));
     }
 
     // The login page's Apple sub-page is reached on iPhones only; the saved-login check it rests on runs anywhere.
@@ -321,8 +347,12 @@ public class DevToolTests
     [Fact]
     public void D03_CathospitalCheckFcmStartsTheCheck()
     {
+        SignIn();
         Open("ch");
         Assert.Contains("Result: pending", Click("CheckFCM"));
+        Idle(1);
+        // The page shows the answer when it next draws.
+        Assert.Contains("suc:True accountid:" + LoginManager.instance.AccountID + " validate:False age:0 reqired:True", Open("ch"));
     }
 
     [Fact]

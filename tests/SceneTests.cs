@@ -146,6 +146,32 @@ public class SceneTests : IDisposable
     }
 
     [Fact]
+    public void LoginSampleV2_ATranstokenSignsInToTheAccountWhoseLoginDataIsKept()
+    {
+        var server = TestServer.Start();
+        m_oldAccountServer = server.BaseUrl + "/account/";
+        PELTAROServerConfig.currentConfig.ACCOUNT_SERVER_CHINA = PELTAROServerConfig.currentConfig.ACCOUNT_SERVER_GLOBAL = m_oldAccountServer;
+        Start("LoginSampleV2");
+        Press("Init LoginManager");
+        Press("拉起第三方登录 DummyLoginSDKInfo");
+        Press("使用第三方登录DummyLoginSDKInfo");
+        RunUntil(() => LoginManager.instance.AccountID != null);
+        string account = LoginManager.instance.AccountID;
+        Press("获取用户防沉迷状态");
+        Assert.Contains("用户防沉迷状态DummyLoginSDKInfo System.Collections.Hashtable", m_log);
+        Press("生成关联码");
+        Press("使用关联码");
+        RunUntil(() => !string.IsNullOrEmpty(PELTARO.Samples.LoginSampleV2.Instance.Transtoken));
+        Press("退出账号登录");
+        Assert.Null(LoginManager.instance.AccountID);
+        Press("使用Transtoken直接登录");
+        RunUntil(() => LoginManager.instance.AccountID != null);
+        Assert.Equal(account, LoginManager.instance.AccountID);
+        Assert.Contains("UserId:" + account, string.Join("\n", GUI.Drawn));
+        NoExceptions();
+    }
+
+    [Fact]
     public void LoginManager_LoginWithAnSDKThatIsNotHereFailsAndFCMStateIsEmptyBeforeSignIn()
     {
         LoginManager.instance.InitWithSDK(null, null);

@@ -148,7 +148,7 @@ public class ServerPathTests : IDisposable
     public void ACallWithAStaleProfileTokenEndsThroughTheErrorChannel()
     {
         var (code, data) = SignIn("device", "device-" + Guid.NewGuid());
-        var check = new CheckFCMRequiredRequest(data["userId"], "stale-token");
+        var check = new UpdateFCMRequest(data["userId"], "stale-token", "张三", "11010519491231002X");
         check.Request();
         TestServer.RunUntil(() => check.IsDone);
         Assert.False(check.IsSuccess);

@@ -184,8 +184,8 @@ namespace PELTARO
             var auth = GetAuth(sdk, data);
             ClientProtocol.Instance.API_Signin(auth.type, DeviceId, auth.id, auth.token, (code, dict) =>
             {
-                if (code == 0) SetSignedIn(dict);
-                done(code, code == 0 ? "success" : "failed", dict == null ? null : new Hashtable(dict));
+                if (code == 0) SetSignedIn(dict, () => done(code, "success", new Hashtable(dict)));
+                else done(code, "failed", dict == null ? null : new Hashtable(dict));
             }, provider: auth.provider);
         }
 
@@ -203,10 +203,27 @@ namespace PELTARO
             return auth;
         }
 
-        void SetSignedIn(Dictionary<string, string> dict)
+        /// <summary>
+        /// Keeps the session and account of a sign-in reply, with the account as accounts/me tells it (its logins,
+        /// anti-addiction state, and its id, which a transfer-token reply lacks) as the login data; then done.
+        /// </summary>
+        internal void SetSignedIn(Dictionary<string, string> dict, Action done)
         {
-            if (APIV1 == null) APIV1 = new LoginImplV1();
-            APIV1.SetSignedIn(dict);
+            string session;
+            dict.TryGetValue("sessionKey", out session);
+            ClientProtocol.Instance.API_GetAccounts((code, info, data) =>
+            {
+                var account = data as PELTARO.Login.LoginData;
+                if (account != null)
+                {
+                    m_loginData = account;
+                    account.SaveAccount();
+                    if (!dict.ContainsKey("accountId") && !dict.ContainsKey("userId")) dict["userId"] = account.userId;
+                }
+                if (APIV1 == null) APIV1 = new LoginImplV1();
+                APIV1.SetSignedIn(dict);
+                done();
+            }, session);
         }
 
         /// <summary>Signs in with a transfer token (from a bind or a link code); OnSignin gets the result.</summary>
@@ -214,8 +231,8 @@ namespace PELTARO
         {
             ClientProtocol.Instance.API_SigninTranscode(DeviceId, transtoken, (code, dict) =>
             {
-                if (code == 0) SetSignedIn(dict);
-                OnSignin?.Invoke(code, code == 0 ? "success" : "failed", dict == null ? null : new Hashtable(dict));
+                if (code == 0) SetSignedIn(dict, () => OnSignin?.Invoke(code, "success", new Hashtable(dict)));
+                else OnSignin?.Invoke(code, "failed", dict == null ? null : new Hashtable(dict));
             });
         }
 
@@ -416,15 +433,17 @@ namespace PELTARO
                     EvtOnLogin?.Invoke("failed", new Hashtable { { "code", code } });
                     return;
                 }
-                SetSignedIn(dict);
-                sdkinfo.LoginVerifyFinish(true);
-                // The account's record (its linked logins, read by LoginDataV1.GetSDKauthUserId) is kept with the login.
-                ClientProtocol.Instance.GetAccount(AccountID, (info, account) =>
+                LoginManager.instance.SetSignedIn(dict, () =>
                 {
-                    m_loginData.SetAccountData(account);
-                    m_loginData.SaveAccount();
-                    EvtOnLogin?.Invoke("success", new Hashtable(dict));
-                }, this);
+                    sdkinfo.LoginVerifyFinish(true);
+                    // The account's record (its linked logins, read by LoginDataV1.GetSDKauthUserId) is kept with the login.
+                    ClientProtocol.Instance.GetAccount(AccountID, (info, account) =>
+                    {
+                        m_loginData.SetAccountData(account);
+                        m_loginData.SaveAccount();
+                        EvtOnLogin?.Invoke("success", new Hashtable(dict));
+                    }, this);
+                });
             });
         }
 

@@ -629,9 +629,10 @@ namespace StandIn
                 case "fcm/check":
                 case "fcm/update":
                 {
-                    if (Str(body, "profileToken") != Str(profile, "lockToken")) return Copra("ER_ProfileTokenNotMatched");
+                    // Only a change needs the save's lock; the check is asked with whatever token the client holds (often none).
                     if (op == "fcm/update")
                     {
+                        if (Str(body, "profileToken") != Str(profile, "lockToken")) return Copra("ER_ProfileTokenNotMatched");
                         int age = IdAge(Str(body, "sid"));
                         if (age >= 0 && !string.IsNullOrEmpty(Str(body, "sname"))) SetFcm(acc, Str(body, "sname"), Str(body, "sid"), age);
                     }
