@@ -1,5 +1,5 @@
 // The start: plays the engine's part. Builds what the game scene holds, runs frames (30 a game second) and
-// reads player commands (tap, hold, back, type, wait, screen, quit), one a line, from standard input or a file.
+// reads player commands (tap, hold, drag, back, home, type, wait, screen, quit), one a line, from standard input or a file.
 using System;
 using System.IO;
 using System.Linq;
@@ -57,6 +57,8 @@ public static class Player
         hospitalScene.m_camera = hospitalCamera;
         hospitalScene.m_map = new GameObject("TileMap").AddComponent<TileMap>();
         hospitalScene.m_map.transform.SetParent(hospital.transform);
+        // The billboard on the map (ClickBillboardCmd finds it by name).
+        new GameObject("Billboard").AddComponent<RandomBillboard>().transform.SetParent(hospital.transform);
 
         GameObject gestures = new GameObject("GestureMgr");
         GestureMgr gestureMgr = gestures.AddComponent<GestureMgr>();
@@ -248,6 +250,14 @@ public static class Player
                 // Leaving the app: the device pauses it first (the game saves then).
                 GameFacade.Instance?.SendMessage("OnApplicationPause", true, SendMessageOptions.DontRequireReceiver);
                 return false;
+            case "home":
+                // The phone's home key: the game goes to the background for the given (real) seconds, then the
+                // phone brings it back, as a phone pauses and resumes an app.
+                GameFacade.Instance?.SendMessage("OnApplicationPause", true, SendMessageOptions.DontRequireReceiver);
+                System.Threading.Thread.Sleep((int)(float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) * 1000));
+                GameFacade.Instance?.SendMessage("OnApplicationPause", false, SendMessageOptions.DontRequireReceiver);
+                Run(Frame);
+                break;
             case "back":
                 // The phone's back key (Unity reads it as Escape).
                 Input.PressKey(KeyCode.Escape);
@@ -272,6 +282,10 @@ public static class Player
             }
             case "hold":
                 Hold(line.Substring(4).Trim(), output);
+                break;
+            case "drag":
+                Drag(line.Substring(4).Trim(), output);
+                Run(Frame);
                 break;
             case "screen":
                 Screen(parts.Length > 1 ? line.Substring(7).Trim() : null, output);
@@ -334,6 +348,23 @@ public static class Player
         Run(2);
         GestureMgr.Instance.GetComponent<FingerUpDetector>().Raise(position, go);
         Run(Frame);
+    }
+
+    /// <summary>A finger drawn across an object (NGUI's OnDragOver on it), lifted as a swipe; down unless the line
+    /// ends in up, left or right.</summary>
+    static void Drag(string path, TextWriter output)
+    {
+        FingerGestures.SwipeDirection direction = FingerGestures.SwipeDirection.Down;
+        string last = path.Substring(path.LastIndexOf(' ') + 1);
+        if (Enum.TryParse(last, true, out FingerGestures.SwipeDirection named) && Find(path) == null)
+        {
+            direction = named;
+            path = path.Substring(0, path.LastIndexOf(' '));
+        }
+        GameObject go = Find(path);
+        if (go == null || GestureMgr.Instance == null) { output.WriteLine("no object " + path); return; }
+        go.SendMessage("OnDragOver", (object)null, SendMessageOptions.DontRequireReceiver);
+        GestureMgr.Instance.m_swipeReco.RaiseSwipe(direction);
     }
 
     static void Type(string path, string text, TextWriter output)

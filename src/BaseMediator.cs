@@ -127,6 +127,7 @@ public class BaseMediator : Mediator
 	protected Animator m_animator;
 
 	protected bool m_isShow;
+	public bool IS_SHOW { get { return m_isShow; } }
 
 	protected bool m_isHide;
 

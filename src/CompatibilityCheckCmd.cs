@@ -10,8 +10,7 @@ public class CompatibilityCheckCmd : SimpleCommand
 {
     public override void Execute(INotification notification)
     {
-        // The save now belongs to this version.
-        ProfileVO profile = (Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO;
-        profile.m_lastVersion = Application.version;
+        // Nothing to convert: the save is stamped with this version when written (SaveDataProxy.SyncSavedata).
+        // ProfileVO.m_lastVersion is the rating's new-version flag, kept until the rating is opened (SettingsMediator).
     }
 }

@@ -183,6 +183,7 @@ public class GameFacade:MonoBehaviour, IFacade
         this.RegisterCommand("01-24", typeof(PunishCmd));
         this.RegisterCommand("01-16", typeof(ReloadGameCmd));
         this.RegisterCommand("18-14", typeof(GetChristmasSockCmd));
+        this.RegisterCommand(NotifysConst.ANNOUNCE_SAVE_CHRISTMAS_SOCK, typeof(SaveChristmasSockCmd));
         this.RegisterCommand("05-08", typeof(ResearchPillCmd));
         this.RegisterCommand("05-10", typeof(MakePillCmd));
         this.RegisterCommand("05-15", typeof(InstantPillResearchCmd));
@@ -513,6 +514,9 @@ public class GameFacade:MonoBehaviour, IFacade
         {
             profileProxy.PROFILE_VO.m_todayGiftnum = 0;
         }
+        // The Christmas event's sock of the day.
+        if ((RetrieveProxy("proxy_christmas_sock") as ChristmasSockProxy).CanGetSock())
+            this.SendNotification("18-14");
         this.SendNotification( "01-24" );
         this.SendNotification("01-17");
     }

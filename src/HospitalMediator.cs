@@ -44,7 +44,7 @@ public class HospitalMediator : BaseMediator
 
     public override void OnRegister()
     {
-        initProxy("proxy_hospital", "proxy_map_region", "proxy_trouble", "proxy_pill");
+        initProxy("proxy_hospital", "proxy_map_region", "proxy_trouble", "proxy_pill", "proxy_wukong");
         m_scene = m_viewObject.GetComponent<HospitalScene>();
         m_pxHospital.MAP_CAMERA = m_scene.m_camera;
     }
@@ -90,6 +90,8 @@ public class HospitalMediator : BaseMediator
                 spots.ForEach(m_pxTrouble.AddSpot);
                 // Pill patients wait on the same cells.
                 spots.ForEach(m_pxPill.AddSpot);
+                // Wukong too (WuKongProxy.GetRandomSpot).
+                spots.ForEach(m_pxWuKong.AddSpot);
                 m_pxBridge.HOSPITAL_CREATE_DONE = true;
                 // The grounds as the player decorated them (BuildCmd).
                 SendNotification("09-26");
@@ -143,6 +145,8 @@ public class HospitalMediator : BaseMediator
                 else if (m_pxTrouble.cooldownCheck() || m_pxTrouble.CheckTroubleAppear()) CreateTrouble();
                 // The unlocked spy dog shows when due ("14-03" on a tap).
                 if (m_spyDog == null && (Facade.RetrieveProxy("proxy_spy") as SpyProxy).IsSpyDogTime()) CreateSpyDog();
+                // Wukong shows when his time has come (and the event is on): a tap opens the peach game ("11-84").
+                if (m_wuKong == null && m_pxWuKong.IsWuKongAppear()) CreateWuKong();
                 // Pill patients come: the saved ones back, then a new one when due ("05-11").
                 double now = (Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO.m_time;
                 if (m_pxPill.CheckPillPatientGenerate(now))
@@ -192,6 +196,28 @@ public class HospitalMediator : BaseMediator
             GameObject.Destroy(m_spyDog);
             m_spyDog = null;
             SendNotification("14-03", new DropInfo(0, 0, cell._x, cell._y));
+        }));
+    }
+
+    /// <summary>Wukong on the map, on a free waiting cell; a tap sends him off until his next time and opens the
+    /// peach game.</summary>
+    protected GameObject m_wuKong;
+
+    protected void CreateWuKong()
+    {
+        int wx, wy;
+        m_pxWuKong.GetRandomSpot(out wx, out wy);
+        m_wuKong = GameObject.Instantiate<GameObject>(Resources.Load<GameObject>("Prefabs/WuKong"));
+        m_wuKong.transform.SetParent(m_pxHospital.TILE_MAP.transform, false);
+        float x, y;
+        m_pxHospital.TILE_MAP.GridToCoordinate(wx, wy, out x, out y);
+        m_wuKong.transform.localPosition = new Vector3(x, y, 0);
+        m_wuKong.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate ()
+        {
+            GameObject.Destroy(m_wuKong);
+            m_wuKong = null;
+            m_pxWuKong.RestartWuKong();
+            SendNotification("11-84");
         }));
     }
 

@@ -172,6 +172,7 @@ public class InitGameDataCmd : SimpleCommand
         missionProxy.LoadSaveData(saveDataProxy.m_allSavedata);
         achievementProxy.LoadSaveData(saveDataProxy.m_allSavedata);
         promotionProxy.LoadSaveData(saveDataProxy.m_allSavedata);
+        promotionProxy.InitShareSdk();
         settingProxy.LoadSaveData(saveDataProxy.m_allSavedata);
         twoDcodeProxy.LoadSaveData(saveDataProxy.m_allSavedata);
         wuKongProxy.LoadSaveData(saveDataProxy.m_allSavedata);

@@ -17,6 +17,9 @@ public class InitGameLogicCmd : SimpleCommand
         DoctorProxy doctorProxy = Facade.RetrieveProxy("proxy_doctor") as DoctorProxy;
         // As on a resume, the doctors' day statistics roll over (the first play of a day raises the star flag).
         doctorProxy.RefreshDoctorStatisticInfos();
+        // As on a resume, the Christmas event's sock of the day.
+        if ((Facade.RetrieveProxy("proxy_christmas_sock") as ChristmasSockProxy).CanGetSock())
+            SendNotification("18-14");
 
         SendNotification("01-10");
         // The full doctor list, so hired doctors are entered in the handbook.

@@ -4,7 +4,7 @@ using PureMVC.Patterns;
 /// <summary>
 /// "15-01" (type: IAP sku), from ShopMediator, EastShopMediator and DiscountMediator: buys the
 /// item through the store. A paid deal is granted once (IAPProxy.DeliverDeals); an unpaid or failed
-/// one sends "15-02". Purchase limits (AntiAddictionMgr.CanIAP) are checked first.
+/// one sends "15-02" (and, out of the shop, tells the user). Purchase limits (AntiAddictionMgr.CanIAP) are checked first.
 /// </summary>
 public class PurchaseItemCmd : SimpleCommand
 {
@@ -29,7 +29,11 @@ public class PurchaseItemCmd : SimpleCommand
             SendNotification("11-45");
             if (!iapProxy.DeliverDeals(result, deals))
             {
+                // The shop tells it while open; a purchase started elsewhere (gift packs, money window,
+                // discount) is told here.
                 SendNotification("15-02");
+                if (!(Facade.RetrieveMediator("ShopUI") as BaseMediator).IS_SHOW)
+                    SendNotification("11-17", new MsgBoxInfo(Localization.Get("text_225"), Localization.Get("text_228"), null, null, false, false));
                 return;
             }
             AntiAddictionMgr.Instance.AccuIAP((float)item.m_priceValue);

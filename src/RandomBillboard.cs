@@ -9,6 +9,17 @@ public class RandomBillboard : MonoBehaviour
 	/// <summary>The billboard shown now.</summary>
 	public BillboardType m_type;
 
+	void Start()
+	{
+		DoRandom();
+	}
+
+	/// <summary>A tap on the billboard (NGUI's OnClick through the map camera).</summary>
+	void OnClick()
+	{
+		GameFacade.Instance.SendNotification("09-23", m_type);
+	}
+
 	/// <summary>Picks the next billboard at random.</summary>
 	public void DoRandom()
 	{

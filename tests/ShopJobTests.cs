@@ -53,6 +53,9 @@ public class ShopJobTests : IDisposable
         Assert.Equal(gems, Profile.getGemNum());
         Assert.Contains("The purchase did not go through", Screen());
         Assert.Empty(Profile.m_iapTransactionIds);
+        // Told once: the shop tells its own.
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Assert.DoesNotContain("The purchase did not go through", Screen());
     }
 
     [Fact]
@@ -84,33 +87,56 @@ public class ShopJobTests : IDisposable
         Assert.Contains("txtItemPrice_6_3 \"$ 19.99\"", shop);
     }
 
-    [Fact]
-    public void G56_RateTheGameFromSettings()
+    /// <summary>The game quits (the phone pauses it, it saves) and starts again on the same save.</summary>
+    static void Restart()
     {
-        Profile.m_lastVersion = "";
-        Send("11-19", null, null);
+        Do("quit");
+        EngineLoop.Reset();
+        PureMVC.Patterns.Facade.Reset();
+        Player.BuildGameScene();
+        Player.Run(2);
+    }
+
+    [Fact]
+    public void G56_RateTheGameFromSettings_TheNewVersionFlagStaysHidden()
+    {
+        Do("tap UI Root/Camera/HudUI/btnMenu");
+        Do("tap UI Root/Camera/GameMenu/btnSettings");
         Player.Run(1);
+        Assert.Contains("flagNewSet", Screen("UI Root/Camera/SettingsUI"));
         Do("tap UI Root/Camera/SettingsUI/btnRating");
+        Assert.DoesNotContain("flagNewSet", Screen("UI Root/Camera/SettingsUI"));
+        Restart();
+        Do("tap UI Root/Camera/HudUI/btnMenu");
+        Do("tap UI Root/Camera/GameMenu/btnSettings");
+        Player.Run(1);
         Assert.Equal(Application.version, Profile.m_lastVersion);
         Assert.DoesNotContain("flagNewSet", Screen("UI Root/Camera/SettingsUI"));
     }
 
     [Fact]
-    public void G53_TimeLimitedDiscountBoughtAndEndsAfterAnHour()
+    public void G53_TimeLimitedDiscountOfferedOnResume_RefusedThenBought_EndsAfterAnHour()
     {
         DiscountProxy discount = Proxy<DiscountProxy>("proxy_discount");
-        // As the game does on resuming (GameFacade.resumeGame).
-        discount.InitDiscountInfo();
-        Proxy<IAPProxy>("proxy_iap").FetchItemPrice();
+        Assert.DoesNotContain("btnDiscount", Screen("UI Root/Camera/HudUI"));
+        // The phone's home key, then back: the resumed game offers the discount, popped up out of the tutorial.
+        Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
+        Do("home 0");
         Player.Run(1);
-        Assert.True(discount.HasDiscountItem());
-        Do("tap UI Root/Camera/HudUI/btnDiscount");
+        Assert.Contains("btnDiscount", Screen("UI Root/Camera/HudUI"));
         string screen = Screen("UI Root/Camera/DiscountUI");
         Assert.Contains("txtCount \"-40%\"", screen);
         Assert.Contains("txtNewPrice \"Now $ 1.99\"", screen);
 
-        SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
+        // Unpaid: the refusal is told here too, not only in the shop.
         float gems = Profile.getGemNum();
+        Do("tap UI Root/Camera/DiscountUI/btnPurchase");
+        Player.Run(1);
+        Assert.Contains("The purchase did not go through", Screen("UI Root/Camera/MessageBoxUI"));
+        Assert.Equal(gems, Profile.getGemNum());
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+
+        SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
         Do("tap UI Root/Camera/DiscountUI/btnPurchase");
         Player.Run(1);
         Assert.Equal(gems + 300, Profile.getGemNum());
@@ -239,6 +265,13 @@ public class ShopJobTests : IDisposable
         Assert.Contains("txtInfo \"Short of coins? The Sleep Pack is on offer!\"", screen);
         Assert.Contains("txtNewPrice \"$ 4.99\"", screen);
 
+        // Unpaid: the window has closed, and the refusal is told all the same.
+        Do("tap UI Root/Camera/MoneyWindowUI/btnPurchase");
+        Player.Run(1);
+        Assert.Contains("The purchase did not go through", Screen("UI Root/Camera/MessageBoxUI"));
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Send("11-104", null, "Sickroom2");
+
         SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
         Do("tap UI Root/Camera/MoneyWindowUI/btnPurchase");
         Player.Run(1);
@@ -299,8 +332,13 @@ public class ShopJobTests : IDisposable
     [Fact]
     public void G51_GiftPackScreen_BuyAndClaimByTaps()
     {
-        SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
         Do("tap UI Root/Camera/HudUI/btnGiftPack");
+        // Unpaid: the refusal is told on the gift packs.
+        Do("tap UI Root/Camera/GiftPackUI/ItemGiftPack0/m_btnFetch");
+        Player.Run(1);
+        Assert.Contains("The purchase did not go through", Screen("UI Root/Camera/MessageBoxUI"));
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
         Assert.Contains("m_txtDesc \"Starter Pack\"", Screen("UI Root/Camera/GiftPackUI/ItemGiftPack0"));
         Do("tap UI Root/Camera/GiftPackUI/ItemGiftPack0/m_btnFetch");
         Player.Run(1);

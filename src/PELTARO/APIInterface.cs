@@ -508,6 +508,8 @@ msg.property("extra", extra);
                 // The receiver must be registered before ProtocolSDKInit so that result messages
                 // sent back by the native side during SDK init already have a handler.
                 SingletonMonoBehaviourClass<APIDispatcher>.instance.registReceiver<PELTAROSocialImpl>(instance, PROTOCOL, new List<string> { ProtocolCategory.Social.ToString() });
+                // The active infos start their SDK's side first, so that it answers ProtocolSDKInit.
+                SingletonMonoBehaviourClass<SocialManager>.instance.GetCurrentSDKInfos().FindAll(info => info.IsActive).ForEach(info => info.Init());
                 SingletonMonoBehaviourClass<SocialManager>.instance.ProtocolSDKInit(SingletonMonoBehaviourClass<SocialManager>.instance, PROTOCOL);
 
                 // Each Send_* call here goes through call, not send, so the loop fills the lookup

@@ -129,6 +129,11 @@ namespace PELTARO
             return false;
         }
 
+        /// <summary>Starts the SDK's side, for an active info; the base has none to start.</summary>
+        public virtual void Init()
+        {
+        }
+
     }
 
     [Serializable]
