@@ -31,6 +31,7 @@ public class DevToolTests
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "devtooltests-" + Guid.NewGuid().ToString("N")));
         Environment.SetEnvironmentVariable("PELTARO_DEVTOOL", "1");
         EngineLoop.Reset();
+        TestGame.ResetSocialSdk();
         typeof(DevToolService).GetMethod("InitService", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
         s_client = new WebSocketSharp.WebSocket("ws://127.0.0.1:" + Port() + "/");
         s_client.OnMessage += (sender, e) => s_inbox.Enqueue(JObject.Parse(e.Data));
@@ -116,6 +117,12 @@ public class DevToolTests
     {
         var input = Commands(UIDrawCmdType.Input).Concat(Commands(UIDrawCmdType.FormInput)).First(c => c["parameters"]["label"].ToString() == label);
         return Event(input["parameters"]["id"].ToString(), "finish", value);
+    }
+
+    static string Select(string label, string value)
+    {
+        var select = Commands(UIDrawCmdType.FormSelect).First(c => c["parameters"]["label"].ToString() == label);
+        return Event(select["parameters"]["id"].ToString(), "change", value);
     }
 
     /// <summary>Runs frames until the page redraws with the text (an answer that comes later, from a server or a callback).</summary>
@@ -341,10 +348,15 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D16_SocialShareShowsNothingSharedYet()
+    public void D16_SocialShareThroughTheDummySocialSdkSucceeds()
     {
         Assert.Contains("未分享", Open("socialShare"));
+        Select("切换分享类型", "Facebook");
+        Select("切换内容类型", "Image");
+        Click("分享:Image");
+        Assert.Contains("Facebook Share Result: Success", Until("Share Result"));
     }
+
 
     [Fact]
     public void D17_SupplementaryInitAndTapTapState()

@@ -336,10 +336,10 @@ public class PatientJobTests
         Assert.Contains("txtTitle \"1. Common\"", screen);
         Assert.Contains("Patient1(Clone)", screen);
 
-        // One room open of the table's four: a quarter found.
+        // One room open of the table's five: a fifth found.
         SickroomProxy rooms = Proxy<SickroomProxy>("proxy_sickroom");
         rooms.GetSickroomStatusById("Sickroom1").m_status = GameConst.SICKROOM_STATUS_AVAILABLE;
-        Assert.Equal(0.25f, rooms.GetCollectPercent());
+        Assert.Equal(0.2f, rooms.GetCollectPercent());
     }
 
     static FishTree PlantFishTree(double createTime, bool normal)

@@ -175,17 +175,25 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G33_SharedHandbillStartsAnAdCampaign()
+    public void G33_HandbillSharedThroughTheDummySocialSdkStartsAnAdCampaign()
     {
         PromotionProxy promotion = Proxy<PromotionProxy>("proxy_promotion");
-        SickVO sick = Proxy<SickProxy>("proxy_sick").GetSickById("Sick1");
-        Assert.True(promotion.IsFirstAd("Sick1"));
-        Send("09-15", sick, null);
+        Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
+        Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1").m_status = GameConst.SICKROOM_STATUS_AVAILABLE;
+        Do("tap HospitalScene/TileMap/MapRegion-0/_items/commonItem_Sickroom1");
+        Do("tap UI Root/Camera/OperateSickroomUI/btnSendAd");
+        Player.Run(1);
+        Do("tap UI Root/Camera/ShareAdUI/btnShare");
+        Player.Run(1);
+        Assert.Contains("m_itemPrefab0 [fb]", Screen("UI Root/Camera/ShareBarUI"));
+        Do("tap UI Root/Camera/ShareBarUI/Container/Grid/m_itemPrefab0");
         Player.Run(3);
+        Assert.Contains("Shared!", Screen("UI Root/Camera/MessageBoxUI"));
         Assert.True(promotion.IsContainsSickAd("Sick1"));
         Assert.True(promotion.GetBuffRate("Sick1") >= 2f);
+        // The first ad of an illness is doubled, once.
         Assert.False(promotion.IsFirstAd("Sick1"));
-        Assert.Contains("ShowAdUI", Screen());
+        Assert.Contains("txtName \"People reached by the Catnip Fever ad\"", Screen("UI Root/Camera/ShowAdUI"));
     }
 
     [Fact]

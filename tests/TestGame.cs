@@ -11,8 +11,24 @@ public static class TestGame
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         EngineLoop.Reset();
         PureMVC.Patterns.Facade.Reset();
+        ResetSocialSdk();
         Player.BuildGameScene();
         Player.Run(2);
+    }
+
+    /// <summary>The SDK's social side is set up once a process (PELTAROSocial.Init); a fresh scene has dropped the
+    /// dispatcher it registered with, so a new game sets it up again.</summary>
+    public static void ResetSocialSdk()
+    {
+        const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public;
+        Type impl = typeof(PELTARO.PELTAROSocial).GetNestedType("PELTAROSocialImpl", flags);
+        impl.GetField("isInited", flags).SetValue(null, false);
+        foreach (string name in new[] { "s_supportedSocialType", "s_supportedShareType", "s_supportSocialTypeList" })
+        {
+            object table = impl.GetField(name, flags).GetValue(null);
+            table.GetType().GetMethod("Clear").Invoke(table, null);
+        }
+        typeof(PELTARO.DummySocialSDKInfo).GetField("s_impl", flags).SetValue(null, null);
     }
 
     public static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
