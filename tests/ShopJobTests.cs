@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using PELTARO;
 using UnityEngine;
 using Xunit;
@@ -196,22 +197,33 @@ public class ShopJobTests : IDisposable
         Assert.Contains("txtName \"People reached by the Catnip Fever ad\"", Screen("UI Root/Camera/ShowAdUI"));
     }
 
+    /// <summary>The operator's remote switches (the stand-in server serves no remote config unless given one).</summary>
+    static void RemoteSwitch(string key)
+    {
+        typeof(RemoteConfigProxy).GetField("m_remoteSwitcher", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(Proxy<RemoteConfigProxy>("proxy_remote_config"), new System.Collections.Generic.Dictionary<string, bool> { { key, true } });
+    }
+
     [Fact]
-    public void G42_ChristmasSockGranted()
+    public void G42_ChristmasEventGivesASockADayOnResume_Saved()
     {
         int socks = Profile.m_christmasSock;
-        Send("18-14", null, null);
+        // Out of the event: none.
+        Do("home 0");
+        Assert.Equal(socks, Profile.m_christmasSock);
+        RemoteSwitch("ChristmasStocking");
+        Do("home 0");
+        Assert.Equal(socks + 1, Profile.m_christmasSock);
+        Assert.Contains("Christmas sock x1", Screen("UI Root/Camera/MessageBoxUI"));
+        // Kept: the save holds it, and today's is given.
+        Assert.Contains(Proxy<SaveDataProxy>("proxy_save_data").m_allSavedata.m_tmpSavedData, d => d.StartsWith(ChristmasSockProxy.SOCK_DAY));
+        Do("home 0");
         Assert.Equal(socks + 1, Profile.m_christmasSock);
     }
 
-    /// <summary>G54 as the ad buttons call it (this channel's config lists no video ads, so no button shows one).</summary>
     [Fact]
     public void G54_DummyVideoAdPlaysToTheEndAndRewards()
     {
-        // The Dummy provider's runner object lives for the process; a test's fresh scene has destroyed it.
-        typeof(DummyAdProvider).GetField("mInited", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(DummyAdProvider.Inst, false);
-        DummyAdProvider.Inst.Init();
-
         AdProxy ads = Proxy<AdProxy>("proxy_ad");
         Assert.True(ads.CanWatchVideoAd(0, false, "test"));
         bool rewarded = false, failed = false;
@@ -230,34 +242,74 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G38_MapBillboardTapShowsItsPromotion()
+    public void G38_TapTheMapBillboard_ItsVideoGivesGemsOncePerCooldown_OthersPromote()
     {
-        Send("09-23", BillboardType.Coconut, null);
+        RandomBillboard board = Player.Find("HospitalScene/Billboard").GetComponent<RandomBillboard>();
+        // The board shows one at random; here the video one.
+        board.m_type = BillboardType.MovieAD;
+        float gems = Profile.getGemNum();
+        for (int watch = 0; watch < 2; watch++)
+        {
+            Do("tap HospitalScene/Billboard");
+            Assert.Contains("Watch a video for free gems?", Screen("UI Root/Camera/MessageBoxUI"));
+            Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
+            Player.Run(4);
+            Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+            board.m_type = BillboardType.MovieAD;
+        }
+        // The second video, within the cooldown, gives nothing.
+        Assert.Equal(gems + 5, Profile.getGemNum());
+        board.m_type = BillboardType.Coconut;
+        Do("tap HospitalScene/Billboard");
         Assert.Contains("txtInfo \"Coconut Island is out now!\"", Screen("UI Root/Camera/MessageBoxUI"));
     }
 
     [Fact]
-    public void G41_CutThePeachTwiceForARedPacket()
+    public void G54_PrizeDrawDoubledByAVideo()
     {
+        Assert.True(GameChannelMgr.SharedInstance.AllowVideoAD);
+        // As a collected patient gift opens it.
+        Send("11-112", null, "DropGroup1");
+        Player.Run(4);
+        Assert.Contains("btnDouble", Screen("UI Root/Camera/LotteryUI"));
+        Assert.DoesNotContain("NoAdNode", Screen("UI Root/Camera/LotteryUI"));
+        UILabel reward = Player.Find("UI Root/Camera/LotteryUI").GetComponent<TabPanel>().GetWidget<UILabel>("rewardTxt");
+        int drawn = int.Parse(new string(reward.text.TakeWhile(char.IsDigit).ToArray()));
+        Do("tap UI Root/Camera/LotteryUI/btnDouble");
+        Player.Run(4);
+        Assert.StartsWith((drawn * 2).ToString(), reward.text);
+        float coins = Profile.m_coin;
+        Do("tap UI Root/Camera/LotteryUI/btnGetReward");
+        Player.Run(1);
+        Assert.Equal(coins + drawn * 2, Profile.m_coin);
+    }
+
+    [Fact]
+    public void G41_WukongAppearsOnTheMap_ATapAndTwoCutsGiveARedPacket()
+    {
+        const string WuKong = "HospitalScene/TileMap/WuKong(Clone)";
+        Player.Run(1.5f);
+        Assert.Null(Player.Find(WuKong));
+        // The event is on (the operator's switch): he comes at once on a new profile.
+        RemoteSwitch("WuKong");
+        Player.Run(1.5f);
         float coins = Profile.m_coin, gems = Profile.getGemNum();
-        Send("11-84", null, null);
-        UIEventTrigger peach = ((GameObject)GameFacade.Instance.RetrieveMediator("CutPeachUI").ViewComponent).GetComponent<TabPanel>().GetWidget<UIEventTrigger>("peach_notCut");
-        SwipeRecognizer swipe = GameObject.Find("GestureMgr").GetComponent<SwipeRecognizer>();
+        Do("tap " + WuKong);
+        Assert.Null(Player.Find(WuKong));
+        Assert.True(Profile.m_wukongAppearTime > Profile.m_time);
         // A swipe that did not pass over the peach cuts nothing.
-        swipe.RaiseSwipe(FingerGestures.SwipeDirection.Down);
+        Do("drag UI Root/Camera/CutPeachUI/PeachAnimation");
         Player.Run(2.5f);
         Assert.Equal(coins, Profile.m_coin);
         for (int cut = 0; cut < 2; cut++)
         {
-            EventDelegate.Execute(peach.onDragOver);
-            swipe.RaiseSwipe(FingerGestures.SwipeDirection.Down);
+            Do("drag UI Root/Camera/CutPeachUI/peach_notCut");
             Player.Run(2.5f);
         }
         Assert.True(Profile.m_coin == coins + 500 || Profile.getGemNum() == gems + 5);
         Assert.DoesNotContain("CutPeachUI\n  ", Screen());
     }
 
-    /// <summary>The pop-up rotation comes from remote config, which the stand-in server does not serve: given here.</summary>
     [Fact]
     public void G52_OfferAfterBuildingASickroomWhenCoinsRunShort()
     {

@@ -16,8 +16,8 @@ public static class TestGame
         Player.Run(2);
     }
 
-    /// <summary>The SDK's social side is set up once a process (PELTAROSocial.Init); a fresh scene has dropped the
-    /// dispatcher it registered with, so a new game sets it up again.</summary>
+    /// <summary>The SDK's social side (PELTAROSocial.Init) and the Dummy ad provider's runner are set up once a process;
+    /// a fresh scene has dropped what they registered with, so a new game sets them up again.</summary>
     public static void ResetSocialSdk()
     {
         const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public;
@@ -29,6 +29,7 @@ public static class TestGame
             table.GetType().GetMethod("Clear").Invoke(table, null);
         }
         typeof(PELTARO.DummySocialSDKInfo).GetField("s_impl", flags).SetValue(null, null);
+        typeof(PELTARO.DummyAdProvider).GetField("mInited", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(PELTARO.DummyAdProvider.Inst, false);
     }
 
     public static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
