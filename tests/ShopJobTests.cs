@@ -195,6 +195,9 @@ public class ShopJobTests : IDisposable
         // The first ad of an illness is doubled, once.
         Assert.False(promotion.IsFirstAd("Sick1"));
         Assert.Contains("txtName \"People reached by the Catnip Fever ad\"", Screen("UI Root/Camera/ShowAdUI"));
+        // The people reached, the first ad doubled (100 to 400 by day, 50 to 200 by night).
+        int reached = int.Parse(Player.Find("UI Root/Camera/ShowAdUI").GetComponent<TabPanel>().GetWidget<UILabel>("txtNum").text);
+        Assert.InRange(reached, 100, 800);
     }
 
     /// <summary>The operator's remote switches (the stand-in server serves no remote config unless given one).</summary>
