@@ -173,6 +173,7 @@ public class InitGameDataCmd : SimpleCommand
         achievementProxy.LoadSaveData(saveDataProxy.m_allSavedata);
         achievementProxy.InitAchievementStatus();
         promotionProxy.LoadSaveData(saveDataProxy.m_allSavedata);
+        promotionProxy.InitShareSdk();
         settingProxy.LoadSaveData(saveDataProxy.m_allSavedata);
         twoDcodeProxy.LoadSaveData(saveDataProxy.m_allSavedata);
         wuKongProxy.LoadSaveData(saveDataProxy.m_allSavedata);

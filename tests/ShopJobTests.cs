@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using PELTARO;
 using UnityEngine;
 using Xunit;
@@ -53,6 +54,9 @@ public class ShopJobTests : IDisposable
         Assert.Equal(gems, Profile.getGemNum());
         Assert.Contains("The purchase did not go through", Screen());
         Assert.Empty(Profile.m_iapTransactionIds);
+        // Told once: the shop tells its own.
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Assert.DoesNotContain("The purchase did not go through", Screen());
     }
 
     [Fact]
@@ -84,33 +88,56 @@ public class ShopJobTests : IDisposable
         Assert.Contains("txtItemPrice_6_3 \"$ 19.99\"", shop);
     }
 
-    [Fact]
-    public void G56_RateTheGameFromSettings()
+    /// <summary>The game quits (the phone pauses it, it saves) and starts again on the same save.</summary>
+    static void Restart()
     {
-        Profile.m_lastVersion = "";
-        Send("11-19", null, null);
+        Do("quit");
+        EngineLoop.Reset();
+        PureMVC.Patterns.Facade.Reset();
+        Player.BuildGameScene();
+        Player.Run(2);
+    }
+
+    [Fact]
+    public void G56_RateTheGameFromSettings_TheNewVersionFlagStaysHidden()
+    {
+        Do("tap UI Root/Camera/HudUI/btnMenu");
+        Do("tap UI Root/Camera/GameMenu/btnSettings");
         Player.Run(1);
+        Assert.Contains("flagNewSet", Screen("UI Root/Camera/SettingsUI"));
         Do("tap UI Root/Camera/SettingsUI/btnRating");
+        Assert.DoesNotContain("flagNewSet", Screen("UI Root/Camera/SettingsUI"));
+        Restart();
+        Do("tap UI Root/Camera/HudUI/btnMenu");
+        Do("tap UI Root/Camera/GameMenu/btnSettings");
+        Player.Run(1);
         Assert.Equal(Application.version, Profile.m_lastVersion);
         Assert.DoesNotContain("flagNewSet", Screen("UI Root/Camera/SettingsUI"));
     }
 
     [Fact]
-    public void G53_TimeLimitedDiscountBoughtAndEndsAfterAnHour()
+    public void G53_TimeLimitedDiscountOfferedOnResume_RefusedThenBought_EndsAfterAnHour()
     {
         DiscountProxy discount = Proxy<DiscountProxy>("proxy_discount");
-        // As the game does on resuming (GameFacade.resumeGame).
-        discount.InitDiscountInfo();
-        Proxy<IAPProxy>("proxy_iap").FetchItemPrice();
+        Assert.DoesNotContain("btnDiscount", Screen("UI Root/Camera/HudUI"));
+        // The phone's home key, then back: the resumed game offers the discount, popped up out of the tutorial.
+        Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
+        Do("home 0");
         Player.Run(1);
-        Assert.True(discount.HasDiscountItem());
-        Do("tap UI Root/Camera/HudUI/btnDiscount");
+        Assert.Contains("btnDiscount", Screen("UI Root/Camera/HudUI"));
         string screen = Screen("UI Root/Camera/DiscountUI");
         Assert.Contains("txtCount \"-40%\"", screen);
         Assert.Contains("txtNewPrice \"Now $ 1.99\"", screen);
 
-        SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
+        // Unpaid: the refusal is told here too, not only in the shop.
         float gems = Profile.getGemNum();
+        Do("tap UI Root/Camera/DiscountUI/btnPurchase");
+        Player.Run(1);
+        Assert.Contains("The purchase did not go through", Screen("UI Root/Camera/MessageBoxUI"));
+        Assert.Equal(gems, Profile.getGemNum());
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+
+        SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
         Do("tap UI Root/Camera/DiscountUI/btnPurchase");
         Player.Run(1);
         Assert.Equal(gems + 300, Profile.getGemNum());
@@ -149,35 +176,57 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G33_SharedHandbillStartsAnAdCampaign()
+    public void G33_HandbillSharedThroughTheDummySocialSdkStartsAnAdCampaign()
     {
         PromotionProxy promotion = Proxy<PromotionProxy>("proxy_promotion");
-        SickVO sick = Proxy<SickProxy>("proxy_sick").GetSickById("Sick1");
-        Assert.True(promotion.IsFirstAd("Sick1"));
-        Send("09-15", sick, null);
+        Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
+        Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1").m_status = GameConst.SICKROOM_STATUS_AVAILABLE;
+        Do("tap HospitalScene/TileMap/MapRegion-0/_items/commonItem_Sickroom1");
+        Do("tap UI Root/Camera/OperateSickroomUI/btnSendAd");
+        Player.Run(1);
+        Do("tap UI Root/Camera/ShareAdUI/btnShare");
+        Player.Run(1);
+        Assert.Contains("m_itemPrefab0 [fb]", Screen("UI Root/Camera/ShareBarUI"));
+        Do("tap UI Root/Camera/ShareBarUI/Container/Grid/m_itemPrefab0");
         Player.Run(3);
+        Assert.Contains("Shared!", Screen("UI Root/Camera/MessageBoxUI"));
         Assert.True(promotion.IsContainsSickAd("Sick1"));
         Assert.True(promotion.GetBuffRate("Sick1") >= 2f);
+        // The first ad of an illness is doubled, once.
         Assert.False(promotion.IsFirstAd("Sick1"));
-        Assert.Contains("ShowAdUI", Screen());
+        Assert.Contains("txtName \"People reached by the Catnip Fever ad\"", Screen("UI Root/Camera/ShowAdUI"));
+        // The people reached, the first ad doubled (100 to 400 by day, 50 to 200 by night).
+        int reached = int.Parse(Player.Find("UI Root/Camera/ShowAdUI").GetComponent<TabPanel>().GetWidget<UILabel>("txtNum").text);
+        Assert.InRange(reached, 100, 800);
+    }
+
+    /// <summary>The operator's remote switches (the stand-in server serves no remote config unless given one).</summary>
+    static void RemoteSwitch(string key)
+    {
+        typeof(RemoteConfigProxy).GetField("m_remoteSwitcher", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(Proxy<RemoteConfigProxy>("proxy_remote_config"), new System.Collections.Generic.Dictionary<string, bool> { { key, true } });
     }
 
     [Fact]
-    public void G42_ChristmasSockGranted()
+    public void G42_ChristmasEventGivesASockADayOnResume_Saved()
     {
         int socks = Profile.m_christmasSock;
-        Send("18-14", null, null);
+        // Out of the event: none.
+        Do("home 0");
+        Assert.Equal(socks, Profile.m_christmasSock);
+        RemoteSwitch("ChristmasStocking");
+        Do("home 0");
+        Assert.Equal(socks + 1, Profile.m_christmasSock);
+        Assert.Contains("Christmas sock x1", Screen("UI Root/Camera/MessageBoxUI"));
+        // Kept: the save holds it, and today's is given.
+        Assert.Contains(Proxy<SaveDataProxy>("proxy_save_data").m_allSavedata.m_tmpSavedData, d => d.StartsWith(ChristmasSockProxy.SOCK_DAY));
+        Do("home 0");
         Assert.Equal(socks + 1, Profile.m_christmasSock);
     }
 
-    /// <summary>G54 as the ad buttons call it (this channel's config lists no video ads, so no button shows one).</summary>
     [Fact]
     public void G54_DummyVideoAdPlaysToTheEndAndRewards()
     {
-        // The Dummy provider's runner object lives for the process; a test's fresh scene has destroyed it.
-        typeof(DummyAdProvider).GetField("mInited", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(DummyAdProvider.Inst, false);
-        DummyAdProvider.Inst.Init();
-
         AdProxy ads = Proxy<AdProxy>("proxy_ad");
         Assert.True(ads.CanWatchVideoAd(0, false, "test"));
         bool rewarded = false, failed = false;
@@ -196,34 +245,74 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G38_MapBillboardTapShowsItsPromotion()
+    public void G38_TapTheMapBillboard_ItsVideoGivesGemsOncePerCooldown_OthersPromote()
     {
-        Send("09-23", BillboardType.Coconut, null);
+        RandomBillboard board = Player.Find("HospitalScene/Billboard").GetComponent<RandomBillboard>();
+        // The board shows one at random; here the video one.
+        board.m_type = BillboardType.MovieAD;
+        float gems = Profile.getGemNum();
+        for (int watch = 0; watch < 2; watch++)
+        {
+            Do("tap HospitalScene/Billboard");
+            Assert.Contains("Watch a video for free gems?", Screen("UI Root/Camera/MessageBoxUI"));
+            Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
+            Player.Run(4);
+            Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+            board.m_type = BillboardType.MovieAD;
+        }
+        // The second video, within the cooldown, gives nothing.
+        Assert.Equal(gems + 5, Profile.getGemNum());
+        board.m_type = BillboardType.Coconut;
+        Do("tap HospitalScene/Billboard");
         Assert.Contains("txtInfo \"Coconut Island is out now!\"", Screen("UI Root/Camera/MessageBoxUI"));
     }
 
     [Fact]
-    public void G41_CutThePeachTwiceForARedPacket()
+    public void G54_PrizeDrawDoubledByAVideo()
     {
+        Assert.True(GameChannelMgr.SharedInstance.AllowVideoAD);
+        // As a collected patient gift opens it.
+        Send("11-112", null, "DropGroup1");
+        Player.Run(4);
+        Assert.Contains("btnDouble", Screen("UI Root/Camera/LotteryUI"));
+        Assert.DoesNotContain("NoAdNode", Screen("UI Root/Camera/LotteryUI"));
+        UILabel reward = Player.Find("UI Root/Camera/LotteryUI").GetComponent<TabPanel>().GetWidget<UILabel>("rewardTxt");
+        int drawn = int.Parse(new string(reward.text.TakeWhile(char.IsDigit).ToArray()));
+        Do("tap UI Root/Camera/LotteryUI/btnDouble");
+        Player.Run(4);
+        Assert.StartsWith((drawn * 2).ToString(), reward.text);
+        float coins = Profile.m_coin;
+        Do("tap UI Root/Camera/LotteryUI/btnGetReward");
+        Player.Run(1);
+        Assert.Equal(coins + drawn * 2, Profile.m_coin);
+    }
+
+    [Fact]
+    public void G41_WukongAppearsOnTheMap_ATapAndTwoCutsGiveARedPacket()
+    {
+        const string WuKong = "HospitalScene/TileMap/WuKong(Clone)";
+        Player.Run(1.5f);
+        Assert.Null(Player.Find(WuKong));
+        // The event is on (the operator's switch): he comes at once on a new profile.
+        RemoteSwitch("WuKong");
+        Player.Run(1.5f);
         float coins = Profile.m_coin, gems = Profile.getGemNum();
-        Send("11-84", null, null);
-        UIEventTrigger peach = ((GameObject)GameFacade.Instance.RetrieveMediator("CutPeachUI").ViewComponent).GetComponent<TabPanel>().GetWidget<UIEventTrigger>("peach_notCut");
-        SwipeRecognizer swipe = GameObject.Find("GestureMgr").GetComponent<SwipeRecognizer>();
+        Do("tap " + WuKong);
+        Assert.Null(Player.Find(WuKong));
+        Assert.True(Profile.m_wukongAppearTime > Profile.m_time);
         // A swipe that did not pass over the peach cuts nothing.
-        swipe.RaiseSwipe(FingerGestures.SwipeDirection.Down);
+        Do("drag UI Root/Camera/CutPeachUI/PeachAnimation");
         Player.Run(2.5f);
         Assert.Equal(coins, Profile.m_coin);
         for (int cut = 0; cut < 2; cut++)
         {
-            EventDelegate.Execute(peach.onDragOver);
-            swipe.RaiseSwipe(FingerGestures.SwipeDirection.Down);
+            Do("drag UI Root/Camera/CutPeachUI/peach_notCut");
             Player.Run(2.5f);
         }
         Assert.True(Profile.m_coin == coins + 500 || Profile.getGemNum() == gems + 5);
         Assert.DoesNotContain("CutPeachUI\n  ", Screen());
     }
 
-    /// <summary>The pop-up rotation comes from remote config, which the stand-in server does not serve: given here.</summary>
     [Fact]
     public void G52_OfferAfterBuildingASickroomWhenCoinsRunShort()
     {
@@ -238,6 +327,13 @@ public class ShopJobTests : IDisposable
         string screen = Screen("UI Root/Camera/MoneyWindowUI");
         Assert.Contains("txtInfo \"Short of coins? The Sleep Pack is on offer!\"", screen);
         Assert.Contains("txtNewPrice \"$ 4.99\"", screen);
+
+        // Unpaid: the window has closed, and the refusal is told all the same.
+        Do("tap UI Root/Camera/MoneyWindowUI/btnPurchase");
+        Player.Run(1);
+        Assert.Contains("The purchase did not go through", Screen("UI Root/Camera/MessageBoxUI"));
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Send("11-104", null, "Sickroom2");
 
         SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
         Do("tap UI Root/Camera/MoneyWindowUI/btnPurchase");
@@ -299,8 +395,13 @@ public class ShopJobTests : IDisposable
     [Fact]
     public void G51_GiftPackScreen_BuyAndClaimByTaps()
     {
-        SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
         Do("tap UI Root/Camera/HudUI/btnGiftPack");
+        // Unpaid: the refusal is told on the gift packs.
+        Do("tap UI Root/Camera/GiftPackUI/ItemGiftPack0/m_btnFetch");
+        Player.Run(1);
+        Assert.Contains("The purchase did not go through", Screen("UI Root/Camera/MessageBoxUI"));
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
         Assert.Contains("m_txtDesc \"Starter Pack\"", Screen("UI Root/Camera/GiftPackUI/ItemGiftPack0"));
         Do("tap UI Root/Camera/GiftPackUI/ItemGiftPack0/m_btnFetch");
         Player.Run(1);
