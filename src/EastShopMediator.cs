@@ -142,10 +142,11 @@ public class EastShopMediator : BaseMediator
 			}
 		}
 		// Research points and coins share one shortage flag, so both lead to "11-17". A gem
-		// shortage goes to "01-12" with the cost as text, e.g. 50 becomes "50".
+		// shortage goes to "01-12" with the cost as text, e.g. 50 becomes "50". The unit text takes
+		// the money type of the cost type (coins 1 -> 0, butter 2 -> 2, gems 3 -> 1).
 		if (flag2 || flag)
 		{
-			MsgBoxInfo param = new MsgBoxInfo(Localization.Get("text_225"), string.Format(Localization.Get("text_309"), GameUtils.GetMoneyUnitText(shopItem.m_costCount)));
+			MsgBoxInfo param = new MsgBoxInfo(Localization.Get("text_225"), string.Format(Localization.Get("text_309"), GameUtils.GetMoneyUnitText(new int[] { 0, 0, 2, 1 }[shopItem.m_costType])));
 			if (flag2)
 			{
 				SendNotification("01-12", param, ((float)shopItem.m_costCount).ToString());

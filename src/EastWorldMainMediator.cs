@@ -161,10 +161,15 @@ public class EastWorldMainMediator : BaseMediator
                 createCar(notification.Body as EastWorldMissionStatusVO);
                 AudioMgr.SharedInstance.PlaySound(ResourceCache.Load<AudioClip>("Sounds/VehicleStart"), 0.5f, 1);
                 refreshEastWorldStatus();
+                // The first car out: the tutorial's pages on missions (step "2").
+                SendNotification("33-17", null, "2");
                 break;
             case "33-08":
             case "33-12":
                 refreshEastWorldStatus();
+                // The first construction started ("33-12"): the tutorial's page on roads (step "1").
+                if (notification.Name == "33-12")
+                    SendNotification("33-17", null, "1");
                 break;
             case "33-14":
                 CheckPresent();

@@ -121,10 +121,10 @@ public class EastWorldMissionProxy : Proxy
 		get { return EASTWORLDSAVE.m_killedClusu; }
 	}
 
-	/// <summary>The East world is open once it has its save.</summary>
+	/// <summary>The East world opens once the player has an avatar doctor, who applies for its free constructions.</summary>
 	public bool isOpen()
 	{
-		return EASTWORLDSAVE != null;
+		return EASTWORLDSAVE != null && (Facade.RetrieveProxy("proxy_profile") as ProfileProxy).HasCreatedAvatar();
 	}
 
 	public bool isNewDay()
@@ -204,7 +204,7 @@ public class EastWorldMissionProxy : Proxy
 	public void CreateMissionByCityId(string cityId)
 	{
 		CityInfoVO city = GetCityById(cityId);
-		if (city == null || EASTWORLDSAVE.m_missionStauts.Exists(m => m.m_cityId == cityId))
+		if (city == null || !IsCityOpen(city) || EASTWORLDSAVE.m_missionStauts.Exists(m => m.m_cityId == cityId))
 			return;
 		EastWorldMissionStatusVO mission = new EastWorldMissionStatusVO();
 		mission.m_cityId = cityId;
@@ -272,6 +272,10 @@ public class EastWorldMissionProxy : Proxy
 	{
 		mission.m_status = (int)EastWorldMissionStatus.Complete;
 		mission.m_startCureTime = startTime;
+		// Every other mission finds a special patient among those it cures (a roll of its own, seeded by its start),
+		// once the hospital has the three sickrooms whose cures his game offers.
+		mission.m_bSpecialPtFound = (Facade.RetrieveProxy("proxy_sickroom") as SickroomProxy).UNLOCKED_SICKROOMS.Count >= 3
+			&& new Random((int)mission.m_startTime + 1).Next(2) == 0;
 	}
 
 	public float GetTotalCureTime(EastWorldMissionStatusVO mission)

@@ -97,6 +97,7 @@ public class HudUIMediator : BaseMediator
 			"30-07",
 			"06-02",
 			"33-19",
+			"10-06",
 			"01-18"
 		};
 	}
@@ -124,6 +125,7 @@ public class HudUIMediator : BaseMediator
 		break;
 
 		case "10-04":
+		case "10-06":
 		case "11-02":
 		case "06-02":
 		case "06-01":

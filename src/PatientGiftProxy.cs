@@ -79,12 +79,13 @@ public class PatientGiftProxy : Proxy
 		return items;
 	}
 
-	/// <summary>The reward of the first item drawn from the group, with the drawn count; null when none is drawn.</summary>
+	/// <summary>The reward of the item drawn from the group (a gift box holds one; the groups draw one), as its
+	/// drop item gives it; null when none is drawn.</summary>
 	public RewardVO GetFinalRandomReward(string groupId)
 	{
 		List<DroppedItemSetVO> items = GetRandomItem(groupId);
 		if (items.Count == 0) return null;
 		RewardVO reward = GetDropItemById(items[0].m_droppedItemId).m_reward;
-		return new RewardVO(reward.m_rewardType, items[0].m_count, reward.m_target == null ? null : reward.m_target.GetOriginalString());
+		return new RewardVO(reward.m_rewardType, reward.m_count, reward.m_target == null ? null : reward.m_target.GetOriginalString());
 	}
 }

@@ -41,8 +41,13 @@ public class EastWorldJobTests
         }
     }
 
+    /// <summary>What the gift boxes can pay: coins, gems and rock.</summary>
+    static float Wealth { get { return Profile.m_coin + Profile.getGemNum() + East.MaterialDropped.m_numMaterialRock; } }
+
+    /// <summary>The East world opens with the avatar doctor (made in the boss room, "09-12").</summary>
     static void ToEastWorld()
     {
+        Send("09-12", null, "Momo");
         Do("tap UI Root/Camera/HudUI/btnBigMap");
         Player.Run(1);
     }
@@ -123,6 +128,8 @@ public class EastWorldJobTests
 
         mission.m_startTime -= EastWorldMissionMediator.CAR_TIME + East.GetTotalCureTime(mission);
         Player.Run(2.1f);
+        // (A special patient found is the other G65 test.)
+        mission.m_bSpecialPtFound = false;
         Assert.Equal((int)EastWorldMissionStatus.Throught, mission.m_status);
         East.GetMissionInfoNum(out int init, out int done, out int special);
         Assert.Equal(1, done);
@@ -146,6 +153,47 @@ public class EastWorldJobTests
         Assert.DoesNotContain("EastMissionStateUI", Screen());
         Assert.False(East.isOutWorkInEast(mission.m_doctorInfoStr[0]));
         Assert.True(East.EASTWORLDSAVE.m_eastPoint > 0);
+    }
+
+    [Fact]
+    public void G65_ACuringMissionFindsASpecialPatient_HisGameIsPlayedFromTheCity()
+    {
+        // His game offers the cures of three sickrooms: with none open, none is found.
+        SickroomProxy rooms = Proxy<SickroomProxy>("proxy_sickroom");
+        EastWorldMissionStatusVO none = new EastWorldMissionStatusVO { m_startTime = 1 };
+        while (new System.Random((int)none.m_startTime + 1).Next(2) != 0) none.m_startTime++;
+        East.StartCure(none, 0);
+        Assert.False(none.m_bSpecialPtFound);
+        for (int i = 1; i <= 3; i++)
+            rooms.GetSickroomStatusById("Sickroom" + i).m_status = SickroomStatusVO.Status.COMPLETED;
+        East.EASTWORLDSAVE.m_roadStatus.Add("Road1");
+        ToEastWorld();
+        Do("tap UI Root/Camera/EastTutorialUI/clk");
+        Do("tap UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/IconCity1");
+        Do("tap UI Root/Camera/EastWorldMissionUI/btnDoctor_0");
+        Do("tap UI Root/Camera/EastWorldMissionUI/btnGo");
+        EastWorldMissionStatusVO mission = East.GetMissionByCityName("IconCity1");
+        // Every other mission finds one (its own roll); this one started when the roll finds one.
+        double start = Profile.m_time - EastWorldMissionMediator.CAR_TIME - 1;
+        while (new System.Random((int)start + 1).Next(2) != 0) start--;
+        mission.m_startTime = start;
+        Player.Run(2.1f);
+        Assert.True(mission.m_bSpecialPtFound);
+        Assert.Contains("specialpatientLabel \"1\"", Screen("UI Root/Camera/HudUI"));
+        Assert.Contains("SpecialPatientAlert", Screen("UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/IconCity1"));
+
+        Do("tap UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/IconCity1");
+        Assert.Contains("missionPatient", Screen("UI Root/Camera/EastMissionStateUI"));
+        Do("tap UI Root/Camera/EastMissionStateUI/missionPatient/btnCure1");
+        Do("tap UI Root/Camera/EastMissionStateUI/missionPatient/btnOk");
+        Player.Run(8);
+        bool won = Screen("UI Root/Camera/EastMissionStateUI").Contains("CureGood");
+        Do("tap UI Root/Camera/EastMissionStateUI/missionComplete/btnNext");
+        Player.Run(1);
+        TakeGifts();
+        Assert.False(mission.m_bSpecialPtFound);
+        Assert.Equal(won ? 50 : 0, East.EASTWORLDSAVE.m_eastPoint);
+        Assert.DoesNotContain("EastMissionStateUI", Screen());
     }
 
     [Fact]
@@ -176,6 +224,23 @@ public class EastWorldJobTests
     }
 
     [Fact]
+    public void G66_EastOpensWithTheAvatarDoctor_FreeApplicationDrawsWithIt()
+    {
+        Assert.False(East.isOpen());
+        Assert.DoesNotContain("btnBigMap", Screen("UI Root/Camera/HudUI"));
+        ToEastWorld();
+        Assert.True(East.isOpen());
+        Do("tap UI Root/Camera/EastTutorialUI/clk");
+        Do("tap UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/IconCity1");
+        Do("tap UI Root/Camera/EastWorldBuildUI/btnOk");
+        Player.Run(3);
+        // Won (half the draws for Road1) the road is built for nothing; either way the cooldown starts.
+        Assert.Contains(East.isBuildStatus("City1") ? "Approved!" : "Not approved.", Screen("UI Root/Camera/EastWorldBuildUI/applyInfo"));
+        Assert.True(East.isBuildCD());
+        Assert.Equal(0, Profile.m_coin);
+    }
+
+    [Fact]
     public void G66_PayToBuildRoad_DoneRoadOpensMission_CooldownEnds()
     {
         ToEastWorld();
@@ -195,6 +260,11 @@ public class EastWorldJobTests
         Assert.Contains("Road1", East.EASTWORLDSAVE.m_roadStatus);
         Assert.False(East.isBuildStatus("City1"));
         Assert.True(East.IsMissionByCityName("IconCity1"));
+        // City 2 shows now, but gets its mission only once Road2 is built.
+        Assert.True(East.IsShowCity("IconCity2"));
+        Assert.Null(East.GetMissionByCityName("IconCity2"));
+        East.GetMissionInfoNum(out int init, out int done, out int special);
+        Assert.Equal(1, init);
 
         // The cooldown after an application ends after 6 hours.
         East.StartBuildCD();
@@ -213,12 +283,13 @@ public class EastWorldJobTests
         Profile.m_researchPoint = 150;
         Do("tap UI Root/Camera/EastShopUI/TabShop/btnBuyItem_0");
         Assert.Equal(50, Profile.m_researchPoint);
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
 
         // Coins short: the shortage box; nothing is spent.
         Profile.m_coin = 10;
         Do("tap UI Root/Camera/EastShopUI/TabShop/btnBuyItem_2");
         Assert.Equal(10, Profile.m_coin);
-        Assert.Contains("MessageBoxUI", Screen());
+        Assert.Contains("Not enough:  coins needed.", Screen("UI Root/Camera/MessageBoxUI"));
     }
 
     [Fact]
@@ -275,9 +346,9 @@ public class EastWorldJobTests
         string screen = Screen();
         Assert.DoesNotContain("ShioUI", screen);
         Assert.Contains("missionGift", screen);
-        float coins = Profile.m_coin;
+        float wealth = Wealth;
         TakeGifts();
-        Assert.True(Profile.m_coin > coins);
+        Assert.True(Wealth > wealth);
         Assert.False(East.IsSpecialEventAppear(Profile.m_time));
     }
 
@@ -318,9 +389,9 @@ public class EastWorldJobTests
         Assert.Contains("lbText \"The Clusu ran away and left gifts.\"", Screen("UI Root/Camera/EastMissionStateUI"));
         Do("tap UI Root/Camera/EastMissionStateUI/missionComplete/btnNext");
         Player.Run(1);
-        float coins = Profile.m_coin;
+        float wealth = Wealth;
         TakeGifts();
-        Assert.True(Profile.m_coin > coins);
+        Assert.True(Wealth > wealth);
         Assert.False(East.IsSpecialEventAppear(Profile.m_time));
     }
 
@@ -356,6 +427,30 @@ public class EastWorldJobTests
         Assert.Contains("Welcome to the East", Screen("UI Root/Camera/EastTutorialUI"));
         Do("tap UI Root/Camera/EastTutorialUI/clk");
         Assert.Equal("1", East.EASTWORLDSAVE.m_tutorailStep);
+        Assert.DoesNotContain("EastTutorialUI", Screen());
+
+        // The first construction shows the roads page, the first car the mission pages.
+        Profile.m_coin = 1000;
+        Profile.m_researchPoint = 50;
+        Do("tap UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/IconCity1");
+        Do("tap UI Root/Camera/EastWorldBuildUI/btnMoney");
+        Do("tap UI Root/Camera/EastWorldBuildUI/btnOk2");
+        Assert.Contains("Build roads and bridges", Screen("UI Root/Camera/EastTutorialUI"));
+        Player.Run(1.1f);
+        Do("tap UI Root/Camera/EastTutorialUI/clk");
+        Assert.Equal("2", East.EASTWORLDSAVE.m_tutorailStep);
+        East.EASTWORLDSAVE.m_roadStatus.Add("Road1");
+        Player.Run(1.1f);
+        Do("tap UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/IconCity1");
+        Do("tap UI Root/Camera/EastWorldMissionUI/btnDoctor_0");
+        Do("tap UI Root/Camera/EastWorldMissionUI/btnGo");
+        foreach (string page in new[] { "Cured patients", "Your rank rises", "Good luck" })
+        {
+            Player.Run(1.1f);
+            Assert.Contains(page, Screen("UI Root/Camera/EastTutorialUI"));
+            Do("tap UI Root/Camera/EastTutorialUI/clk");
+        }
+        Assert.Equal("3", East.EASTWORLDSAVE.m_tutorailStep);
         Assert.DoesNotContain("EastTutorialUI", Screen());
 
         // The next visit does not show step 0 again; "33-18" resets it.

@@ -91,23 +91,35 @@ public class PatientJobTests
         float coin = profile.PROFILE_VO.m_coin;
         patient.onClk();
         Player.Run(4);
-        // Gift1's group (DropGroup1) draws its fixed item first: 100 coins.
-        Assert.Contains("rewardTxt \"100 coins\"", Screen("UI Root/Camera/LotteryUI"));
+        // Gift1's group (DropGroup1) draws one of its items: 100 coins, 2 gems or 1 rock.
+        string prize = Screen("UI Root/Camera/LotteryUI/rewardTxt");
+        float gem = profile.PROFILE_VO.getGemNum();
         Tap("UI Root/Camera/LotteryUI/btnGetReward");
         Player.Run(1);
-        Assert.Equal(coin + 100, profile.PROFILE_VO.m_coin);
+        Assert.Equal(prize.Contains("100 coins") ? 100 : prize.Contains("Rock") ? 0 : 2,
+            profile.PROFILE_VO.m_coin - coin + profile.PROFILE_VO.getGemNum() - gem);
         Assert.False(Player.Find("UI Root/Camera/LotteryUI").activeSelf);
     }
 
     [Fact]
-    public void G31_DrawFromGroup_FixedItemThenWeightedGroupCappedByMax()
+    public void G31_DrawFromGroup_OneWeightedItem_EveryItemComes_TheBoxPaysTheItemsReward()
     {
         Boot();
         PatientGiftProxy gifts = Proxy<PatientGiftProxy>("proxy_patient_gift");
-        var items = gifts.GetRandomItem("DropGroup1");
-        Assert.Equal("DropItem1", items[0].m_droppedItemId);
-        Assert.Contains(items[1].m_droppedItemId, new[] { "DropItem2", "DropItem3" });
-        Assert.NotNull(gifts.GetFinalRandomReward("DropGroup1"));
+        var drawn = new System.Collections.Generic.HashSet<string>();
+        for (int i = 0; i < 200; i++)
+        {
+            var items = gifts.GetRandomItem("DropGroup1");
+            Assert.Single(items);
+            drawn.Add(items[0].m_droppedItemId);
+        }
+        Assert.Equal(3, drawn.Count);
+        // A box pays its drop item's reward (DropItem1: 100 coins, not the set's count).
+        for (int i = 0; i < 50; i++)
+        {
+            RewardVO reward = gifts.GetFinalRandomReward("100503");
+            Assert.Equal(reward.m_rewardType == RewardVO.TYPE_COIN ? 100 : reward.m_rewardType == RewardVO.TYPE_GEM ? 2 : 1, reward.m_count);
+        }
     }
 
     [Fact]
