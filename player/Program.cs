@@ -99,7 +99,7 @@ public static class Player
         GameObject inputMgr = new GameObject("InputMgr");
         inputMgr.transform.SetParent(uiCamera.transform);
         inputMgr.SetActive(false);
-        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform) };
+        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform), BuildPuzzleBoard(uiCamera.transform) };
         return facade;
     }
 
@@ -199,6 +199,35 @@ public static class Player
         return ui;
     }
 
+    /// <summary>The city puzzle's screen (hidden until shown): the slots of its four boards (p 3x3, f 2x2, w 3x4,
+    /// s 4x4), each with its selection back and what the prefab's slot sends the screen: a tap turns the piece, a
+    /// piece dragged onto another slot swaps them.</summary>
+    static GameObject BuildPuzzleBoard(Transform uiCamera)
+    {
+        GameObject ui = ScreenRoot("PuzzleUI", uiCamera, false);
+        foreach (var board in new[] { ("p", 9), ("f", 4), ("w", 12), ("s", 16) })
+            for (int i = 1; i <= board.Item2; i++)
+            {
+                GameObject slot = new GameObject(board.Item1 + i);
+                slot.transform.SetParent(ui.transform);
+                slot.AddComponent<UISprite>();
+                slot.AddComponent<PuzzleSlot>().index = i;
+                GameObject back = new GameObject("back");
+                back.transform.SetParent(slot.transform);
+                back.AddComponent<UISprite>();
+            }
+        return ui;
+    }
+
+    class PuzzleSlot : MonoBehaviour
+    {
+        public int index;
+        static PuzzleMediator Board { get { return GameFacade.Instance.RetrieveMediator("PuzzleUI") as PuzzleMediator; } }
+        void OnClick() { Board.onPuzzleClicked(index); }
+        void OnDragStart() { Board.onPuzzleDragStart(index); }
+        void OnDrop(GameObject from) { Board.onPuzzleDragEnd(index); }
+    }
+
     /// <summary>The sickroom list screen: its card template's icon sends the card its click, as the prefab wires
     /// it.</summary>
     static GameObject BuildSickroomList(Transform uiCamera)
@@ -273,6 +302,24 @@ public static class Player
             case "hold":
                 Hold(line.Substring(4).Trim(), output);
                 break;
+            case "drag":
+            {
+                // "drag FROM TO": a finger pressed on FROM, moved onto TO and lifted there (paths may hold spaces).
+                string rest = line.Substring(4).Trim();
+                for (int i = rest.IndexOf(' '); i >= 0; i = rest.IndexOf(' ', i + 1))
+                {
+                    GameObject from = Find(rest.Substring(0, i)), to = Find(rest.Substring(i + 1));
+                    if (from == null || to == null) continue;
+                    from.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+                    Run(Frame);
+                    to.SendMessage("OnDrop", from, SendMessageOptions.DontRequireReceiver);
+                    from.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+                    Run(Frame);
+                    return true;
+                }
+                output.WriteLine("no objects " + rest);
+                break;
+            }
             case "screen":
                 Screen(parts.Length > 1 ? line.Substring(7).Trim() : null, output);
                 break;
@@ -364,6 +411,7 @@ public static class Player
         if (label != null && label.text.Length > 0) text += " \"" + label.text + "\"";
         UISprite sprite = t.GetComponent<UISprite>();
         if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) text += " [" + sprite.spriteName + "]";
+        if (t.localEulerAngles.z != 0) text += " turned " + Mathf.RoundToInt(t.localEulerAngles.z);
         output.WriteLine(indent + text);
         foreach (Transform child in t) Print(child, indent + "  ", output);
     }

@@ -324,6 +324,39 @@ public class EastWorldJobTests
     }
 
     [Fact]
+    public void G68_AllPiecesWon_PlacedAndTurnedOnTheBoard_ThePuzzleIsDone_BackClosesIt()
+    {
+        for (int piece = 0; piece < 9; piece++)
+            East.CollectNewPuzzlePiece(0, piece);
+        Do("tap UI Root/Camera/HudUI/btnMenu");
+        Do("tap UI Root/Camera/GameMenu/btnPuzzle");
+        Do("tap UI Root/Camera/PuzzleUI/ItemScrollView/Grid/m_itemPrefab0");
+        Transform Slot(int i) { return Player.Find("UI Root/Camera/PuzzleUI/p" + i).transform; }
+        // Each piece dragged onto its slot, then turned upright (a tap on it, then the turn button).
+        for (int i = 1; i <= 9; i++)
+            for (int j = 1; j <= 9; j++)
+                if (j != i && Slot(j).GetComponent<UISprite>().spriteName == "city1_" + i)
+                    Do("drag UI Root/Camera/PuzzleUI/p" + j + " UI Root/Camera/PuzzleUI/p" + i);
+        Assert.False(East.GetPuzzleDone(0));
+        for (int i = 1; i <= 9; i++)
+        {
+            Assert.Equal("city1_" + i, Slot(i).GetComponent<UISprite>().spriteName);
+            int turns = (4 - Mathf.RoundToInt(Slot(i).localEulerAngles.z / 90)) % 4;
+            Do("tap UI Root/Camera/PuzzleUI/p" + i);
+            for (int t = 0; t < turns; t++)
+                Do("tap UI Root/Camera/PuzzleUI/LeftRot");
+        }
+        Assert.True(East.GetPuzzleDone(0));
+
+        // Once the hospital's tutorial is over (it keeps the back key off), back goes to the list, then out.
+        Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
+        Do("back");
+        Assert.Contains("PuzzleList", Screen("UI Root/Camera/PuzzleUI"));
+        Do("back");
+        Assert.DoesNotContain("PuzzleUI", Screen());
+    }
+
+    [Fact]
     public void G69_ShioAppearsOnTheEastMap_LanternGameWonGivesGifts()
     {
         // The day's event takes turns with the Clusu; it does not come in the hospital.
