@@ -206,16 +206,21 @@ public static class Player
     {
         GameObject ui = ScreenRoot("PuzzleUI", uiCamera, false);
         foreach (var board in new[] { ("p", 9), ("f", 4), ("w", 12), ("s", 16) })
+        {
+            GameObject parent = new GameObject("PuzzleBoard_" + board.Item2);
+            parent.transform.SetParent(ui.transform);
+            parent.AddComponent<UIWidget>();
             for (int i = 1; i <= board.Item2; i++)
             {
                 GameObject slot = new GameObject(board.Item1 + i);
-                slot.transform.SetParent(ui.transform);
+                slot.transform.SetParent(parent.transform);
                 slot.AddComponent<UISprite>();
                 slot.AddComponent<PuzzleSlot>().index = i;
                 GameObject back = new GameObject("back");
                 back.transform.SetParent(slot.transform);
                 back.AddComponent<UISprite>();
             }
+        }
         return ui;
     }
 

@@ -331,18 +331,18 @@ public class EastWorldJobTests
         Do("tap UI Root/Camera/HudUI/btnMenu");
         Do("tap UI Root/Camera/GameMenu/btnPuzzle");
         Do("tap UI Root/Camera/PuzzleUI/ItemScrollView/Grid/m_itemPrefab0");
-        Transform Slot(int i) { return Player.Find("UI Root/Camera/PuzzleUI/p" + i).transform; }
+        Transform Slot(int i) { return Player.Find("UI Root/Camera/PuzzleUI/PuzzleBoard_9/p" + i).transform; }
         // Each piece dragged onto its slot, then turned upright (a tap on it, then the turn button).
         for (int i = 1; i <= 9; i++)
             for (int j = 1; j <= 9; j++)
                 if (j != i && Slot(j).GetComponent<UISprite>().spriteName == "city1_" + i)
-                    Do("drag UI Root/Camera/PuzzleUI/p" + j + " UI Root/Camera/PuzzleUI/p" + i);
+                    Do("drag UI Root/Camera/PuzzleUI/PuzzleBoard_9/p" + j + " UI Root/Camera/PuzzleUI/PuzzleBoard_9/p" + i);
         Assert.False(East.GetPuzzleDone(0));
         for (int i = 1; i <= 9; i++)
         {
             Assert.Equal("city1_" + i, Slot(i).GetComponent<UISprite>().spriteName);
             int turns = (4 - Mathf.RoundToInt(Slot(i).localEulerAngles.z / 90)) % 4;
-            Do("tap UI Root/Camera/PuzzleUI/p" + i);
+            Do("tap UI Root/Camera/PuzzleUI/PuzzleBoard_9/p" + i);
             for (int t = 0; t < turns; t++)
                 Do("tap UI Root/Camera/PuzzleUI/LeftRot");
         }
