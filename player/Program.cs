@@ -108,7 +108,7 @@ public static class Player
         GameObject studyBook = ScreenRoot("StudyBookUI", uiCamera.transform);
         foreach (string widget in new[] { "FruitName", "FruitDescribe", "FruitIcon", "btnUse" })
             studyBook.transform.Find("FruitNode/" + widget);
-        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform), hud, studyBook, BuildTimeline(uiCamera.transform) };
+        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform), hud, studyBook, BuildTimeline(uiCamera.transform), BuildPuzzleBoard(uiCamera.transform) };
         // The loading screen's message and real-name boxes, hidden until shown: their buttons send the box their click.
         Loading loading = new GameObject("Loading").AddComponent<Loading>();
         foreach (string[] b in new[] { new[] { "RawMessageBox", "oneButton", "onOk" }, new[] { "RawMessageBox", "twoButtonGroup/btnOk", "onOk" }, new[] { "RawMessageBox", "twoButtonGroup/btnCancel", "onCancel" }, new[] { "RawAuthBox", "btnOk", "onAuth" } })
@@ -215,6 +215,40 @@ public static class Player
         jump.target = game;
         jump.functionName = "OnClicked";
         return ui;
+    }
+
+    /// <summary>The city puzzle's screen (hidden until shown): the slots of its four boards (p 3x3, f 2x2, w 3x4,
+    /// s 4x4), each with its selection back and what the prefab's slot sends the screen: a tap turns the piece, a
+    /// piece dragged onto another slot swaps them.</summary>
+    static GameObject BuildPuzzleBoard(Transform uiCamera)
+    {
+        GameObject ui = ScreenRoot("PuzzleUI", uiCamera, false);
+        foreach (var board in new[] { ("p", 9), ("f", 4), ("w", 12), ("s", 16) })
+        {
+            GameObject parent = new GameObject("PuzzleBoard_" + board.Item2);
+            parent.transform.SetParent(ui.transform);
+            parent.AddComponent<UIWidget>();
+            for (int i = 1; i <= board.Item2; i++)
+            {
+                GameObject slot = new GameObject(board.Item1 + i);
+                slot.transform.SetParent(parent.transform);
+                slot.AddComponent<UISprite>();
+                slot.AddComponent<PuzzleSlot>().index = i;
+                GameObject back = new GameObject("back");
+                back.transform.SetParent(slot.transform);
+                back.AddComponent<UISprite>();
+            }
+        }
+        return ui;
+    }
+
+    class PuzzleSlot : MonoBehaviour
+    {
+        public int index;
+        static PuzzleMediator Board { get { return GameFacade.Instance.RetrieveMediator("PuzzleUI") as PuzzleMediator; } }
+        void OnClick() { Board.onPuzzleClicked(index); }
+        void OnDragStart() { Board.onPuzzleDragStart(index); }
+        void OnDrop(GameObject from) { Board.onPuzzleDragEnd(index); }
     }
 
     /// <summary>The sickroom list screen: its card template's icon and upgrade button send the card their clicks, as
@@ -430,6 +464,17 @@ public static class Player
     /// ends in up, left or right.</summary>
     static void Drag(string path, TextWriter output)
     {
+        // "drag FROM TO": a finger pressed on FROM, moved onto TO and lifted there (paths may hold spaces).
+        for (int i = path.IndexOf(' '); i >= 0; i = path.IndexOf(' ', i + 1))
+        {
+            GameObject from = Find(path.Substring(0, i)), to = Find(path.Substring(i + 1));
+            if (from == null || to == null) continue;
+            from.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+            Run(Frame);
+            to.SendMessage("OnDrop", from, SendMessageOptions.DontRequireReceiver);
+            from.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+            return;
+        }
         FingerGestures.SwipeDirection direction = FingerGestures.SwipeDirection.Down;
         string last = path.Substring(path.LastIndexOf(' ') + 1);
         if (Enum.TryParse(last, true, out FingerGestures.SwipeDirection named) && Find(path) == null)
@@ -475,6 +520,7 @@ public static class Player
         if (uiText != null && !string.IsNullOrEmpty(uiText.text)) text += " \"" + uiText.text + "\"";
         UISprite sprite = t.GetComponent<UISprite>();
         if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) text += " [" + sprite.spriteName + "]";
+        if (t.localEulerAngles.z != 0) text += " turned " + Mathf.RoundToInt(t.localEulerAngles.z);
         output.WriteLine(indent + text);
         foreach (Transform child in t) Print(child, indent + "  ", output);
     }
