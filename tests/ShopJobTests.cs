@@ -271,12 +271,17 @@ public class ShopJobTests : IDisposable
     public void G54_PrizeDrawDoubledByAVideo()
     {
         Assert.True(GameChannelMgr.SharedInstance.AllowVideoAD);
-        // As a collected patient gift opens it.
-        Send("11-112", null, "DropGroup1");
-        Player.Run(4);
+        // As a collected patient gift opens it, until the draw gives coins (the group's weighted items).
+        UILabel reward = null;
+        for (int i = 0; i < 30 && (reward == null || !reward.text.EndsWith("coins")); i++)
+        {
+            if (reward != null) Do("tap UI Root/Camera/LotteryUI/btnGetReward");
+            Send("11-112", null, "DropGroup1");
+            Player.Run(4);
+            reward = Player.Find("UI Root/Camera/LotteryUI").GetComponent<TabPanel>().GetWidget<UILabel>("rewardTxt");
+        }
         Assert.Contains("btnDouble", Screen("UI Root/Camera/LotteryUI"));
         Assert.DoesNotContain("NoAdNode", Screen("UI Root/Camera/LotteryUI"));
-        UILabel reward = Player.Find("UI Root/Camera/LotteryUI").GetComponent<TabPanel>().GetWidget<UILabel>("rewardTxt");
         int drawn = int.Parse(new string(reward.text.TakeWhile(char.IsDigit).ToArray()));
         Do("tap UI Root/Camera/LotteryUI/btnDouble");
         Player.Run(4);
