@@ -125,17 +125,22 @@ public class SceneTests : IDisposable
         NoExceptions();
     }
 
-    [Fact]
-    public void LoginSampleV2_UploadSaveThenDownloadSaveGetsItBackFromTheGameSaveServer()
+    /// <summary>LoginSampleV2 on the stand-in server, signed in with the Dummy login. The server's address stays set
+    /// for the tests after this one (TestServer sets it once).</summary>
+    void SignInToTheStandInServer()
     {
-        var server = TestServer.Start();
-        // The stand-in server's address stays set for the tests after this one (TestServer sets it once).
-        m_oldAccountServer = server.BaseUrl + "/account/";
+        m_oldAccountServer = TestServer.Start().BaseUrl + "/account/";
         PELTAROServerConfig.currentConfig.ACCOUNT_SERVER_CHINA = PELTAROServerConfig.currentConfig.ACCOUNT_SERVER_GLOBAL = m_oldAccountServer;
         Start("LoginSampleV2");
         Press("Init LoginManager");
         Press("拉起第三方登录 DummyLoginSDKInfo");
         Press("使用第三方登录DummyLoginSDKInfo");
+    }
+
+    [Fact]
+    public void LoginSampleV2_UploadSaveThenDownloadSaveGetsItBackFromTheGameSaveServer()
+    {
+        SignInToTheStandInServer();
         RunUntil(() => TextArea().Contains("AccountID:  "));
         Press("UploadSave");
         RunUntil(() => m_log.Contains("upload save result:True"));
@@ -148,13 +153,7 @@ public class SceneTests : IDisposable
     [Fact]
     public void LoginSampleV2_ATranstokenSignsInToTheAccountWhoseLoginDataIsKept()
     {
-        var server = TestServer.Start();
-        m_oldAccountServer = server.BaseUrl + "/account/";
-        PELTAROServerConfig.currentConfig.ACCOUNT_SERVER_CHINA = PELTAROServerConfig.currentConfig.ACCOUNT_SERVER_GLOBAL = m_oldAccountServer;
-        Start("LoginSampleV2");
-        Press("Init LoginManager");
-        Press("拉起第三方登录 DummyLoginSDKInfo");
-        Press("使用第三方登录DummyLoginSDKInfo");
+        SignInToTheStandInServer();
         RunUntil(() => LoginManager.instance.AccountID != null);
         string account = LoginManager.instance.AccountID;
         Press("获取用户防沉迷状态");
