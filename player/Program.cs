@@ -107,6 +107,10 @@ public static class Player
         foreach (string widget in new[] { "FruitName", "FruitDescribe", "FruitIcon", "btnUse" })
             studyBook.transform.Find("FruitNode/" + widget);
         facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform), hud, studyBook, BuildTimeline(uiCamera.transform) };
+        // The SMS dialog's country-code popup shows the code chosen on the zone label.
+        GameObject smsVerify = ScreenRoot("mediator_sms_verify", uiCamera.transform);
+        smsVerify.transform.Find("CountryCodeList").GetComponent<UIScrollablePopupList>().textLabel = smsVerify.transform.Find("txtZoneCode").GetComponent<UILabel>();
+        facade.m_uiObjects = facade.m_uiObjects.Append(smsVerify).ToArray();
         // The loading screen's message and real-name boxes, hidden until shown: their buttons send the box their click.
         Loading loading = new GameObject("Loading").AddComponent<Loading>();
         foreach (string[] b in new[] { new[] { "RawMessageBox", "oneButton", "onOk" }, new[] { "RawMessageBox", "twoButtonGroup/btnOk", "onOk" }, new[] { "RawMessageBox", "twoButtonGroup/btnCancel", "onCancel" }, new[] { "RawAuthBox", "btnOk", "onAuth" } })

@@ -37,7 +37,7 @@ public class LoginSDKItem : MonoBehaviour
     {
         var api = LoginManager.instance.APIV1;
         var loginData = api == null ? null : api.GetLoginData() as LoginDataV1;
-        bool bound = loginData != null && loginData.IsSDKauthed(sdk);
+        bool bound = api != null && api.IsLogin() && loginData != null && loginData.IsSDKauthed(sdk);
         Child("btnBind").SetActive(!bound);
         Child("btnUnbind").SetActive(bound);
     }

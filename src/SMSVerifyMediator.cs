@@ -279,7 +279,7 @@ public class SMSVerifyMediator : BaseMediator
 
 				bool success = result.success;
 				Hashtable hashData = new Hashtable();
-				hashData.Add("code", m_verificationResultData.errcode);
+				hashData.Add("code", result.error.code);
 				onSMSCodeSendFeedback(success, JsonHelper.jsonEncode(hashData));
 			}
 		});

@@ -35,12 +35,29 @@ public class SaverSyncProxy : Proxy
 		LoginManager.instance.OnBind += onBindingChanged;
 		LoginManager.instance.OnUnBind -= onBindingChanged;
 		LoginManager.instance.OnUnBind += onBindingChanged;
+		// The SMS SDKs' country codes: "30-09" shows them in the SMS dialog.
+		PELTARO.CISSMS.RefreshSMSCountryCode(codes => SendNotification("30-09"));
 	}
 
-	/// <summary>A bind or unbind result refreshes the account rows of the settings.</summary>
+	/// <summary>A bind or unbind result refreshes the account rows of the settings, with the account's logins read again.</summary>
 	protected void onBindingChanged(int code, string info, System.Collections.Hashtable data)
 	{
-		SendNotification("30-02");
+		refreshAccount(() => SendNotification("30-02"));
+	}
+
+	/// <summary>Reads the signed-in account's record (its logins, which the rows show) again, then done.</summary>
+	protected void refreshAccount(Action done)
+	{
+		ClientProtocol.Instance.GetAccount(LoginManager.instance.AccountID, (error, account) =>
+		{
+			LoginDataV1 loginData = LoginManager.instance.APIV1.GetLoginData() as LoginDataV1;
+			if (account != null)
+			{
+				loginData.SetAccountData(account);
+				loginData.SaveAccount();
+			}
+			done();
+		}, this);
 	}
 
 	/// <summary>
@@ -144,10 +161,10 @@ public class SaverSyncProxy : Proxy
 				SendNotification("30-02");
 				return;
 			}
-			AccountMgr.Inst.GetProfile(LoginManager.instance.AccountID, (succeed, error, profile, message) =>
+			refreshAccount(() => AccountMgr.Inst.GetProfile(LoginManager.instance.AccountID, (succeed, error, profile, message) =>
 			{
 				SendNotification("30-05", null, profile == null ? "" : profile.S3_Uni_URL);
-			});
+			}));
 		};
 		LoginManager.instance.OnSignin += onSignin;
 		LoginManager.instance.SignIn(loginSDK, tokens);

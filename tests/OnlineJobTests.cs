@@ -39,6 +39,10 @@ public class OnlineJobTests : IDisposable
         EngineLoop.Reset();
         PureMVC.Patterns.Facade.Reset();
         ClientAPI.SESSION = null;
+        // The SMS SDK inits once a process (an app's life on a phone): a new device inits it afresh.
+        var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+        typeof(CISSMS).GetNestedType("CISSMSImpl", flags).GetField("s_inited", flags).SetValue(null, false);
+        typeof(DummySMSSDKInfo).GetField("s_dummySMSImpl", flags).SetValue(null, null);
     }
 
     /// <summary>The game booted as the player boots it, without the login scene.</summary>
@@ -376,6 +380,69 @@ public class OnlineJobTests : IDisposable
         sync.SyncSaver(100000);
         TestServer.RunUntil(() => sync.IS_FREEZE);
         Assert.Equal(first, sync.LAST_UPLOADING_TIME);
+    }
+
+    const string SMS = "UI Root/Camera/mediator_sms_verify/";
+
+    /// <summary>The settings' phone row: the SMS dialog, the zone chosen in its popup, the number, get code, the code, verify.</summary>
+    static void BindPhone(string zone, string phone, string code)
+    {
+        Tap("UI Root/Camera/SettingsUI/LoginSDK_SMSLoginSDKInfo/btnBind");
+        Tap(SMS + "CountryCodeList");
+        Tap(SMS + "CountryCodeList/DropDown/" + zone);
+        Do("type " + SMS + "txtPhoneNumber " + phone);
+        Tap(SMS + "btnGetCode");
+        Player.Run(Player.Frame);
+        Do("type " + SMS + "txtVerifyNumber " + code);
+        Tap(SMS + "btnVerify");
+    }
+
+    [Fact]
+    public void G59_APhoneBoundInTheSMSDialog_BoundOnAnotherDeviceSwitchesToItsAccount()
+    {
+        NewDevice();
+        LoginAndPlay();
+        string first = LoginManager.instance.AccountID;
+        Send("11-19");
+        Player.Run(1);
+        BindPhone("0000", "13900000001", "1234");
+        TestServer.RunUntil(() => Shown("UI Root/Camera/SettingsUI/LoginSDK_SMSLoginSDKInfo/btnUnbind"));
+
+        NewDevice();
+        LoginAndPlay();
+        Assert.NotEqual(first, LoginManager.instance.AccountID);
+        Send("11-19");
+        Player.Run(1);
+        BindPhone("0000", "13900000001", "1234");
+        // The phone is the first account's: this device signs in to it, whose cloud save is empty (text_703).
+        TestServer.RunUntil(() => LoginManager.instance.AccountID == first && Shown("UI Root/Camera/MessageBoxUI"));
+        Player.Run(1);
+        Assert.Equal(Localization.Get("text_703"), MessageBoxText());
+    }
+
+    [Fact]
+    public void G59_TheDummySMSSendsOnlyToZone0000_AnEmptyCodeCancelsTheLogin()
+    {
+        NewDevice();
+        LoginAndPlay();
+        Send("11-19");
+        Player.Run(1);
+        Tap("UI Root/Camera/SettingsUI/LoginSDK_SMSLoginSDKInfo/btnBind");
+        Do("type " + SMS + "txtPhoneNumber 13900000002");
+        Tap(SMS + "btnGetCode");
+        TestServer.RunUntil(() => Label(SMS + "txtCodeSendFeedback") != "");
+        Assert.Equal("86", Label(SMS + "txtZoneCode"));
+        Assert.Equal("发送失败，发送失败", Label(SMS + "txtCodeSendFeedback"));
+
+        int? login = null;
+        LoginManager.instance.OnLogin += (code, info, data) => login = code;
+        Tap(SMS + "CountryCodeList");
+        Tap(SMS + "CountryCodeList/DropDown/0000");
+        Tap(SMS + "btnGetCode");
+        Player.Run(Player.Frame);
+        Tap(SMS + "btnVerify");
+        Assert.Equal(Localization.Get("text_711"), MessageBoxText());
+        Assert.Equal((int)ResultEnum.Cancel, login);
     }
 
     [Fact]

@@ -99,8 +99,9 @@ public class SceneTests : IDisposable
     {
         Start("LoginSampleV2");
         Press("Init LoginManager");
-        Assert.Equal(new List<LoginSDKEnum> { LoginSDKEnum.DummyLoginSDKInfo }, LoginManager.instance.AllSDKEnum);
+        Assert.Equal(new List<LoginSDKEnum> { LoginSDKEnum.DummyLoginSDKInfo, LoginSDKEnum.SMSLoginSDKInfo }, LoginManager.instance.AllSDKEnum);
         Press("切换SDK:DummyLoginSDKInfo");
+        Press("切换SDK:SMSLoginSDKInfo");
         Assert.Contains("[button] Device登录", GUI.Drawn);
         Press("切换SDK:DeviceLoginSDKInfo");
         Assert.Contains("[button] 切换SDK:DummyLoginSDKInfo", GUI.Drawn);
@@ -112,6 +113,7 @@ public class SceneTests : IDisposable
         Start("LoginSampleV2");
         Press("Init LoginManager");
         Press("切换SDK:DummyLoginSDKInfo");
+        Press("切换SDK:SMSLoginSDKInfo");
         Press("Device登录");
         Press("验证当前Session");
         Press("【仅限开发阶段】解绑");

@@ -76,21 +76,18 @@ public class SdkTests : IDisposable
     [Fact]
     public void LoginThroughTheDummySDKSignsInWithThisDevice()
     {
-        // As LoginMgr.Init: a new login API; off the phones only the Dummy login SDK is offered.
+        // As LoginMgr.Init: a new login API; off the phones the Dummy login SDK is offered (and the SMS one, on the Dummy SMS SDK).
         TestServer.Start();
         LoginManager.instance.SetLoginAPI(new LoginManager.LoginImplV1());
         Assert.False(LoginManager.instance.IsLogined());
         Assert.Null(LoginManager.instance.AccountID);
-        Assert.Equal(new[] { LoginSDKEnum.DummyLoginSDKInfo }, LoginManager.instance.APIV1.PreFetchSDKInfoEnum);
+        Assert.Equal(new[] { LoginSDKEnum.DummyLoginSDKInfo, LoginSDKEnum.SMSLoginSDKInfo }, LoginManager.instance.APIV1.PreFetchSDKInfoEnum);
 
         var results = new List<string>();
         LoginManager.instance.APIV1.EvtOnLogin += (info, data) => results.Add(info);
-        // The default SDK of LoginMgr (SMS) is offered by no info here: refused at once.
-        LoginManager.instance.APIV1.Login(LoginSDKEnum.SMSLoginSDKInfo, new Hashtable());
-        Assert.Equal(new[] { "failed" }, results);
         LoginManager.instance.APIV1.Login(LoginSDKEnum.DummyLoginSDKInfo, new Hashtable());
-        TestServer.RunUntil(() => results.Count == 2);
-        Assert.Equal("success", results[1]);
+        TestServer.RunUntil(() => results.Count == 1);
+        Assert.Equal("success", results[0]);
         Assert.True(LoginManager.instance.APIV1.IsLogin());
         Assert.False(string.IsNullOrEmpty(LoginManager.instance.AccountID));
         LoginManager.instance.APIV1.Logout(true);

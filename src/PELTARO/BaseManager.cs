@@ -114,10 +114,12 @@ namespace PELTARO
         /// <summary>
         /// Asks every protocol registered under the manager's category for its SDK id; each one that names an
         /// active SDK info of this manager is kept in SDKProtocolMap and sent that info's fields to init with.
-        /// The SDKs answer with their init result on the manager's protocol.
+        /// The SDKs answer with their init result on the manager's protocol. The manager is set up first (SMSManager
+        /// inits its SDK infos there, which register their SDK sides).
         /// </summary>
         public void ProtocolSDKInit(IProtocolManager manager, string protocol)
         {
+            InitManager();
             var category = manager.Protocol_Category;
             foreach (var sdkProtocol in APIDispatcher.instance.queryRemoteProtocols(category.ToString()) ?? new List<string>())
             {
@@ -200,7 +202,8 @@ namespace PELTARO
             var chosen = all.Where(i => (i.AvailablePlatform & platformBit) != 0 && i.AvailableType != 0).ToList();
             if (!chosen.Any(i => i.IsActive))
             {
-                foreach (var dummy in all.Where(i => i.Name.StartsWith("Dummy")))
+                // The phone login runs on the Dummy SMS SDK here, so it comes with the Dummy infos.
+                foreach (var dummy in all.Where(i => i.Name.StartsWith("Dummy") || i.Name == "SMSLoginSDKInfo"))
                 {
                     dummy.IsActive = true;
                     if (!chosen.Contains(dummy))

@@ -102,6 +102,34 @@ namespace PELTARO
         public override bool AlterSave { get { return false; } }
     }
 
+    /// <summary>
+    /// Sign-in by phone number: the game's SMS dialog (LoginImplV1.SMSLoginProcessDel) asks the number and
+    /// code through the active SMS SDK and hands back its login data (id: the phone, token: zone, code, phone).
+    /// </summary>
+    [Serializable]
+    public class SMSLoginSDKInfo : LoginSDKInfo
+    {
+        public SMSLoginSDKInfo() : base(LoginSDKEnum.SMSLoginSDKInfo, false)
+        {
+        }
+
+        /// <summary>Login data already verified (CISSMS.GetLoginData) is the login; without it the SMS dialog asks.</summary>
+        public override void Login(Hashtable data, Action<LoginSDKInfo, ResultEnum, Hashtable> cb)
+        {
+            if (data != null && data["token"] != null) cb?.Invoke(this, ResultEnum.Ok, data);
+            else if (LoginManager.LoginImplV1.SMSLoginProcessDel == null) base.Login(data, cb);
+            else LoginManager.LoginImplV1.SMSLoginProcessDel(data, (info, result, ret) => cb?.Invoke(this, result, ret));
+        }
+
+        public override string GetToken(Hashtable data = null)
+        {
+            return data == null ? null : data["token"] as string;
+        }
+
+        /// <summary>No SDK session to check again: the code was checked when it was typed.</summary>
+        public override bool ForceVerify { get { return false; } }
+    }
+
     /// <summary>Tencent MSDK (QQ and WeChat) sign-in; the app ids go to CISMSDK.</summary>
     [Serializable]
     public class MsdkLoginSDKInfo : LoginSDKInfo

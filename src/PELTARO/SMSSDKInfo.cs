@@ -2,6 +2,7 @@ using System;
 using RuntimePlatform = PELTARO.SDKRuntimePlatform; // the SDK's platform bits, not UnityEngine's enum
 using System.Collections;
 using System.Collections.Generic;
+using PELTARO.API;
 namespace PELTARO
 {
 	[Beebyte.Obfuscator.Skip]
@@ -55,9 +56,67 @@ namespace PELTARO
 			}
 		}
 
+		/// <summary>The one zone SendSMS serves.</summary>
+		public override List<string> GetCountryCode()
+		{
+			return new List<string> { "0000" };
+		}
+
+		/// <summary>Static so the receiver is registered once, like LeanSMSSDKInfo's.</summary>
+		private static DummySMSImpl s_dummySMSImpl;
+
 		public override void Init()
 		{
 			SMSManager.Log("Dummy SMSsdk init");
+			if (s_dummySMSImpl == null)
+			{
+				s_dummySMSImpl = new DummySMSImpl { info = this };
+				APIDispatcher.instance.RegistRemoteReceiver(s_dummySMSImpl, DummySMSImpl.PROTOCOL_SDK,
+					new List<string>() { ProtocolCategory.SMS.ToString() });
+			}
+		}
+
+		/// <summary>The SDK side of the Dummy record (as LeanSMSImpl is of LeanSMSSDKInfo): it answers the SMS calls with SendSMS.</summary>
+		[APIProtocol(PROTOCOL_SDK)]
+		public class DummySMSImpl : CISSMSSDKImpl, IAPIReceiver
+		{
+			public const string PROTOCOL_SDK = "com.peltaro.dummysms";
+			public DummySMSSDKInfo info;
+
+			public override APIMessage Receive_GetSDKId(ProtocolCategory category)
+			{
+				long msgId = APIDispatcher.ContextMsgId;
+				APIMessage result = Ret_GetSDKId(msgId, PROTOCOL_SDK, "DummySMSSDKInfo");
+				result.setMsgId(msgId);
+				return result;
+			}
+
+			public override void Receive_SDKInit(Hashtable data, ProtocolCategory category)
+			{
+				Send_SDKInitResult(APIDispatcher.ContextMsgId, PROTOCOL, "DummySMSSDKInfo", true);
+			}
+
+			public override APIMessage Receive_GetSupportedVerifyType()
+			{
+				return Ret_GetSupportedVerifyType(APIDispatcher.ContextMsgId, PROTOCOL_SDK, new List<CISSMSVerifyType>() { CISSMSVerifyType.SMS });
+			}
+
+			public override void Receive_RefreshSMSCountryCode()
+			{
+				Send_RefreshSMSCountryCodeResult(APIDispatcher.ContextMsgId, PROTOCOL, info.GetCountryCode().ConvertAll(z => new CISSMSCountryCode() { zone = z }));
+			}
+
+			public override void Receive_RequestVerification(CISSMSVerifyType type, string zone, string phone, string template, Hashtable extra)
+			{
+				long msgId = APIDispatcher.ContextMsgId;
+				info.SendSMS(zone, phone, template, extra, (code, msg) =>
+				{
+					if (code == CISSMSRetCode.SUCCESS)
+						Send_RequestVerificationResult(msgId, PROTOCOL, APIResult<CISSMSVerificationResult>.Success(new CISSMSVerificationResult() { zone = zone, phone = phone, provider = info.ProviderName, usedType = type }));
+					else
+						Send_RequestVerificationResult(msgId, PROTOCOL, APIResult<CISSMSVerificationResult>.Error((long)code, msg));
+				});
+			}
 		}
 
 		public override void SendSMS(string zone, string phone,string template,Hashtable extra, Action<CISSMSRetCode, string> callback)

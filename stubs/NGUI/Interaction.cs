@@ -290,12 +290,29 @@ public class UIScrollView : MonoBehaviour
 	public void ResetPosition() { if (mStartKnown) transform.localPosition = mStartPosition; }
 }
 
-/// <summary>A drop-down list of strings (no drop-down is ever open in the stand-in).</summary>
+/// <summary>A drop-down list of strings: a tap opens it (its items shown as children named by their text, under
+/// "DropDown"); a tap on one chooses it (shown on textLabel) and closes it.</summary>
 public class UIScrollablePopupList : MonoBehaviour
 {
 	public List<string> items = new List<string>();
+	public UILabel textLabel;
+	GameObject mDropDown;
 
-	public void Close() { }
+	void OnClick()
+	{
+		if (mDropDown != null) return;
+		mDropDown = new GameObject("DropDown");
+		mDropDown.transform.SetParent(transform, false);
+		foreach (string item in items)
+		{
+			GameObject row = new GameObject(item);
+			row.transform.SetParent(mDropDown.transform, false);
+			row.AddComponent<UILabel>().text = item;
+			EventDelegate.Set(row.AddComponent<UIButton>().onClick, () => { if (textLabel != null) textLabel.text = row.name; Close(); });
+		}
+	}
+
+	public void Close() { if (mDropDown != null) Destroy(mDropDown); mDropDown = null; }
 }
 
 /// <summary>Lays its children out in cells of cellWidth x cellHeight.</summary>
