@@ -112,6 +112,8 @@ public class SaverSyncProxy : Proxy
 	{
 		if (m_syncInfo == null)
 			InitLogin();
+		if (loginSDK == LoginSDKEnum.SMSLoginSDKInfo && LoginManager.instance.GetSDKInfo(loginSDK) != null)
+			SendNotification("11-118");
 		// Logged out: the SDK's login signs in to its account.
 		if (!LoginManager.instance.IsLogined())
 		{
@@ -145,8 +147,6 @@ public class SaverSyncProxy : Proxy
 			LoginManager.instance.Bind(loginSDK, tokens, false);
 		};
 		LoginManager.instance.OnLogin += onLogin;
-		if (loginSDK == LoginSDKEnum.SMSLoginSDKInfo && LoginManager.instance.GetSDKInfo(loginSDK) != null)
-			SendNotification("11-118");
 		LoginManager.instance.Login(loginSDK);
 	}
 
