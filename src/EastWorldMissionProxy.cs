@@ -312,7 +312,8 @@ public class EastWorldMissionProxy : Proxy
 
 	public EastMissionResultVO GetRandomMissionResult(EastWorldMissionStatusVO mission, bool success)
 	{
-		List<EastMissionResultVO> results = m_missionResults.FindAll(r => r.m_resultSuccess == (success ? 1 : 0));
+		// Types 0 and 1 are the mission photos (refreshMissionResult reads them); the others are shown by their id.
+		List<EastMissionResultVO> results = m_missionResults.FindAll(r => r.m_resultType <= 1 && r.m_resultSuccess == (success ? 1 : 0));
 		return results.Count == 0 ? null : results[Roll(mission) % results.Count];
 	}
 

@@ -188,6 +188,7 @@ public class EastWorldJobTests
         Do("tap UI Root/Camera/EastMissionStateUI/missionPatient/btnOk");
         Player.Run(8);
         bool won = Screen("UI Root/Camera/EastMissionStateUI").Contains("CureGood");
+        Assert.Contains(won ? "Special Patient Cured" : "Wrong Cure", Screen("UI Root/Camera/EastMissionStateUI"));
         Do("tap UI Root/Camera/EastMissionStateUI/missionComplete/btnNext");
         Player.Run(1);
         TakeGifts();
@@ -215,6 +216,10 @@ public class EastWorldJobTests
         Assert.True(East.IsResultNeedToShowed(once));
         East.RecordMissionResult(once);
         Assert.False(East.IsResultNeedToShowed(once));
+        // A mission's photo is of type 0 or 1, never a result shown by its id (the special patient's, Clusu's, the peach's).
+        for (mission.m_startTime = 1; mission.m_startTime < 50; mission.m_startTime++)
+            Assert.True(East.GetRandomMissionResult(mission, mission.m_startTime % 2 == 0).m_resultType <= 1);
+        mission.m_startTime = 1;
 
         // The only level has no next one: the city's next mission stays at level 1 and the points count.
         East.MissionComplete(mission, true);
