@@ -15,8 +15,16 @@ public class InstantBuildingCmd : SimpleCommand
         SickroomStatusVO status = sickroomProxy.GetSickroomStatusById(id);
         if (status.m_status != 2)
             return;
-        // Gems by the time left (ProfileProxy.GetTimeCost); short of gems goes to "01-12".
-        Price price = new Price(profileProxy.GetTimeCost(sickroomProxy.GetSickroomById(id).m_buildingTime - status.m_processTime), 1);
+        // With a video ad to watch (the panel's free speed-up flag, ad type 1) the speed-up is the
+        // ad's reward and free: it comes back with body "AD".
+        AdProxy adProxy = Facade.RetrieveProxy("proxy_ad") as AdProxy;
+        if (notification.Body == null && adProxy.CanWatchVideoAd(1, true, "OperateSpeedUp"))
+        {
+            adProxy.ShowVideoAd(delegate { SendNotification("17-01", new EventsInfo("AD=>InstantBuild", id)); SendNotification("06-03", "AD", id); });
+            return;
+        }
+        // Gems by the time left (ProfileProxy.GetTimeCost), none after the ad; short of gems goes to "01-12".
+        Price price = new Price(notification.Body != null ? 0 : profileProxy.GetTimeCost(sickroomProxy.GetSickroomById(id).m_buildingTime - status.m_processTime), 1);
         if (GameUtils.CheckIfMoneyInsufficient(profileProxy, price, new MsgBoxInfo(Localization.Get("text_192"), Localization.Get("text_193"))))
             return;
         profileProxy.SpendMoney(price);

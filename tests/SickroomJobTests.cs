@@ -222,9 +222,28 @@ public class SickroomJobTests
         OpenRoom("Sickroom1");
         Do("tap UI Root/Camera/OperateSickroomUI/btnBuilding");
         Do("tap UI Root/Camera/MessageBoxUI/btn2Ok");
+        // The free speed-up flag: the tap plays the video, and its end finishes the building for nothing.
+        Assert.True(Shown("UI Root/Camera/OperateSickroomUI/txtFreeSpeedUpFlag"));
         Do("tap UI Root/Camera/OperateSickroomUI/btnSpeedUp");
+        Assert.Equal(2, Room("Sickroom1").m_status);
+        Do("wait 3.5");
         Assert.Equal(6, Room("Sickroom1").m_status);
-        Assert.Equal(100 - Proxy<ProfileProxy>("proxy_profile").GetTimeCost(10), Profile.getGemNum());
+        Assert.Equal(100, Profile.getGemNum());
+
+        // No video to watch: gems by the time left.
+        NoVideoAd();
+        Given("Sickroom2", 2, gem: 100);
+        OpenRoom("Sickroom2");
+        Assert.False(Shown("UI Root/Camera/OperateSickroomUI/txtFreeSpeedUpFlag"));
+        Do("tap UI Root/Camera/OperateSickroomUI/btnSpeedUp");
+        Assert.Equal(6, Room("Sickroom2").m_status);
+        Assert.Equal(100 - Proxy<ProfileProxy>("proxy_profile").GetTimeCost(20), Profile.getGemNum());
+    }
+
+    /// <summary>No video ad loaded, as when the ad network has none to give.</summary>
+    static void NoVideoAd()
+    {
+        typeof(AdMgr).GetField("m_inited", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(AdMgr.SharedInstance, false);
     }
 
     [Fact]
@@ -232,6 +251,7 @@ public class SickroomJobTests
     {
         Boot();
         ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
+        NoVideoAd();
         Given("Sickroom1", 5, level: 1, gem: 100);
         Room("Sickroom1").m_processTime = 20;
         Send("06-14", null, "Sickroom1");
