@@ -199,7 +199,8 @@ public class DoctorJobTests
         Assert.Equal(coins - training.m_costCoin, Profile.m_coin);
         Assert.True(Doctors.GetRestTrainingCooldownTime(doctor.m_id) > 0);
 
-        // Cooling down at once costs gems; without them nothing changes.
+        // No video ad: cooling down at once costs gems; without them nothing changes.
+        NoVideoAd();
         Profile.m_gem = 0;
         Send("09-16", null, doctor.m_id);
         Assert.True(Doctors.GetRestTrainingCooldownTime(doctor.m_id) > 0);
@@ -273,6 +274,14 @@ public class DoctorJobTests
         Assert.True(Shown("UI Root/Camera/TrainingUI/btnConfirm"));
         Do("tap UI Root/Camera/TrainingUI/btnConfirm");
         Assert.True(Shown("UI Root/Camera/DoctorDetailUI/btnInRest"));
+        // The free speed-up flag: the rest button plays the video, and its end ends the cooldown for nothing.
+        Assert.True(Shown("UI Root/Camera/DoctorDetailUI/txtFreeSpeedUpFlag"));
+        float gems = Profile.getGemNum();
+        Do("tap UI Root/Camera/DoctorDetailUI/btnInRest");
+        Do("wait 3.5");
+        Assert.True(Doctors.GetRestTrainingCooldownTime(doctor.m_id) <= 0);
+        Assert.Equal(gems, Profile.getGemNum());
+        Assert.True(Shown("UI Root/Camera/DoctorDetailUI/btnTraining"));
     }
 
     [Fact]

@@ -240,12 +240,6 @@ public class SickroomJobTests
         Assert.Equal(100 - Proxy<ProfileProxy>("proxy_profile").GetTimeCost(20), Profile.getGemNum());
     }
 
-    /// <summary>No video ad loaded, as when the ad network has none to give.</summary>
-    static void NoVideoAd()
-    {
-        typeof(AdMgr).GetField("m_inited", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(AdMgr.SharedInstance, false);
-    }
-
     [Fact]
     public void SpeedUpUpgradeRaisesLevel_WithoutGemsGoesToTheShop()
     {

@@ -32,6 +32,12 @@ public static class TestGame
         typeof(PELTARO.DummyAdProvider).GetField("mInited", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(PELTARO.DummyAdProvider.Inst, false);
     }
 
+    /// <summary>No video ad loaded, as when the ad network has none to give.</summary>
+    public static void NoVideoAd()
+    {
+        typeof(AdMgr).GetField("m_inited", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(AdMgr.SharedInstance, false);
+    }
+
     public static T Proxy<T>(string name) where T : class { return GameFacade.Instance.RetrieveProxy(name) as T; }
 
     /// <summary>Runs a player command, its output dropped.</summary>
