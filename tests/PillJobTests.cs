@@ -163,8 +163,21 @@ public class PillJobTests
     }
 
     [Fact]
-    public void RestButtonWithoutGemsAsksForTheShop_TheMessageBoxCancelBringsThePillBoxBack()
+    public void RestButtonPlaysAFreeVideo_WithoutOneOrGemsAsksForTheShop_TheMessageBoxCancelBringsThePillBoxBack()
     {
+        Pills.SetResearchTime(Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.m_time);
+        OpenShop();
+        // The free speed-up flag: the rest button plays the video, and its end ends the cooldown for nothing.
+        Assert.Contains("txtFreeSpeedUpFlag", Screen(Box));
+        float gems = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.getGemNum();
+        Do("tap " + Box + "/PillSelect/btnInRest");
+        Do("wait 3.5");
+        Assert.True(Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.m_time - Pills.GetResearchTime() >= 7200);
+        Assert.Equal(gems, Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.getGemNum());
+        Assert.Contains("PillSelect", Screen(Box));
+
+        // No video ad and no gems: the shop is asked for.
+        NoVideoAd();
         Pills.SetResearchTime(Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.m_time);
         OpenShop();
         Do("tap " + Box + "/PillSelect/btnInRest");
