@@ -108,21 +108,25 @@ public static class Player
         GameObject studyBook = ScreenRoot("StudyBookUI", uiCamera.transform);
         foreach (string widget in new[] { "FruitName", "FruitDescribe", "FruitIcon", "btnUse" })
             studyBook.transform.Find("FruitNode/" + widget);
-        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform), hud, studyBook, BuildTimeline(uiCamera.transform), BuildPuzzleBoard(uiCamera.transform) };
         // The SMS dialog's country-code popup shows the code chosen on the zone label.
         GameObject smsVerify = ScreenRoot("mediator_sms_verify", uiCamera.transform);
         smsVerify.transform.Find("CountryCodeList").GetComponent<UIScrollablePopupList>().textLabel = smsVerify.transform.Find("txtZoneCode").GetComponent<UILabel>();
-        facade.m_uiObjects = facade.m_uiObjects.Append(smsVerify).ToArray();
+        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform), hud, studyBook, BuildTimeline(uiCamera.transform), BuildPuzzleBoard(uiCamera.transform), smsVerify };
         // The loading screen's message and real-name boxes, hidden until shown: their buttons send the box their click.
         Loading loading = new GameObject("Loading").AddComponent<Loading>();
         foreach (string[] b in new[] { new[] { "RawMessageBox", "oneButton", "onOk" }, new[] { "RawMessageBox", "twoButtonGroup/btnOk", "onOk" }, new[] { "RawMessageBox", "twoButtonGroup/btnCancel", "onCancel" }, new[] { "RawAuthBox", "btnOk", "onAuth" } })
         {
-            UIButtonMessage button = loading.transform.Find(b[0] + "/" + b[1]).gameObject.AddComponent<UIButtonMessage>();
-            button.target = loading.transform.Find(b[0]).gameObject;
-            button.functionName = b[2];
-            button.target.SetActive(false);
+            SendsClick(loading.transform.Find(b[0] + "/" + b[1]).gameObject.AddComponent<UIButtonMessage>(), loading.transform.Find(b[0]).gameObject, b[2]);
+            loading.transform.Find(b[0]).gameObject.SetActive(false);
         }
         return facade;
+    }
+
+    /// <summary>A button's click calls target's method, as the prefab's UIButtonMessage is set.</summary>
+    static void SendsClick(UIButtonMessage message, GameObject target, string method)
+    {
+        message.target = target;
+        message.functionName = method;
     }
 
     /// <summary>Sets a private serialized field, as a prefab's saved value would.</summary>
@@ -179,9 +183,7 @@ public static class Player
         Add(map.m_Shio, "ShioSpot");
         // The Clusu's prefab: a tap on it hits it.
         GameObject clusu = Resources.Load<GameObject>("Prefabs/EastWorld/Clusu");
-        UIButtonMessage hit = clusu.GetComponent<UIButtonMessage>();
-        hit.target = clusu;
-        hit.functionName = "onClusuHit";
+        SendsClick(clusu.GetComponent<UIButtonMessage>(), clusu, "onClusuHit");
         // Shown only in the East world.
         ui.SetActive(false);
         return ui;
@@ -215,9 +217,7 @@ public static class Player
         SetField(controller, "timeLanternDelay", new[] { 0f, 1.5f });
         SetField(controller, "burnPos", new[] { new Vector3(-390, -80), new Vector3(390, 150) });
         SetField(controller, "speedLantern", new[] { new Vector3(120, 0), new Vector3(-120, 0) });
-        UIButtonMessage jump = Part("btnJump", ui.transform).AddComponent<UIButtonMessage>();
-        jump.target = game;
-        jump.functionName = "OnClicked";
+        SendsClick(Part("btnJump", ui.transform).AddComponent<UIButtonMessage>(), game, "OnClicked");
         return ui;
     }
 
@@ -261,12 +261,8 @@ public static class Player
     {
         GameObject ui = ScreenRoot("SickroomListUI", uiCamera);
         SickroomCardItem card = ui.transform.Find("Container").gameObject.AddComponent<Loader>().m_itemPrefab.GetComponent<SickroomCardItem>();
-        UIButtonMessage icon = card.m_icon.gameObject.AddComponent<UIButtonMessage>();
-        icon.target = card.gameObject;
-        icon.functionName = "onClickSickroomIcon";
-        UIButtonMessage upgrade = card.m_upgradeNode.AddComponent<UIButtonMessage>();
-        upgrade.target = card.gameObject;
-        upgrade.functionName = "onClickUpgrade";
+        SendsClick(card.m_icon.gameObject.AddComponent<UIButtonMessage>(), card.gameObject, "onClickSickroomIcon");
+        SendsClick(card.m_upgradeNode.AddComponent<UIButtonMessage>(), card.gameObject, "onClickUpgrade");
         return ui;
     }
 
@@ -464,11 +460,11 @@ public static class Player
         Run(Frame);
     }
 
-    /// <summary>A finger drawn across an object (NGUI's OnDragOver on it), lifted as a swipe; down unless the line
-    /// ends in up, left or right.</summary>
+    /// <summary>"drag FROM TO": a piece dragged from one object and dropped on another; else a finger drawn across an
+    /// object (NGUI's OnDragOver on it), lifted as a swipe, down unless the line ends in up, left or right.</summary>
     static void Drag(string path, TextWriter output)
     {
-        // "drag FROM TO": a finger pressed on FROM, moved onto TO and lifted there (paths may hold spaces).
+        // A finger pressed on FROM, moved onto TO and lifted there (paths may hold spaces).
         for (int i = path.IndexOf(' '); i >= 0; i = path.IndexOf(' ', i + 1))
         {
             GameObject from = Find(path.Substring(0, i)), to = Find(path.Substring(i + 1));
