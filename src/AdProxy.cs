@@ -30,9 +30,11 @@ public class AdProxy : Proxy
 			AdMgr.SharedInstance.Init();
 	}
 
-	/// <summary>Whether a video ad of the type can be shown now; tag names the placement.</summary>
+	/// <summary>Whether a video ad of the type can be shown now; tag names the placement. The settings'
+	/// ad speed-up option 2 (off) stops the speed-up ads.</summary>
 	public bool CanWatchVideoAd(int adType, bool showHint, string tag)
 	{
+		if (adType == 1 && m_allSaveData.m_settingsVO.m_adSpeedupOption == 2) return false;
 		return AdMgr.SharedInstance != null && AdMgr.SharedInstance.HasVideoAd;
 	}
 

@@ -44,7 +44,7 @@ public class EastLeaderboardMediator : BaseMediator
     protected void refresh()
     {
         List<KeyValuePair<string, int>> rows = m_pxEastWorldMissionProxy.GetEastLeaderboard();
-        rows.Add(new KeyValuePair<string, int>(m_pxProfile.PROFILE_VO.m_hospitalName, m_pxEastWorldMissionProxy.EASTWORLDSAVE.m_eastPoint));
+        rows.Add(new KeyValuePair<string, int>(m_pxProfile.GetHospitalName(), m_pxEastWorldMissionProxy.EASTWORLDSAVE.m_eastPoint));
         rows.Sort((a, b) => b.Value.CompareTo(a.Value));
         for (int i = 0; i < rows.Count; i++)
         {

@@ -272,9 +272,9 @@ public class LotteryMediator : BaseMediator
                 m_ui.GetWidget("btnAgain").SetButtonEnable(false);
                 m_ui.GetWidget("btnDouble").SetButtonEnable(false);
                 // This reads the base count, not treward.m_count, so the result is always twice
-                // the draw. The grant handler captures this same treward, so the doubled count is
-                // what gets sent.
-                treward.m_count = m_rewardCount*2;
+                // the draw. A copy, as treward may be the drop table's own reward; the grant handler
+                // captures this same variable, so the doubled count is what gets sent.
+                treward = new RewardVO(treward.m_rewardType, m_rewardCount*2, treward.m_target == null ? null : treward.m_target.GetOriginalString());
                 m_ui.GetWidget("rewardTxt").SetValue(string.Format(treward.GetNameString(), treward.m_count));
                 SendNotification("17-01", new EventsInfo("AD=>DoubleLottery", ""));
             });

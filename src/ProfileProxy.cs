@@ -47,6 +47,7 @@ public class ProfileProxy : Proxy
             saveData.m_profileVO = new ProfileVO();
 
         m_profileVO = saveData.m_profileVO;
+        m_profileVO.m_deviceID = SystemInfo.deviceUniqueIdentifier;
     }
 
     //获取玩乐赚钻
