@@ -577,6 +577,12 @@ public class OnlineJobTests : IDisposable
         TypeCode(code);
         Assert.True(Proxy<TimelineProxy>("proxy_timeline").HasStoryUnlocked("StoryItem1"));
         Assert.Contains("txtStoryNode0 \"Old File\"", TestGame.Screen("UI Root/Camera/TimelineUI/Container/m_itemPrefab0"));
+
+        // A day later the same code is refused: the fragment is owned already.
+        Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.m_lastScanStoryNodeTime -= 24 * 3600;
+        Tap("UI Root/Camera/TimelineUI/btnScanQR");
+        TypeCode(code);
+        Assert.Equal(Localization.Get("text_339"), MessageBoxText());
     }
 
     [Fact]
@@ -626,6 +632,8 @@ public class OnlineJobTests : IDisposable
         GameFacade.Instance.SendNotification("18-04", DateTime.Now, "CA2 unreadable");
         Assert.Equal(Localization.Get("text_342"), MessageBoxText());
         GameFacade.Instance.SendNotification("18-06", DateTime.Now, "unreadable");
+        GameFacade.Instance.SendNotification("18-06", DateTime.Now, EncryptTool.Encryptor("StoryItem99"));   // names no node
+        Assert.Equal(Localization.Get("text_342"), MessageBoxText());
         Assert.Equal(doctors, Proxy<DoctorProxy>("proxy_doctor").DOCTOR_LIST.Count);
         Assert.Equal(stories, Proxy<TimelineProxy>("proxy_timeline").UNLOCKED_STORY_NODE.Count);
     }
