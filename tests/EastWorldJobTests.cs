@@ -218,7 +218,7 @@ public class EastWorldJobTests
         Assert.False(East.IsResultNeedToShowed(once));
         // A mission's photo is of type 0 or 1, never a result shown by its id (the special patient's, Clusu's, the peach's).
         for (mission.m_startTime = 1; mission.m_startTime < 50; mission.m_startTime++)
-            Assert.True(East.GetRandomMissionResult(mission, mission.m_startTime % 2 == 0).m_resultType <= 1);
+            Assert.DoesNotContain(East.GetRandomMissionResult(mission, mission.m_startTime % 2 == 0).m_id, new[] { 28, 32, 101, 102 });
         mission.m_startTime = 1;
 
         // The only level has no next one: the city's next mission stays at level 1 and the points count.

@@ -173,7 +173,8 @@ public class MenuJobTests
     {
         // A ward slept full with 1000 coins to collect: a tap on it harvests them.
         SickroomStatusVO room = Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1");
-        room.m_status = 4;
+        Proxy<SickroomProxy>("proxy_sickroom").ChangeSickroomStatus("Sickroom1", 4);
+        Player.Run(4);      // the open ward's own achievement banner comes and goes first
         room.m_unharvestSickman = 3;
         room.m_unharvestCoin = 1000;
         Do("tap HospitalScene/TileMap/MapRegion-0/_items/commonItem_Sickroom1");

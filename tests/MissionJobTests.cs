@@ -161,6 +161,28 @@ public class MissionJobTests
     }
 
     [Fact]
+    public void G46_ASubTaskShowsTheSameHelpOnTheBarAndTheBoard()
+    {
+        Send("22-01", new MissionTriggerVO(22, 1));
+        Missions.FetchMissionReward("NewMainMB1-1", "missp");
+        Do("tap UI Root/Camera/MessageBoxUI/btnOk");
+        Send("22-01", new MissionTriggerVO(22, 3));     // Mission1's talks done: the bar goes on to its hire (type 4)
+        Player.Run(1);
+        Do("tap UI Root/Camera/MissionBarUI/btnHelp1");
+        Player.Run(1);
+        const string hireHelp = "txtMissionText \"Open the job fair";
+        Assert.Contains(hireHelp, Screen("UI Root/Camera/MissionBarUI"));
+        Do("tap UI Root/Camera/HudUI/btnMission");
+        const string tab = "UI Root/Camera/MissionBoardUI/[TabMainlineMission]";
+        Do("tap " + tab + "/btnHelp2");
+        Assert.Contains(hireHelp, Screen(tab));
+        // The talks (type 22) have a picture and no text.
+        Do("tap " + tab + "/btnHelp1");
+        Assert.DoesNotContain("txtMissionText", Screen(tab));
+        Assert.Contains("SpHelp7", Screen(tab));
+    }
+
+    [Fact]
     public void G46_SkipSubMission_FinishesItOnceThenCoolsDown()
     {
         MissionBoardVO mission = Missions.GetMissionById("NewMainMB1-1");
