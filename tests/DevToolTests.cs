@@ -210,6 +210,24 @@ public class DevToolTests
         Assert.Contains("\"userId\":\"" + LoginManager.instance.AccountID + "\"", Click("Refresh"));
     }
 
+    [Fact]
+    public void D07_ARealNameCheckTurnsTheLoginDataToValidated()
+    {
+        // An account of its own (the dummy login is the device's), so the other tests' device account stays unchecked.
+        OpenLogin();
+        LoginManager.instance.SetDeviceID("d07-" + Guid.NewGuid().ToString("N"));
+        try { SignIn(); }
+        finally { LoginManager.instance.SetDeviceID(null); }
+        Fill("姓名", "张三");
+        Fill("身份证", "110105198001010016");
+        Click("提交验证");
+        Until("实名认证结果 - success");
+        var check = Commands(UIDrawCmdType.Button).First(c => c["parameters"]["text"].ToString().StartsWith("检查是否实名:"));
+        Event(check["parameters"]["id"].ToString(), "click");
+        Assert.Contains("检查是否实名:True", Open("login"));
+        Assert.Contains("\"isIDValid\":true", Click("Refresh"));
+    }
+
     // The login page's Apple sub-page is reached on iPhones only; the saved-login check it rests on runs anywhere.
     [Fact]
     public void D07_ASavedAppleLoginPassesOnlyForTheUserItsTokenNames()
@@ -343,6 +361,25 @@ public class DevToolTests
         Open("notice");
         Assert.Contains("初始化结果 - ", Click("初始化"));
         Assert.Contains("公告数据CN - ", Click("查询公告 CN"));
+    }
+
+    [Fact]
+    public void D15_SmsSignInIsRefusedUntilAPhoneIsVerified()
+    {
+        TestServer.Start();
+        Open("SMS");
+        Click("初始化");
+        Click("短信登录");
+        Assert.Contains("8403 failed", Until("8403 failed"));
+        Select("验证方式", "SMS");
+        Fill("区号", "0000");
+        Fill("手机号码", "13900000015");
+        Click("发送请求SMS");
+        Until("验证结果 - success");
+        Click("提交验证码");
+        Click("短信登录");
+        Until("AccountID:");
+        Assert.Equal("13900000015", LoginManager.instance.GetLoginData().session.authId);
     }
 
     [Fact]

@@ -139,9 +139,13 @@ public class SdkTests : IDisposable
         // The paid deal waits unprocessed until the game marks it delivered.
         IAPManager.instance.QueryUnprocessedPurchase((r, user, list) => unprocessedCount = list.Count);
         Assert.Equal(1, unprocessedCount);
-        IAPManager.instance.MakePurchaseProcessed(new List<string> { deals[0].TransactionID }, null);
+        IAPManager.instance.MakePurchaseProcessed(new List<string> { deals[0].TransactionID }, (r, user) => result = r);
+        Assert.Equal(CISIAP.RESULT_OK, result);
         IAPManager.instance.QueryUnprocessedPurchase((r, user, list) => unprocessedCount = list.Count);
         Assert.Equal(0, unprocessedCount);
+        // Only an unprocessed deal is marked: a done one or an unknown id answers failed.
+        IAPManager.instance.MakePurchaseProcessed(new List<string> { deals[0].TransactionID, "no-such-order" }, (r, user) => result = r);
+        Assert.Equal(IAPManager.RESULT_FAILED, result);
     }
 
     [Fact]

@@ -385,14 +385,16 @@ namespace PELTARO
             return result;
         }
 
+        /// <summary>True when an unprocessed deal of those ids was marked.</summary>
         public bool MarkProcessed(List<string> transactionIds)
         {
-            foreach (var deal in m_unprocessed.Where(d => transactionIds != null && transactionIds.Contains(d.TransactionID)).ToList())
+            var marked = m_unprocessed.Where(d => transactionIds != null && transactionIds.Contains(d.TransactionID)).ToList();
+            foreach (var deal in marked)
             {
                 m_unprocessed.Remove(deal);
                 m_processed.Add(deal);
             }
-            return true;
+            return marked.Count > 0;
         }
 
         public void UpdateClientID(string clientId)

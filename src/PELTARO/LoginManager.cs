@@ -158,10 +158,24 @@ namespace PELTARO
             callback?.Invoke(fcm == null ? null : JsonHelper.jsonDecode<Hashtable>(JsonHelper.jsonEncode(fcm)));
         }
 
-        /// <summary>Real-name verification of the signed-in account (name and ID card number).</summary>
+        /// <summary>Real-name verification of the signed-in account (name and ID card number); on success the login data
+        /// is read again (accounts/me), so its fcm tells the account's new state, before the callback.</summary>
         public void VerifyUserIdentity(string name, string id, Action<APIResult<int>> callback)
         {
-            ClientProtocol.Instance.API_IdCard(name, id, callback);
+            ClientProtocol.Instance.API_IdCard(name, id, result =>
+            {
+                if (!result) callback?.Invoke(result);
+                else ClientProtocol.Instance.API_GetAccounts((code, info, data) =>
+                {
+                    var account = data as PELTARO.Login.LoginData;
+                    if (account != null)
+                    {
+                        m_loginData = account;
+                        account.SaveAccount();
+                    }
+                    callback?.Invoke(result);
+                });
+            });
         }
 
         /// <summary>Creates a username/password account; the reply's session data on success.</summary>

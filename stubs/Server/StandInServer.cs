@@ -373,6 +373,9 @@ namespace StandIn
                         return SessionReply(moved, new JsonObject { ["type"] = "transfer", ["id"] = deviceId }, false);
                     }
                     if (auth == null || string.IsNullOrEmpty(Str(auth, "type"))) return Code(ER_AUTH, "auth missing");
+                    // An SMS auth names the phone its code verified (id: the phone, token: zone, code and phone): without them, no sign-in.
+                    if (Str(auth, "type") == "sms" && (string.IsNullOrEmpty(Str(auth, "id")) || string.IsNullOrEmpty(Str(auth, "token"))))
+                        return Code(ER_AUTH, "phone not verified");
                     var entry = AuthEntry(auth, deviceId);
                     var acc = AccountByAuth(Str(entry, "type"), Str(entry, "id"));
                     bool isNew = false;
