@@ -19,14 +19,13 @@ public static class TestServer
     public static StandInServer Start()
     {
         if (s_server == null)
-        {
             s_server = StandInServer.Start(0, Path.Combine(Path.GetTempPath(), "standin-" + Guid.NewGuid().ToString("N")));
-            var cfg = PELTAROServerConfig.currentConfig;
-            cfg.ACCOUNT_SERVER_CHINA = cfg.ACCOUNT_SERVER_GLOBAL = s_server.BaseUrl + "/account/";
-            cfg.GAMESAVE_SERVER_CHINA = cfg.GAMESAVE_SERVER_GLOBAL = s_server.BaseUrl + "/gamesave/";
-            cfg.REDEEM_SERVER_CHINA = cfg.REDEEM_SERVER_GLOBAL = s_server.BaseUrl + "/redeem/";
-            cfg.IAP_SERVER_CHINA = cfg.IAP_SERVER_GLOBAL = s_server.BaseUrl + "/iap";
-        }
+        // Set on every call: a test may have put another address back when it ended.
+        var cfg = PELTAROServerConfig.currentConfig;
+        cfg.ACCOUNT_SERVER_CHINA = cfg.ACCOUNT_SERVER_GLOBAL = s_server.BaseUrl + "/account/";
+        cfg.GAMESAVE_SERVER_CHINA = cfg.GAMESAVE_SERVER_GLOBAL = s_server.BaseUrl + "/gamesave/";
+        cfg.REDEEM_SERVER_CHINA = cfg.REDEEM_SERVER_GLOBAL = s_server.BaseUrl + "/redeem/";
+        cfg.IAP_SERVER_CHINA = cfg.IAP_SERVER_GLOBAL = s_server.BaseUrl + "/iap";
         return s_server;
     }
 
