@@ -102,32 +102,6 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G31_ADoubledDrawPaysDoubleOnce_APlainDrawOfTheItemThenPaysWhatItShows()
-    {
-        Boot();
-        ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
-        for (int draw = 0; draw < 2; draw++)
-        {
-            // Gift1's group until it draws its 100 coins; the first draw is doubled by a video.
-            UILabel prize = null;
-            for (int i = 0; i < 30 && (prize == null || !prize.text.EndsWith("coins")); i++)
-            {
-                if (prize != null) Tap("UI Root/Camera/LotteryUI/btnGetReward");
-                Send("11-112", null, "DropGroup1");
-                Player.Run(4);
-                prize = Player.Find("UI Root/Camera/LotteryUI").GetComponent<TabPanel>().GetWidget<UILabel>("rewardTxt");
-            }
-            if (draw == 0) Tap("UI Root/Camera/LotteryUI/btnDouble");
-            Player.Run(4);
-            Assert.StartsWith(draw == 0 ? "200" : "100", prize.text);
-            float coin = profile.m_coin;
-            Tap("UI Root/Camera/LotteryUI/btnGetReward");
-            Player.Run(1);
-            Assert.Equal(coin + (draw == 0 ? 200 : 100), profile.m_coin);
-        }
-    }
-
-    [Fact]
     public void G31_DrawFromGroup_OneWeightedItem_EveryItemComes_TheBoxPaysTheItemsReward()
     {
         Boot();

@@ -268,28 +268,35 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G54_PrizeDrawDoubledByAVideo()
+    public void G54_PrizeDrawDoubledByAVideo_OnlyThatDrawPaysDouble()
     {
         Assert.True(GameChannelMgr.SharedInstance.AllowVideoAD);
-        // As a collected patient gift opens it, until the draw gives coins (the group's weighted items).
-        UILabel reward = null;
-        for (int i = 0; i < 30 && (reward == null || !reward.text.EndsWith("coins")); i++)
+        for (int draw = 0; draw < 2; draw++)
         {
-            if (reward != null) Do("tap UI Root/Camera/LotteryUI/btnGetReward");
-            Send("11-112", null, "DropGroup1");
-            Player.Run(4);
-            reward = Player.Find("UI Root/Camera/LotteryUI").GetComponent<TabPanel>().GetWidget<UILabel>("rewardTxt");
+            // As a collected patient gift opens it, until the draw gives coins (the group's weighted items).
+            UILabel reward = null;
+            for (int i = 0; i < 30 && (reward == null || !reward.text.EndsWith("coins")); i++)
+            {
+                if (reward != null) Do("tap UI Root/Camera/LotteryUI/btnGetReward");
+                Send("11-112", null, "DropGroup1");
+                Player.Run(4);
+                reward = Player.Find("UI Root/Camera/LotteryUI").GetComponent<TabPanel>().GetWidget<UILabel>("rewardTxt");
+            }
+            int drawn = int.Parse(new string(reward.text.TakeWhile(char.IsDigit).ToArray()));
+            if (draw == 0)
+            {
+                // The first is doubled by a video; the second, a plain draw of the same item, pays what it shows.
+                Assert.Contains("btnDouble", Screen("UI Root/Camera/LotteryUI"));
+                Assert.DoesNotContain("NoAdNode", Screen("UI Root/Camera/LotteryUI"));
+                Do("tap UI Root/Camera/LotteryUI/btnDouble");
+                Player.Run(4);
+                Assert.StartsWith((drawn *= 2).ToString(), reward.text);
+            }
+            float coins = Profile.m_coin;
+            Do("tap UI Root/Camera/LotteryUI/btnGetReward");
+            Player.Run(1);
+            Assert.Equal(coins + drawn, Profile.m_coin);
         }
-        Assert.Contains("btnDouble", Screen("UI Root/Camera/LotteryUI"));
-        Assert.DoesNotContain("NoAdNode", Screen("UI Root/Camera/LotteryUI"));
-        int drawn = int.Parse(new string(reward.text.TakeWhile(char.IsDigit).ToArray()));
-        Do("tap UI Root/Camera/LotteryUI/btnDouble");
-        Player.Run(4);
-        Assert.StartsWith((drawn * 2).ToString(), reward.text);
-        float coins = Profile.m_coin;
-        Do("tap UI Root/Camera/LotteryUI/btnGetReward");
-        Player.Run(1);
-        Assert.Equal(coins + drawn * 2, Profile.m_coin);
     }
 
     [Fact]
