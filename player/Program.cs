@@ -111,7 +111,17 @@ public static class Player
         // The SMS dialog's country-code popup shows the code chosen on the zone label.
         GameObject smsVerify = ScreenRoot("mediator_sms_verify", uiCamera.transform);
         smsVerify.transform.Find("CountryCodeList").GetComponent<UIScrollablePopupList>().textLabel = smsVerify.transform.Find("txtZoneCode").GetComponent<UILabel>();
-        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform), hud, studyBook, BuildTimeline(uiCamera.transform), BuildPuzzleBoard(uiCamera.transform), smsVerify };
+        // The rest button holds its time, free speed-up flag and bar, hidden with it: on the doctor screen, and on the pill
+        // box's select tab beside its research button (both screens hidden until shown).
+        GameObject pillBox = ScreenRoot("PillBoxUI", uiCamera.transform, false);
+        GameObject doctorDetail = ScreenRoot("DoctorDetailUI", uiCamera.transform, false);
+        pillBox.transform.Find("PillSelect/btnOk");
+        foreach (string widget in new[] { "txtTrainCooldownTime", "txtFreeSpeedUpFlag", "barTrainCoolfown" })
+        {
+            pillBox.transform.Find("PillSelect/btnInRest/" + widget);
+            doctorDetail.transform.Find("btnInRest/" + widget);
+        }
+        facade.m_uiObjects = new[] { BuildEastWorldMap(uiCamera.transform), BuildSickroomList(uiCamera.transform), inputMgr, BuildShioGame(uiCamera.transform), hud, studyBook, BuildTimeline(uiCamera.transform), BuildPuzzleBoard(uiCamera.transform), smsVerify, pillBox, doctorDetail };
         // The loading screen's message and real-name boxes, hidden until shown: their buttons send the box their click.
         Loading loading = new GameObject("Loading").AddComponent<Loading>();
         foreach (string[] b in new[] { new[] { "RawMessageBox", "oneButton", "onOk" }, new[] { "RawMessageBox", "twoButtonGroup/btnOk", "onOk" }, new[] { "RawMessageBox", "twoButtonGroup/btnCancel", "onCancel" }, new[] { "RawAuthBox", "btnOk", "onAuth" } })

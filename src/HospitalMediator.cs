@@ -135,9 +135,11 @@ public class HospitalMediator : BaseMediator
                 m_scene.ScaleMap((float)notification.Body, bool.Parse(notification.Type));
                 break;
             case "01-05":
-                // Each second the fish trees grow by the game time.
+                // Each second the fish trees grow by the game time, and the drug shops' label follows the research cooldown.
                 foreach (FishTree tree in m_fishTrees.ToArray())
                     tree.UpdateFishTree((Facade.RetrieveProxy("proxy_profile") as ProfileProxy).PROFILE_VO.m_time);
+                foreach (DragShop shop in m_dragShops)
+                    shop.RefreshTopLabel();
                 // A trouble shows when one rolls (or one of the last hour comes back); a shown one times out ("06-24").
                 if (m_trouble != null) m_pxTrouble.cooldownCheck();
                 else if (m_pxTrouble.cooldownCheck() || m_pxTrouble.CheckTroubleAppear()) CreateTrouble();

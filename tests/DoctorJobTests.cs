@@ -275,13 +275,14 @@ public class DoctorJobTests
         Do("tap UI Root/Camera/TrainingUI/btnConfirm");
         Assert.True(Shown("UI Root/Camera/DoctorDetailUI/btnInRest"));
         // The free speed-up flag: the rest button plays the video, and its end ends the cooldown for nothing.
-        Assert.True(Shown("UI Root/Camera/DoctorDetailUI/txtFreeSpeedUpFlag"));
+        Assert.True(Shown("UI Root/Camera/DoctorDetailUI/btnInRest/txtFreeSpeedUpFlag"));
         float gems = Profile.getGemNum();
         Do("tap UI Root/Camera/DoctorDetailUI/btnInRest");
         Do("wait 3.5");
         Assert.True(Doctors.GetRestTrainingCooldownTime(doctor.m_id) <= 0);
         Assert.Equal(gems, Profile.getGemNum());
         Assert.True(Shown("UI Root/Camera/DoctorDetailUI/btnTraining"));
+        Assert.DoesNotContain("txtTrainCooldownTime", Screen("UI Root/Camera/DoctorDetailUI"));
     }
 
     [Fact]

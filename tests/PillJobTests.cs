@@ -167,6 +167,8 @@ public class PillJobTests
     {
         Pills.SetResearchTime(Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.m_time);
         OpenShop();
+        // In the cooldown research is refused.
+        Assert.DoesNotContain("btnOk", Screen(Box));
         // The free speed-up flag: the rest button plays the video, and its end ends the cooldown for nothing.
         Assert.Contains("txtFreeSpeedUpFlag", Screen(Box));
         float gems = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.getGemNum();
@@ -175,6 +177,8 @@ public class PillJobTests
         Assert.True(Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.m_time - Pills.GetResearchTime() >= 7200);
         Assert.Equal(gems, Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.getGemNum());
         Assert.Contains("PillSelect", Screen(Box));
+        Assert.Contains("btnOk", Screen(Box));
+        Assert.DoesNotContain("txtTrainCooldownTime", Screen(Box));
 
         // No video ad and no gems: the shop is asked for.
         NoVideoAd();
