@@ -165,17 +165,24 @@ namespace PELTARO
             ClientProtocol.Instance.API_IdCard(name, id, result =>
             {
                 if (!result) callback?.Invoke(result);
-                else ClientProtocol.Instance.API_GetAccounts((code, info, data) =>
-                {
-                    var account = data as PELTARO.Login.LoginData;
-                    if (account != null)
-                    {
-                        m_loginData = account;
-                        account.SaveAccount();
-                    }
-                    callback?.Invoke(result);
-                });
+                else ReadAccount(null, account => callback?.Invoke(result));
             });
+        }
+
+        /// <summary>Reads the account (accounts/me) of the session (null: the current one) and keeps it as the login data
+        /// when it answers; done gets it, or null.</summary>
+        void ReadAccount(string session, Action<PELTARO.Login.LoginData> done)
+        {
+            ClientProtocol.Instance.API_GetAccounts((code, info, data) =>
+            {
+                var account = data as PELTARO.Login.LoginData;
+                if (account != null)
+                {
+                    m_loginData = account;
+                    account.SaveAccount();
+                }
+                done(account);
+            }, session);
         }
 
         /// <summary>Creates a username/password account; the reply's session data on success.</summary>
@@ -225,19 +232,13 @@ namespace PELTARO
         {
             string session;
             dict.TryGetValue("sessionKey", out session);
-            ClientProtocol.Instance.API_GetAccounts((code, info, data) =>
+            ReadAccount(session, account =>
             {
-                var account = data as PELTARO.Login.LoginData;
-                if (account != null)
-                {
-                    m_loginData = account;
-                    account.SaveAccount();
-                    if (!dict.ContainsKey("accountId") && !dict.ContainsKey("userId")) dict["userId"] = account.userId;
-                }
+                if (account != null && !dict.ContainsKey("accountId") && !dict.ContainsKey("userId")) dict["userId"] = account.userId;
                 if (APIV1 == null) APIV1 = new LoginImplV1();
                 APIV1.SetSignedIn(dict);
                 done();
-            }, session);
+            });
         }
 
         /// <summary>Signs in with a transfer token (from a bind or a link code); OnSignin gets the result.</summary>
