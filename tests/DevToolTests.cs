@@ -367,10 +367,8 @@ public class DevToolTests
     public void D15_SmsSignInIsRefusedUntilAPhoneIsVerified()
     {
         TestServer.Start();
-        // The SMS SDK inits once a process, and a game test may have done it on an engine since reset: init it afresh.
-        var flags = BindingFlags.Static | BindingFlags.NonPublic;
-        typeof(CISSMS).GetNestedType("CISSMSImpl", flags).GetField("s_inited", flags).SetValue(null, false);
-        typeof(DummySMSSDKInfo).GetField("s_dummySMSImpl", flags).SetValue(null, null);
+        // A game test may have inited the SMS SDK on an engine since reset.
+        TestGame.ResetSmsSdk();
         Open("SMS");
         Click("初始化");
         Click("短信登录");

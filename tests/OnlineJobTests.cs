@@ -39,10 +39,7 @@ public class OnlineJobTests : IDisposable
         EngineLoop.Reset();
         PureMVC.Patterns.Facade.Reset();
         ClientAPI.SESSION = null;
-        // The SMS SDK inits once a process (an app's life on a phone): a new device inits it afresh.
-        var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
-        typeof(CISSMS).GetNestedType("CISSMSImpl", flags).GetField("s_inited", flags).SetValue(null, false);
-        typeof(DummySMSSDKInfo).GetField("s_dummySMSImpl", flags).SetValue(null, null);
+        TestGame.ResetSmsSdk();
     }
 
     /// <summary>The game booted as the player boots it, without the login scene.</summary>

@@ -32,6 +32,15 @@ public static class TestGame
         typeof(PELTARO.DummyAdProvider).GetField("mInited", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(PELTARO.DummyAdProvider.Inst, false);
     }
 
+    /// <summary>The SMS SDK inits once a process (an app's life on a phone) and registers its Dummy side once: a new
+    /// device, or an engine reset since, inits it afresh.</summary>
+    public static void ResetSmsSdk()
+    {
+        const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+        typeof(PELTARO.CISSMS).GetNestedType("CISSMSImpl", flags).GetField("s_inited", flags).SetValue(null, false);
+        typeof(PELTARO.DummySMSSDKInfo).GetField("s_dummySMSImpl", flags).SetValue(null, null);
+    }
+
     /// <summary>No video ad loaded, as when the ad network has none to give.</summary>
     public static void NoVideoAd()
     {
