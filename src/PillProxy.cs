@@ -172,14 +172,16 @@ public class PillProxy : Proxy
     {
         List<string> idList = new List<string>();
         List<int> weightList = new List<int>();
+        List<string> giftIdList = new List<string>();
 
         for (int i = 0; i < giftList.Count; i++)
         {
             idList.Add(giftList[i].m_pillID);
             weightList.Add(giftList[i].m_pillWeight);
+            giftIdList.Add(giftList[i].m_id);
         }
 
-        string str = GetFormulaSaveString(idList.ToArray());  //将配方组合成字符串，检查当前配方是否和历史配方一致，若一致则返回对应药水
+        string str = GetFormulaSaveString(giftIdList.ToArray());  //将配方组合成字符串，检查当前配方是否和历史配方一致，若一致则返回对应药水
         // A known recipe always returns its pill, and the random pick below is skipped.
         foreach(KeyValuePair<string,string> kv in m_dicFormula)
         {

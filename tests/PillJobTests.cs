@@ -55,6 +55,21 @@ public class PillJobTests
     }
 
     [Fact]
+    public void ResearchingASavedFormulaGivesItsPill()
+    {
+        // Gift2 alone draws pill2 or pill1; the formula saved as Gift2's ids gives pill3.
+        Pills.SavePillFormula("pill3", new[] { "Gift2", "Gift2", "Gift2", "Gift2" });
+        OpenShop("Gift2", "Gift2", "Gift2", "Gift2");
+        Do("tap " + Box + "/PillSelect/btnOk");
+        for (int i = 0; i < 4; i++) Do("tap " + Gifts + "0");
+        Do("tap " + Box + "/PillResearch/btnResearch");
+        Do("wait 3");
+
+        Assert.True(Pills.GetPillCount("pill3") > 0);
+        Assert.Equal(0, Pills.GetPillCount("pill2") + Pills.GetPillCount("pill1"));
+    }
+
+    [Fact]
     public void MakingAKnownPillUsesItsFormula()
     {
         PillVO pill = Pills.GetPillVO("pill2");
