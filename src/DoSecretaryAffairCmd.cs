@@ -24,10 +24,10 @@ public class DoSecretaryAffairCmd : SimpleCommand
         affair = notification.Body as SecretaryVO;
         if (affair.m_affair == 0)
         {
-            // Sleep: the hospital runs the slept time at once, as after a time away.
+            // Sleep: the rooms run the slept seconds at once (SickroomMediator).
             profileProxy.AddSleepTime(affair.m_affairParam);
             (Facade.RetrieveProxy("proxy_bridge") as BridgeProxy).LAST_SLEEP_TIME = profile.m_time;
-            SendNotification("01-06", affair.m_affairParam);
+            SendNotification("01-06", affair.m_affairParam, "sleep");
         }
         else
         {

@@ -64,17 +64,22 @@ public class SickroomMediator : BaseMediator
 
     public override IList<string> ListNotificationInterests()
     {
-        return new List<string> { "01-05" };
+        return new List<string> { "01-05", "01-06" };
     }
 
-    /// <summary>The room's second ("01-05"): building (2) ends in 6 and upgrading (5) in the next level and 7 when
-    /// GetSickroomProgress reaches 1; a working room (3) with its doctor sleeps full (4) after its working time,
-    /// and is harvested at once in auto-harvest mode. "06-09" ticks the open panel's progress.</summary>
+    /// <summary>The room's second ("01-05"), or a sleep's seconds at once ("01-06" of type "sleep"): building (2)
+    /// ends in 6 and upgrading (5) in the next level and 7 when GetSickroomProgress reaches 1; a working room (3) with
+    /// its doctor sleeps full (4) after its working time, and is harvested at once in auto-harvest mode. "06-09" ticks the open panel's progress.</summary>
     public override void HandleNotification(INotification notification)
     {
         SickroomStatusVO status = m_pxSickroom.GetSickroomStatusById(m_sickroomId);
-        if (status.m_status == 2 || status.m_status == 5 || (status.m_status == 3 && !string.IsNullOrEmpty(status.m_doctor)))
+        // "01-06" of a sleep runs its seconds at once; the clock's own "01-06" is already counted by "01-05".
+        int seconds = notification.Name == "01-05" ? 1 : notification.Type == "sleep" ? (int)(float)notification.Body : 0;
+        if (seconds == 0) return;
+        bool ran = false;
+        for (int i = 0; i < seconds && (status.m_status == 2 || status.m_status == 5 || (status.m_status == 3 && !string.IsNullOrEmpty(status.m_doctor))); i++)
         {
+            ran = true;
             status.m_processTime += 1f;
             if (status.m_status == 3) TreatPatient(status);
             if (status.m_status == 3 && status.m_processTime >= m_pxSickroom.GetTheoryWorkingTime(m_sickroomId))
@@ -87,8 +92,8 @@ public class SickroomMediator : BaseMediator
                 // A finished building waits to be cleaned; the tutorial goes on from here ("11-13").
                 if (status.m_status == 6) SendNotification("11-13", null, m_sickroomId);
             }
-            SendNotification("06-09", null, m_sickroomId);
         }
+        if (ran) SendNotification("06-09", null, m_sickroomId);
         if (status.m_status == GameConst.SICKROOM_STATUS_FULL && m_pxProfile.InAutoHarvestMode())
         {
             m_pxSickroom.HarvestSickroom(m_sickroomId);

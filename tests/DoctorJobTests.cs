@@ -307,12 +307,20 @@ public class DoctorJobTests
         Assert.Equal(100 - (float)harvest.m_price._value, Profile.m_gem);
 
         SecretaryVO sleep = affairs.First(a => a.m_affair == 0);
+        profile.ClearAutoHarvest();
+        SickroomStatusVO room = Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById(OpenRoom());
+        room.m_doctor = Hire().m_id;
+        Player.Run(2);
+        Assert.Equal(3, room.m_status);
         Profile.m_shortSleepTicket = 1;
         float gems = Profile.m_gem;
         Send("04-02", sleep);
         Assert.Equal(0, Profile.m_shortSleepTicket);
         Assert.Equal(gems, Profile.m_gem);
         Assert.Equal(sleep.m_affairParam, Profile.m_todaySleepDuration);
+        // The slept hours run the rooms at once: the working room is full, its income waiting.
+        Assert.Equal(GameConst.SICKROOM_STATUS_FULL, room.m_status);
+        Assert.True(room.m_unharvestCoin > 0);
     }
     static bool Shown(string path) { GameObject go = Player.Find(path); return go != null && go.activeInHierarchy; }
 
