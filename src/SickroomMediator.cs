@@ -69,7 +69,8 @@ public class SickroomMediator : BaseMediator
 
     /// <summary>The room's second ("01-05"), or a sleep's seconds at once ("01-06" of type "sleep"): building (2)
     /// ends in 6 and upgrading (5) in the next level and 7 when GetSickroomProgress reaches 1; a working room (3) with
-    /// its doctor sleeps full (4) after its working time, and is harvested at once in auto-harvest mode. "06-09" ticks the open panel's progress.</summary>
+    /// its doctor sleeps full (4) after its working time, and is harvested at once in auto-harvest mode. "06-09"
+    /// ticks the open panel's progress.</summary>
     public override void HandleNotification(INotification notification)
     {
         SickroomStatusVO status = m_pxSickroom.GetSickroomStatusById(m_sickroomId);
