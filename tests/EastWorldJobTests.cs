@@ -294,7 +294,7 @@ public class EastWorldJobTests
         Profile.m_coin = 10;
         Do("tap UI Root/Camera/EastShopUI/TabShop/btnBuyItem_2");
         Assert.Equal(10, Profile.m_coin);
-        Assert.Contains("Not enough:  coins needed.", Screen("UI Root/Camera/MessageBoxUI"));
+        Assert.Contains("Not enough coins.", Screen("UI Root/Camera/MessageBoxUI"));
     }
 
     [Fact]
