@@ -158,7 +158,7 @@ public class AStar {
                 node = map.GetNode(x, y);
                 if (node != null && !node.m_block) {
                     MapNode rightNode = null;
-                    MapNode bottomNode = null;
+                    MapNode bottomNode = map.GetNode(x, y + 1);
                     MapNode leftNode = null;
                     
                     neighbor = map.GetNode(x + 1, y + 1);
