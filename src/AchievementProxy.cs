@@ -958,10 +958,9 @@ public class AchievementProxy : Proxy
                 AddAchievementStatusLevel(achievementType);
                 SendNotification("24-01", achievementType);
                 saveDataProxy.m_allSavedata.m_newAchievement = true;
-                // The level is read after the increment, so the platform id is the one for the new
-                // level.
+                // The level is read after the increment; the tier just reached is index level - 1.
                 int level = GetAchievementStatusLevel(achievementType);
-                string id = GetPlayServiceAchievementId(achievementType, level);
+                string id = GetPlayServiceAchievementId(achievementType, level - 1);
                 // An empty id means there is no setting, or the level is out of range. The unlock
                 // is skipped.
                 if (string.IsNullOrEmpty(id) == false)
@@ -1054,6 +1053,12 @@ public class AchievementProxy : Proxy
     {
         if (m_achievementState == null || m_achievementState.Count == 0)
         {
+            if (m_achievementState == null)
+            {
+                m_achievementState = new List<AchievementVO>();
+                SaveDataProxy saveDataProxy = Facade.RetrieveProxy("proxy_save_data") as SaveDataProxy;
+                saveDataProxy.m_allSavedata.m_achievementStatus = m_achievementState;
+            }
             for (int i = 0; i < m_achievementSettings.Count; ++i)
             {
                 AchievementVO achievementVO = new AchievementVO();
