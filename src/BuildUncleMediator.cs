@@ -1287,7 +1287,7 @@ public class BuildUncleMediator : BaseMediator {
 						if (m_currentBuildItem.m_gemCost != -1) {
 							SendNotification("11-17", new MsgBoxInfo(Localization.Get("text_225"), 
 								string.Format(Localization.Get("text_90"), p.ToString()), () => {
-									if (m_currentBuildItem.m_gemCost <= m_pxProfile.PROFILE_VO.getGemNum()) {
+									if ((discountValue != -99 ? (int)(m_currentBuildItem.m_gemCost * (discountValue / 100f)) : m_currentBuildItem.m_gemCost) <= m_pxProfile.PROFILE_VO.getGemNum()) {
 										if (m_currentBuildItem.m_music != null) {
 											RewardVO rewardvo = new RewardVO();
 											rewardvo.m_rewardType = 7;
@@ -2490,6 +2490,7 @@ public class BuildUncleMediator : BaseMediator {
 
 			} else {
 				// When the upgrade is refused, the screen falls back to the statue list.
+				bDetailUpdated = true;
 				RefreshStatueUI(false);
 			}
 		});
