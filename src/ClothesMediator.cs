@@ -644,10 +644,9 @@ public class ClothesMediator : BaseMediator
             DoctorVO selfDoctor = m_pxDoctor.GetDoctorById(selfDoctorID);
             m_pxAvatar.SaveAvatar(selfDoctor, doctorVO);
             SendNotification("17-01", new EventsInfo("ChangeMyAvatar", ""));
-            m_pxDoctor.SyncSelfAvatarDoctor();
             var clothingGroup = m_pxDoctor.GetClothingGroupByID(
             m_pxDoctor.GetClothingGroupByAvatar(selfDoctor.m_avatarBody, selfDoctor.m_avatarArm, selfDoctor.m_avatarFoot));
-            // Compared after SaveAvatar and SyncSelfAvatarDoctor have run on selfDoctor.
+            // Compared after SaveAvatar has run on selfDoctor.
             if (m_pxDoctor.GetFaceByString(selfDoctor.m_face).m_id != fav.m_id)//说明设置了新脸
             {
                 SendNotification("22-01", new MissionTriggerVO((int)MissionManager.TriggerType.ChangeFace));
@@ -663,6 +662,10 @@ public class ClothesMediator : BaseMediator
         }
         // The preview is always written to the edited doctor, in both branches.
         m_pxAvatar.SaveAvatar(doctorVO, viewDoctor);
+        if (doctorVO.m_id == selfDoctorID)
+        {
+            m_pxDoctor.SyncSelfAvatarDoctor();
+        }
         onAvatarChange();
         SendNotification("09-20", null, doctorVO.m_id);
     }
