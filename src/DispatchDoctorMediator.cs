@@ -478,7 +478,7 @@ public class DispatchDoctorMediator : BaseMediator
         // Wraps around and skips rooms whose status is neither SickStatus nor SickPatient. If the
         // current room is not in the list, IndexOf gives -1, so the search starts at the last
         // room.
-        int index = sickrooms.IndexOf(m_pxHospital.CURRENT_SICKROOM);
+        int index = sickrooms.IndexOf(m_sickroomId);
         SickroomStatusVO statusVO = null;
         do
         {
@@ -502,7 +502,7 @@ public class DispatchDoctorMediator : BaseMediator
     {
         List<string> sickrooms = m_pxSickroom.UNLOCKED_SICKROOMS;
         // Same search the other way; an index of -1 starts it at the first room.
-        int index = sickrooms.IndexOf(m_pxHospital.CURRENT_SICKROOM);
+        int index = sickrooms.IndexOf(m_sickroomId);
         SickroomStatusVO statusVO = null;
         do
         {
