@@ -1288,13 +1288,13 @@ public class DoctorProxy : PureMVC.Patterns.Proxy {
         // Throws KeyNotFoundException for an id that is not hired.
         DoctorVO doctor = this.m_doctorDic[doctorId];
         doctor.CheckDoctorProperty();
-        if (doctor.m_popular <= doctor.GetFinalPopular()) {
+        if (doctor.m_popular < doctor.GetFinalPopular()) {
             return false;
         }
-        if (doctor.m_intellect <= doctor.GetFinalIntellect()) {
+        if (doctor.m_intellect < doctor.GetFinalIntellect()) {
             return false;
         }
-        if (doctor.m_strength <= doctor.GetFinalStrength()) {
+        if (doctor.m_strength < doctor.GetFinalStrength()) {
             return false;
         }
         return true;
