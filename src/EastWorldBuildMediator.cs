@@ -298,6 +298,7 @@ public class EastWorldBuildMediator : BaseMediator
         m_ui.GetWidget("buildMoney").SetEnable(false);
         m_ui.GetWidget("buildBuilding").SetEnable(false);
         m_ui.GetWidget("buildApply").SetEnable(true);
+        CityInfoVO t_city = n_cityInfo;
 
         m_ui.GetWidget("applyInfo").SetEnable(false);
         m_ui.GetWidget("slideIcon").SetEnable(false);
@@ -341,7 +342,11 @@ public class EastWorldBuildMediator : BaseMediator
         }
         m_ui.GetWidget("slideLabel2").SetEnable(false);
 
+        // The draw is made for the city the lottery started with, even if the screen was closed meanwhile.
+        CityInfoVO t_current = n_cityInfo;
+        n_cityInfo = t_city;
         FreeBuild();
+        n_cityInfo = t_current;
     }
 
 
