@@ -1058,7 +1058,10 @@ public class EastWorldMainMediator : BaseMediator
         {
             GameObject.Destroy(cars[i].gameObject);
             cars.RemoveAt(i);
-            paths[i].Pause();
+            Transform holder = paths[i].target as Transform;
+            paths[i].Kill();
+            if (holder != null)
+                GameObject.Destroy(holder.gameObject);
             paths.RemoveAt(i);
             tempMissionSave.RemoveAt(i);
 
@@ -1069,7 +1072,10 @@ public class EastWorldMainMediator : BaseMediator
         {
             GameObject.Destroy(cars_AI[i].gameObject);
             cars_AI.RemoveAt(i);
-            paths_AI[i].Pause();
+            Transform holderAI = paths_AI[i].target as Transform;
+            paths_AI[i].Kill();
+            if (holderAI != null)
+                GameObject.Destroy(holderAI.gameObject);
             paths_AI.RemoveAt(i);
             carStartTime_AI.RemoveAt(i);
 

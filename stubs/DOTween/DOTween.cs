@@ -12,7 +12,7 @@ namespace DG.Tweening
 
     public class Tween
     {
-        internal UnityEngine.Object target;
+        public object target;
         internal float duration, elapsed;
         internal Ease ease = Ease.OutQuad;
         internal bool playing = true, initialized;
@@ -21,12 +21,13 @@ namespace DG.Tweening
         internal TweenCallback onComplete;
 
         public void Pause() { playing = false; }
+        public void Kill() { DOTween.tweens.Remove(this); }
         public void ForceInit() { if (!initialized) { initialized = true; init?.Invoke(); } }
 
         // Advances the tween; returns false once it has completed or its target is gone.
         internal bool Step(float deltaTime)
         {
-            if (target == null) return false;
+            if (target as UnityEngine.Object == null) return false;
             if (!playing) return true;
             ForceInit();
             elapsed = Math.Min(elapsed + deltaTime, duration);
