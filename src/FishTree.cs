@@ -69,7 +69,8 @@ public class FishTree : StaticMapItemGroup
             TempDataProxy tempDataPRX = GameFacade.Instance.RetrieveProxy("proxy_temp_data") as TempDataProxy;
             string data = tempDataPRX.GetTmpData(key);
 
-            if (string.IsNullOrEmpty(data)) {
+            bool bNew = string.IsNullOrEmpty(data);
+            if (bNew) {
                 // Rounded to whole seconds so the saved string holds no fraction.
                 m_fTimeCreate = System.Math.Round(curTime);
                 m_bNormal = getIsNormalTree();
@@ -78,10 +79,12 @@ public class FishTree : StaticMapItemGroup
             }
             else {
                 initFishTreeByDataString(data);
+                // A restored tree is already part of the stored count.
+                loadNormalTreeCount();
             }
 
-            // Counted for new and restored trees alike; onSMIDestroy undoes this.
-            if (m_bNormal) {
+            // Counted for new trees only; onSMIDestroy undoes this.
+            if (m_bNormal && bNew) {
                 m_iNormalTreeCount++;
                 tempDataPRX.SaveTmpData("FishTreeCount", m_iNormalTreeCount.ToString());
             }
@@ -155,7 +158,7 @@ public class FishTree : StaticMapItemGroup
         gameObject.GetComponent<BoxCollider2D>().enabled = iTreeState == 3;
     }
 
-    protected bool getIsNormalTree()
+    private void loadNormalTreeCount()
     {
         TempDataProxy tempDataProxy = GameFacade.Instance.RetrieveProxy("proxy_temp_data") as TempDataProxy;
         // The stored count is read only while the static is zero. An absent count is written back
@@ -169,6 +172,11 @@ public class FishTree : StaticMapItemGroup
                 m_iNormalTreeCount = int.Parse(treeCount);
             }
         }
+    }
+
+    protected bool getIsNormalTree()
+    {
+        loadNormalTreeCount();
 
         // At most three normal trees. Otherwise a tree has a 25% chance of being normal.
         if (m_iNormalTreeCount >= 3) {
