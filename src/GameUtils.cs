@@ -1351,7 +1351,7 @@ public class GameUtils : MonoBehaviour
         }
         else
         {
-            SetUI2DTrans(go.transform, 0.0f);
+            SetUI2DTrans(go.transform, -0.8f);
         }
     }
 
