@@ -306,9 +306,9 @@ public class InitGameDataCmd : SimpleCommand
             saveDataProxy.m_allSavedata.m_antiAddictionVO.m_authed = true;
             saveDataProxy.Save();
         }
-        // Runs on both outcomes. An invalid ID leads back to the auth dialog through
+        // Runs on both outcomes. An invalid ID or name leads back to the auth dialog through
         // onFCMAuthDone.
-        onFCMAuthDone(true, "", result.valid, ChinaIDVerifier.CalcAge(id));
+        onFCMAuthDone(true, "", result.valid && AntiAddictionMgr.Instance.CheckStringChineseUn(name), ChinaIDVerifier.CalcAge(id));
     }
 
     private void onFCMAuthDone(bool success, string accountId, bool validated, int age)
