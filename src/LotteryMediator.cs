@@ -182,8 +182,8 @@ public class LotteryMediator : BaseMediator
         m_rewardCount = 0;
         if (itemVO.m_type.m_value == 4)
         {
-            treward = itemVO.m_reward;
             m_rewardCount = items[0].m_count;
+            treward = new RewardVO(itemVO.m_reward.m_rewardType, m_rewardCount, itemVO.m_reward.m_target == null ? null : itemVO.m_reward.m_target.GetOriginalString());
         }
         else if (itemVO.m_type.m_value == 0)
         {
