@@ -75,6 +75,7 @@ public class MessageBoxMediator : BaseMediator
     {
         Debug.Log("Real name auth.");
         returnUI("11-18");
+        checkPendingMsgBox();
         SendNotification("11-126");
     }
 
