@@ -110,6 +110,7 @@ public class MoneyWindowMediator : BaseMediator
         m_pxProfile.PROFILE_VO.m_moneyPointOrder = m_pxRemoteConfig.GetRemoteText("PopIapWindowOrder", m_pxProfile.PROFILE_VO.m_moneyPointOrder);
         string[] moneypointorder = m_pxRemoteConfig.GetRemoteText("PopIapWindowOrder", m_pxProfile.PROFILE_VO.m_moneyPointOrder).Split(',');
         bool hasShowDiscount = false;
+        m_pxProfile.PROFILE_VO.m_noworder = m_pxProfile.PROFILE_VO.m_noworder % moneypointorder.Length;
         // Each pass reads the rotation at m_noworder, not at i, so a skipped pack moves the cursor
         // and the next pass tries the next entry. With Length passes every entry is tried at most
         // once. m_noworder must stay below the list length, and only the modulo steps here keep it
@@ -257,7 +258,7 @@ public class MoneyWindowMediator : BaseMediator
         }
         // The window is filled in before this check, but it is opened only when the ward's
         // building cost is more than the player's coins.
-        if (m_pxSickroom.GetSickroomById(id).m_buildingCoin > m_pxProfile.PROFILE_VO.m_coin)
+        if (m_pxSickroom.GetSickroomById(id).m_buildingCoin <= m_pxProfile.PROFILE_VO.m_coin)
         {
             NewPlayerPackage = false;
         }
