@@ -352,7 +352,7 @@ public class MoveableItem : MonoBehaviour {
     /// </summary>
     protected void getPointInRouteByDistance(float distance, out float x, out float y) {
         float accDis = m_curAccuDis;
-        Vector2 result = Vector2.zero;
+        Vector2 result = m_route[m_route.Count - 1];
 
         for (int i = m_curRouteNode; i < m_route.Count; ++i) {
             Vector2 dir = (m_route[i] - m_route[i - 1]);
