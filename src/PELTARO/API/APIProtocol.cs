@@ -606,10 +606,14 @@ namespace PELTARO.API
                     // ContextMsgId is set for the handler's duration so it can read the id of the
                     // message being handled.
                     PushMsgId(msg.MessageId);
-
-                    s_apiBindingInfo[method].EmitCall(m_receiver, parameters);
-
-                    PopMsgId();
+                    try
+                    {
+                        s_apiBindingInfo[method].EmitCall(m_receiver, parameters);
+                    }
+                    finally
+                    {
+                        PopMsgId();
+                    }
                 }
             }
 
