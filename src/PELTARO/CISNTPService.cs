@@ -97,7 +97,7 @@ namespace PELTARO
                 if (resp.responseCode == 200)
                 {
                     // seconds
-                    if (double.TryParse(resp.Text, out var dTime))
+                    if (double.TryParse(resp.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var dTime))
                     {
                         // to millisecond
                         dTime *= 1000;
