@@ -295,10 +295,14 @@ namespace PELTARO
                         dict.Add((string)de.Key, de.Value?.ToString());
                     }
                 }
-                // Common fields use Dictionary.Add, so an event key such as "userid" or
-                // "timestamp" throws here; super properties after it only fill keys that are still
+                // Common fields, and super properties after them, only fill keys that are still
                 // missing.
-                AddCommonProperty(dict);
+                var common = new Dictionary<string, string>();
+                AddCommonProperty(common);
+                foreach (var kv in common)
+                {
+                    if (!dict.ContainsKey(kv.Key)) dict.Add(kv.Key, kv.Value);
+                }
                 AddSuperProperty(dict);
                 logger?.Append(dict);
             }
