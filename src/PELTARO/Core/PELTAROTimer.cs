@@ -57,6 +57,7 @@ namespace PELTARO.Core
             time = 0;
             // Restarts only after Stop has cleared the token, because otherwise Start returns at
             // once.
+            Stop();
             Start();
         }
 
