@@ -33,8 +33,8 @@ namespace PELTARO.DevTool
             {
                 var result = Dns.GetHostEntry(Dns.GetHostName()).AddressList.Where(a => a.AddressFamily == AddressFamily.InterNetwork);
                 // Prefers an IPv4 address in the 192.168 range and otherwise takes the first IPv4
-                // one; with none at all, ip is null and the ToString call below throws.
-                ip = result.FirstOrDefault(_ip => _ip.ToString().StartsWith("192.168")) ?? result.FirstOrDefault();
+                // one; with none at all, it listens on any address.
+                ip = result.FirstOrDefault(_ip => _ip.ToString().StartsWith("192.168")) ?? result.FirstOrDefault() ?? IPAddress.Any;
             }
             else
             {
