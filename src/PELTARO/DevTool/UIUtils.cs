@@ -213,7 +213,7 @@ namespace PELTARO.DevTool
             var keys = new List<UIDrawCmdType>(m_idBuilder.Keys);
             foreach (var type in keys)
             {
-                m_idBuilder[type] = 0;
+                m_idBuilder[type] = -1;
             }
         }
         public UIFrameData endFrame()
@@ -281,7 +281,8 @@ namespace PELTARO.DevTool
         public UIDrawCmdBuilder Button(string text, UIButtonTheme theme = UIButtonTheme.primary, Action click = null)
         {
             var id = generateItemId(UIDrawCmdType.Button);
-            pushEventListener(id, "click", (data) => { click(); });
+            if (click != null)
+                pushEventListener(id, "click", (data) => { click(); });
             // The "click" flag tells the browser whether a handler is attached.
             return pushCmd(UIDrawCmdType.Button, new Dictionary<string, object>{
                 {"text", text},
@@ -315,7 +316,8 @@ namespace PELTARO.DevTool
         public UIDrawCmdBuilder Input(string label, string text, Action<string> onfinish = null)
         {
             var id = generateItemId(UIDrawCmdType.Input);
-            pushEventListener(id, "finish", (val) => { onfinish((string)val); });
+            if (onfinish != null)
+                pushEventListener(id, "finish", (val) => { onfinish((string)val); });
             return pushCmd(UIDrawCmdType.Input, new Dictionary<string, object>{
                 { "label",label },
                 { "text",text },
@@ -325,7 +327,8 @@ namespace PELTARO.DevTool
         }
         public UIDrawCmdBuilder SidebarBegin(string id, string text, Action<string> click = null)
         {
-            pushEventListener(id, "click", (key) => { click((string)key); });
+            if (click != null)
+                pushEventListener(id, "click", (key) => { click((string)key); });
             return pushCmd(UIDrawCmdType.SidebarBegin, new Dictionary<string, object> {
                 {"id", id },
                 {"text", text},
@@ -407,6 +410,8 @@ namespace PELTARO.DevTool
         {
             // The id is drawn from the per-frame counter, so tab ids stay stable across redraws.
             var id = generateItemId(UIDrawCmdType.TabBegin);
+            if (click != null)
+                pushEventListener(id, "click", (val) => { click(Convert.ToInt32(val)); });
             return pushCmd(UIDrawCmdType.TabBegin, new Dictionary<string, object> {
                 { "id",id },
                 { "tabs",tabs}
@@ -441,7 +446,8 @@ namespace PELTARO.DevTool
         {
             var id = generateItemId(UIDrawCmdType.FormInput);
             // A null value from the browser reaches the handler as an empty string.
-            pushEventListener(id, "finish", (val) => { finish((string)val ?? ""); });
+            if (finish != null)
+                pushEventListener(id, "finish", (val) => { finish((string)val ?? ""); });
             return pushCmd(UIDrawCmdType.FormInput, new Dictionary<string, object> {
                 { "id",id },
                 { "label",label },
@@ -453,6 +459,8 @@ namespace PELTARO.DevTool
         public UIDrawCmdBuilder FormTextArea(string label, string text, int rows = 3, Action<string> finish = null)
         {
             var id = generateItemId(UIDrawCmdType.FormTextArea);
+            if (finish != null)
+                pushEventListener(id, "finish", (val) => { finish((string)val ?? ""); });
             return pushCmd(UIDrawCmdType.FormTextArea, new Dictionary<string, object> {
                 { "id",id },
                 { "label",label },
@@ -464,7 +472,8 @@ namespace PELTARO.DevTool
         public UIDrawCmdBuilder FormSelect(string label, Dictionary<string, string> items, Action<string> change = null)
         {
             var id = generateItemId(UIDrawCmdType.FormSelect);
-            pushEventListener(id, "change", (val) => { change((string)val); });
+            if (change != null)
+                pushEventListener(id, "change", (val) => { change((string)val); });
             return pushCmd(UIDrawCmdType.FormSelect, new Dictionary<string, object> {
                 {"id", id },
                 { "items",items },
