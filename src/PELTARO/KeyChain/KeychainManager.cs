@@ -337,10 +337,10 @@ namespace PELTARO.KeyChain
                 {
                     return;
                 }
-                // Only the storage entry and key list are cleared; the cached value stays until
-                // the next resume sees the difference.
+                // The storage entry, key list and cached value are all cleared.
                 keysDic[identifier].Remove(key);
                 ReinstallPersistent.SharedKeychainRemove(key, identifier);
+                messageKeeperDic[identifier].Remove(key);
             }
 
             public void RegisterHandler(string key, KeychainMessageHandler handler, string identifier)
@@ -505,8 +505,9 @@ namespace PELTARO.KeyChain
 
             public HashSet<string> GetAllKeys()
             {
+                var oldKeys = valueList;
                 var newKeys = ReadKeychain();
-                newKeys.AddRange(valueList);
+                newKeys.AddRange(oldKeys);
                 var hashSet = new HashSet<string>(newKeys);
                 // Resets the cached list to storage after the merge, so keys only held locally are
                 // reported once and then dropped.
