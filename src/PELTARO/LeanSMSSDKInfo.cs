@@ -162,10 +162,10 @@ namespace PELTARO
                 // "5550100" gives "15550100".
                 reqData.Add("mobilePhoneNumber", zone + phone);
                 reqData.Add("template", template);
-                // extra must not be null, and it must not repeat mobilePhoneNumber or template,
-                // because Hashtable.Add throws on a duplicate key; either failure throws here,
+                // extra may be null; it must not repeat mobilePhoneNumber or template,
+                // because Hashtable.Add throws on a duplicate key; that failure throws here,
                 // before the try block.
-                foreach (var k in extra.Keys)
+                if (extra != null) foreach (var k in extra.Keys)
                 {
                     reqData.Add(k, extra[k]);
                 }
@@ -185,7 +185,9 @@ namespace PELTARO
                             var respString = resp.Text;
                             if (!string.IsNullOrEmpty(respString))
                             {
-                            var obj = JsonConvert.DeserializeObject<Hashtable>(respString);
+                            Hashtable obj;
+                            try { obj = JsonConvert.DeserializeObject<Hashtable>(respString); }
+                            catch (JsonException) { callback(APIResult.Error(8300, null, -4)); return; }
                                 // Success needs both HTTP 200 and an empty JSON object; any
                                 // non-empty body counts as a failure even on 200.
                                 if (resp.responseCode == 200 && obj != null && obj.Count == 0)
