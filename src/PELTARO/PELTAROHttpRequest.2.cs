@@ -208,9 +208,9 @@ namespace PELTARO
 
         void InternalMakeRequest()
         {
-            // The UnityWebRequest is built only once per instance, so send, sendAsync and every
-            // retry all reuse the same m_req.
-            if (m_req != null)
+            // The UnityWebRequest is reused only while it is still running; once it has finished,
+            // a new one is built, so every retry sends a fresh m_req.
+            if (m_req != null && !m_req.isDone)
                 return;
 
             //InitUnityWebRequest
