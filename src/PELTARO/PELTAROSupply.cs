@@ -229,8 +229,7 @@ namespace PELTARO
             {
                 PickImage((result) =>
                 {
-                    // On success with an empty or missing path, nothing is invoked at all, so the
-                    // callback is never called in that case.
+                    // On success with an empty or missing path, the callback gets an error result.
                     if (result.success)
                     {
                         string imgPath = result.data.filePath;
@@ -251,6 +250,10 @@ namespace PELTARO
                                 {
                                     callback.Invoke(APIResult<Texture2D>.Error(APICommonError.OperationFailed, "load image failed", -5));    
                                 }
+                            }
+                            else
+                            {
+                                callback.Invoke(APIResult<Texture2D>.Error(APICommonError.DataEmpty, "image path invalid", 0));
                             }
                         }
                         catch (Exception e)
