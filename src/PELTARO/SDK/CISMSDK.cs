@@ -249,7 +249,7 @@ namespace PELTARO.SDK
 		public void SwitchUser(bool useNewUser)
 		{
 			APIMessage msg = APIMessage.Create("com.peltaro.msdk", "SwitchUser").property("useNewUser", useNewUser);
-			bool property = SingletonMonoBehaviourClass<APIDispatcher>.instance.call(msg).getProperty<bool>("result");
+			bool property = SingletonMonoBehaviourClass<APIDispatcher>.instance.call(msg)?.getProperty<bool>("result") ?? false;
 			LoginManager.Log("[CISMSDK] SwitchUser result: " + property);
 			if (property)
 			{
