@@ -97,6 +97,8 @@ namespace PELTARO.SDK
             APIMessage api = APIMessage.Create(MSDK_APINAME, "GetEncodeURL")
                 .property("url", url);
             APIMessage ret = APIDispatcher.instance.call(api);
+            if (ret == null)
+                return "";
             // An empty or null encodeUrl comes back as "", so callers only need to test for empty.
             string encodeUrl = ret.getProperty<string>("encodeUrl");
             return string.IsNullOrEmpty(encodeUrl) ? "" : encodeUrl;
