@@ -81,15 +81,16 @@ namespace PELTARO
 					while (true)
 					{
 						string line = sr.ReadLine();
-                        // Pos is read after the line, but StreamReader buffers ahead, so it is the
-                        // buffered stream position, not the exact end of this line.
-                        streamPosition = logFileStream.Position;
+                        // StreamReader buffers ahead, so the end of this line is counted from its
+                        // UTF-8 bytes; the next line starts after its newline.
+                        long lineEnd = streamPosition + (line == null ? 0 : Encoding.UTF8.GetByteCount(line));
+                        streamPosition = lineEnd + 1;
 
                         // Empty lines come from the leading newline that Append writes; they end
                         // the scan only at end of file.
                         if (string.IsNullOrEmpty(line))
 						{
-							if (streamPosition == logFileLength)
+							if (line == null)
 							{
 								Debug.Log("Log Ends");
 								break;
@@ -100,7 +101,7 @@ namespace PELTARO
 							}
 						}
 						else if (line.EndsWith ("}")) {
-                            EventRecord record = new EventRecord { Pos = streamPosition, Message = line };
+                            EventRecord record = new EventRecord { Pos = lineEnd, Message = line };
                             m_pendingLogs.Add(record);
                         }
                     }
