@@ -59,7 +59,7 @@ namespace PELTARO.Samples
                     {
                         // "AppId+PlacementId" splits into two parts (app id and unit id); a single
                         // part is sent as the unit id alone.
-                        string[] paras = tradplus_appid.Split('+');
+                        string[] paras = tradplus_appid?.Split('+') ?? new string[0];
                         string parastr = null;
                         if (paras.Length == 2)
                         {
