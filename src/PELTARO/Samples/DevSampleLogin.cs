@@ -508,7 +508,7 @@ namespace PELTARO.Samples
             // Only a successful SDK logout (retcode 0) triggers the matching LoginManager logout.
             if(retcode == 0)
             {
-                LoginManager.instance.Logout(LoginSDKEnum.M4399OLLoginSDKInfo);
+                LoginManager.instance.Logout(sdkinfo.SdkEnum);
             }
         }
 

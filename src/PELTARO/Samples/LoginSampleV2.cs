@@ -125,9 +125,9 @@ namespace PELTARO.Samples
             OutPut("[SDK]logout: " + sdkinfo.SdkEnum + "  ret:" + retcode);
             if (retcode == 0)
             {
-                // Logs out the game account with a fixed provider enum regardless of which
-                // provider reported the logout, and only when the SDK reports success.
-                SingletonMonoBehaviourClass<LoginManager>.instance.Logout(LoginSDKEnum.M4399OLLoginSDKInfo, null);
+                // Logs out the game account and the provider that reported the logout, only when
+                // the SDK reports success.
+                SingletonMonoBehaviourClass<LoginManager>.instance.Logout(sdkinfo.SdkEnum, null);
             }
         }
 
