@@ -505,9 +505,8 @@ namespace PELTARO.Samples
                 if(CISNTPService.instance.GetServerTime_MS(out long time))
                 {
                     Debug.Log(time);
-                    // The value is passed to DateTime(long), which reads ticks of 100 ns, not
-                    // milliseconds, so the shown date is only as right as that unit.
-                    System.DateTime dateTime = new System.DateTime(time);
+                    // The value is read as Unix epoch milliseconds and shown in local time.
+                    System.DateTime dateTime = System.DateTimeOffset.FromUnixTimeMilliseconds(time).LocalDateTime;
                     ts = dateTime.ToString();
                     // Both branches end here; the return only skips the empty remainder.
                     return;
