@@ -92,12 +92,12 @@ namespace PELTARO.Samples
         void SMSManagerInit() {
 
             // Saved zone, phone and template are only restored once the SMS SDK reports back; a
-            // never-saved key reads as an empty string and overwrites the default template.
+            // never-saved template key keeps the current template.
             CISSMS.Init((sdkenum, success, extra) =>
             {
                 m_zone = UnityEngine.PlayerPrefs.GetString("com.peltaro.smssample.zone");
                 m_phone = UnityEngine.PlayerPrefs.GetString("com.peltaro.smssample.phone");
-                m_template = UnityEngine.PlayerPrefs.GetString("com.peltaro.smssample.template");
+                m_template = UnityEngine.PlayerPrefs.GetString("com.peltaro.smssample.template", m_template);
                 m_outputStrs.Append(sdkenum.ToString() + "\n");
                 IsDirty = true;
             });
