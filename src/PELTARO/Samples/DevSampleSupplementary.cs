@@ -480,6 +480,7 @@ namespace PELTARO.Samples
 
             Text("[Camera] DecodeResult: "+retText);
             DrawUIResult(photoLibCallBack, "Decode Result: " );
+            CardEnd();
         }
 
         int w;
