@@ -64,7 +64,7 @@ namespace PELTARO.Service
         public static RuntimeConfigParams create()
         {
             var ret = new RuntimeConfigParams();
-            ret.setParam(RuntimeConfigParamType.version, s_version);
+            ret.setParam(RuntimeConfigParamType.version, s_version, InternalEvaluator_Version);
             return ret;
         }
         public delegate bool EvaluatorExprFunction(object val, ConfigCondition cond);
