@@ -59,9 +59,9 @@ namespace PELTARO
         {
             if (!m_inited) return;
 
-            // m_transEventToken is never assigned in this class, so whatever the transaction token
-            // field defaults to is what gets passed on.
-            PELTAROAnalyticsManagerProtocol.Send_LogTransection(PROTOCOL, m_transEventToken, transId, sku, price, currencyCode, data);
+            // The event token goes in the item-name slot when set; m_transEventToken is never
+            // assigned here, so the given item name is sent instead.
+            PELTAROAnalyticsManagerProtocol.Send_LogTransection(PROTOCOL, m_transEventToken ?? itemName, transId, sku, price, currencyCode, data);
         }
 
         public void LogUserData(int age, string gender, string userId, string version)

@@ -58,9 +58,9 @@ namespace PELTARO
         public void LogTransaction(string itemName, string transId, string sku, double price, string currencyCode, Hashtable data)
         {
             if (!m_inited) return;
-            // m_transEventToken is not assigned anywhere in this class, so the token passed is the
-            // field's default.
-            PELTAROAnalyticsManagerProtocol.Send_LogTransection(PROTOCOL, m_transEventToken, transId, sku, price, currencyCode, data);
+            // The event token goes in the item-name slot when set; m_transEventToken is never
+            // assigned here, so the given item name is sent instead.
+            PELTAROAnalyticsManagerProtocol.Send_LogTransection(PROTOCOL, m_transEventToken ?? itemName, transId, sku, price, currencyCode, data);
         }
 
         public void LogUserData(int age, string gender, string userId, string version)

@@ -68,9 +68,9 @@ namespace PELTARO
             if(!m_inited)
                 return;
 
-            // The event token goes in the item-name slot; m_transEventToken is never assigned
-            // here, so it stays null.
-            PELTAROAnalyticsManagerProtocol.Send_LogTransection(PROTOCOL, m_transEventToken, transId, sku, price, currencyCode, data);
+            // The event token goes in the item-name slot when set; m_transEventToken is never
+            // assigned here, so the given item name is sent instead.
+            PELTAROAnalyticsManagerProtocol.Send_LogTransection(PROTOCOL, m_transEventToken ?? itemName, transId, sku, price, currencyCode, data);
         }
 
         public void LogUserData(int age, string gender, string userId, string version)
