@@ -8,7 +8,7 @@ namespace PELTARO
     /// The singleton base type is FirebaseGASDKInfo rather than this class, so this type is not the
     /// instance that base holds.
     /// </summary>
-    public class FirebaseAnalyticsProvider : SingletonClass<FirebaseGASDKInfo>, IAnalyticsSDKProvider
+    public class FirebaseAnalyticsProvider : SingletonClass<FirebaseAnalyticsProvider>, IAnalyticsSDKProvider
     {
         private const string PROTOCOL = "com.peltaro.firebase";
         private bool m_inited = false; 

@@ -7,7 +7,7 @@ namespace PELTARO
     /// <summary>
     /// Placeholder provider; it stores config but sends nothing.
     /// </summary>
-    public class GoogleAnalyticsProvider : SingletonClass<GoogleGASDKInfo>, IAnalyticsSDKProvider 
+    public class GoogleAnalyticsProvider : SingletonClass<GoogleAnalyticsProvider>, IAnalyticsSDKProvider 
     {
         GoogleGASDKInfo m_info;
         string m_channelName;

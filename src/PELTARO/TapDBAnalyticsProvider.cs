@@ -7,7 +7,7 @@ namespace PELTARO
     /// <summary>
     /// Forwards calls to the native TapDB plugin through the protocol channel named by PROTOCOL.
     /// </summary>
-    public class TapDBAnalyticsProvider : SingletonClass<TapDBGASDKInfo>, IAnalyticsSDKProvider 
+    public class TapDBAnalyticsProvider : SingletonClass<TapDBAnalyticsProvider>, IAnalyticsSDKProvider 
     {
         const string PROTOCOL = "com.peltaro.tapdb";
         TapDBGASDKInfo m_info;

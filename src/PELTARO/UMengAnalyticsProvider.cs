@@ -8,7 +8,7 @@ namespace PELTARO
     /// Forwards calls to the native Umeng plugin and registers channel, A/B test and tracking id as
     /// shared properties at start.
     /// </summary>
-    public class UMengAnalyticsProvider : SingletonClass<UMengGASDKInfo>, IAnalyticsSDKProvider
+    public class UMengAnalyticsProvider : SingletonClass<UMengAnalyticsProvider>, IAnalyticsSDKProvider
     {
         const string PROTOCOL = "com.peltaro.umeng";
         bool m_enableDplus;
