@@ -68,7 +68,8 @@ namespace PELTARO.WebSocket
             if (m_server.IsListening)
                 return;
 
-            m_processor = new WebSocketProcessor();
+            if (m_processor == null)
+                m_processor = new WebSocketProcessor();
             m_processor.OnReceiveCallback = OnReceiveCallback;
             m_processor.OnClosed = OnRemoteClose;
             m_processor.OnSocketOpened = OnOpened;
@@ -154,6 +155,8 @@ namespace PELTARO.WebSocket
         {
             if (string.IsNullOrEmpty(msg))
                 return;
+            if (m_processor == null)
+                m_processor = new WebSocketProcessor();
             m_processor.SendMessage(msg);
         }
 
