@@ -190,10 +190,10 @@ public class Patient : MutiSpriteItem
             ObjectPool.SharedInstance.DestroyGO(m_finishEmojiObject, "");
             m_finishEmojiObject = null;
         }
-        GameObject go = ObjectPool.SharedInstance.CreateGO(isHappy ? "Prefabs/Effect/CureGood" : "Prefabs/Effect/CureBad", "Hospital", null, true);
         StaticItemPopEmoji emoji = m_emoji;
         if (emoji != null)
         {
+            GameObject go = ObjectPool.SharedInstance.CreateGO(isHappy ? "Prefabs/Effect/CureGood" : "Prefabs/Effect/CureBad", "Hospital", null, true);
             go.transform.parent = emoji.m_popNode;
             go.transform.localScale = Vector3.one;
             go.transform.localPosition = Vector3.zero;
@@ -212,12 +212,16 @@ public class Patient : MutiSpriteItem
             ObjectPool.SharedInstance.DestroyGO(m_finishEmojiObject, "");
             m_finishEmojiObject = null;
         }
-        GameObject popEmoji = ObjectPool.SharedInstance.CreateGO("Prefabs/Effect/CureGift", "Hospital", null, true);
-        popEmoji.transform.parent = m_emoji.m_popNode;
-        popEmoji.transform.localScale = Vector3.one;
-        popEmoji.transform.localPosition = Vector3.zero;
-        popEmoji.GetComponent<StaticMapItemGroup>().SetZOrder(m_savedOrder + 30);
-        m_finishEmojiObject = popEmoji;
+        StaticItemPopEmoji emoji = m_emoji;
+        if (emoji != null)
+        {
+            GameObject popEmoji = ObjectPool.SharedInstance.CreateGO("Prefabs/Effect/CureGift", "Hospital", null, true);
+            popEmoji.transform.parent = emoji.m_popNode;
+            popEmoji.transform.localScale = Vector3.one;
+            popEmoji.transform.localPosition = Vector3.zero;
+            popEmoji.GetComponent<StaticMapItemGroup>().SetZOrder(m_savedOrder + 30);
+            m_finishEmojiObject = popEmoji;
+        }
         m_hasGift = true;
         // The gift proxy's list is created on demand. Each call appends this patient again, even
         // if it is already listed.
@@ -451,8 +455,11 @@ public class Patient : MutiSpriteItem
                     }
                 }
             }
-            // The emoji pop node is shown only in normal mode. This requires an emoji component.
-            GameUtils.SetEnable(m_emoji.m_popNode, !m_liteMode);
+            // The emoji pop node is shown only in normal mode. Skipped when there is no emoji component.
+            if (m_emoji != null)
+            {
+                GameUtils.SetEnable(m_emoji.m_popNode, !m_liteMode);
+            }
         }
     }
 }
