@@ -41,7 +41,7 @@ public class RemoteConfigProxy : Proxy {
         m_lastFetchTime = m_profileVO.m_time;
         string cfgUrl = GameChannelMgr.SharedInstance.RemoteConfigPath;
         Debug.Log("Download remoteConfig path: " + cfgUrl);
-        GameFacade.Instance.DownloadFile("http://cdn.example/remoteCfgNew.androidChina.txt", onDownloadDone);
+        GameFacade.Instance.DownloadFile(cfgUrl, onDownloadDone);
     }
 
     public bool IsEnable(string key, bool defaultStatus = false) {
