@@ -369,6 +369,7 @@ public class ShareAdMediator : BaseMediator
     public IEnumerator download(string url, bool islocal = false)
     {
         WWW www = null;
+        Texture2D qrTexture = null;
         // Same cache file that setTwoDcodeLocal checks.
         string localPath = Application.temporaryCachePath + "/downloadurl.jpg";
         if (!islocal)
@@ -377,7 +378,7 @@ public class ShareAdMediator : BaseMediator
             yield return www;
             // The file is saved and the url recorded only after a successful download of a valid
             // image.
-            if (string.IsNullOrEmpty(www.error) && www.texture != null)
+            if (string.IsNullOrEmpty(www.error) && (qrTexture = www.texture) != null)
             {
                 Byte[] texturebyte = www.bytes;
                 try
@@ -404,9 +405,10 @@ public class ShareAdMediator : BaseMediator
             if (string.IsNullOrEmpty(www.error))
             {
                 // Point filtering keeps the QR modules' edges sharp when scaled.
-                www.texture.filterMode = FilterMode.Point;
-                www.texture.Apply(false, true);
-                this.m_ui.GetWidget<UITexture>("twoDcode").mainTexture = www.texture;
+                if (qrTexture == null) qrTexture = www.texture;
+                qrTexture.filterMode = FilterMode.Point;
+                qrTexture.Apply(false, true);
+                this.m_ui.GetWidget<UITexture>("twoDcode").mainTexture = qrTexture;
             }
             else
             {
