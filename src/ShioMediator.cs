@@ -3,8 +3,7 @@ using UnityEngine;
 using PureMVC.Interfaces;
 
 /// <summary>
-/// Zodiac panel. "32-25" opens it, and "33-23" closes it with "32-26". "01-08" has no case, so the
-/// back key leaves it open.
+/// Zodiac panel. "32-25" opens it, and "33-23" or the back key "01-08" closes it with "32-26".
 /// </summary>
 public class ShioMediator : BaseMediator
 {
@@ -32,6 +31,7 @@ public class ShioMediator : BaseMediator
                 // Set after showUI, on every open.
                 this.m_ui.transform.localScale = new Vector3(0.9f, 0.9f);
                 break;
+            case "01-08":
             case "33-23":
                 // Closing only while shown means "32-26" is not sent for a panel that is already
                 // closed.
