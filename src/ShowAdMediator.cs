@@ -65,6 +65,7 @@ public class ShowAdMediator : BaseMediator {
     }
 
 	protected IEnumerator setUI() {
+        m_ui.GetWidget<UIEventTrigger> ("ClickBg").onClick.Clear();
         m_ui.GetWidget<UIEventTrigger> ("ClickBg").onClick.Add(new EventDelegate(()=>{
             SendNotification("01-08");
         }));
