@@ -221,7 +221,7 @@ public class SickroomCardItem : MonoBehaviour {
                 }
 
                 //单病患货币收益
-                int coinIncome = Mathf.RoundToInt(m_pxSickroom.GetPerPatientIncome(sv.m_id) * patientCount) - mcost;
+                int coinIncome = Mathf.RoundToInt(m_pxSickroom.GetPerPatientIncome(sv.m_id) * patientCount) + mcost;
                 if (bIsEastAsia) {
                     m_coinIncome.text = coinIncome.ToString() + GameDefines.COIN_NAME;
                 }

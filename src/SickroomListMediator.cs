@@ -279,7 +279,7 @@ public class SickroomListMediator : BaseMediator
 
 			// Left unrounded so income is not skewed: 20 patients times the per-patient income.
 			float timeCount = workingTime / averagePerPatientTime;
-			int totalCoinIncome = Mathf.RoundToInt(m_pxSickroom.GetPerPatientIncome(sickroom.m_id) * timeCount);
+			int totalCoinIncome = Mathf.RoundToInt(m_pxSickroom.GetPerPatientIncome(sickroom.m_id) * timeCount) - Mathf.RoundToInt(statusVO.m_perPatientMaintenanceCost * timeCount);
 			int totaRpIncome = Mathf.RoundToInt(m_pxSickroom.GetPerPatientButter(sickroom.m_id) * timeCount);
 				
 			// Zero results are left out so they never pull a minimum down to 0.
