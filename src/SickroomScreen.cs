@@ -53,7 +53,7 @@ public class SickroomScreen : StaticMapItemGroup
 					if( day > 3 ){
 						m_txtTimer.text = GameUtils.GetTimeString(0, 0, 0, day);
 					}
-					else if( hour > 1 ){
+					else if( hour > 1 || day > 0 ){
 	   					m_txtTimer.text = GameUtils.GetTimeString(0, 0, hour + day * 24, 0);
 					}
 					else if( minute > 1 ){
@@ -146,7 +146,7 @@ public class SickroomScreen : StaticMapItemGroup
 					if( day > 3 ){
 						m_txtTimer.text = GameUtils.GetTimeString(0, 0, 0, day);
 					}
-					else if( hour > 1 ){
+					else if( hour > 1 || day > 0 ){
 						m_txtTimer.text = GameUtils.GetTimeString(0, 0, hour + day * 24, 0);
 					}
 					else if( minute > 1 ){
