@@ -119,7 +119,7 @@ public class StatueProxy : Proxy
         {
             if (m_StatueLis[i].m_StatueAvatar == statueID)
             {
-                return (m_StatuesBuildData.m_listStatueLevel[i] > 0);
+                return m_StatuesBuildData.m_listStatueUnlocked[i];
             }
         }
         // An unknown avatar counts as unlocked.
