@@ -15,12 +15,18 @@ public class SupplementaryMSDKScene : MonoBehaviour
     void Start()
     {
         PELTARO.PELTAROSupply.Init(null);
-        // The lambda is never unsubscribed, so it can outlive this screen and write to destroyed
-        // Text objects.
-        PELTARO.SingletonClass<MSDKSupplementary>.instance.webviewCallback += (CISMSDKWebViewState evt, string extra) =>
-        {
-            TextWebViewCallback.text = "WebView Callback: evt: " + evt + ", extra: " + extra;
-        };
+        // The handler is removed in OnDestroy so it does not outlive this screen.
+        PELTARO.SingletonClass<MSDKSupplementary>.instance.webviewCallback += OnWebViewCallback;
+    }
+
+    private void OnWebViewCallback(CISMSDKWebViewState evt, string extra)
+    {
+        TextWebViewCallback.text = "WebView Callback: evt: " + evt + ", extra: " + extra;
+    }
+
+    void OnDestroy()
+    {
+        PELTARO.SingletonClass<MSDKSupplementary>.instance.webviewCallback -= OnWebViewCallback;
     }
 
     public void OnBtnOpenUrl()
