@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using UnityEngine;
@@ -91,7 +92,7 @@ public class TroubleProxy : Proxy
             string[] time = element.StringSplit("_");
             numlist.Add(int.Parse(time[0]));
             
-            float p = float.Parse(time[1]);
+            float p = float.Parse(time[1], CultureInfo.InvariantCulture);
             if (haveExtraChange)
             {
                 p *= 2; 
@@ -133,7 +134,7 @@ public class TroubleProxy : Proxy
             // Example: with last entry 500, 550 rolls and 525 does not.
             if (m_profileVO.m_misdiagnoseNum >= numlist[i] && m_profileVO.m_misdiagnoseNum % 50 == 0)
             {
-                if (UnityEngine.Random.value <= presentlist[i])
+                if (UnityEngine.Random.value <= presentlist[i] && m_profileVO.m_troubleAppearTime <= m_profileVO.m_time)
                 {
                     m_profileVO.m_misdiagnoseNum = 0;
                     haveappear = true;
