@@ -28,8 +28,9 @@ public class TweenSpriteAnimation : UITweener
     void Awake()
     {
         NGUISprite = gameObject.GetComponent<UISprite>();
-        // Frames must hold at least one entry by the time the component wakes.
-        frame = Frames[0];
+        // Show the first frame when frames are already assigned at wake time.
+        if (Frames != null)
+            frame = Frames[0];
     }
 
     /// <summary>
