@@ -50,6 +50,8 @@ public class AStarTests
         // Open 2x2: one diagonal step.
         PathInfo diagonal = Find(GridMap.Make(2, 2), 2, 2, 0, 0, 1, 1);
         Assert.Equal(2, diagonal.Count);
+        // The other diagonal too, from a cell of the last column.
+        Assert.Equal(2, Find(GridMap.Make(2, 2), 2, 2, 1, 0, 0, 1).Count);
     }
 
     [Fact]

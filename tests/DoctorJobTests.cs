@@ -134,6 +134,21 @@ public class DoctorJobTests
     }
 
     [Fact]
+    public void G17_TheRoomArrowsStepFromTheShownRoom()
+    {
+        Boot();
+        SickroomProxy rooms = Proxy<SickroomProxy>("proxy_sickroom");
+        for (int i = 0; i < 3; i++) rooms.SICKROOM_STATUS_LIST[i].m_status = 3;
+        const string dispatch = "UI Root/Camera/DispatchDoctorUI";
+        Do("tap HospitalScene/TileMap/MapRegion-0/_items/commonItem_Sickroom1");
+        Do("tap UI Root/Camera/OperateSickroomUI/btnDispatchDoctor");
+        // Two presses of the right arrow move two rooms on, from the room each press shows.
+        Do("tap " + dispatch + "/btnRightRoom");
+        Do("tap " + dispatch + "/btnRightRoom");
+        Assert.Contains(string.Format(Localization.Get("text_89"), rooms.GetSickroomById(rooms.UNLOCKED_SICKROOMS[2]).m_displayName), Screen(dispatch));
+    }
+
+    [Fact]
     public void WithDoctorFigures_FollowPropertiesAndSkill_ShownOnDispatch()
     {
         Boot();

@@ -246,6 +246,19 @@ public class EastWorldJobTests
     }
 
     [Fact]
+    public void G66_BackDuringTheDrawStillDrawsAndStartsTheCooldown()
+    {
+        ToEastWorld();
+        Do("tap UI Root/Camera/EastTutorialUI/clk");
+        Do("tap UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/IconCity1");
+        Do("tap UI Root/Camera/EastWorldBuildUI/btnOk");
+        Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
+        Do("back");
+        Player.Run(3);
+        Assert.True(East.isBuildCD());
+    }
+
+    [Fact]
     public void G66_PayToBuildRoad_DoneRoadOpensMission_CooldownEnds()
     {
         ToEastWorld();
@@ -388,6 +401,19 @@ public class EastWorldJobTests
         TakeGifts();
         Assert.True(Wealth > wealth);
         Assert.False(East.IsSpecialEventAppear(Profile.m_time));
+    }
+
+    [Fact]
+    public void G69_TheBackKeyClosesTheShioGame()
+    {
+        East.EASTWORLDSAVE.m_killedClusu = 1;
+        ToEastWorld();
+        Do("tap UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/ShioSpot/" + Player.Find("UI Root/Camera/EastWorldMainUI/EastWorldObjMgr/ShioSpot").transform.GetChild(0).name);
+        Assert.Contains("ShioUI", Screen());
+        Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
+        Do("back");
+        Player.Run(1);
+        Assert.DoesNotContain("ShioUI", Screen());
     }
 
     [Fact]

@@ -151,7 +151,11 @@ public class OnlineJobTests : IDisposable
             Tap("UI Root/Camera/HudUI/btnShop");
             Tap("UI Root/Camera/ShopUI/btnBuyItem_6_0");
             Assert.Equal(AntiAddictionTextDef.WARN_TEXT_7, MessageBoxText());
+            // A box that waits behind it shows once the auth box takes over.
+            GameFacade.Instance.SendNotification("11-17", new MsgBoxInfo("", "waiting", null));
             Tap("UI Root/Camera/MessageBoxUI/btnAuth");
+            Assert.Equal("waiting", MessageBoxText());
+            Tap("UI Root/Camera/MessageBoxUI/btnOk");
             Player.Command("type UI Root/Camera/mediator_auth_box/inputName 张三", TextWriter.Null);
             Player.Command("type UI Root/Camera/mediator_auth_box/inputId 110105202012310021", TextWriter.Null);
             Tap("UI Root/Camera/mediator_auth_box/btnOk");

@@ -545,6 +545,36 @@ public class PatientJobTests
     }
 
     [Fact]
+    public void G30_PastTheLastCountNoTroubleWhileTheCooldownRuns()
+    {
+        string cfg = Path.Combine(TestServer.Start().DataFolder, "cdn", "remoteCfgNew.androidChina.txt");
+        string oldCfg = File.ReadAllText(cfg), oldHosts = Environment.GetEnvironmentVariable("GAME_HOSTS");
+        File.WriteAllText(cfg, "m_remoteText:{\"MedicalTroubleProbability\":\"1_1\"}\r\n");
+        Environment.SetEnvironmentVariable("GAME_HOSTS", "cdn.example=" + TestServer.Start().BaseUrl);
+        try
+        {
+            Boot();
+            RemoteConfigProxy remote = Proxy<RemoteConfigProxy>("proxy_remote_config");
+            TestServer.RunUntil(() => remote.GetRemoteText("MedicalTroubleProbability", "") != "");
+            ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
+            // A fixed trouble's cooldown runs; 50 misdiagnoses, past the last count (1), roll a certain chance.
+            profile.m_troubleAppearTime = profile.m_time + 3600;
+            profile.m_misdiagnoseNum = 50;
+            Player.Run(1.1f);
+            Assert.Null(Trouble());
+            // The cooldown over, the same count brings it.
+            profile.m_troubleAppearTime = profile.m_time;
+            Player.Run(1.1f);
+            Assert.NotNull(Trouble());
+        }
+        finally
+        {
+            File.WriteAllText(cfg, oldCfg);
+            Environment.SetEnvironmentVariable("GAME_HOSTS", oldHosts);
+        }
+    }
+
+    [Fact]
     public void G30_TroubleOfTheLastHourComesBack_ByDefaultMisdiagnosesBringNone()
     {
         Boot();

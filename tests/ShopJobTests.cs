@@ -336,6 +336,7 @@ public class ShopJobTests : IDisposable
         Assert.DoesNotContain("txtNewPrice", Screen("UI Root/Camera/MoneyWindowUI"));
 
         Send("11-104", null, "Sickroom2");
+        Assert.True(((BaseMediator)GameFacade.Instance.RetrieveMediator("MoneyWindowUI")).IS_SHOW);
         string screen = Screen("UI Root/Camera/MoneyWindowUI");
         Assert.Contains("txtInfo \"Short of coins? The Sleep Pack is on offer!\"", screen);
         Assert.Contains("txtNewPrice \"$ 4.99\"", screen);

@@ -309,6 +309,24 @@ public class SickroomJobTests
     }
 
     [Fact]
+    public void G13_SickroomListCardShowsTheCoinIncomeLessTheRoomCost()
+    {
+        Boot();
+        Send("19-01", Proxy<RecruitProxy>("proxy_recruit").RECRUIT_TYPE[0]);
+        DoctorVO doctor = Proxy<RecruitProxy>("proxy_recruit").APPLICANT[0];
+        Send("09-04", doctor, "HireType1");
+        SickroomStatusVO room = Given("Sickroom1", 3);
+        room.m_doctor = doctor.m_id;
+        room.m_perPatientMaintenanceCost = 3;
+        Do("tap UI Root/Camera/HudUI/btnMenu");
+        Do("tap UI Root/Camera/GameMenu/btnSickroomList");
+        SickroomProxy rooms = Proxy<SickroomProxy>("proxy_sickroom");
+        float patients = rooms.GetTheoryWorkingTime("Sickroom1") / ((rooms.GetPerPatientMinTherapyTime("Sickroom1") + rooms.GetPerPatientMaxTherapyTime("Sickroom1")) * 0.5f);
+        Assert.Equal((Mathf.RoundToInt(rooms.GetPerPatientIncome("Sickroom1") * patients) - Mathf.RoundToInt(3 * patients)).ToString(),
+            Player.Find("UI Root/Camera/SickroomListUI/Container/m_itemPrefab0").GetComponent<SickroomCardItem>().m_coinIncome.text);
+    }
+
+    [Fact]
     public void HarvestAfterASleepDropsCoinsAndResearchPoints_EachCollectedAsItsKind()
     {
         Boot();
