@@ -1,57 +1,25 @@
 using System;
-using System.Diagnostics;
+using System.Runtime.CompilerServices;
 
 namespace PELTARO
 {
-    /// <summary>
-    /// 对于self的备注
-    /// </summary>
-    [Conditional("UNITY_EDITOR"),
-     AttributeUsage(
-        AttributeTargets.All,
-        AllowMultiple = true, Inherited = false)]
-    public class RemarkAttribute : System.Attribute
+    public abstract class PELTAROAttribute : Attribute
     {
         /// <summary>
-        /// Being Conditional on UNITY_EDITOR, this attribute is only emitted where that symbol is
-        /// defined, so player builds carry none.
+        /// Uses reference identity instead of Attribute's field-based hash, so each instance hashes
+        /// on its own.
         /// </summary>
-        public string Message;
-
-        public RemarkAttribute(string msg)
+        public override int GetHashCode()
         {
-            Message =msg;
+            return RuntimeHelpers.GetHashCode(this);
         }
     }
-
-    /// <summary>
-    /// 编写TODO内容
-    /// </summary>
-    [Conditional("UNITY_EDITOR"),
-     AttributeUsage(
-        AttributeTargets.All,
-        AllowMultiple = true, Inherited = false)]
-    public class TODOAttribute : PELTAROAttribute
+	
+	/// <summary>
+	/// 标记一个方法为UnityJava或者UnityOC可调用的原生中转方法
+	/// </summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public class PELTARONativeCallback : PELTAROAttribute
     {
-        /// <summary>
-        /// This hides the inherited Message, and the constructor fills only this one.
-        /// </summary>
-        public string Message;
-
-        public TODOAttribute(string msg)
-        {
-            Message =msg;
-        }
-    }
-
-    /// <summary>
-    /// 编写TODO内容
-    /// </summary>
-    public class TODO
-    {
-        public static void Message(string msg)
-        {
-
-        }
     }
 }
