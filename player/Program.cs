@@ -494,7 +494,7 @@ public static class Player
         }
         GameObject go = Find(path);
         if (go == null || GestureMgr.Instance == null) { output.WriteLine("no object " + path); return; }
-        go.SendMessage("OnDragOver", (object)null, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnDragOver", null, SendMessageOptions.DontRequireReceiver);
         GestureMgr.Instance.m_swipeReco.RaiseSwipe(direction);
     }
 

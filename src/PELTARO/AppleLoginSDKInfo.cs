@@ -62,7 +62,7 @@ namespace PELTARO
             {
                 UnityEngine.Debug.Log("PELTAROAppleAuth only support iOS 13 or later");
             }
-            cb((LoginSDKInfo)this,supported?ResultEnum.Ok:ResultEnum.Failed,null);
+            cb(this,supported?ResultEnum.Ok:ResultEnum.Failed,null);
         }
 
 
@@ -93,7 +93,7 @@ namespace PELTARO
 
             if(cb==null)
                 return;
-            cb((LoginSDKInfo)this,success?ResultEnum.Ok:ResultEnum.Failed,extra);
+            cb(this,success?ResultEnum.Ok:ResultEnum.Failed,extra);
         }
 
         internal override void OnSigninFailed(int code)

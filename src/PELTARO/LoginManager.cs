@@ -190,7 +190,7 @@ namespace PELTARO
         {
             ClientProtocol.Instance.API_SignUp(DeviceId, username, password, (code, dict) =>
             {
-                callback?.Invoke(code == 0 ? APIResult<Hashtable>.Success(new Hashtable(dict)) : APIResult<Hashtable>.Error((long)code));
+                callback?.Invoke(code == 0 ? APIResult<Hashtable>.Success(new Hashtable(dict)) : APIResult<Hashtable>.Error(code));
             });
         }
 

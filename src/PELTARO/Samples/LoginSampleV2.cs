@@ -547,8 +547,7 @@ namespace PELTARO.Samples
             });
 			
 			DrawButton("使用Transtoken直接登录", () => {
-				// The cast picks the overload that takes a transtoken string plus a Hashtable.
-				SingletonMonoBehaviourClass<LoginManager>.instance.SignIn(Transtoken, (Hashtable)null);
+				SingletonMonoBehaviourClass<LoginManager>.instance.SignIn(Transtoken, null);
 			});
 
 			DrawButton("验证当前Session",() => {
