@@ -32,7 +32,6 @@ namespace PELTARO
                 SingletonMonoBehaviourClass<SMSManager>.instance.ProtocolSDKInit(SingletonMonoBehaviourClass<SMSManager>.instance, PROTOCOL);
                 foreach (var pair in SingletonMonoBehaviourClass<SMSManager>.instance.SDKProtocolMap)
                 {
-                    string protocol = pair.Value;
                     SMSSDKEnum sdkEnum = pair.Key;
                     var info = SingletonMonoBehaviourClass<SMSManager>.instance.GetSDKInfo(sdkEnum);
                     // Inactive providers, or providers with no info, get no priority entry.
@@ -359,13 +358,11 @@ namespace PELTARO
                         }
                     case CISSMSVerifyType.PhoneNumber:
                         {
-                            var pnv_result = await RequestVerificationPhoneNumber(extra);
-                            return pnv_result;
+                            return await RequestVerificationPhoneNumber(extra);
                         }
                     case CISSMSVerifyType.SMS:
                         {
-                            var sms_result = await RequestVerificationSMS(selectedSDK, zone, phone, template, extra);
-                            return sms_result;
+                            return await RequestVerificationSMS(selectedSDK, zone, phone, template, extra);
                         }
                     default:
                         return APIResult<CISSMSVerificationResult>.Error(APICommonError.NoSDKSupported);

@@ -38,7 +38,6 @@ namespace PELTARO
                 {
                     foreach (DictionaryEntry item in data)
                     {
-                        var d = item.Value;
                         dic.Add((string)item.Key, item.Value);
                     }
                 }

@@ -209,8 +209,7 @@ namespace PELTARO
 			byte[] buf = new byte[4];
 			fs.Seek (pos, SeekOrigin.Begin);
 			fs.Read (buf, 0, 4);
-			int result = System.BitConverter.ToInt32 (buf, 0);
-			return result;
+			return System.BitConverter.ToInt32 (buf, 0);
 		}
 
 		public void Append(Dictionary<string, string> kvs)

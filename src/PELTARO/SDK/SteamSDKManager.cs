@@ -40,8 +40,7 @@ namespace PELTARO.SDK
 
         public uint GetAppId()
         {
-            uint appid = 0;
-            return appid;
+            return 0;
         }
 
         System.Action<string> onGetAuthSessionTicket;
