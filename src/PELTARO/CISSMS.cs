@@ -350,7 +350,7 @@ namespace PELTARO
                             }
                             // If the SMS attempt fails with this error code, the caller receives
                             // the earlier phone-number result instead of the SMS error.
-                            if (sms_result.error.code == -10012)
+                            if (sms_result.error.code == APICommonError.NoSDKSupported.Value())
                             {
                                 return result;
                             }
