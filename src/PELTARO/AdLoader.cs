@@ -202,23 +202,23 @@ namespace PELTARO
         public static T GetProvider(TENUM ptype)
         {
             Assembly assembly = System.Reflection.Assembly.GetAssembly(typeof(T));
-            T daper = null;
-            Type daperType = assembly.GetType(string.Format("PELTARO.{0}Provider", AdSDKInfo.MapEnum(ptype.ToString())));
-            if (daperType != null)
+            T provider = null;
+            Type providerType = assembly.GetType(string.Format("PELTARO.{0}Provider", AdSDKInfo.MapEnum(ptype.ToString())));
+            if (providerType != null)
             {
-                daper = Activator.CreateInstance(daperType) as T;
+                provider = Activator.CreateInstance(providerType) as T;
             }
             else {
                 AdManager.Log("reflection null:" + ptype.ToString());
                 return null;
             }
-            if (daper != null) {
-                daper.Init();
+            if (provider != null) {
+                provider.Init();
             } else {
                 AdManager.Log("GetProvider Null:" + ptype.ToString());
 
             }
-            return daper;
+            return provider;
         }
     }
 

@@ -36,12 +36,12 @@ namespace PELTARO.Service
         private static void LoadDefaultCurrencyData()
         {
             //fetch from spref 
-            var sptest = PELTARONative.GetSharedPref(KEY_SPREF_CURRENCY);
-            if (!string.IsNullOrEmpty(sptest))
+            var storedJson = PELTARONative.GetSharedPref(KEY_SPREF_CURRENCY);
+            if (!string.IsNullOrEmpty(storedJson))
             {
                 try
                 {
-                    var ret = JsonHelper.jsonDecode<Dictionary<string, float>>(sptest);
+                    var ret = JsonHelper.jsonDecode<Dictionary<string, float>>(storedJson);
                     // A stored table is accepted only when it is not empty and contains "CNY".
                     // Anything else falls through to the bundled resource.
                     if (ret.Count > 0 && ret.ContainsKey("CNY"))

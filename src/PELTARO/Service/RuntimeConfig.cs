@@ -151,7 +151,7 @@ namespace PELTARO.Service
         public static string s_cofigETag;
         public static bool IsInited => s_inited;
         private static bool s_inited = false;
-        private static PELTAROTimer s_tinmer;
+        private static PELTAROTimer s_timer;
         private static DelegateReceiveNewConfigCache s_firstGetConfigCallback;
         public delegate void DelegateReceiveNewConfigCache(ConfigSet configset);
         public static event DelegateReceiveNewConfigCache OnNewConfigCahced = (ConfigSet configset) => { };
@@ -193,8 +193,8 @@ namespace PELTARO.Service
 
             // initFetch is passed to the timer and presumably decides whether a fetch happens
             // immediately.
-            s_tinmer = new PELTAROTimer(refreshIntervalms, initFetch, ScheduledGetConfig);
-            s_tinmer.Start();
+            s_timer = new PELTAROTimer(refreshIntervalms, initFetch, ScheduledGetConfig);
+            s_timer.Start();
         }
 
         public static void SetDefaultConfigParams(RuntimeConfigParams configParams)
