@@ -172,12 +172,12 @@ public class DropItemMediator : BaseMediator
 			m_pxProfile.UpdateCoin(bdi.m_realVal);
 			// The mission amount is truncated, so 12.7 coins counts as 12; the popup's FloorToInt
 			// also shows "+12".
-			SendNotification("22-01", new MissionTriggerVO(13, (int)bdi.m_realVal));
+			SendNotification("22-01", new MissionTriggerVO(MissionTriggerVO.TRIGGER_COIN, (int)bdi.m_realVal));
 			break;
 		case 1:
 			c = new Color(0f, 0.918f, 0.024f);
 			m_pxProfile.UpdateButter(bdi.m_realVal);
-			SendNotification("22-01", new MissionTriggerVO(14, (int)bdi.m_realVal));
+			SendNotification("22-01", new MissionTriggerVO(MissionTriggerVO.TRIGGER_BUTTER, (int)bdi.m_realVal));
 			break;
 		}
 		// The screen point is taken before DestroySelf, while the transform is still valid.
