@@ -871,7 +871,7 @@ public class AchievementProxy : Proxy
                 }
                 RewardVO rewardGemVO = new RewardVO();
 
-                rewardGemVO.m_rewardType = 3;
+                rewardGemVO.m_rewardType = RewardVO.TYPE_GEM;
                 rewardGemVO.m_count = count;
 
                 SendNotification("07-02", new RewardVO[] { rewardGemVO }, "Achievement");
@@ -911,7 +911,7 @@ public class AchievementProxy : Proxy
 
                 RewardVO rewardGemVO = new RewardVO();
 
-                rewardGemVO.m_rewardType = 3;
+                rewardGemVO.m_rewardType = RewardVO.TYPE_GEM;
                 rewardGemVO.m_count = count;
 
                 SendNotification("07-02", new RewardVO[] { rewardGemVO }, "Achievement");

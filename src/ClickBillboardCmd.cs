@@ -64,7 +64,7 @@ public class ClickBillboardCmd : SimpleCommand
 								profileVo.m_lastBillBoardTime = profileVo.m_time;
 
 								RewardVO reward = new RewardVO();
-								reward.m_rewardType = 3; //gem
+								reward.m_rewardType = RewardVO.TYPE_GEM; //gem
 								// The gem count comes from remote config, default 5, truncated to
 								// int.
 								reward.m_count = (int)rc.GetNumParam1("BillboardGem", 5f);

@@ -749,10 +749,10 @@ public class EastMissionStateMediator : BaseMediator
 		// A success adds two type-7 entries to the four granted; setResultReward shows only the
 		// first two.
 		RewardVO[] rewards = (missionResultSuccess ? new RewardVO[4] : new RewardVO[2]);
-		int rewardNum = m_pxEastWorldMissionProxy.GetRewardNum(mission, 1, missionResultSuccess);
-		int rewardNum2 = m_pxEastWorldMissionProxy.GetRewardNum(mission, 2, missionResultSuccess);
-		rewards[0] = new RewardVO(1, rewardNum);
-		rewards[1] = new RewardVO(2, rewardNum2);
+		int rewardNum = m_pxEastWorldMissionProxy.GetRewardNum(mission, RewardVO.TYPE_COIN, missionResultSuccess);
+		int rewardNum2 = m_pxEastWorldMissionProxy.GetRewardNum(mission, RewardVO.TYPE_BUTTER, missionResultSuccess);
+		rewards[0] = new RewardVO(RewardVO.TYPE_COIN, rewardNum);
+		rewards[1] = new RewardVO(RewardVO.TYPE_BUTTER, rewardNum2);
 		if (missionResultSuccess)
 		{
 			string cityName = m_pxEastWorldMissionProxy.GetCityById(curMission.m_cityId).m_Name;
@@ -1194,8 +1194,8 @@ public class EastMissionStateMediator : BaseMediator
 		panel.GetWidget("Tips").SetEnable(isEnable: false);
 		panel.GetWidget("lbResult").SetEnable(isEnable: false);
 		bool bSuccess = m_pxEastWorldMissionProxy.GetMissionResultSuccess(mission);
-		int rCoinCount = m_pxEastWorldMissionProxy.GetRewardNum(mission, 1, bSuccess);
-		int rButterCount = m_pxEastWorldMissionProxy.GetRewardNum(mission, 2, bSuccess);
+		int rCoinCount = m_pxEastWorldMissionProxy.GetRewardNum(mission, RewardVO.TYPE_COIN, bSuccess);
+		int rButterCount = m_pxEastWorldMissionProxy.GetRewardNum(mission, RewardVO.TYPE_BUTTER, bSuccess);
 		string value = (bSuccess ? "Success" : "Fail");
 		EventsInfo param = new EventsInfo("EastMissionComplete", value);
 		param.m_param["cityId"] = curMission.m_cityId;
@@ -1208,8 +1208,8 @@ public class EastMissionStateMediator : BaseMediator
 			// Failure path: only coins and butter are granted.
 			RewardVO[] rewards = new RewardVO[2]
 			{
-				new RewardVO(1, rCoinCount),
-				new RewardVO(2, rButterCount)
+				new RewardVO(RewardVO.TYPE_COIN, rCoinCount),
+				new RewardVO(RewardVO.TYPE_BUTTER, rButterCount)
 			};
 			SendNotification("07-02", rewards);
 			MissionComplete(bSuccess: false);
@@ -1220,8 +1220,8 @@ public class EastMissionStateMediator : BaseMediator
 			string key = m_pxEastWorldMissionProxy.GetCityById(mission.m_cityId).m_IconName;
 			bool num = m_pxEastWorldMissionProxy.IsUpLevel(key);
 			curRewardList = new List<RewardVO>();
-			curRewardList.Add(new RewardVO(1, rCoinCount));
-			curRewardList.Add(new RewardVO(2, rButterCount));
+			curRewardList.Add(new RewardVO(RewardVO.TYPE_COIN, rCoinCount));
+			curRewardList.Add(new RewardVO(RewardVO.TYPE_BUTTER, rButterCount));
 			curRewardList.Add(new RewardVO(7, 1, string.Format(Localization.Get("ew_138"), cityName)));
 			curRewardList.Add(new RewardVO(7, 1, string.Format(Localization.Get("ew_153"), 2)));
 			if (num)
@@ -1267,8 +1267,8 @@ public class EastMissionStateMediator : BaseMediator
 		UILabel txtContribution = bc.GetWidget<UILabel>("txtContibution");
 		UILabel txtJSWM = bc.GetWidget<UILabel>("txtJSWM");
 		UILabel txtResult = bc.GetWidget<UILabel>("lbResult");
-		int rCoinCount = m_pxEastWorldMissionProxy.GetRewardNum(curMission, 1, bSuccess: true);
-		int rButterCount = m_pxEastWorldMissionProxy.GetRewardNum(curMission, 2, bSuccess: true);
+		int rCoinCount = m_pxEastWorldMissionProxy.GetRewardNum(curMission, RewardVO.TYPE_COIN, bSuccess: true);
+		int rButterCount = m_pxEastWorldMissionProxy.GetRewardNum(curMission, RewardVO.TYPE_BUTTER, bSuccess: true);
 		int targetNum = m_pxEastWorldMissionProxy.GetMissionCurePatientTargetNum(curMission);
 		int cureNum = m_pxEastWorldMissionProxy.GetMissionCurePatientNum(curMission, bSuccess);
 		AudioClip ac = ResourceCache.Load<AudioClip>("Sounds/Di");
@@ -1349,8 +1349,8 @@ public class EastMissionStateMediator : BaseMediator
 			bc.GetWidget("Tips").SetEnable(isEnable: true);
 			yield return new WaitForSeconds(0.3f);
 			int steps = 30;
-			int rCoinF = m_pxEastWorldMissionProxy.GetRewardNum(curMission, 1, bSuccess: false);
-			int rButterF = m_pxEastWorldMissionProxy.GetRewardNum(curMission, 2, bSuccess: false);
+			int rCoinF = m_pxEastWorldMissionProxy.GetRewardNum(curMission, RewardVO.TYPE_COIN, bSuccess: false);
+			int rButterF = m_pxEastWorldMissionProxy.GetRewardNum(curMission, RewardVO.TYPE_BUTTER, bSuccess: false);
 			// Counts down from the success amounts to the failure ones, e.g. coins 100 to 40: at j
 			// = 15 it shows 40 + floor(60 × 0.5) = 70.
 			for (int j = steps; j >= 0; j--)

@@ -10,7 +10,7 @@ public class GetChristmasSockCmd : PureMVC.Patterns.SimpleCommand
 		// A single reward with a count of 1, announced before the sock save is requested.
 		RewardVO[] rr = new RewardVO[]
 			{
-				new RewardVO(84,1,null)
+				new RewardVO(RewardVO.TYPE_CHRISTMAS_SOCK,1,null)
 			};
 
 		SendNotification (NotifysConst.ANNOUNCE_GET_REWARD, rr);

@@ -149,7 +149,7 @@ public class RewardVO
 				// Types 5, 6, 7, 9, 19, 29, 30, 31, 32 and 48 take a target id; all others expect
 				// an int, and int.Parse throws on text. Parts after a second '-' are dropped, so a
 				// target cannot contain '-'.
-				if (result.m_rewardType == 5 || result.m_rewardType == 7 || result.m_rewardType == 6 || result.m_rewardType == 9 || result.m_rewardType == 19 || result.m_rewardType == 30 || result.m_rewardType == 31 || result.m_rewardType == 32 || result.m_rewardType == 29 || result.m_rewardType == 48)
+				if (result.m_rewardType == TYPE_SICKROOM || result.m_rewardType == TYPE_DOCTOR_ID || result.m_rewardType == TYPE_TRAINING || result.m_rewardType == TYPE_RECRUIT_TYPE || result.m_rewardType == TYPE_SPECIAL_DOC || result.m_rewardType == TYPE_UNLOCK_CLOTHING_GROUP || result.m_rewardType == TYPE_UNLOCK_FACE_CONFIG || result.m_rewardType == TYPE_UNLOCK_ITEM || result.m_rewardType == TYPE_IAP_PACK || result.m_rewardType == TYPE_PATIENT_GIFT)
 				{
 					result.m_target = array[1];
 				}
