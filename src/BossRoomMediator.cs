@@ -412,7 +412,7 @@ public class BossRoomMediator : BaseMediator
                 {
                     // Unit 1 at 50 or more needs a confirmation box first. For example, 50 asks
                     // and 49 pays directly. The money check is repeated inside the confirm.
-                    if (affair.m_price._unit == 1 && affair.m_price._value >= 50)
+                    if (affair.m_price._unit == PriceType.DIAMOND && affair.m_price._value >= 50)
                     {
                         SendNotification("11-17",
                         new MsgBoxInfo(Localization.Get("text_225"), String.Format(Localization.Get("leo_263"), affair.m_price.ToString()), delegate () {

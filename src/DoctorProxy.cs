@@ -84,14 +84,14 @@ public class DoctorProxy : PureMVC.Patterns.Proxy {
         this.m_unlockHireLimitPrice = new List<Price>();
         this.m_unlockHireLimitPrice.Add(new Price(0, 0));
         this.m_unlockHireLimitPrice.Add(new Price(0, 0));
-        this.m_unlockHireLimitPrice.Add(new Price(1, 1));
-        this.m_unlockHireLimitPrice.Add(new Price(10, 1));
-        this.m_unlockHireLimitPrice.Add(new Price(20, 1));
-        this.m_unlockHireLimitPrice.Add(new Price(40, 1));
-        this.m_unlockHireLimitPrice.Add(new Price(80, 1));
-        this.m_unlockHireLimitPrice.Add(new Price(160, 1));
-        this.m_unlockHireLimitPrice.Add(new Price(320, 1));
-        this.m_unlockHireLimitPrice.Add(new Price(640, 1));
+        this.m_unlockHireLimitPrice.Add(new Price(1, PriceType.DIAMOND));
+        this.m_unlockHireLimitPrice.Add(new Price(10, PriceType.DIAMOND));
+        this.m_unlockHireLimitPrice.Add(new Price(20, PriceType.DIAMOND));
+        this.m_unlockHireLimitPrice.Add(new Price(40, PriceType.DIAMOND));
+        this.m_unlockHireLimitPrice.Add(new Price(80, PriceType.DIAMOND));
+        this.m_unlockHireLimitPrice.Add(new Price(160, PriceType.DIAMOND));
+        this.m_unlockHireLimitPrice.Add(new Price(320, PriceType.DIAMOND));
+        this.m_unlockHireLimitPrice.Add(new Price(640, PriceType.DIAMOND));
     }
 
     public void SetDoctorDatas(List<ConstellationVO> constellations,

@@ -26,9 +26,9 @@ public class Price
             {
                 case 0:
                     return ChineseNumberConvert.ToNumber(value, 0) + GameDefines.COIN_NAME;
-                case 1:
+                case PriceType.DIAMOND:
                     return ChineseNumberConvert.ToNumber(value, 0) + GameDefines.GEM_UNIT_NAME + GameDefines.GEM_NAME;
-                case 2:
+                case PriceType.BUTTER:
                     return ChineseNumberConvert.ToNumber(value, 0) + GameDefines.BUTTER_UNIT_NAME + GameDefines.BUTTER_NAME;
                 // Units other than 0, 1 and 2 show the bare number with no currency name.
                 default:
@@ -41,9 +41,9 @@ public class Price
             {
                 case 0:
                     return ChineseNumberConvert.ToNumber(value, 0) + " " + GameDefines.COIN_NAME;
-                case 1:
+                case PriceType.DIAMOND:
                     return ChineseNumberConvert.ToNumber(value, 0) + " " + GameDefines.GEM_NAME;
-                case 2:
+                case PriceType.BUTTER:
                     return ChineseNumberConvert.ToNumber(value, 0) + " " + GameDefines.BUTTER_NAME;
                 default:
                     return ChineseNumberConvert.ToNumber(value, 0);

@@ -371,7 +371,7 @@ public class ProfileProxy : Proxy
 				PROFILE_VO.m_coin = 0;
 			}
 		}
-        else if (price._unit == 1)
+        else if (price._unit == PriceType.DIAMOND)
         {
             // Gems go through ReduceGem so the safety belt stays in step. m_useGemCount adds the
             // full price even when ReduceGem clamps the balance at 0.
