@@ -325,7 +325,7 @@ public class EastMissionStateMediator : BaseMediator
 		float totalCureTime = m_pxEastWorldMissionProxy.GetTotalCureTime(mission);
 		// Remaining time is the total cure time minus what has already passed, e.g. 7200 total and
 		// started 1000 s ago gives 6200.
-		fCurLeftTime = totalCureTime - (float)(time - (double)mission.m_startCureTime);
+		fCurLeftTime = totalCureTime - (float)(time - mission.m_startCureTime);
 		refreshMissionDoctor();
 		BaseContainer panel = m_ui.GetPanel("missionState");
 		panel.GetWidget<UILabel>("ChoseTitle").text = string.Format(Localization.Get("ew_126"), m_pxEastWorldMissionProxy.GetCityById(mission.m_cityId).m_Name);
