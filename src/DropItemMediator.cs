@@ -37,9 +37,9 @@ public class DropItemMediator : BaseMediator
 		{
 		case "06-10":
 		{
-			DropInfo dropInfo2 = notification.Body as DropInfo;
-			m_pxHospital.TILE_MAP.GridToCoordinate(dropInfo2._gridX, dropInfo2._gridY, out m_destX, out m_destY);
-			dropCoinAndRP(dropInfo2);
+			DropInfo dropInfo = notification.Body as DropInfo;
+			m_pxHospital.TILE_MAP.GridToCoordinate(dropInfo._gridX, dropInfo._gridY, out m_destX, out m_destY);
+			dropCoinAndRP(dropInfo);
 			break;
 		}
 		case "06-12":
@@ -47,8 +47,8 @@ public class DropItemMediator : BaseMediator
 			// the tap effect are not gated.
 			if (m_pxBridge.HOSPITAL_CREATE_DONE)
 			{
-				DropInfo dropInfo3 = notification.Body as DropInfo;
-				m_pxHospital.TILE_MAP.GridToCoordinate(dropInfo3._gridX, dropInfo3._gridY, out m_destX, out m_destY);
+				DropInfo dropInfo = notification.Body as DropInfo;
+				m_pxHospital.TILE_MAP.GridToCoordinate(dropInfo._gridX, dropInfo._gridY, out m_destX, out m_destY);
 				// The notification Type carries the story node id.
 				dropStoryNode(notification.Type);
 			}
@@ -63,8 +63,8 @@ public class DropItemMediator : BaseMediator
 		case "06-27":
 			if (m_pxBridge.HOSPITAL_CREATE_DONE)
 			{
-				DropInfo dropInfo4 = notification.Body as DropInfo;
-				m_pxHospital.TILE_MAP.GridToCoordinate(dropInfo4._gridX, dropInfo4._gridY, out m_destX, out m_destY);
+				DropInfo dropInfo = notification.Body as DropInfo;
+				m_pxHospital.TILE_MAP.GridToCoordinate(dropInfo._gridX, dropInfo._gridY, out m_destX, out m_destY);
 				dropPatientGift(notification.Type);
 			}
 			break;
@@ -91,38 +91,38 @@ public class DropItemMediator : BaseMediator
 		{
 			return;
 		}
-		Vector3 zero = Vector3.zero;
+		Vector3 destOffset = Vector3.zero;
 		// One sign for both pickups. The RP range below is negated, so the RP lands on the
-		// opposite side of the coin. For example, with num = -1 the coin goes to about x
+		// opposite side of the coin. For example, with side = -1 the coin goes to about x
 		// -150..-250 and the RP to about x +150..+250.
-		float num = ((Random.value > 0.5f) ? 1f : (-1f));
+		float side = ((Random.value > 0.5f) ? 1f : (-1f));
 		if ((double)dropInfo._coin > 0.0)
 		{
-			GameObject gameObject = ObjectPool.SharedInstance.CreateGO("Prefabs/DropItem/DropedCoin", "Hospital");
-			gameObject.transform.parent = m_pxHospital.TILE_MAP.transform;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = new Vector3(m_destX, m_destY, 0f);
-			DropItem component = gameObject.GetComponent<DropItem>();
-			component.m_realVal = dropInfo._coin;
-			component.COLLECT_CALLBACK = collectDropItem;
-			zero.x = (float)Random.Range(150, 250) * num;
-			zero.y = Random.Range(50, -250);
-			component.StartDrop(zero);
+			GameObject coinObject = ObjectPool.SharedInstance.CreateGO("Prefabs/DropItem/DropedCoin", "Hospital");
+			coinObject.transform.parent = m_pxHospital.TILE_MAP.transform;
+			coinObject.transform.localScale = Vector3.one;
+			coinObject.transform.localPosition = new Vector3(m_destX, m_destY, 0f);
+			DropItem coinItem = coinObject.GetComponent<DropItem>();
+			coinItem.m_realVal = dropInfo._coin;
+			coinItem.COLLECT_CALLBACK = collectDropItem;
+			destOffset.x = (float)Random.Range(150, 250) * side;
+			destOffset.y = Random.Range(50, -250);
+			coinItem.StartDrop(destOffset);
 			// Only the coin drop plays a sound.
 			AudioMgr.SharedInstance.PlayButtonGetCoinSE();
 		}
 		if ((double)dropInfo._butter > 0.0)
 		{
-			GameObject gameObject2 = ObjectPool.SharedInstance.CreateGO("Prefabs/DropItem/DropedRP", "Hospital");
-			gameObject2.transform.parent = m_pxHospital.TILE_MAP.transform;
-			gameObject2.transform.localScale = Vector3.one;
-			gameObject2.transform.localPosition = new Vector3(m_destX, m_destY, 0f);
-			DropItem component2 = gameObject2.GetComponent<DropItem>();
-			component2.m_realVal = dropInfo._butter;
-			component2.COLLECT_CALLBACK = collectDropItem;
-			zero.x = (float)Random.Range(-150, -250) * num;
-			zero.y = Random.Range(50, -250);
-			component2.StartDrop(zero);
+			GameObject rpObject = ObjectPool.SharedInstance.CreateGO("Prefabs/DropItem/DropedRP", "Hospital");
+			rpObject.transform.parent = m_pxHospital.TILE_MAP.transform;
+			rpObject.transform.localScale = Vector3.one;
+			rpObject.transform.localPosition = new Vector3(m_destX, m_destY, 0f);
+			DropItem rpItem = rpObject.GetComponent<DropItem>();
+			rpItem.m_realVal = dropInfo._butter;
+			rpItem.COLLECT_CALLBACK = collectDropItem;
+			destOffset.x = (float)Random.Range(-150, -250) * side;
+			destOffset.y = Random.Range(50, -250);
+			rpItem.StartDrop(destOffset);
 		}
 	}
 
@@ -150,9 +150,9 @@ public class DropItemMediator : BaseMediator
 		gameObject.transform.localScale = new Vector3(2f, 2f, 2f);
 		gameObject.transform.localPosition = new Vector3(m_destX, m_destY, 0f);
 		DropItem component = gameObject.GetComponent<DropItem>();
-		UISprite component2 = gameObject.GetComponent<UISprite>();
+		UISprite sprite = gameObject.GetComponent<UISprite>();
 		component.m_spriteName = collectibleGiftById.m_icon;
-		component2.spriteName = collectibleGiftById.m_icon;
+		sprite.spriteName = collectibleGiftById.m_icon;
 		// Collected, the gift is opened: a prize draw from its drop group (LotteryMediator).
 		component.COLLECT_CALLBACK = delegate (int type, DropItem item) { collectDropItem(type, item); SendNotification("11-112", null, collectibleGiftById.m_droppedGroupId); };
 		component.StartDrop(new Vector3(Random.Range(-200f, 200f), Random.Range(-50f, 50f), 0f));
@@ -162,27 +162,27 @@ public class DropItemMediator : BaseMediator
 	/// Types 0 and 1 credit coins and RP here. Types 2 and 3 are only reported through the bridge.
 	/// The green default colour remains for any other type.
 	/// </summary>
-	protected void collectDropItem(int type, DropItem bdi)
+	protected void collectDropItem(int type, DropItem item)
 	{
 		Color c = new Color(0.486f, 1f, 0.325f);
 		switch (type)
 		{
 		case 0:
 			c = new Color(0.996f, 0.757f, 0.004f);
-			m_pxProfile.UpdateCoin(bdi.m_realVal);
+			m_pxProfile.UpdateCoin(item.m_realVal);
 			// The mission amount is truncated, so 12.7 coins counts as 12; the popup's FloorToInt
 			// also shows "+12".
-			SendNotification("22-01", new MissionTriggerVO(MissionTriggerVO.TRIGGER_COIN, (int)bdi.m_realVal));
+			SendNotification("22-01", new MissionTriggerVO(MissionTriggerVO.TRIGGER_COIN, (int)item.m_realVal));
 			break;
 		case 1:
 			c = new Color(0f, 0.918f, 0.024f);
-			m_pxProfile.UpdateButter(bdi.m_realVal);
-			SendNotification("22-01", new MissionTriggerVO(MissionTriggerVO.TRIGGER_BUTTER, (int)bdi.m_realVal));
+			m_pxProfile.UpdateButter(item.m_realVal);
+			SendNotification("22-01", new MissionTriggerVO(MissionTriggerVO.TRIGGER_BUTTER, (int)item.m_realVal));
 			break;
 		}
 		// The screen point is taken before DestroySelf, while the transform is still valid.
-		Vector3 vector = m_pxHospital.MAP_CAMERA.WorldToScreenPoint(bdi.transform.position);
-		bdi.DestroySelf();
+		Vector3 screenPos = m_pxHospital.MAP_CAMERA.WorldToScreenPoint(item.transform.position);
+		item.DestroySelf();
 		switch (type)
 		{
 		case 0:
@@ -190,18 +190,18 @@ public class DropItemMediator : BaseMediator
 			// The bridge fields are filled before "12-02" is sent so the receiver reads this
 			// drop's values. The sprite name is cleared so a previous item's sprite is not reused.
 			m_pxBridge.DROP_ITEM_TYPE = type;
-			m_pxBridge.DROP_ITEM_FLOAT_COUNT = bdi.m_realVal;
+			m_pxBridge.DROP_ITEM_FLOAT_COUNT = item.m_realVal;
 			m_pxBridge.DROP_ITEM_SPRITE_NAME = null;
-			SendNotification("12-02", vector);
-			SendNotification("12-03", new PopText(vector, "+" + Mathf.FloorToInt(bdi.m_realVal), c, 1f));
+			SendNotification("12-02", screenPos);
+			SendNotification("12-03", new PopText(screenPos, "+" + Mathf.FloorToInt(item.m_realVal), c, 1f));
 			break;
 		case 2:
 		case 3:
 			m_pxBridge.DROP_ITEM_TYPE = type;
-			m_pxBridge.DROP_ITEM_SPRITE_NAME = bdi.m_spriteName;
+			m_pxBridge.DROP_ITEM_SPRITE_NAME = item.m_spriteName;
 			// Items always count as one.
 			m_pxBridge.DROP_ITEM_FLOAT_COUNT = 1f;
-			SendNotification("12-02", vector);
+			SendNotification("12-02", screenPos);
 			break;
 		}
 	}

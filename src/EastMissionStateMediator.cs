@@ -1218,20 +1218,20 @@ public class EastMissionStateMediator : BaseMediator
 		panel.GetWidget("Gift1").SetTriggerCallback(delegate
 		{
 			string key = m_pxEastWorldMissionProxy.GetCityById(mission.m_cityId).m_IconName;
-			bool num = m_pxEastWorldMissionProxy.IsUpLevel(key);
+			bool isUpLevel = m_pxEastWorldMissionProxy.IsUpLevel(key);
 			curRewardList = new List<RewardVO>();
 			curRewardList.Add(new RewardVO(RewardVO.TYPE_COIN, rCoinCount));
 			curRewardList.Add(new RewardVO(RewardVO.TYPE_BUTTER, rButterCount));
 			curRewardList.Add(new RewardVO(7, 1, string.Format(Localization.Get("ew_138"), cityName)));
 			curRewardList.Add(new RewardVO(7, 1, string.Format(Localization.Get("ew_153"), 2)));
-			if (num)
+			if (isUpLevel)
 			{
 				curRewardList.Add(new RewardVO(7, 1, string.Format(Localization.Get("ew_152"), cityName)));
 			}
-			int num2 = int.Parse(curMission.m_missionLevel);
-			string item = m_pxEastWorldMissionProxy.GetMissionInfoById(curMission.m_missionId).m_RandomDrop[num2 - 1];
+			int missionLevel = int.Parse(curMission.m_missionLevel);
+			string dropGroup = m_pxEastWorldMissionProxy.GetMissionInfoById(curMission.m_missionId).m_RandomDrop[missionLevel - 1];
 			// A big success rolls the same drop group twice, giving two gift boxes.
-			string[] dropGroups = ((!m_pxEastWorldMissionProxy.GetMissionBigSuccess(curMission)) ? new string[1] { item } : new string[2] { item, item });
+			string[] dropGroups = ((!m_pxEastWorldMissionProxy.GetMissionBigSuccess(curMission)) ? new string[1] { dropGroup } : new string[2] { dropGroup, dropGroup });
 			MissionComplete(bSuccess: true);
 			SendNotification("32-15", dropGroups);
 		});
