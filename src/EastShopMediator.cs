@@ -17,7 +17,7 @@ public class EastShopMediator : BaseMediator
 
 	private List<UnityEngine.GameObject> m_rewardItem;
 
-	public EastShopMediator(UnityEngine.GameObject viewComponent) : base("EastShopUI", (object)viewComponent)
+	public EastShopMediator(UnityEngine.GameObject viewComponent) : base("EastShopUI", viewComponent)
 	{
 		m_viewObject = viewComponent;
 	}
@@ -419,14 +419,14 @@ public class EastShopMediator : BaseMediator
 			{
 				prefabId = rewardVO.m_rewardType.ToString();
 			}
-			UnityEngine.GameObject gameObject = ObjectPool.SharedInstance.CreateGO("Prefabs/UI/DailyBouns/DailyBounsItem" + prefabId, "GameUI", (Transform)null, true);
+			UnityEngine.GameObject gameObject = ObjectPool.SharedInstance.CreateGO("Prefabs/UI/DailyBouns/DailyBounsItem" + prefabId, "GameUI", null, true);
 			gameObject.transform.parent = m_ui.GetWidget<Transform>("GiftDay" + (i + 1)).transform.Find("Bg");
 			gameObject.transform.localPosition = UnityEngine.Vector3.zero;
 			gameObject.transform.localScale = UnityEngine.Vector3.one;
 			// Only the normal copy has its icon material cleared. The gray copy keeps the prefab's
 			// material.
 			gameObject.transform.Find("Icon").GetComponent<UI2DSprite>().material = null;
-			UnityEngine.GameObject grayObject = ObjectPool.SharedInstance.CreateGO("Prefabs/UI/DailyBouns/DailyBounsItem" + prefabId, "GameUI", (Transform)null, true);
+			UnityEngine.GameObject grayObject = ObjectPool.SharedInstance.CreateGO("Prefabs/UI/DailyBouns/DailyBounsItem" + prefabId, "GameUI", null, true);
 			grayObject.transform.parent = m_ui.GetWidget<Transform>("GiftDay" + (i + 1)).transform.Find("GrayBg");
 			grayObject.transform.localPosition = UnityEngine.Vector3.zero;
 			grayObject.transform.localScale = UnityEngine.Vector3.one;
@@ -570,11 +570,11 @@ public class EastShopMediator : BaseMediator
 				int num2 = UnityEngine.Random.Range(0, num);
 				if (num2 < m_pxNarrative.SICK_JOKES.Count)
 				{
-					text = (string)m_pxNarrative.SICK_JOKES[num2].m_id;
+					text = m_pxNarrative.SICK_JOKES[num2].m_id;
 				}
 				else
 				{
-					text = (string)m_pxNarrative.EX_SICK_JOKES[num2 - m_pxNarrative.SICK_JOKES.Count].m_id;
+					text = m_pxNarrative.EX_SICK_JOKES[num2 - m_pxNarrative.SICK_JOKES.Count].m_id;
 				}
 			}
 			m_pxProfile.PROFILE_VO.m_lastShowSickJokeID = text;

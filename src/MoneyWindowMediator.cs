@@ -38,7 +38,7 @@ public class MoneyWindowMediator : BaseMediator
                 }
             case "11-104":
                 {
-                    Show((string)notification.Type);
+                    Show(notification.Type);
                     break;
                 }
             // Outside the tutorial, and only when the channel allows pop-ups, this is forwarded as

@@ -17,7 +17,7 @@ public class OperateSickroomMediator : BaseMediator
     protected bool m_hasVedioAd = false;
 
     public OperateSickroomMediator(GameObject viewComponent)
-        : base("OperateSickroomUI", (object)viewComponent)
+        : base("OperateSickroomUI", viewComponent)
     {
         this.m_viewObject = viewComponent;
     }

@@ -115,7 +115,7 @@ public class RecruitProxy : Proxy {
             return false;
         DateTime timeNow = DateTime.Now;
         if (hireVO.m_unlockFunction.m_value == (int)EnumUnlockFunction.Sun2)
-            return (int)timeNow.DayOfWeek != (int)DayOfWeek.Sunday;
+            return timeNow.DayOfWeek != DayOfWeek.Sunday;
         else if(hireVO.m_unlockFunction.m_value == (int)EnumUnlockFunction.Mon2)
             return timeNow.DayOfWeek != DayOfWeek.Monday;
         else if (hireVO.m_unlockFunction.m_value == (int)EnumUnlockFunction.Tue2)

@@ -99,17 +99,17 @@ public class SettingsMediator:BaseMediator
 		break;
 	case "30-05":
 		// The notification Type carries the URL. An empty or null URL shows a message box instead.
-		onSwitchingAccount((string)notification.Type);
+		onSwitchingAccount(notification.Type);
 		break;
 	case "01-08":
 		returnUI("11-20", true);
 		break;
 	case "11-99":
-		if(((string)notification.Type == "SettingsUI")&&(!m_isHide))
+		if((notification.Type == "SettingsUI")&&(!m_isHide))
 			hideUI();
 		break;
 	case "11-98":
-		if(((string)notification.Type == "SettingsUI")&&(m_isHide))
+		if((notification.Type == "SettingsUI")&&(m_isHide))
 			resumeUI();
 		break;
 		}
@@ -390,7 +390,7 @@ public class SettingsMediator:BaseMediator
 			if (m_loginSDKitems == null || m_loginSDKitems.Count == 0)
 			{
 				m_loginSDKitems = new Dictionary<LoginSDKEnum, LoginSDKItem>();
-				LoginSDKItem bindMobile = (m_ui.GetWidget("LoginSDK") as BaseAutoWidget).GetComponent<LoginSDKItem>();
+				LoginSDKItem bindMobile = m_ui.GetWidget("LoginSDK").GetComponent<LoginSDKItem>();
 				int index = 0;
 				foreach (LoginSDKEnum loginEnum in LoginMgr.instance.avaiableLoginSDK)
 				{
@@ -403,13 +403,13 @@ public class SettingsMediator:BaseMediator
 					
 					// Each row is a clone of the "LoginSDK" template, which is hidden once the
 					// rows exist.
-					LoginSDKItem newItem = (UnityEngine.Object.Instantiate(bindMobile.gameObject) as GameObject).GetComponent<LoginSDKItem>();
+					LoginSDKItem newItem = UnityEngine.Object.Instantiate(bindMobile.gameObject).GetComponent<LoginSDKItem>();
 					newItem.InitDisplay(bindMobile, loginEnum, index);
 					newItem.SetButtonCallback(loginEnum, m_pxSaverSync.BindClick, (LoginSDKEnum loginSDK) => {
 						
 						// Unbinding is allowed only once Sickroom8 is unlocked; before that a
 						// message box is shown instead.
-						if (m_pxSickroom.GetSickroomStatusById("Sickroom8").m_status != (int)SickroomStatus.UNLOCKED)
+						if (m_pxSickroom.GetSickroomStatusById("Sickroom8").m_status != SickroomStatus.UNLOCKED)
 						{
 							SendNotification("11-17", new MsgBoxInfo(Localization.Get("text_225"),
 							                                                              Localization.Get("2018_new_022"), null, null, false, false), null);

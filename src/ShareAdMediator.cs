@@ -59,7 +59,7 @@ public class ShareAdMediator : BaseMediator
                 this.showUI(true, true);
                 this.refreshUI();
                 this.setHeadIcon();
-                this.SendNotification("17-01", (object)new EventsInfo("ShareHandbillBegin", this.m_sickVO.m_id));
+                this.SendNotification("17-01", new EventsInfo("ShareHandbillBegin", this.m_sickVO.m_id));
                 break;
             case "01-08":
                 // While a photo is being cropped, the back key closes only the crop overlay and
@@ -187,14 +187,14 @@ public class ShareAdMediator : BaseMediator
         {
             // Stays frozen until "11-87" reports the edit is done.
             this.freezeUI();
-            this.SendNotification("11-86", (object)m_ui.GetWidget<UIInput>("sickCusTxt"));
+            this.SendNotification("11-86", m_ui.GetWidget<UIInput>("sickCusTxt"));
         }));
         //姓名
         this.m_ui.GetWidget<UIEventTrigger>("InputClick2").onClick.Clear();
         this.m_ui.GetWidget<UIEventTrigger>("InputClick2").onClick.Add(new EventDelegate(delegate ()
         {
             this.freezeUI();
-            this.SendNotification("11-86", (object)m_ui.GetWidget<UIInput>("sickCusNameTxt"), "false");
+            this.SendNotification("11-86", m_ui.GetWidget<UIInput>("sickCusNameTxt"), "false");
         }));
     }
     //过滤字符串

@@ -84,12 +84,12 @@ public class ShowAdMediator : BaseMediator {
 
         // The remaining time is the count divided by m_adReducePresecond, truncated to a whole
         // number: 300 / 4 gives 75.
-        m_tempSick = new SickAdVO(m_sickVO.m_id, (double)((int)(cnt / m_sickVO.m_adReducePresecond)), m_sickVO.m_adReducePresecond,cnt);
+        m_tempSick = new SickAdVO(m_sickVO.m_id, (int)(cnt / m_sickVO.m_adReducePresecond), m_sickVO.m_adReducePresecond,cnt);
         m_pxPromotion.AddSickAd(m_tempSick);
         var proxySickroom = m_pxSickroom;
         bool punishFlag = false;
         float rdSeed = Random.value;
-        if (proxySickroom.GetSickroomStatusById ("Sickroom10").m_status != (int)SickroomStatusVO.Status.LOCK) {
+        if (proxySickroom.GetSickroomStatusById ("Sickroom10").m_status != SickroomStatusVO.Status.LOCK) {
             // One random draw is tested against the band for the count. Below 200 there is never a
             // penalty; 200–349 has a 15% chance, 350–499 20%, 500–649 25%, and 650 or more 35%.
             if ((cnt >= 200 && cnt < 350 && rdSeed < 0.15f)

@@ -148,8 +148,8 @@ public class SickHistoryMediator : BaseMediator {
         int viewOrientation = GameFacade.Instance.SCREEN_ORIENTATION;
         // Only the layout that matches the orientation is shown, with the current category's
         // button selected. Any other orientation leaves both layouts as they are.
-        if (viewOrientation == (int)GameFacade.SCREEN_ORIENTATION_LANDSCAPE ||
-            viewOrientation == (int)GameFacade.SCREEN_ORIENTATION_LANDSCAPE_INVERTED) {
+        if (viewOrientation == GameFacade.SCREEN_ORIENTATION_LANDSCAPE ||
+            viewOrientation == GameFacade.SCREEN_ORIENTATION_LANDSCAPE_INVERTED) {
             m_ui.GetWidget("LandscapeButtons").SetEnable(true);
             m_ui.GetWidget("PortraitButtons").SetEnable(false);
             for (int i = 0; i < 14; ++i) {
@@ -159,7 +159,7 @@ public class SickHistoryMediator : BaseMediator {
                     m_ui.GetWidget("btnSickClassL" + i).SetValue(false);
                 }
             }
-        } else if (viewOrientation == (int)GameFacade.SCREEN_ORIENTATION_PORTRAIT) {
+        } else if (viewOrientation == GameFacade.SCREEN_ORIENTATION_PORTRAIT) {
             m_ui.GetWidget("LandscapeButtons").SetEnable(false);
             m_ui.GetWidget("PortraitButtons").SetEnable(true);
 
@@ -229,7 +229,7 @@ public class SickHistoryMediator : BaseMediator {
                     GameUtils.BlackSpriteRenderGo(m_pxBridge.CREATED_PATIENT.gameObject, false);
                 }
             } else {
-                if (sickroomStatus.m_status == (int)SickroomStatusVO.Status.LOCK) {
+                if (sickroomStatus.m_status == SickroomStatusVO.Status.LOCK) {
                     GameUtils.BlackSpriteRenderGo(m_pxBridge.CREATED_PATIENT.gameObject, true);
                 } else {
                     GameUtils.BlackSpriteRenderGo(m_pxBridge.CREATED_PATIENT.gameObject, false);
@@ -242,7 +242,7 @@ public class SickHistoryMediator : BaseMediator {
             if (GameChannelMgr.SharedInstance.AllowShare) {
                 // The double-ad icon marks unlocked sickrooms whose next ad still gets the
                 // first-ad doubling applied in ShowAdMediator.
-                m_ui.GetWidget("iconHasDoubleAD" + i).SetEnable(sickroomStatus.m_status != (int)SickroomStatusVO.Status.LOCK && m_pxPromotion.IsFirstAd(sickID));
+                m_ui.GetWidget("iconHasDoubleAD" + i).SetEnable(sickroomStatus.m_status != SickroomStatusVO.Status.LOCK && m_pxPromotion.IsFirstAd(sickID));
             } else {
                 m_ui.GetWidget("iconHasDoubleAD" + i).SetEnable(false);
             }
@@ -320,7 +320,7 @@ public class SickHistoryMediator : BaseMediator {
         UISprite spsprite = m_ui.GetWidget<UISprite>("iconSP");
         // A sickroom that is building or completed shows the construction prefab, and the VIP
         // toggle is locked.
-        if (sickroomStatus.m_status == (int)SickroomStatusVO.Status.BUILDING || sickroomStatus.m_status == (int)SickroomStatusVO.Status.COMPLETED) {
+        if (sickroomStatus.m_status == SickroomStatusVO.Status.BUILDING || sickroomStatus.m_status == SickroomStatusVO.Status.COMPLETED) {
             // Build machine
             m_buildingMachine = ObjectPool.SharedInstance.CreateGO("Prefabs/StaticItem/Construction2", "GameUI", null, true);
             m_buildingMachine.transform.parent = m_ui.GetWidget<Transform>("MachineContainer");
@@ -479,7 +479,7 @@ public class SickHistoryMediator : BaseMediator {
             return !m_pxWatch.IsWatchSickBuild(index - m_sickRegionWatch * 6);
         }
 		SickroomStatusVO sickroomStatus = m_pxSickroom.GetSickroomStatusById(m_pxSickroom.GetSickroomBySickId(m_pxSick.SICK_CLASSIFY_LIST[index / 6].m_sicks[index % 6]).m_id);
-		if (sickroomStatus.m_status == (int)SickroomStatusVO.Status.LOCK) {
+		if (sickroomStatus.m_status == SickroomStatusVO.Status.LOCK) {
 			return true;
 		}
 		return false;
@@ -492,22 +492,22 @@ public class SickHistoryMediator : BaseMediator {
 	protected void onSwipe(SwipeGesture gesture) {
         int viewOrientation = GameFacade.Instance.SCREEN_ORIENTATION;
 		if (gesture.Direction == FingerGestures.SwipeDirection.Left) {
-            if (viewOrientation == (int)GameFacade.SCREEN_ORIENTATION_LANDSCAPE || viewOrientation == (int)GameFacade.SCREEN_ORIENTATION_LANDSCAPE_INVERTED) {
+            if (viewOrientation == GameFacade.SCREEN_ORIENTATION_LANDSCAPE || viewOrientation == GameFacade.SCREEN_ORIENTATION_LANDSCAPE_INVERTED) {
                 return;
             }
 			nextSickGroup();
 		} else if (gesture.Direction == FingerGestures.SwipeDirection.Right) {
-            if (viewOrientation == (int)GameFacade.SCREEN_ORIENTATION_LANDSCAPE || viewOrientation == (int)GameFacade.SCREEN_ORIENTATION_LANDSCAPE_INVERTED) {
+            if (viewOrientation == GameFacade.SCREEN_ORIENTATION_LANDSCAPE || viewOrientation == GameFacade.SCREEN_ORIENTATION_LANDSCAPE_INVERTED) {
                 return;
             }
 			priorSickGroup();
         } else if (gesture.Direction == FingerGestures.SwipeDirection.Up) {
-            if (viewOrientation == (int)GameFacade.SCREEN_ORIENTATION_PORTRAIT) {
+            if (viewOrientation == GameFacade.SCREEN_ORIENTATION_PORTRAIT) {
                 return;
             }
             nextSickGroup();
         } else if (gesture.Direction == FingerGestures.SwipeDirection.Down) {
-            if (viewOrientation == (int)GameFacade.SCREEN_ORIENTATION_PORTRAIT) {
+            if (viewOrientation == GameFacade.SCREEN_ORIENTATION_PORTRAIT) {
                 return;
             }
             priorSickGroup();

@@ -271,11 +271,11 @@ public class SickroomListMediator : BaseMediator
 			
 			// Working time 300 at average 15 gives 20 patients; a misdiagnosis rate of 0.1 makes
 			// 2.
-			int misCount = (int)Mathf.RoundToInt(workingTime / averagePerPatientTime * statusVO.m_misdiagnosisRate);
+			int misCount = Mathf.RoundToInt(workingTime / averagePerPatientTime * statusVO.m_misdiagnosisRate);
 			// The best case uses the shortest time: 300 / 10 = 30, minus 2 misses = 28. The worst
 			// case at 20 gives 15 - 2 = 13.
-			int maxCureCount = (int)Mathf.RoundToInt(workingTime / m_pxSickroom.GetPerPatientMinTherapyTime(sickroom.m_id)) - misCount;
-			int minCureCount = (int)Mathf.RoundToInt(workingTime / m_pxSickroom.GetPerPatientMaxTherapyTime(sickroom.m_id)) - misCount;
+			int maxCureCount = Mathf.RoundToInt(workingTime / m_pxSickroom.GetPerPatientMinTherapyTime(sickroom.m_id)) - misCount;
+			int minCureCount = Mathf.RoundToInt(workingTime / m_pxSickroom.GetPerPatientMaxTherapyTime(sickroom.m_id)) - misCount;
 
 			// Left unrounded so income is not skewed: 20 patients times the per-patient income.
 			float timeCount = workingTime / averagePerPatientTime;

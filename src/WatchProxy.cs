@@ -321,7 +321,7 @@ public class WatchProxy : Proxy
     /// </summary>
     public Dictionary<string, object> GetMsgDataDict(WatchMsgVO msgVO)
     {
-        string json = msgVO.m_data as string;
+        string json = msgVO.m_data;
         if (string.IsNullOrEmpty(json))
             return null;
         return JsonTool.Deserialize<Dictionary<string, object>>(json);
