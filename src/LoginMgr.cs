@@ -397,8 +397,7 @@ public class LoginMgr : SingletonMonoBehaviourClass<LoginMgr>
         get
         {
             var logindata = LoginManager.instance.APIV1.GetLoginData() as LoginDataV1;
-            string logindataid = logindata.GetSDKauthUserId(LoginMgr.instance.loginSDK);
-            return logindataid;
+            return logindata.GetSDKauthUserId(LoginMgr.instance.loginSDK);
         }
     }
 
