@@ -545,12 +545,12 @@ public class EastShopMediator : BaseMediator
 		m_ui.GetPanel(TAB_SHOP).GetWidget(name).SetValue(string.Empty);
 		DateTime dateTime = GameDefines.STANDARD_TIME.AddSeconds(m_pxProfile.PROFILE_VO.m_lastShowSickJokeTime);
 		DateTime now = DateTime.Now;
-		bool flag = false;
+		bool missionTriggered = false;
 		// The flag keeps the mission trigger from being sent twice in one call.
 		if (hasFreshJokeMission(m_pxMission.CUR_MAINLINE_MISSION) || hasFreshJokeMission(m_pxMission.CUR_URGENCY_MISSION))
 		{
 			SendNotification("22-01", new MissionTriggerVO(20, 1));
-			flag = true;
+			missionTriggered = true;
 		}
 		// Only the hour of day is compared, so the same hour on a different day does not pick a
 		// new joke.
@@ -559,37 +559,37 @@ public class EastShopMediator : BaseMediator
 			// The profile's m_time is stored, not DateTime.Now.
 			m_pxProfile.PROFILE_VO.m_lastShowSickJokeTime = m_pxProfile.PROFILE_VO.m_time;
 			string lastShowSickJokeID = m_pxProfile.PROFILE_VO.m_lastShowSickJokeID;
-			string text = lastShowSickJokeID;
+			string jokeId = lastShowSickJokeID;
 			// The combined joke lists must hold an id other than the last shown one, or this loop
 			// never ends.
-			while (lastShowSickJokeID == text)
+			while (lastShowSickJokeID == jokeId)
 			{
 				// Rolls span both lists. For example, with 5 jokes and 3 extra jokes a roll of 6
 				// picks extra joke 1.
-				int num = m_pxNarrative.SICK_JOKES.Count + m_pxNarrative.EX_SICK_JOKES.Count;
-				int num2 = UnityEngine.Random.Range(0, num);
-				if (num2 < m_pxNarrative.SICK_JOKES.Count)
+				int jokeCount = m_pxNarrative.SICK_JOKES.Count + m_pxNarrative.EX_SICK_JOKES.Count;
+				int roll = UnityEngine.Random.Range(0, jokeCount);
+				if (roll < m_pxNarrative.SICK_JOKES.Count)
 				{
-					text = m_pxNarrative.SICK_JOKES[num2].m_id;
+					jokeId = m_pxNarrative.SICK_JOKES[roll].m_id;
 				}
 				else
 				{
-					text = m_pxNarrative.EX_SICK_JOKES[num2 - m_pxNarrative.SICK_JOKES.Count].m_id;
+					jokeId = m_pxNarrative.EX_SICK_JOKES[roll - m_pxNarrative.SICK_JOKES.Count].m_id;
 				}
 			}
-			m_pxProfile.PROFILE_VO.m_lastShowSickJokeID = text;
-			string[] array = new string[8]
+			m_pxProfile.PROFILE_VO.m_lastShowSickJokeID = jokeId;
+			string[] talkKeys = new string[8]
 			{
 				"leo_107", "leo_108", "leo_109", "leo_110", "leo_111", "leo_112", "leo_113", "leo_114"
 			};
 			// The talk key is drawn independently and may repeat the previous one.
-			m_pxProfile.PROFILE_VO.m_lastShowSickJokeTalk = array[UnityEngine.Random.Range(0, array.Length)];
-			if (!flag)
+			m_pxProfile.PROFILE_VO.m_lastShowSickJokeTalk = talkKeys[UnityEngine.Random.Range(0, talkKeys.Length)];
+			if (!missionTriggered)
 			{
 				SendNotification("22-01", new MissionTriggerVO(20, 1));
 			}
 		}
-		string text2 = Localization.Get(m_pxProfile.PROFILE_VO.m_lastShowSickJokeTalk);
+		string talk = Localization.Get(m_pxProfile.PROFILE_VO.m_lastShowSickJokeTalk);
 		GameObject gameObject = m_ui.GetPanel(TAB_SHOP).GetWidget<Transform>(name).gameObject;
 		// The object is hidden and a fresh typewriter added after the text is set, so typing
 		// restarts from the first character.
@@ -599,13 +599,13 @@ public class EastShopMediator : BaseMediator
 		{
 			UnityEngine.Object.Destroy(typewriterEffect);
 		}
-		m_ui.GetPanel(TAB_SHOP).GetWidget(name).SetValue(text2);
+		m_ui.GetPanel(TAB_SHOP).GetWidget(name).SetValue(talk);
 		typewriterEffect = gameObject.AddComponent<TypewriterEffect>();
 		typewriterEffect.charsPerSecond = ((!LocalizeMgr.SharedInstance.IsEastAsiaLanguage) ? 60 : 20);
 		typewriterEffect.fadeInTime = 0.15f;
 		// The delay is typing time plus 1.5. For example, 90 characters at 60 per second gives
 		// 3.0, and at 20 per second gives 6.0.
-		m_talkDelay = (float)text2.Length / (float)typewriterEffect.charsPerSecond + 1.5f;
+		m_talkDelay = (float)talk.Length / (float)typewriterEffect.charsPerSecond + 1.5f;
 		gameObject.SetActive(true);
 	}
 

@@ -164,36 +164,36 @@ public class StudyBookMediator : BaseMediator
         itemIds.Add("30221");
 
         //-------------------MidAutumn---------------
-        bool flag = m_pxRemoteConfig.IsEnable("MidAutumnFestival", false);
-        if (m_pxProfile.GetBookNumById("30301") > 0 || flag)
+        bool midAutumnOn = m_pxRemoteConfig.IsEnable("MidAutumnFestival", false);
+        if (m_pxProfile.GetBookNumById("30301") > 0 || midAutumnOn)
         {
             itemIds.Add("30301");
         }
-        if (m_pxProfile.GetBookNumById("30311") > 0 || flag)
+        if (m_pxProfile.GetBookNumById("30311") > 0 || midAutumnOn)
         {
             itemIds.Add("30311");
         }
-        if (m_pxProfile.GetBookNumById("30321") > 0 || flag)
+        if (m_pxProfile.GetBookNumById("30321") > 0 || midAutumnOn)
         {
             itemIds.Add("30321");
         }
         //聖誕節
-        bool flag2 = m_pxRemoteConfig.IsEnable("ChristmasStocking", false);
-        if (m_pxProfile.GetBookNumById("30401") > 0 || flag2)
+        bool christmasOn = m_pxRemoteConfig.IsEnable("ChristmasStocking", false);
+        if (m_pxProfile.GetBookNumById("30401") > 0 || christmasOn)
         {
             itemIds.Add("30401");
         }
-        if (m_pxProfile.GetBookNumById("30411") > 0 || flag2)
+        if (m_pxProfile.GetBookNumById("30411") > 0 || christmasOn)
         {
             itemIds.Add("30411");
         }
-        if (m_pxProfile.GetBookNumById("30421") > 0 || flag2)
+        if (m_pxProfile.GetBookNumById("30421") > 0 || christmasOn)
         {
             itemIds.Add("30421");
         }
         //情人節
-        bool flag3 = m_pxRemoteConfig.IsEnable("ValentinesDaySwitch", false);
-        if (m_pxProfile.GetBookNumById("30422") > 0 || flag3)
+        bool valentinesOn = m_pxRemoteConfig.IsEnable("ValentinesDaySwitch", false);
+        if (m_pxProfile.GetBookNumById("30422") > 0 || valentinesOn)
         {
             itemIds.Add("30422");
         }
