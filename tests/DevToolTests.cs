@@ -134,7 +134,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D01_PanelListsEveryPageAndOpensTheOneClicked()
+    public void PanelListsEveryPageAndOpensTheOneClicked()
     {
         string[] ids = Commands(UIDrawCmdType.SidebarItem).Select(c => c["parameters"]["key"].ToString()).ToArray();
         Assert.Equal(17, ids.Length);
@@ -146,7 +146,7 @@ public class DevToolTests
 
     // Analytics initialises once a process: its page (D05) and the self-test page (D02) in one test.
     [Fact]
-    public void D05_AnalyticsInitLogsTheInitResult_D02_UnitTestPageShowsTheSelfTests()
+    public void AnalyticsInitLogsTheInitResult_UnitTestPageShowsTheSelfTests()
     {
         // Analytics initialises once a process, and other tests may have done it: start it afresh.
         var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
@@ -160,7 +160,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D06_IapSavesTheProductListAndBuysUnpaid()
+    public void IapSavesTheProductListAndBuysUnpaid()
     {
         Open("iap");
         Fill("sku", "com.peltaro.gem1");
@@ -175,7 +175,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D07_LoginInitThenDeviceSignIn()
+    public void LoginInitThenDeviceSignIn()
     {
         Assert.Contains("当前选择的SDK:", OpenLogin());
         Click("SDK登录Login DummyLoginSDKInfo");
@@ -201,7 +201,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D07_ASignInFillsTheLoginData()
+    public void ASignInFillsTheLoginData()
     {
         SignIn();
         var check = Commands(UIDrawCmdType.Button).First(c => c["parameters"]["text"].ToString().StartsWith("检查是否实名:"));
@@ -211,7 +211,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D07_ARealNameCheckTurnsTheLoginDataToValidated()
+    public void ARealNameCheckTurnsTheLoginDataToValidated()
     {
         // An account of its own (the dummy login is the device's), so the other tests' device account stays unchecked.
         OpenLogin();
@@ -230,7 +230,7 @@ public class DevToolTests
 
     // The login page's Apple sub-page is reached on iPhones only; the saved-login check it rests on runs anywhere.
     [Fact]
-    public void D07_ASavedAppleLoginPassesOnlyForTheUserItsTokenNames()
+    public void ASavedAppleLoginPassesOnlyForTheUserItsTokenNames()
     {
         var apple = new AppleLoginSDKInfo();
         var saved = new PELTARO.Login.LoginData { auths = new List<AuthData> { new AuthData { type = "apple", id = "u1" } } };
@@ -246,7 +246,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D08_MsdkInitUserAnswersWithoutTheNativeSide()
+    public void MsdkInitUserAnswersWithoutTheNativeSide()
     {
         TestServer.Start();
         Open("msdk");
@@ -258,7 +258,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D08_ServerOrderWhereNoServerAnswersFails()
+    public void ServerOrderWhereNoServerAnswersFails()
     {
         // The game's server makes the Midas order: where none answers (the discard port), it fails before any payment.
         Open("msdk");
@@ -269,7 +269,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D10_NetworkPageShowsEndpointsAndDnsLocation()
+    public void NetworkPageShowsEndpointsAndDnsLocation()
     {
         string page = Open("networkmgr");
         Assert.Contains("Account[G]", page);
@@ -287,7 +287,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D11_UploadThenDownloadShowsTheSave()
+    public void UploadThenDownloadShowsTheSave()
     {
         OpenCloudSave("d11-" + Guid.NewGuid().ToString("N"));
         Fill("存档数据", "hello save");
@@ -298,7 +298,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D11_APatchAddsToTheMainSaveUntilTheNextMainAndAFriendWithoutSaveFails()
+    public void APatchAddsToTheMainSaveUntilTheNextMainAndAFriendWithoutSaveFails()
     {
         string user = "d11-" + Guid.NewGuid().ToString("N");
         OpenCloudSave(user);
@@ -331,7 +331,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D12_RedeemShowsTheResult()
+    public void RedeemShowsTheResult()
     {
         Open("redeem");
         Click("初始化Redeem");
@@ -342,7 +342,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D13_RuntimeConfigLiveFetchToastsTheResult()
+    public void RuntimeConfigLiveFetchToastsTheResult()
     {
         // No runtime config is served here: the fetch fails and the page toasts it. The reply
         // resumes the page's await on the main thread, in a later frame, as in Unity.
@@ -356,7 +356,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D14_NoticeInitAndQuery()
+    public void NoticeInitAndQuery()
     {
         Open("notice");
         Assert.Contains("初始化结果 - ", Click("初始化"));
@@ -364,7 +364,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D15_SmsSignInIsRefusedUntilAPhoneIsVerified()
+    public void SmsSignInIsRefusedUntilAPhoneIsVerified()
     {
         TestServer.Start();
         // A game test may have inited the SMS SDK on an engine since reset.
@@ -385,7 +385,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D15_SmsCountryCodes()
+    public void SmsCountryCodes()
     {
         Open("SMS");
         Click("初始化");
@@ -393,7 +393,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D03_CathospitalCheckFcmStartsTheCheck()
+    public void CathospitalCheckFcmStartsTheCheck()
     {
         SignIn();
         Open("ch");
@@ -404,7 +404,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D04_AdInitListsTheProviders()
+    public void AdInitListsTheProviders()
     {
         Open("ad");
         Click("初始化");
@@ -412,14 +412,14 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D09_NativeLocale()
+    public void NativeLocale()
     {
         Open("nativeapi");
         Assert.Contains("Result:", Click("Get Locale"));
     }
 
     [Fact]
-    public void D16_SocialShareThroughTheDummySocialSdkSucceeds()
+    public void SocialShareThroughTheDummySocialSdkSucceeds()
     {
         Assert.Contains("未分享", Open("socialShare"));
         Select("切换分享类型", "Facebook");
@@ -430,7 +430,7 @@ public class DevToolTests
 
 
     [Fact]
-    public void D17_SupplementaryInitAndTapTapState()
+    public void SupplementaryInitAndTapTapState()
     {
         Open("supplementary");
         Click("Init");
@@ -438,7 +438,7 @@ public class DevToolTests
     }
 
     [Fact]
-    public void D18_HotUpdateQueryShowsTheAnswer()
+    public void HotUpdateQueryShowsTheAnswer()
     {
         Open("hotupdate");
         Fill("Tag", "v1");

@@ -39,7 +39,7 @@ public class DoctorJobTests
     }
 
     [Fact]
-    public void G18_JobFairRecruitAndHireByTaps()
+    public void JobFairRecruitAndHireByTaps()
     {
         Boot();
         Profile.m_coin = 10000;
@@ -103,7 +103,7 @@ public class DoctorJobTests
     }
 
     [Fact]
-    public void G17_DispatchPutsDoctorInRoomAndTakesHimOut()
+    public void DispatchPutsDoctorInRoomAndTakesHimOut()
     {
         Boot();
         DoctorVO doctor = Hire();
@@ -118,7 +118,7 @@ public class DoctorJobTests
     }
 
     [Fact]
-    public void G17_TheWardLeftForTheJobFairOpensAgainOnATap()
+    public void TheWardLeftForTheJobFairOpensAgainOnATap()
     {
         Boot();
         OpenRoom();
@@ -134,7 +134,7 @@ public class DoctorJobTests
     }
 
     [Fact]
-    public void G17_TheRoomArrowsStepFromTheShownRoom()
+    public void TheRoomArrowsStepFromTheShownRoom()
     {
         Boot();
         SickroomProxy rooms = Proxy<SickroomProxy>("proxy_sickroom");
@@ -189,7 +189,7 @@ public class DoctorJobTests
     }
 
     [Fact]
-    public void G19_FireRemovesDoctorAndEmptiesHisRoom()
+    public void FireRemovesDoctorAndEmptiesHisRoom()
     {
         Boot();
         DoctorVO doctor = Hire();
@@ -201,7 +201,7 @@ public class DoctorJobTests
     }
 
     [Fact]
-    public void G20_TrainingRaisesPropertiesToTheCapAndStartsCooldown()
+    public void TrainingRaisesPropertiesToTheCapAndStartsCooldown()
     {
         Boot();
         DoctorVO doctor = Hire();
@@ -232,7 +232,7 @@ public class DoctorJobTests
     }
 
     [Fact]
-    public void G23_AvatarDoctorCreateRenameReset()
+    public void AvatarDoctorCreateRenameReset()
     {
         Boot();
         Send("09-12", null, "Momo");
@@ -310,7 +310,7 @@ public class DoctorJobTests
     }
 
     [Fact]
-    public void G26_SecretaryUsesTicketOrGems()
+    public void SecretaryUsesTicketOrGems()
     {
         Boot();
         ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
@@ -347,7 +347,7 @@ public class DoctorJobTests
     }
 
     [Fact]
-    public void G21_SkillBookFromDoctorPageRaisesExp()
+    public void SkillBookFromDoctorPageRaisesExp()
     {
         Boot();
         DoctorVO doctor = Hire();
@@ -393,7 +393,7 @@ public class DoctorJobTests
     }
 
     [Fact]
-    public void G22_DressDoctorBuysLockedFaceAndUsesTicket()
+    public void DressDoctorBuysLockedFaceAndUsesTicket()
     {
         Boot();
         DoctorVO doctor = Hire();
@@ -443,7 +443,7 @@ public class DoctorJobTests
     }
 
     [Fact]
-    public void G43_HandbookFromMenuShowsHiredRareDoctor()
+    public void HandbookFromMenuShowsHiredRareDoctor()
     {
         Boot();
         RecruitProxy recruit = Proxy<RecruitProxy>("proxy_recruit");
@@ -493,7 +493,7 @@ public class DoctorJobTests
     }
 
     [Fact]
-    public void G44_TodayStarShowsOnTheFirstPlayOfADay()
+    public void TodayStarShowsOnTheFirstPlayOfADay()
     {
         Boot();
         DoctorVO doctor = Hire();

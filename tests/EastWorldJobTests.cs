@@ -53,7 +53,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G64_BigMapGoesToEastWorldAndReturnBack()
+    public void BigMapGoesToEastWorldAndReturnBack()
     {
         ToEastWorld();
         Assert.True(East.m_isInEastWorld);
@@ -73,7 +73,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G64_EastSaveKeepsItsState_MissionsAdvanceWithTime()
+    public void EastSaveKeepsItsState_MissionsAdvanceWithTime()
     {
         // A city whose roads are built gets a mission; a sent car arrives, the cure runs, then it completes.
         Assert.False(East.RefreshMissionPoint());
@@ -107,7 +107,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G65_SendDoctorsToCity_CarArrivesCuresAndResultsPay()
+    public void SendDoctorsToCity_CarArrivesCuresAndResultsPay()
     {
         East.EASTWORLDSAVE.m_roadStatus.Add("Road1");
         HireDoctor();
@@ -156,7 +156,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G65_ACuringMissionFindsASpecialPatient_HisGameIsPlayedFromTheCity()
+    public void ACuringMissionFindsASpecialPatient_HisGameIsPlayedFromTheCity()
     {
         // His game offers the cures of three sickrooms: with none open, none is found.
         SickroomProxy rooms = Proxy<SickroomProxy>("proxy_sickroom");
@@ -198,7 +198,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G65_ResultRules_SuccessLevelsUpAndCountsRank()
+    public void ResultRules_SuccessLevelsUpAndCountsRank()
     {
         East.EASTWORLDSAVE.m_roadStatus.Add("Road1");
         East.RefreshMissionPoint();
@@ -229,7 +229,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G66_EastOpensWithTheAvatarDoctor_FreeApplicationDrawsWithIt()
+    public void EastOpensWithTheAvatarDoctor_FreeApplicationDrawsWithIt()
     {
         Assert.False(East.isOpen());
         Assert.DoesNotContain("btnBigMap", Screen("UI Root/Camera/HudUI"));
@@ -246,7 +246,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G66_BackDuringTheDrawStillDrawsAndStartsTheCooldown()
+    public void BackDuringTheDrawStillDrawsAndStartsTheCooldown()
     {
         ToEastWorld();
         Do("tap UI Root/Camera/EastTutorialUI/clk");
@@ -259,7 +259,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G66_PayToBuildRoad_DoneRoadOpensMission_CooldownEnds()
+    public void PayToBuildRoad_DoneRoadOpensMission_CooldownEnds()
     {
         ToEastWorld();
         Do("tap UI Root/Camera/EastTutorialUI/clk");
@@ -293,7 +293,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G67_EastShopSellsForResearchPoints_ShortageAsks()
+    public void EastShopSellsForResearchPoints_ShortageAsks()
     {
         ToEastWorld();
         Do("tap UI Root/Camera/HudUI/btnShop");
@@ -311,7 +311,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G68_PuzzlePiecesGiveBadgeGifts()
+    public void PuzzlePiecesGiveBadgeGifts()
     {
         for (int piece = 0; piece < 3; piece++)
             East.CollectNewPuzzlePiece(0, piece);
@@ -342,7 +342,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G68_AllPiecesWon_PlacedAndTurnedOnTheBoard_ThePuzzleIsDone_BackClosesIt()
+    public void AllPiecesWon_PlacedAndTurnedOnTheBoard_ThePuzzleIsDone_BackClosesIt()
     {
         for (int piece = 0; piece < 9; piece++)
             East.CollectNewPuzzlePiece(0, piece);
@@ -375,7 +375,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G69_ShioAppearsOnTheEastMap_LanternGameWonGivesGifts()
+    public void ShioAppearsOnTheEastMap_LanternGameWonGivesGifts()
     {
         // The day's event takes turns with the Clusu; it does not come in the hospital.
         East.EASTWORLDSAVE.m_killedClusu = 1;
@@ -404,7 +404,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G69_TheBackKeyClosesTheShioGame()
+    public void TheBackKeyClosesTheShioGame()
     {
         East.EASTWORLDSAVE.m_killedClusu = 1;
         ToEastWorld();
@@ -417,7 +417,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G69_AirJumpNeedsALanternInReach_TimeUpLosesWithoutGifts()
+    public void AirJumpNeedsALanternInReach_TimeUpLosesWithoutGifts()
     {
         East.EASTWORLDSAVE.m_killedClusu = 1;
         ToEastWorld();
@@ -440,7 +440,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G70_TapTheClusuToDeath_ResultShownAndGifts()
+    public void TapTheClusuToDeath_ResultShownAndGifts()
     {
         ToEastWorld();
         Do("tap UI Root/Camera/EastTutorialUI/clk");
@@ -460,7 +460,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G71_EastLeaderboardShowsRank_RewardForPlacesGained()
+    public void EastLeaderboardShowsRank_RewardForPlacesGained()
     {
         ToEastWorld();
         Do("tap UI Root/Camera/HudUI/btnLeaderboard");
@@ -485,7 +485,7 @@ public class EastWorldJobTests
     }
 
     [Fact]
-    public void G72_EastTutorialShowsOnFirstVisit_StepSaved()
+    public void EastTutorialShowsOnFirstVisit_StepSaved()
     {
         ToEastWorld();
         Assert.Contains("Welcome to the East", Screen("UI Root/Camera/EastTutorialUI"));

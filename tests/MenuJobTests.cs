@@ -30,7 +30,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void G27_TimelineShowsAnUnlockedFragment_ItsRowsGemsAreClaimedOnce()
+    public void TimelineShowsAnUnlockedFragment_ItsRowsGemsAreClaimedOnce()
     {
         TimelineProxy timeline = Proxy<TimelineProxy>("proxy_timeline");
         timeline.UnlockTimeline();
@@ -46,7 +46,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void G55_SettingsMusicSwitch_TurnsMusicOffAndKeepsIt()
+    public void SettingsMusicSwitch_TurnsMusicOffAndKeepsIt()
     {
         OpenFromMenu("btnSettings");
         Assert.True(Proxy<SettingProxy>("proxy_setting").SETTINGS_VO.m_musicOn);
@@ -58,7 +58,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void G55_Language_ChosenOneIsKeptAndSystemFollowsTheDevice()
+    public void Language_ChosenOneIsKeptAndSystemFollowsTheDevice()
     {
         OpenFromMenu("btnSettings");
         SettingProxy settings = Proxy<SettingProxy>("proxy_setting");
@@ -71,7 +71,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void G45_Leaderboard_ShowsRankAndPaysEachReachedBandOnce()
+    public void Leaderboard_ShowsRankAndPaysEachReachedBandOnce()
     {
         Save.m_curMaxRegion = 2;    // two illnesses found: the band of rank 9
         Do("tap UI Root/Camera/HudUI/btnLeaderboard");
@@ -95,7 +95,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void G45_ScanningASecondIllness_RanksUpWithAMarqueeAndTheBoardButtonFlashes()
+    public void ScanningASecondIllness_RanksUpWithAMarqueeAndTheBoardButtonFlashes()
     {
         // The first illness keeps the first band's rank: nothing is announced.
         Do("tap UI Root/Camera/HudUI/btnLifeTree");
@@ -116,7 +116,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void G45_CleaningAWardToTheNextSatisfactionBand_IsAnnouncedOnce()
+    public void CleaningAWardToTheNextSatisfactionBand_IsAnnouncedOnce()
     {
         SickroomStatusVO room = Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1");
         room.m_status = 3;
@@ -131,7 +131,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void G45_Satisfaction_NewBestReachesBandOnlyUpward()
+    public void Satisfaction_NewBestReachesBandOnlyUpward()
     {
         LeaderboardProxy board = Proxy<LeaderboardProxy>("proxy_leaderboard");
         Assert.False(board.UpdateSatisfaction(5));         // same band
@@ -148,7 +148,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void G47_Achievements_HiredDoctorsCountAndTierGemsAreClaimedOnce()
+    public void Achievements_HiredDoctorsCountAndTierGemsAreClaimedOnce()
     {
         DoctorProxy doctors = Proxy<DoctorProxy>("proxy_doctor");
         Profile.m_coin = 10000;
@@ -169,7 +169,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void G47_CoinsEarnedFromAWard_CountAtOnceAndTheBannerShows()
+    public void CoinsEarnedFromAWard_CountAtOnceAndTheBannerShows()
     {
         // A ward slept full with 1000 coins to collect: a tap on it harvests them.
         SickroomStatusVO room = Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1");

@@ -46,7 +46,7 @@ public class MissionJobTests
     }
 
     [Fact]
-    public void G46_TouchPatient_BarOffersReward_BoardPaysAndNextMissionStarts()
+    public void TouchPatient_BarOffersReward_BoardPaysAndNextMissionStarts()
     {
         Assert.Equal("NewMainMB1-1", Missions.CUR_MAINLINE_MISSION);
         TapNewPatient();
@@ -88,7 +88,7 @@ public class MissionJobTests
     const string Board = "HospitalScene/TileMap/MapRegion-0/_items/emptyItem";
 
     [Fact]
-    public void G46_UrgentMission_ShownDoneRewardedThenComingAndStartedForGems()
+    public void UrgentMission_ShownDoneRewardedThenComingAndStartedForGems()
     {
         Profile.m_tutorialSetFinish[1] = 100;   // played after the first tutorial, on the next start
         Proxy<SaveDataProxy>("proxy_save_data").Save();
@@ -124,7 +124,7 @@ public class MissionJobTests
     }
 
     [Fact]
-    public void G46_Triggers_CountByTypeAndAmount_FinishOnceAndPersist()
+    public void Triggers_CountByTypeAndAmount_FinishOnceAndPersist()
     {
         Send("22-01", new MissionTriggerVO(22, 1));
         Missions.FetchMissionReward("NewMainMB1-1", "missp");
@@ -161,7 +161,7 @@ public class MissionJobTests
     }
 
     [Fact]
-    public void G46_ASubTaskShowsTheSameHelpOnTheBarAndTheBoard()
+    public void ASubTaskShowsTheSameHelpOnTheBarAndTheBoard()
     {
         Send("22-01", new MissionTriggerVO(22, 1));
         Missions.FetchMissionReward("NewMainMB1-1", "missp");
@@ -183,7 +183,7 @@ public class MissionJobTests
     }
 
     [Fact]
-    public void G46_SkipSubMission_FinishesItOnceThenCoolsDown()
+    public void SkipSubMission_FinishesItOnceThenCoolsDown()
     {
         MissionBoardVO mission = Missions.GetMissionById("NewMainMB1-1");
         Assert.False(Missions.isMissionCanSkip(MissionTriggerVO.TRIGGER_COIN));
@@ -200,7 +200,7 @@ public class MissionJobTests
     }
 
     [Fact]
-    public void G46_UrgencyMissions_UnlockStartExpireAndStartNextForGems()
+    public void UrgencyMissions_UnlockStartExpireAndStartNextForGems()
     {
         Missions.RefreshUrgencyMission();
         Assert.Equal("", Missions.CUR_URGENCY_MISSION);   // locked until the reward unlocks them
@@ -243,7 +243,7 @@ public class MissionJobTests
     }
 
     [Fact]
-    public void G35_HoldTheMap_BuyADecoration_ItIsPaidPlacedAndBuiltAgainOnTheNextStart()
+    public void HoldTheMap_BuyADecoration_ItIsPaidPlacedAndBuiltAgainOnTheNextStart()
     {
         Profile.m_coin = 500;
         PreviewDecoration(1);
@@ -265,7 +265,7 @@ public class MissionJobTests
     }
 
     [Fact]
-    public void G35_ShortOfCoinsOrCancelled_TheCellIsRestoredAndNothingPaid()
+    public void ShortOfCoinsOrCancelled_TheCellIsRestoredAndNothingPaid()
     {
         Profile.m_coin = 50;
         PreviewDecoration(1);
@@ -284,7 +284,7 @@ public class MissionJobTests
     }
 
     [Fact]
-    public void G35_LockedDecorationIgnoresTaps_RedPointsCountTheUnlockedUnseenItems()
+    public void LockedDecorationIgnoresTaps_RedPointsCountTheUnlockedUnseenItems()
     {
         // Decoration 4 (the third small one) unlocks at build level 1.
         Proxy<HospitalProxy>("proxy_hospital").GetItemLis(1)[2].m_unlockLevel = 1;
@@ -305,7 +305,7 @@ public class MissionJobTests
     }
 
     [Fact]
-    public void G35_GemDecorationIsBoughtOnce_AndStaysAvailableBehindASwitchThatIsOff()
+    public void GemDecorationIsBoughtOnce_AndStaysAvailableBehindASwitchThatIsOff()
     {
         Profile.m_gem = 30;
         Do("hold HospitalScene/TileMap");

@@ -82,7 +82,7 @@ public class OnlineJobTests : IDisposable
     static string MessageBoxText() { return Label("UI Root/Camera/MessageBoxUI/txtInfo"); }
 
     [Fact]
-    public void G02_TheLoginSceneSignsInWithThisDeviceAndStartsANewGame()
+    public void TheLoginSceneSignsInWithThisDeviceAndStartsANewGame()
     {
         NewDevice();
         LoginAndPlay();
@@ -92,7 +92,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G02_ALoginTheServerRefusesGivesTheButtonBack()
+    public void ALoginTheServerRefusesGivesTheButtonBack()
     {
         NewDevice();
         var cfg = PELTAROServerConfig.currentConfig;
@@ -112,7 +112,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G02_ASecondLoginOnThisDeviceKeepsTheProgress_AGuestIsWarned()
+    public void ASecondLoginOnThisDeviceKeepsTheProgress_AGuestIsWarned()
     {
         string dir = Path.Combine(Path.GetTempPath(), "online-tests-" + Guid.NewGuid().ToString("N"));
         NewDevice(dir);
@@ -139,7 +139,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G03_AGuestsPurchaseOffersTheRealNameCheck()
+    public void AGuestsPurchaseOffersTheRealNameCheck()
     {
         NewDevice();
         BootGame();
@@ -173,7 +173,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G03_AValidIdAndChineseNameAreSaved_AnInvalidIdIsRefused()
+    public void AValidIdAndChineseNameAreSaved_AnInvalidIdIsRefused()
     {
         NewDevice();
         BootGame();
@@ -212,7 +212,7 @@ public class OnlineJobTests : IDisposable
     static string m_serverFolder() { return TestServer.Start().DataFolder; }
 
     [Fact]
-    public void G06_AnAppOlderThanTheRemoteMinimumShowsOnlyTheUpdateScreen()
+    public void AnAppOlderThanTheRemoteMinimumShowsOnlyTheUpdateScreen()
     {
         RemoteConfig("9.0.0");
         try
@@ -240,7 +240,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G57_AGiftCodeWhoseReplyIsNotSignedIsRefused()
+    public void AGiftCodeWhoseReplyIsNotSignedIsRefused()
     {
         NewDevice();
         LoginAndPlay();
@@ -256,7 +256,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G57_WithoutALoginNoCodeIsRedeemed()
+    public void WithoutALoginNoCodeIsRedeemed()
     {
         NewDevice();
         BootGame();
@@ -276,7 +276,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G58_TheUploadedSaveLocksThisCopyAndGoesToAnotherDeviceWithItsCode()
+    public void TheUploadedSaveLocksThisCopyAndGoesToAnotherDeviceWithItsCode()
     {
         string deviceA = Path.Combine(Path.GetTempPath(), "online-tests-" + Guid.NewGuid().ToString("N"));
         NewDevice(deviceA);
@@ -307,7 +307,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G58_AWrongCodeIsRefused_ALockedCopyCanStartANewGame()
+    public void AWrongCodeIsRefused_ALockedCopyCanStartANewGame()
     {
         NewDevice();
         LoginAndPlay();
@@ -328,7 +328,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G58_WithoutALoginTheUploadIsRefusedAndNothingLocks()
+    public void WithoutALoginTheUploadIsRefusedAndNothingLocks()
     {
         NewDevice();
         BootGame();
@@ -338,7 +338,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G59_UpdateNowUploadsTheSaveAndShowsWhen()
+    public void UpdateNowUploadsTheSaveAndShowsWhen()
     {
         NewDevice();
         LoginAndPlay();
@@ -360,7 +360,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G59_SyncFailsWithoutALoginAndWhenAnotherDeviceTookTheSave()
+    public void SyncFailsWithoutALoginAndWhenAnotherDeviceTookTheSave()
     {
         NewDevice();
         BootGame();
@@ -399,7 +399,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G59_APhoneBoundInTheSMSDialog_BoundOnAnotherDeviceSwitchesToItsAccount()
+    public void APhoneBoundInTheSMSDialog_BoundOnAnotherDeviceSwitchesToItsAccount()
     {
         NewDevice();
         LoginAndPlay();
@@ -422,7 +422,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G59_TheDummySMSSendsOnlyToZone0000_AnEmptyCodeCancelsTheLogin()
+    public void TheDummySMSSendsOnlyToZone0000_AnEmptyCodeCancelsTheLogin()
     {
         NewDevice();
         LoginAndPlay();
@@ -447,7 +447,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G60_AFollowedAccountClaimsTheFollowAward()
+    public void AFollowedAccountClaimsTheFollowAward()
     {
         NewDevice();
         BootGame();
@@ -479,7 +479,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G24_G28_TheQRViewShowsAPayloadAsAReadableQRAndAShortCodeAsText()
+    public void TheQRViewShowsAPayloadAsAReadableQRAndAShortCodeAsText()
     {
         NewDevice();
         BootGame();
@@ -517,7 +517,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G24_G25_TheAvatarDoctorsCodeTypedInAnotherGameBringsHimAsAFriendsDoctor()
+    public void TheAvatarDoctorsCodeTypedInAnotherGameBringsHimAsAFriendsDoctor()
     {
         NewDevice();
         BootGame();
@@ -542,7 +542,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G25_AMistypedFriendCodeIsRefusedWithTheGamesMessage()
+    public void AMistypedFriendCodeIsRefusedWithTheGamesMessage()
     {
         NewDevice();
         BootGame();
@@ -556,7 +556,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G28_AStoryFragmentsCodeTypedInAnotherGamesTimelineUnlocksThatFragment()
+    public void AStoryFragmentsCodeTypedInAnotherGamesTimelineUnlocksThatFragment()
     {
         NewDevice();
         BootGame();
@@ -624,7 +624,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void G25_CodesThatDoNotReadAddNoDoctorAndUnlockNoStory()
+    public void CodesThatDoNotReadAddNoDoctorAndUnlockNoStory()
     {
         NewDevice();
         BootGame();

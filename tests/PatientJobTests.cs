@@ -25,7 +25,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G14_TapPatientOnMap_BecomesCurrentAndCountsForMission()
+    public void TapPatientOnMap_BecomesCurrentAndCountsForMission()
     {
         Boot();
         Patient patient = CreatePatient("Sickroom1");
@@ -39,7 +39,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G31_TapPatientWithGift_CollectsGiftOnce()
+    public void TapPatientWithGift_CollectsGiftOnce()
     {
         Boot();
         Patient patient = CreatePatient("Sickroom1");
@@ -55,7 +55,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G31_TreatedPatientComesOutWithItsGift_ATapOnTheMapCollectsIt()
+    public void TreatedPatientComesOutWithItsGift_ATapOnTheMapCollectsIt()
     {
         Boot();
         PatientGiftProxy gifts = Proxy<PatientGiftProxy>("proxy_patient_gift");
@@ -82,7 +82,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G31_ACollectedGiftOpensThePrizeDrawOfItsGroup_GetRewardGrantsThePrize()
+    public void ACollectedGiftOpensThePrizeDrawOfItsGroup_GetRewardGrantsThePrize()
     {
         Boot();
         Patient patient = CreatePatient("Sickroom1");
@@ -102,7 +102,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G31_DrawFromGroup_OneWeightedItem_EveryItemComes_TheBoxPaysTheItemsReward()
+    public void DrawFromGroup_OneWeightedItem_EveryItemComes_TheBoxPaysTheItemsReward()
     {
         Boot();
         PatientGiftProxy gifts = Proxy<PatientGiftProxy>("proxy_patient_gift");
@@ -123,7 +123,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G15_HarvestFullRoom_CreditsIncomeAndOpensRoom()
+    public void HarvestFullRoom_CreditsIncomeAndOpensRoom()
     {
         Boot();
         SickroomProxy rooms = Proxy<SickroomProxy>("proxy_sickroom");
@@ -147,7 +147,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G29_CatchSpyDog_DropsCoinsOrStoryNode()
+    public void CatchSpyDog_DropsCoinsOrStoryNode()
     {
         Boot();
         Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1").m_status = GameConst.SICKROOM_STATUS_AVAILABLE;
@@ -165,7 +165,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G29_UnlockedSpyDogShowsOnTheMap_ATapCatchesItForCoins()
+    public void UnlockedSpyDogShowsOnTheMap_ATapCatchesItForCoins()
     {
         Boot();
         Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1").m_status = GameConst.SICKROOM_STATUS_AVAILABLE;
@@ -191,7 +191,7 @@ public class PatientJobTests
     const string Sickroom1 = "HospitalScene/TileMap/MapRegion-0/_items/commonItem_Sickroom1";
 
     [Fact]
-    public void G04_TutorialSet1PlaysByTapsFromTheScanToTheMissionBoard()
+    public void TutorialSet1PlaysByTapsFromTheScanToTheMissionBoard()
     {
         Boot();
         for (int i = 1; i <= 3; i++) Tap("UI Root/Camera/TutorialUI/clk_talk_" + i);
@@ -249,7 +249,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G04_OldPeterUnlockedOnceSets1And4AreDone_StartsSet3_RewardOkShowsItsFirstTalk()
+    public void OldPeterUnlockedOnceSets1And4AreDone_StartsSet3_RewardOkShowsItsFirstTalk()
     {
         Boot();
         ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
@@ -290,7 +290,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G04_Set4StartsOnTheShopMissionWithNoAvatar_LeadsByTapsToTheAvatarName()
+    public void Set4StartsOnTheShopMissionWithNoAvatar_LeadsByTapsToTheAvatarName()
     {
         ProfileProxy profile = AfterSet1WithMission1Done();
         // Its reward brings the shop mission (type 20, "22-05"): set 4 starts; the reward box's OK shows its first talk.
@@ -320,7 +320,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G04_Set4IsPassedOverWhenTheAvatarExists_OldPeterThenStartsSet3()
+    public void Set4IsPassedOverWhenTheAvatarExists_OldPeterThenStartsSet3()
     {
         ProfileProxy profile = AfterSet1WithMission1Done();
         profile.PROFILE_VO.m_avatarDoctor = "Doctor1";
@@ -333,7 +333,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G04_MissionBoardStepMovesTheCameraToTheBoard_UnknownItemTypeHasNoPosition()
+    public void MissionBoardStepMovesTheCameraToTheBoard_UnknownItemTypeHasNoPosition()
     {
         Boot();
         HospitalProxy hospital = Proxy<HospitalProxy>("proxy_hospital");
@@ -343,7 +343,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G32_MenuOpensHandbook_EachCategoryHoldsSixIllnesses_TheFoundOneOpensItsDetails()
+    public void MenuOpensHandbook_EachCategoryHoldsSixIllnesses_TheFoundOneOpensItsDetails()
     {
         Boot();
         // One room open of the table's 84: 1% found.
@@ -383,7 +383,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G37_RipeFishTreeTapped_GivesGemsAndRegrows()
+    public void RipeFishTreeTapped_GivesGemsAndRegrows()
     {
         Boot();
         ProfileProxy profile = Proxy<ProfileProxy>("proxy_profile");
@@ -402,7 +402,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G37_FishTreeRipensOnTheSecondTick_AndOnlyThenTakesTaps()
+    public void FishTreeRipensOnTheSecondTick_AndOnlyThenTakesTaps()
     {
         Boot();
         FishTree tree = PlantFishTree(Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.m_time - 6 * 3600 + 0.5, false);
@@ -413,7 +413,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G37_TheMapsFishTreeInRegionOneGrowsAfterTheFirstScanAndIsHarvestedByATap_ItsDrugShopOpensThePillBox()
+    public void TheMapsFishTreeInRegionOneGrowsAfterTheFirstScanAndIsHarvestedByATap_ItsDrugShopOpensThePillBox()
     {
         Boot();
         Tap("UI Root/Camera/HudUI/btnLifeTree");
@@ -440,7 +440,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G15_TapFullRoomOnMap_HarvestsAndDropsTheCoins_LockedRoomSaysSo()
+    public void TapFullRoomOnMap_HarvestsAndDropsTheCoins_LockedRoomSaysSo()
     {
         Boot();
         const string room = "HospitalScene/TileMap/MapRegion-0/_items/commonItem_Sickroom1";
@@ -464,7 +464,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G14_WorkingRoomTakesPatientsIn_OneArrivesAtTheWaitingArea()
+    public void WorkingRoomTakesPatientsIn_OneArrivesAtTheWaitingArea()
     {
         Boot();
         SickroomStatusVO status = Proxy<SickroomProxy>("proxy_sickroom").GetSickroomStatusById("Sickroom1");
@@ -507,7 +507,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G30_AMisdiagnosisBringsATrouble_TapsOnTheMapFixItAndItsCooldownStarts()
+    public void AMisdiagnosisBringsATrouble_TapsOnTheMapFixItAndItsCooldownStarts()
     {
         // The remote config (the maker's server) sets the chances: here certain at the first misdiagnosis.
         string cfg = Path.Combine(TestServer.Start().DataFolder, "cdn", "remoteCfgNew.androidChina.txt");
@@ -545,7 +545,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G30_PastTheLastCountNoTroubleWhileTheCooldownRuns()
+    public void PastTheLastCountNoTroubleWhileTheCooldownRuns()
     {
         string cfg = Path.Combine(TestServer.Start().DataFolder, "cdn", "remoteCfgNew.androidChina.txt");
         string oldCfg = File.ReadAllText(cfg), oldHosts = Environment.GetEnvironmentVariable("GAME_HOSTS");
@@ -575,7 +575,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G30_TroubleOfTheLastHourComesBack_ByDefaultMisdiagnosesBringNone()
+    public void TroubleOfTheLastHourComesBack_ByDefaultMisdiagnosesBringNone()
     {
         Boot();
         ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
@@ -592,7 +592,7 @@ public class PatientJobTests
     }
 
     [Fact]
-    public void G14_WorkingRoomTreatsPatients_EachPaysAndIsCuredOrMisdiagnosed()
+    public void WorkingRoomTreatsPatients_EachPaysAndIsCuredOrMisdiagnosed()
     {
         Boot();
         ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;

@@ -95,7 +95,7 @@ public class PillJobTests
     }
 
     [Fact]
-    public void G63_APillPatientComesTapsOpenItsPageAndTheRightPillsCureIt()
+    public void APillPatientComesTapsOpenItsPageAndTheRightPillsCureIt()
     {
         StaticMapItem smi = ArrivedPillPatient();
         string id = Pills.GetPatientIDBySMI(smi);

@@ -26,7 +26,7 @@ public class ShopJobTests : IDisposable
     static ProfileVO Profile { get { return Proxy<ProfileProxy>("proxy_profile").PROFILE_VO; } }
 
     [Fact]
-    public void G49_BuyGemsInShop_PaidGrantsOnce()
+    public void BuyGemsInShop_PaidGrantsOnce()
     {
         SingletonClass<DummyIAPProvider>.instance.SetPaidForTest(true);
         float gems = Profile.getGemNum();
@@ -99,7 +99,7 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G56_RateTheGameFromSettings_TheNewVersionFlagStaysHidden()
+    public void RateTheGameFromSettings_TheNewVersionFlagStaysHidden()
     {
         Do("tap UI Root/Camera/HudUI/btnMenu");
         Do("tap UI Root/Camera/GameMenu/btnSettings");
@@ -116,7 +116,7 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G53_TimeLimitedDiscountOfferedOnResume_RefusedThenBought_EndsAfterAnHour()
+    public void TimeLimitedDiscountOfferedOnResume_RefusedThenBought_EndsAfterAnHour()
     {
         DiscountProxy discount = Proxy<DiscountProxy>("proxy_discount");
         Assert.DoesNotContain("btnDiscount", Screen("UI Root/Camera/HudUI"));
@@ -148,7 +148,7 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G39_AnnouncementShownConfirmedAndItsRewardClaimedOnce()
+    public void AnnouncementShownConfirmedAndItsRewardClaimedOnce()
     {
         BillboardProxy board = Proxy<BillboardProxy>("proxy_billboard");
         RemoteConfig rc = new RemoteConfig { m_announceNum = 2 };
@@ -176,7 +176,7 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G33_HandbillSharedThroughTheDummySocialSdkStartsAnAdCampaign()
+    public void HandbillSharedThroughTheDummySocialSdkStartsAnAdCampaign()
     {
         PromotionProxy promotion = Proxy<PromotionProxy>("proxy_promotion");
         Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
@@ -208,7 +208,7 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G42_ChristmasEventGivesASockADayOnResume_Saved()
+    public void ChristmasEventGivesASockADayOnResume_Saved()
     {
         int socks = Profile.m_christmasSock;
         // Out of the event: none.
@@ -225,7 +225,7 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G54_DummyVideoAdPlaysToTheEndAndRewards()
+    public void DummyVideoAdPlaysToTheEndAndRewards()
     {
         AdProxy ads = Proxy<AdProxy>("proxy_ad");
         Assert.True(ads.CanWatchVideoAd(0, false, "test"));
@@ -245,7 +245,7 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G38_TapTheMapBillboard_ItsVideoGivesGemsOncePerCooldown_OthersPromote()
+    public void TapTheMapBillboard_ItsVideoGivesGemsOncePerCooldown_OthersPromote()
     {
         RandomBillboard board = Player.Find("HospitalScene/Billboard").GetComponent<RandomBillboard>();
         // The board shows one at random; here the video one.
@@ -268,7 +268,7 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G54_PrizeDrawDoubledByAVideo_OnlyThatDrawPaysDouble()
+    public void PrizeDrawDoubledByAVideo_OnlyThatDrawPaysDouble()
     {
         Assert.True(GameChannelMgr.SharedInstance.AllowVideoAD);
         for (int draw = 0; draw < 2; draw++)
@@ -300,7 +300,7 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G41_WukongAppearsOnTheMap_ATapAndTwoCutsGiveARedPacket()
+    public void WukongAppearsOnTheMap_ATapAndTwoCutsGiveARedPacket()
     {
         const string WuKong = "HospitalScene/TileMap/WuKong(Clone)";
         Player.Run(1.5f);
@@ -326,7 +326,7 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G52_OfferAfterBuildingASickroomWhenCoinsRunShort()
+    public void OfferAfterBuildingASickroomWhenCoinsRunShort()
     {
         typeof(RemoteConfigProxy).GetField("m_remoteText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
             .SetValue(Proxy<RemoteConfigProxy>("proxy_remote_config"), new System.Collections.Generic.Dictionary<string, string> { { "PopIapWindowID", "2" }, { "PopIapWindowOrder", "NewPlayerPackage" } });
@@ -355,7 +355,7 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G48_DailyBonusOncePerDay_NextDayMovesOn()
+    public void DailyBonusOncePerDay_NextDayMovesOn()
     {
         DailyBonusProxy bonus = Proxy<DailyBonusProxy>("proxy_daily_bouns");
         float coins = Profile.m_coin;
@@ -381,7 +381,7 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G51_GiftPackBoughtThenClaimed()
+    public void GiftPackBoughtThenClaimed()
     {
         GiftPackProxy packs = Proxy<GiftPackProxy>("proxy_gift_pack");
         Assert.Equal(1, packs.GetGiftPackStatus("GiftpackVO1"));
@@ -406,7 +406,7 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G51_GiftPackScreen_BuyAndClaimByTaps()
+    public void GiftPackScreen_BuyAndClaimByTaps()
     {
         Do("tap UI Root/Camera/HudUI/btnGiftPack");
         // Unpaid: the refusal is told on the gift packs.
@@ -427,7 +427,7 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G40_UnlockDealReward_DealsThreeOffers_KeptUntilForced()
+    public void UnlockDealReward_DealsThreeOffers_KeptUntilForced()
     {
         DealProxy deal = Proxy<DealProxy>("proxy_deal");
         deal.StartNewDeal(true); // still locked: no offers
@@ -451,7 +451,7 @@ public class ShopJobTests : IDisposable
     }
 
     [Fact]
-    public void G40_TapOldPeterAndTradeCoinsForGems()
+    public void TapOldPeterAndTradeCoinsForGems()
     {
         // Locked: a tap on him opens nothing.
         Do("tap " + OldPeter);
@@ -541,7 +541,7 @@ public class ShopJobTests : IDisposable
 
     /// <summary>G50: this channel allows no offer wall (AllowRewardedWall) and none exists here: the shop hides its free-gem button.</summary>
     [Fact]
-    public void G50_NoOfferWallHere_FreeGemButtonHidden()
+    public void NoOfferWallHere_FreeGemButtonHidden()
     {
         Do("tap UI Root/Camera/HudUI/btnShop");
         Assert.DoesNotContain("btnFreeGem", Screen("UI Root/Camera/ShopUI"));

@@ -48,7 +48,7 @@ public class SickroomJobTests
     }
 
     [Fact]
-    public void G08_ScanAtLifeTreeFindsTheFirstIllness()
+    public void ScanAtLifeTreeFindsTheFirstIllness()
     {
         Boot();
         Assert.Equal(SickroomStatusVO.Status.LOCK, Room("Sickroom1").m_status);
@@ -88,7 +88,7 @@ public class SickroomJobTests
     const string MapRoom1 = "HospitalScene/TileMap/MapRegion-0/_items/commonItem_Sickroom1";
 
     [Fact]
-    public void G09_BuildRoomFromItsPanel_SpendsBuildingCoins_DoneAfterItsTime()
+    public void BuildRoomFromItsPanel_SpendsBuildingCoins_DoneAfterItsTime()
     {
         Boot();
         Given("Sickroom1", 1, coin: 500);
@@ -166,7 +166,7 @@ public class SickroomJobTests
     }
 
     [Fact]
-    public void G10_UpgradeFromTheOptionScreen_RaisesLevelWhenDone()
+    public void UpgradeFromTheOptionScreen_RaisesLevelWhenDone()
     {
         Boot();
         Given("Sickroom1", 4);
@@ -180,7 +180,7 @@ public class SickroomJobTests
     }
 
     [Fact]
-    public void G10_UpgradeFromTheSickroomListCard_AfterItsConfirm()
+    public void UpgradeFromTheSickroomListCard_AfterItsConfirm()
     {
         Boot();
         Given("Sickroom1", 3);
@@ -215,7 +215,7 @@ public class SickroomJobTests
     }
 
     [Fact]
-    public void G11_SpeedUpBuildingWithGems()
+    public void SpeedUpBuildingWithGems()
     {
         Boot();
         Given("Sickroom1", 1, coin: 500, gem: 100);
@@ -262,7 +262,7 @@ public class SickroomJobTests
     }
 
     [Fact]
-    public void G12_ComfortSwitchesRaiseSatisfactionForCoins_CleaningAddsOne()
+    public void ComfortSwitchesRaiseSatisfactionForCoins_CleaningAddsOne()
     {
         Boot();
         SickroomStatusVO room = Given("Sickroom1", 4, level: 4, coin: 100);
@@ -293,7 +293,7 @@ public class SickroomJobTests
     }
 
     [Fact]
-    public void G13_SickroomListFromMenu_IconJumpsToTheRoom()
+    public void SickroomListFromMenu_IconJumpsToTheRoom()
     {
         Boot();
         Given("Sickroom2", 3);
@@ -309,7 +309,7 @@ public class SickroomJobTests
     }
 
     [Fact]
-    public void G13_SickroomListCardShowsTheCoinIncomeLessTheRoomCost()
+    public void SickroomListCardShowsTheCoinIncomeLessTheRoomCost()
     {
         Boot();
         Send("19-01", Proxy<RecruitProxy>("proxy_recruit").RECRUIT_TYPE[0]);
@@ -342,7 +342,7 @@ public class SickroomJobTests
     }
 
     [Fact]
-    public void G16_AutoHarvestCollectsEverySleepingRoom()
+    public void AutoHarvestCollectsEverySleepingRoom()
     {
         Boot();
         Given("Sickroom1", 4, coin: 0).m_unharvestSickman = 3;

@@ -27,7 +27,7 @@ public class StartTests
     }
 
     [Fact]
-    public void G01_FirstPlayShowsTutorialAndHud_SecondRunContinues()
+    public void FirstPlayShowsTutorialAndHud_SecondRunContinues()
     {
         Boot();
         Assert.True(Proxy<BridgeProxy>("proxy_bridge").IS_FIRST_PLAY);
@@ -46,7 +46,7 @@ public class StartTests
     }
 
     [Fact]
-    public void G05_BackKeySaves_SecondPressWithinTwoSecondsQuits()
+    public void BackKeySaves_SecondPressWithinTwoSecondsQuits()
     {
         Boot();
         // The tutorial holds the back key; with it finished the HUD is the only screen.
@@ -68,7 +68,7 @@ public class StartTests
     }
 
     [Fact]
-    public void G05_BackKeyInTutorialDoesNothing()
+    public void BackKeyInTutorialDoesNothing()
     {
         Boot();
         Assert.True(Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL);
@@ -78,7 +78,7 @@ public class StartTests
     }
 
     [Fact]
-    public void G07_ClockBackLocksSavingAndShowsLock_RecoveryUnlocks()
+    public void ClockBackLocksSavingAndShowsLock_RecoveryUnlocks()
     {
         Boot();
         ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
@@ -99,7 +99,7 @@ public class StartTests
     }
 
     [Fact]
-    public void G07_ClockBackFreezesGame_RecoveryUnfreezes()
+    public void ClockBackFreezesGame_RecoveryUnfreezes()
     {
         Boot();
         ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
@@ -113,7 +113,7 @@ public class StartTests
     }
 
     [Fact]
-    public void G07_ResumeChecksTheClockAtOnce()
+    public void ResumeChecksTheClockAtOnce()
     {
         Boot();
         Proxy<ProfileProxy>("proxy_profile").PROFILE_VO.m_time += 3600;
@@ -122,7 +122,7 @@ public class StartTests
     }
 
     [Fact]
-    public void G07_RecoveryMessageReloadsTheGame()
+    public void RecoveryMessageReloadsTheGame()
     {
         GameFacade first = Boot();
         ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;

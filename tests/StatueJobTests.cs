@@ -31,7 +31,7 @@ public class StatueJobTests
     static Heard Listen(string name) { Heard heard = new Heard(name); GameFacade.Instance.RegisterMediator(heard); return heard; }
 
     [Fact]
-    public void G34_PhotoOfAMapItemIsTakenAndHandedToTheShareBar()
+    public void PhotoOfAMapItemIsTakenAndHandedToTheShareBar()
     {
         // A capturable map item was tapped (CapturedItem.onCapture): the HUD camera button slides in.
         Heard share = Listen("11-78");
@@ -51,7 +51,7 @@ public class StatueJobTests
     }
 
     [Fact]
-    public void G34_ClosingThePhotoSharesNothing()
+    public void ClosingThePhotoSharesNothing()
     {
         Heard share = Listen("11-78");
         Send("11-80", new Texture2D(4, 4));
@@ -64,7 +64,7 @@ public class StatueJobTests
     static WatchMsgVO Harvest(string json) { return new WatchMsgVO(1, json); }
 
     [Fact]
-    public void G61_CoinsAndCansHarvestedOnTheWatchAreCredited()
+    public void CoinsAndCansHarvestedOnTheWatchAreCredited()
     {
         Proxy<BridgeProxy>("proxy_bridge").IN_TUTORIAL = false;
         Send("13-02");
@@ -78,7 +78,7 @@ public class StatueJobTests
     }
 
     [Fact]
-    public void G61_HarvestWaitsForTheTutorialAndEmptyMessagesAreDropped()
+    public void HarvestWaitsForTheTutorialAndEmptyMessagesAreDropped()
     {
         ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
         WatchProxy watch = Proxy<WatchProxy>("proxy_watch");
@@ -95,7 +95,7 @@ public class StatueJobTests
     }
 
     [Fact]
-    public void G36_UpgradingAStatueRaisesItsLevelUpToTheMaxAndRecoloursIt()
+    public void UpgradingAStatueRaisesItsLevelUpToTheMaxAndRecoloursIt()
     {
         StatueProxy statues = Proxy<StatueProxy>("proxy_statue");
         Assert.Equal(0, statues.GetStatueLevel("Statue1"));
@@ -124,7 +124,7 @@ public class StatueJobTests
     static string Text(string widget) { return Player.Find(Build + widget).GetComponent<UILabel>().text; }
 
     [Fact]
-    public void G36_BuildTheStatue_ThenPlaceItOnTheStatueCellOnce()
+    public void BuildTheStatue_ThenPlaceItOnTheStatueCellOnce()
     {
         ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
         profile.m_coin = 1000;
@@ -151,7 +151,7 @@ public class StatueJobTests
     }
 
     [Fact]
-    public void G36_UpgradeNeedsCoinsResearchAndEveryMaterial_AndConsumesThem()
+    public void UpgradeNeedsCoinsResearchAndEveryMaterial_AndConsumesThem()
     {
         ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
         MaterialDroppedVO materials = Proxy<EastWorldMissionProxy>("proxy_eastworld_mission").MaterialDropped;
