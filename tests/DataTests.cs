@@ -35,7 +35,7 @@ public class DataTests
         Assert.Equal(1, data.HIRE_TYPE_DATA[1].m_unlockFunction.m_value);
         Assert.Equal(RewardVO.TYPE_SICKROOM, data.LEAFS_DATA[0].m_unlockRewards[0].m_rewardType);
         Assert.Equal("Sickroom1", data.LEAFS_DATA[0].m_unlockRewards[0].m_target.GetOriginalString());
-        // A list that a row leaves out is empty, as the engine's serializer gives it (G29: a story node's preconditions).
+        // A list that a row leaves out is empty, as the engine's serializer gives it (a story node's preconditions).
         Assert.Empty(data.STORY_NODE_DATA[0].m_preConditions);
         // The map: regions 0 and 1 inside a ring of the surroundings (99), sickrooms placed on it.
         TileMapVO map = data.HOSPITAL_MAP;

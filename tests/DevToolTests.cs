@@ -13,7 +13,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The remote dev-tool panel (D01) and its pages (D02-D18): the panel starts as the player starts it (the native
+/// The remote dev-tool panel and its pages: the panel starts as the player starts it (the native
 /// stand-in's switch PELTARO_DEVTOOL=1, then the [RuntimeInitializeOnLoadMethod] entry), a websocket client on
 /// loopback sends the panel's own event messages and reads the frames it answers.
 /// </summary>
@@ -144,7 +144,7 @@ public class DevToolTests
         Assert.Contains("Result: ", Open("ch"));
     }
 
-    // Analytics initialises once a process: its page (D05) and the self-test page (D02) in one test.
+    // Analytics initialises once a process: its page and the self-test page in one test.
     [Fact]
     public void AnalyticsInitLogsTheInitResult_UnitTestPageShowsTheSelfTests()
     {

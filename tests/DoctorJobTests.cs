@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-/// <summary>Issue 9, the doctor jobs: dispatch, job fair, fire, training, avatar doctor, secretary.</summary>
+/// <summary>The doctor jobs: dispatch, job fair, fire, training, avatar doctor, secretary.</summary>
 [Collection("game")]
 public class DoctorJobTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-/// <summary>G64–G72: the East world, played from a booted game.</summary>
+/// <summary>The East world, played from a booted game.</summary>
 [Collection("game")]
 public class EastWorldJobTests
 {
@@ -128,7 +128,7 @@ public class EastWorldJobTests
 
         mission.m_startTime -= EastWorldMissionMediator.CAR_TIME + East.GetTotalCureTime(mission);
         Player.Run(2.1f);
-        // (A special patient found is the other G65 test.)
+        // (A special patient found is the other test, ACuringMissionFindsASpecialPatient_HisGameIsPlayedFromTheCity.)
         mission.m_bSpecialPtFound = false;
         Assert.Equal((int)EastWorldMissionStatus.Throught, mission.m_status);
         East.GetMissionInfoNum(out int init, out int done, out int special);

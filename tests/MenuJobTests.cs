@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-/// <summary>G55, G45, G47, G27: settings, the leaderboard, achievements and the timeline, opened from the HUD and the
+/// <summary>Settings, the leaderboard, achievements and the timeline, opened from the HUD and the
 /// game menu of a booted game.</summary>
 [Collection("game")]
 public class MenuJobTests

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-/// <summary>G46, G47, G45: missions and the mission bar, achievements and the leaderboard, played from a booted game.</summary>
+/// <summary>Missions and the mission bar, achievements and the leaderboard, played from a booted game.</summary>
 [Collection("game")]
 public class MissionJobTests
 {
@@ -227,7 +227,7 @@ public class MissionJobTests
         Assert.True(Profile.m_gem < 1000);
     }
 
-    // G35: decorate the grounds (Build-Uncle), from a hold on the map.
+    // Decorate the grounds (Build-Uncle), from a hold on the map.
     const string Build = "UI Root/Camera/BuildUncleUI/";
     const string Cell1x1 = "HospitalScene/TileMap/MapRegion-0/_items/commonItem_Building1x1";
 

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-/// <summary>G02, G03, G06, G57–G60: login, account, cloud save, codes and checks, against the stand-in server.</summary>
+/// <summary>Login, account, cloud save, codes and checks, against the stand-in server.</summary>
 [Collection("game")]
 public class OnlineJobTests : IDisposable
 {

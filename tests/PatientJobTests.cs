@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-/// <summary>G04 (the hospital tutorial), G14, G15, G29, G31, G37: patients, income, spy dog, gifts and the fish tree, on a booted game.</summary>
+/// <summary>The hospital tutorial, patients, income, spy dog, gifts and the fish tree, on a booted game.</summary>
 [Collection("game")]
 public class PatientJobTests
 {
@@ -434,7 +434,7 @@ public class PatientJobTests
         Player.Run(0.5f);
         Assert.Equal(gem + 10, profile.PROFILE_VO.m_gem);
         Assert.Contains("  treeNormal4", Screen(tree));
-        // The drug shop beside it (G62) opens the pill box.
+        // The drug shop beside it opens the pill box.
         Tap("HospitalScene/TileMap/MapRegion-1/_items/DragShop");
         Assert.True(Player.Find("UI Root/Camera/PillBoxUI").activeInHierarchy);
     }

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-/// <summary>G62, G63: pill research and making in the drug shop, and treating pill patients, played from a booted game.</summary>
+/// <summary>Pill research and making in the drug shop, and treating pill patients, played from a booted game.</summary>
 [Collection("game")]
 public class PillJobTests
 {

@@ -11,7 +11,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The SDK's test scenes D19–D28, started as the player starts them (`dotnet run --project player -- SCENE`).</summary>
+/// <summary>The SDK's test scenes, started as the player starts them (`dotnet run --project player -- SCENE`).</summary>
 [Collection("Scenes")]
 public class SceneTests : IDisposable
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-/// <summary>Issue 10 (G33, G38-G42, G48-G54, G56): shop, offers, ads and rewards, played from a booted game.</summary>
+/// <summary>Shop, offers, ads and rewards, played from a booted game.</summary>
 [Collection("game")]
 public class ShopJobTests : IDisposable
 {
@@ -539,7 +539,7 @@ public class ShopJobTests : IDisposable
         Assert.NotNull(Profile.m_dealIds[0]);
     }
 
-    /// <summary>G50: this channel allows no offer wall (AllowRewardedWall) and none exists here: the shop hides its free-gem button.</summary>
+    /// <summary>This channel allows no offer wall (AllowRewardedWall) and none exists here: the shop hides its free-gem button.</summary>
     [Fact]
     public void NoOfferWallHere_FreeGemButtonHidden()
     {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-/// <summary>G08-G13, G16: the sickroom jobs on a game booted as the player boots it.</summary>
+/// <summary>The sickroom jobs on a game booted as the player boots it.</summary>
 [Collection("game")]
 public class SickroomJobTests
 {
@@ -58,7 +58,7 @@ public class SickroomJobTests
         Assert.Equal(Constances.SICK_ROOM_STATUS_IDLE, Room("Sickroom1").m_status);
         Assert.True(Room("Sickroom1").m_newUnlock);
         Assert.Equal(1, Proxy<MapRegionProxy>("proxy_map_region").CUR_MAX_REGION);
-        // Region 1 shows at once in place of its placeholder, its fish tree (G37) and drug shop (G62) with it.
+        // Region 1 shows at once in place of its placeholder, its fish tree and drug shop with it.
         Player.Run(Player.Frame);
         Assert.Null(Player.Find("HospitalScene/TileMap/RegionPlaceholder1"));
         Assert.NotNull(Player.Find("HospitalScene/TileMap/MapRegion-1/_items/FishTree"));

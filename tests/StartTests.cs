@@ -8,7 +8,7 @@ using static TestGame;
 [CollectionDefinition("game", DisableParallelization = true)]
 public class GameCollection { }
 
-/// <summary>G01, G05, G07: the game booted as the player boots it, on a data folder of this class.</summary>
+/// <summary>The game booted as the player boots it, on a data folder of this class.</summary>
 [Collection("game")]
 public class StartTests
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-/// <summary>G36 statues (the upgrade rules; its panel needs G35's item lists), G34 photo mode and G61 the watch companion, from a booted game.</summary>
+/// <summary>Statues (the upgrade rules; their panel needs the Build-Uncle item lists), photo mode and the watch companion, from a booted game.</summary>
 [Collection("game")]
 public class StatueJobTests
 {
@@ -111,7 +111,7 @@ public class StatueJobTests
         Assert.Equal(3, Proxy<SaveDataProxy>("proxy_save_data").m_allSavedata.m_eastStatuesBuildVO.m_listStatueLevel[0]);
     }
 
-    // G36 from the Build-Uncle screen (a hold on the map): statues are built (level 1), placed and upgraded.
+    // From the Build-Uncle screen (a hold on the map): statues are built (level 1), placed and upgraded.
     const string Build = "UI Root/Camera/BuildUncleUI/";
 
     static void OpenStatue()
