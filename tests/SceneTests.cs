@@ -77,7 +77,7 @@ public class SceneTests : IDisposable
 
     void NoExceptions() { Assert.DoesNotContain(m_log, l => l.StartsWith("[Exception]")); }
 
-    // D19 -----------------------------------------------------------------------------------------
+    // LoginSampleV2 -----------------------------------------------------------------------------------------
 
     [Fact]
     public void LoginSampleV2_DummyLoginShowsItsTokenAndSignInShowsTheServersAnswer()
@@ -219,7 +219,7 @@ public class SceneTests : IDisposable
         Assert.Contains("[button] 并发测试", GUI.Drawn);
     }
 
-    // D20 -----------------------------------------------------------------------------------------
+    // LoginSampleConcurrent -----------------------------------------------------------------------------------------
 
     [Fact]
     public void LoginSampleConcurrent_ContinueLoadsLoginSampleV2()
@@ -236,7 +236,7 @@ public class SceneTests : IDisposable
         Assert.Same(manager, SingletonMonoBehaviourClass<LoginManager>.instance);
     }
 
-    // D21 -----------------------------------------------------------------------------------------
+    // PELTARONativeSample -----------------------------------------------------------------------------------------
 
     [Fact]
     public void PELTARONativeSample_ShowsVPNStatusAndDeviceEigenValue()
@@ -248,7 +248,7 @@ public class SceneTests : IDisposable
         Assert.Contains("[button] VPN Status:False", GUI.Drawn);
     }
 
-    // D22 -----------------------------------------------------------------------------------------
+    // Sample_iOSStatusBar -----------------------------------------------------------------------------------------
 
     [Fact]
     public void Sample_iOSStatusBar_ReportsSupportAndSafeArea()
@@ -263,7 +263,7 @@ public class SceneTests : IDisposable
         NoExceptions();
     }
 
-    // D23 -----------------------------------------------------------------------------------------
+    // qrlaunchTest -----------------------------------------------------------------------------------------
 
     [Fact]
     public void QrLaunchTest_ShowsTheLaunchStringTheNativeSideDelivers()
@@ -276,7 +276,7 @@ public class SceneTests : IDisposable
         Assert.Contains("[label] peltaro://qr?code=42", GUI.Drawn);
     }
 
-    // D24 -----------------------------------------------------------------------------------------
+    // GATestSpecialEvent -----------------------------------------------------------------------------------------
 
     [Fact]
     public void GATestSpecialEvent_InitThenEveryEventReachesTheProviders()
@@ -290,7 +290,7 @@ public class SceneTests : IDisposable
         NoExceptions();
     }
 
-    // D25 -----------------------------------------------------------------------------------------
+    // TestProtocol -----------------------------------------------------------------------------------------
 
     [Fact]
     public void TestProtocol_SendsAndCallsOnItsProtocol()
@@ -301,7 +301,7 @@ public class SceneTests : IDisposable
         NoExceptions();
     }
 
-    // D26 -----------------------------------------------------------------------------------------
+    // IAPTest -----------------------------------------------------------------------------------------
 
     /// <summary>The player's IAPTest scene, its store's product table set (as the IAP page's init sets it).</summary>
     static IAPTest StartIAPTest()
@@ -349,7 +349,7 @@ public class SceneTests : IDisposable
         Assert.Empty(unprocessed);
     }
 
-    // D27 -----------------------------------------------------------------------------------------
+    // MidasIAPTest -----------------------------------------------------------------------------------------
 
     [Fact]
     public void MidasIAPTest_InitsTheStoreAndTheStandInStoreRefusesThePayments()
@@ -368,7 +368,7 @@ public class SceneTests : IDisposable
         NoExceptions();
     }
 
-    // D28 -----------------------------------------------------------------------------------------
+    // SupplementaryMSDKScene -----------------------------------------------------------------------------------------
 
     [Fact]
     public void SupplementaryMSDKScene_OpensTheUrlAndDecodesOnlyAfterAnEncode()
