@@ -62,7 +62,7 @@ public class DevToolTests
         var end = DateTime.Now.AddSeconds(seconds);
         while (DateTime.Now < end)
         {
-            EngineLoop.Step(1f / 30f);
+            EngineLoop.Step(Player.Frame);
             while (s_inbox.TryDequeue(out var msg))
             {
                 if (msg["type"].Value<int>() == (int)UIMessageType.frame && msg["data"].HasValues) s_frame = msg;

@@ -36,7 +36,7 @@ public static class TestServer
         while (!done())
         {
             if (DateTime.UtcNow > deadline) throw new TimeoutException("no reply from the stand-in server");
-            EngineLoop.Step(1f / 30);
+            EngineLoop.Step(Player.Frame);
             Thread.Sleep(2);
         }
     }
