@@ -506,20 +506,33 @@ public class PatientJobTests
         return status;
     }
 
-    [Fact]
-    public void AMisdiagnosisBringsATrouble_TapsOnTheMapFixItAndItsCooldownStarts()
+    /// <summary>A new game whose remote config (the maker's server) sets the trouble chances, once it has them.</summary>
+    static void WithTroubleChances(string chances, Action<ProfileVO> play)
     {
-        // The remote config (the maker's server) sets the chances: here certain at the first misdiagnosis.
         string cfg = Path.Combine(TestServer.Start().DataFolder, "cdn", "remoteCfgNew.androidChina.txt");
         string oldCfg = File.ReadAllText(cfg), oldHosts = Environment.GetEnvironmentVariable("GAME_HOSTS");
-        File.WriteAllText(cfg, "m_remoteText:{\"MedicalTroubleProbability\":\"1_1,50_0.2\"}\r\n");
+        File.WriteAllText(cfg, "m_remoteText:{\"MedicalTroubleProbability\":\"" + chances + "\"}\r\n");
         Environment.SetEnvironmentVariable("GAME_HOSTS", "cdn.example=" + TestServer.Start().BaseUrl);
         try
         {
             Boot();
             RemoteConfigProxy remote = Proxy<RemoteConfigProxy>("proxy_remote_config");
             TestServer.RunUntil(() => remote.GetRemoteText("MedicalTroubleProbability", "") != "");
-            ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
+            play(Proxy<ProfileProxy>("proxy_profile").PROFILE_VO);
+        }
+        finally
+        {
+            File.WriteAllText(cfg, oldCfg);
+            Environment.SetEnvironmentVariable("GAME_HOSTS", oldHosts);
+        }
+    }
+
+    [Fact]
+    public void AMisdiagnosisBringsATrouble_TapsOnTheMapFixItAndItsCooldownStarts()
+    {
+        // Here certain at the first misdiagnosis.
+        WithTroubleChances("1_1,50_0.2", profile =>
+        {
             WorkingRoom(1);
             Assert.Null(Trouble());
             // The first patient (10 to 30 s) is misdiagnosed: the trouble comes on the next second, with the HUD bar.
@@ -536,27 +549,14 @@ public class PatientJobTests
             Assert.True(profile.m_troubleAppearTime > profile.m_time);
             Player.Run(32);
             Assert.Null(Trouble());
-        }
-        finally
-        {
-            File.WriteAllText(cfg, oldCfg);
-            Environment.SetEnvironmentVariable("GAME_HOSTS", oldHosts);
-        }
+        });
     }
 
     [Fact]
     public void PastTheLastCountNoTroubleWhileTheCooldownRuns()
     {
-        string cfg = Path.Combine(TestServer.Start().DataFolder, "cdn", "remoteCfgNew.androidChina.txt");
-        string oldCfg = File.ReadAllText(cfg), oldHosts = Environment.GetEnvironmentVariable("GAME_HOSTS");
-        File.WriteAllText(cfg, "m_remoteText:{\"MedicalTroubleProbability\":\"1_1\"}\r\n");
-        Environment.SetEnvironmentVariable("GAME_HOSTS", "cdn.example=" + TestServer.Start().BaseUrl);
-        try
+        WithTroubleChances("1_1", profile =>
         {
-            Boot();
-            RemoteConfigProxy remote = Proxy<RemoteConfigProxy>("proxy_remote_config");
-            TestServer.RunUntil(() => remote.GetRemoteText("MedicalTroubleProbability", "") != "");
-            ProfileVO profile = Proxy<ProfileProxy>("proxy_profile").PROFILE_VO;
             // A fixed trouble's cooldown runs; 50 misdiagnoses, past the last count (1), roll a certain chance.
             profile.m_troubleAppearTime = profile.m_time + 3600;
             profile.m_misdiagnoseNum = 50;
@@ -566,12 +566,7 @@ public class PatientJobTests
             profile.m_troubleAppearTime = profile.m_time;
             Player.Run(1.1f);
             Assert.NotNull(Trouble());
-        }
-        finally
-        {
-            File.WriteAllText(cfg, oldCfg);
-            Environment.SetEnvironmentVariable("GAME_HOSTS", oldHosts);
-        }
+        });
     }
 
     [Fact]
