@@ -1058,10 +1058,7 @@ public class EastWorldMainMediator : BaseMediator
         {
             GameObject.Destroy(cars[i].gameObject);
             cars.RemoveAt(i);
-            Transform holder = paths[i].target as Transform;
-            paths[i].Kill();
-            if (holder != null)
-                GameObject.Destroy(holder.gameObject);
+            KillPath(paths[i]);
             paths.RemoveAt(i);
             tempMissionSave.RemoveAt(i);
 
@@ -1072,10 +1069,7 @@ public class EastWorldMainMediator : BaseMediator
         {
             GameObject.Destroy(cars_AI[i].gameObject);
             cars_AI.RemoveAt(i);
-            Transform holderAI = paths_AI[i].target as Transform;
-            paths_AI[i].Kill();
-            if (holderAI != null)
-                GameObject.Destroy(holderAI.gameObject);
+            KillPath(paths_AI[i]);
             paths_AI.RemoveAt(i);
             carStartTime_AI.RemoveAt(i);
 
@@ -1083,6 +1077,15 @@ public class EastWorldMainMediator : BaseMediator
             carPrePos_AI.RemoveAt(i);
             carSusTime_AI.RemoveAt(i);
         }
+    }
+
+    /// <summary>Ends a car's path tween and destroys the holder object it moves.</summary>
+    static void KillPath(Tweener path)
+    {
+        Transform holder = path.target as Transform;
+        path.Kill();
+        if (holder != null)
+            GameObject.Destroy(holder.gameObject);
     }
 
     /// <summary>
