@@ -262,8 +262,6 @@ public class SMSVerifyMediator : BaseMediator
 		// resets it to zero through onSMSCodeSendFeedback.
 		m_getCodeCooldown = 60;
 		refreshCooldown();
-		// Verify is enabled before the send result arrives.
-		m_ui.GetWidget("btnVerify").SetButtonEnable(true);
 
 		Debug.Log("[SMSVerifyMediator]: onGetCode, " + m_zoneCode + " : " + m_phoneNumber);
 		CISSMS.RequestVerification(CISSMSVerifyType.SMS, m_zoneCode, m_phoneNumber, null, (result) =>{
@@ -271,6 +269,8 @@ public class SMSVerifyMediator : BaseMediator
 			if (result.success)
 			{
 				m_verificationResultData = result.data;
+				// Verify is enabled once a code has been sent.
+				m_ui.GetWidget("btnVerify").SetButtonEnable(true);
 			}
 			else
 			{
@@ -302,9 +302,8 @@ public class SMSVerifyMediator : BaseMediator
 		}
 		else
 		{
+			// An empty code only asks for the code: the dialog stays open and onBind stays set.
 			SendNotification("11-17", new MsgBoxInfo(Localization.Get("text_192"), Localization.Get("text_711"), null));
-			// An empty code closes the dialog, which reports Cancel to the SDK.
-			Close();
 		}
 	}
 

@@ -42,8 +42,8 @@ public class SickroomCenter : MonoBehaviour {
             return;
         }
 
-        // The bubble is turned on before the status check. A status with no case below leaves the
-        // nodes from the previous status visible.
+        // The bubble is turned on before the status check. A status with no case below hides it
+        // again, so no node of the previous status stays lit.
         if (!m_bubble.activeSelf) {
             m_bubble.SetActive(true);
         }
@@ -91,6 +91,9 @@ public class SickroomCenter : MonoBehaviour {
                 m_nodeHasMission.SetActive(false);
                 m_nodeHarvest.SetActive(false);
                 m_nodeNeedDoctor.SetActive(true);
+                break;
+            default:
+                HideBubble();
                 break;
         }
     }

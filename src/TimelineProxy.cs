@@ -239,7 +239,7 @@ public class TimelineProxy : Proxy
 
         RewardVO rewardVO = new RewardVO();
         rewardVO.m_count = GetTimeLineById(id).m_gemReward;
-        rewardVO.m_rewardType = RewardType.FatigueReset;
+        rewardVO.m_rewardType = RewardVO.TYPE_GEM;
         SendNotification("07-02", new RewardVO[]{ rewardVO }, "Timeline");
         SendNotification("10-09", null, id);
     }

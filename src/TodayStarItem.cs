@@ -27,7 +27,7 @@ public class TodayStarItem : MonoBehaviour {
 
     public DoctorUI doctorUI;
 
-    public int mindex = 0;
+    public static int mindex = 0;
     private TabPanel tempm_ui;
 
     List<DoctorVO> mDoctorList = new List<DoctorVO>();
@@ -72,7 +72,7 @@ public class TodayStarItem : MonoBehaviour {
         }));
 
         // The paging buttons are panel widgets shared by all award rows. The last row to run Set1
-        // owns their handlers.
+        // owns their handlers; mindex is static, so they step from the row last opened.
         m_ui.GetWidget<UIButton>("btnLeftOne").onClick.Clear();
         m_ui.GetWidget<UIButton>("btnLeftOne").onClick.Add(new EventDelegate(delegate () {
             AudioMgr.SharedInstance.PlayButtonClickSE();

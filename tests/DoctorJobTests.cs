@@ -510,6 +510,10 @@ public class DoctorJobTests
         Assert.Contains("prizeDetail \"Cured: " + cured + " patients\"", screen);
         Assert.Contains("prizeDetail \"Earned: " + coins + " coins\"", screen);
         Assert.Contains("prizeDetail \"Worked: 1", screen);
+        // The second award's board, then the next one: the coin income.
+        Do("tap UI Root/Camera/TodayStarUI/Container/m_itemPrefab1/detailBtn");
+        Do("tap UI Root/Camera/TodayStarUI/btnRightOne");
+        Assert.Contains("prizenamebar \"" + Localization.Get("lzl_6") + "\"", Screen("UI Root/Camera/TodayStarUI"));
         Assert.False(Profile.m_showDoctorStarFlag);
         // The new day counts from nothing.
         Assert.Equal(0, Doctors.GetDoctorById(doctor.m_id).m_todayFinishPatient);

@@ -422,7 +422,7 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void TheDummySMSSendsOnlyToZone0000_AnEmptyCodeCancelsTheLogin()
+    public void TheDummySMSSendsOnlyToZone0000_AnEmptyCodeAsksForTheCode()
     {
         NewDevice();
         LoginAndPlay();
@@ -434,6 +434,8 @@ public class OnlineJobTests : IDisposable
         TestServer.RunUntil(() => Label(SMS + "txtCodeSendFeedback") != "");
         Assert.Equal("86", Label(SMS + "txtZoneCode"));
         Assert.Equal("发送失败，发送失败", Label(SMS + "txtCodeSendFeedback"));
+        // No code was sent: verify stays off.
+        Assert.False(Player.Find(SMS + "btnVerify").GetComponent<UIButton>().isEnabled);
 
         int? login = null;
         LoginManager.instance.OnLogin += (code, info, data) => login = code;
@@ -443,7 +445,11 @@ public class OnlineJobTests : IDisposable
         Player.Run(Player.Frame);
         Tap(SMS + "btnVerify");
         Assert.Equal(Localization.Get("text_711"), MessageBoxText());
-        Assert.Equal((int)ResultEnum.Cancel, login);
+        Assert.Null(login);
+        Do("type " + SMS + "txtVerifyNumber 1234");
+        Tap(SMS + "btnVerify");
+        TestServer.RunUntil(() => login != null);
+        Assert.Equal((int)ResultEnum.Ok, login);
     }
 
     [Fact]

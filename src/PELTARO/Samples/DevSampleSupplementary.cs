@@ -98,12 +98,11 @@ namespace PELTARO.Samples
             Input("Scene", m_msdkScene, val=> m_msdkScene = val);
 
             Button("ShowNotice", () => {
-                // Both ShowNotice and HideNotice call NoticeShow.
                 MSDKSupplementary.instance.NoticeShow(m_msdkScene);
             });
 
             Button("HideNotice", () => {
-                MSDKSupplementary.instance.NoticeShow(m_msdkScene);
+                MSDKSupplementary.instance.NoticeHide(m_msdkScene);
             });
 
             Button("GetNoticeData", () => {
